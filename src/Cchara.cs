@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// キャラクタ
+/// </summary>
+public class Cchara : Cobject
+{
+}

@@ -1,0 +1,9 @@
+public class CguiReRecTxtFirstRew: CguiAe
+{
+	/// <summary>
+	/// Animation-only element with no behaviour beyond its base class.
+	/// </summary>
+	public CguiReRecTxtFirstRew()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+public class CguiReRecTxtNewRec: CguiAe
+{
+	/// <summary>
+	/// Animation-only element with no behaviour beyond its base class.
+	/// </summary>
+	public CguiReRecTxtNewRec()
+	{
+	}
+}

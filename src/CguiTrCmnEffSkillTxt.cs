@@ -1,0 +1,5 @@
+/// <summary>
+/// Uses the limit-break animation unchanged.
+/// </summary>
+public class CguiTrCmnEffSkillTxt : CguiTrCmnEffLimitTxt{
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Ctemplate : CflowBase
+{
+	/// <summary>
+	/// Empty flow template; all behaviour comes from CflowBase.
+	/// </summary>
+	public Ctemplate() : base()
+	{
+	}
+}
