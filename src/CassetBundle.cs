@@ -160,8 +160,8 @@ public class CassetBundle
         _process = eProcess.load;
         _filename= filename;
         _url = Cpath.GetPath(path);
-        // On iOS the path from Cpath is replaced with one built from Application.dataPath.
-        if( path==ePath.iOS )
+        // For ePath.data the path from Cpath is replaced with one built from Application.dataPath.
+        if( path==ePath.data )
         {
             _url = Application.dataPath + "!assets";
         }

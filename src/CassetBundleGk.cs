@@ -31,9 +31,9 @@ public class CassetBundleGk : CassetBundle
 
 		_filename	= filename;
 		_url		= Cpath.GetPath(path);
-		if (path == ePath.net)
+		if (path == ePath.data)
 		{
-			// For ePath.net the folder is replaced by the app data path plus "!assets", the
+			// For ePath.data the folder is replaced by the app data path plus "!assets", the
 			// in-archive asset folder on Android builds.
 			_url = Application.dataPath + "!assets";
 		}

@@ -40,6 +40,12 @@ public class CbossStatus : CcoverBase
 		main = 0,
 	}
 
+	/// SetBossID phase: 0 hazy (not yet revealed), 1 shown without the change layer, 2 fully shown.
+	public enum eOpenState
+	{
+		Limited = 1,
+	}
+
     enum eGui
     {
         panel = 0,

@@ -417,8 +417,8 @@ public class CbuttonCtrl : MonoBehaviour, ImtUIInteractable
 			// strict, so exact diagonals match none.
 			float size = 45f;
 			float ang = (float)(Mathf.Atan2(dir.y,dir.x)*180.0 / Math.PI);
-			if((_flickFlg & (int)eFlickFlg.up)   != 0 && ang >  90f - size && ang <  90f + size){ret=true;}
-			if((_flickFlg & (int)eFlickFlg.down) != 0 && ang > -90f - size && ang < -90f + size){ret=true;}
+			if((_flickFlg & (int)eFlickFlg.upper) != 0 && ang >  90f - size && ang <  90f + size){ret=true;}
+			if((_flickFlg & (int)eFlickFlg.lower) != 0 && ang > -90f - size && ang < -90f + size){ret=true;}
 			// Atan2 jumps from 180 to -180 at left, so that wedge is split into two ranges.
 			if((_flickFlg & (int)eFlickFlg.left) != 0 && (ang > 180f - size || ang < -180f + size)){ret=true;}
 			if((_flickFlg & (int)eFlickFlg.right)!= 0 && ang > -size && ang < size){ret=true;}

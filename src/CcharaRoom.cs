@@ -363,9 +363,9 @@ public class CcharaRoom : CflowBase
 	private void DrawHideAllGui( bool draw )
 	{
 		// メインメニュー.
-		CmainMenu.Instance.GetStateMgr().SetDraw( (int)CmainMenu.eState.headCutin, draw );
-		CmainMenu.Instance.GetStateMgr().SetDraw( (int)CmainMenu.eState.headLayerBase, draw );
-		CmainMenu.Instance.GetStateMgr().SetDraw( (int)CmainMenu.eState.headLayerMain, draw );
+		CmainMenu.Instance.GetStateMgr().SetDraw( (int)CmainMenu.eGui.contain, draw );
+		CmainMenu.Instance.GetStateMgr().SetDraw( (int)CmainMenu.eGui.parameter, draw );
+		CmainMenu.Instance.GetStateMgr().SetDraw( (int)CmainMenu.eGui.menu, draw );
 
 		// 姿見画面.
 		_stateMgr[ (int)eStateType.main ].SetDraw( (int)eGui.charaBtn, draw );
@@ -2066,7 +2066,7 @@ public class CcharaRoom : CflowBase
 				_wait = 1;
 			}
 			else if ( IsEndDialog() ) {
-				if ( GetDlgPushBtn() == (int)eDlgBtnIdx.yes ) {
+				if ( GetDlgPushBtn(0) == (int)eDlgBtnIdx.yes ) {
 					SetState( eState.shopRequest );
 				}
 				else {

@@ -81,7 +81,8 @@ public class CcodePublish : CflowBase
 		// The password begins empty each time the screen opens, so it must be entered before it
 		// can be sent.
 		_pass = string.Empty;
-		guiSetCode.GetTfPub().SetCautionText( (long)CguiTfSetCode.eFont.caution );
+		// Hours named in the caution text (master text 404); src states no number, 24 is assumed.
+		guiSetCode.GetTfPub().SetCautionText( 24 );
 
 		guiSetCode.GetTfPub().SetID( LorvariaWebManager.Instance.GetPublicUserId() );
 		guiSetCode.GetTfPub().SetPW( _pass );
@@ -132,15 +133,15 @@ public class CcodePublish : CflowBase
 				pushBtn = guiSetCode.GetTfPub().GetMenuCtrl().GetPushBtn();
 				switch ( pushBtn )
 				{
-					case ( int )CguiCoPublic.eTextField.copyID:
+					case ( int )CguiTfPub.eBtn.copy_id:
 						Capplication.clipboard = LorvariaWebManager.Instance.GetPublicUserId();
 						break;
 						
-					case ( int )CguiCoPublic.eTextField.copyPW:
+					case ( int )CguiTfPub.eBtn.copy_pw:
 						Capplication.clipboard = _pass;
 						break;
 						
-					case ( int )CguiCoPublic.eTextField.passWord:
+					case ( int )CguiTfPub.eBtn.waku_pw:
 						Ckeyboard.Instance.Open( _pass, string.Empty, TouchScreenKeyboardType.NamePhonePad, false, false, false );
 
 						SetState( eState.input );

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CcostumeLoader
 {
-    public static void LoadCostumeAtCharaID( int charaID, bool async, eFlowList useFlow=eFlowList.non )
+    public static void LoadCostumeAtCharaID( int charaID, bool async = true, eFlowList useFlow=eFlowList.non )
     {
 		long userCharaID = CcharaBox.Instance.CheckChara( charaID );
 		int costumeID = 0;
@@ -36,7 +36,7 @@ public class CcostumeLoader
         LoadCostumeAtCostumeID( charaID, costumeID, async, useFlow );
     }
 
-    public static void LoadCostumeAtCostumeID( int charaID, int costumeID, bool async, eFlowList useFlow=eFlowList.non )
+    public static void LoadCostumeAtCostumeID( int charaID, int costumeID, bool async = true, eFlowList useFlow=eFlowList.non )
     {
         if( CresourceManager.Instance == null ){ return; }
 

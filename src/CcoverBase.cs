@@ -327,7 +327,7 @@ public class CcoverBase : MonoBehaviour
 	/**
 	* ダイアログ開始
 	*/
-	protected void StartDialog(int idx, float zPos)
+	protected void StartDialog(int idx, float zPos = -900.0f)
 	{
 		// Needs SetStartDlgFunc to have been called first.
 		_startDialogFunc(idx, zPos);
@@ -345,7 +345,7 @@ public class CcoverBase : MonoBehaviour
 	/**
 	* ダイアログの押下ボタン取得
 	*/
-	protected int GetDlgPushBtn(int dlgIdx, int index)
+	protected int GetDlgPushBtn(int dlgIdx, int index = 0)
 	{
 		// Needs SetGetDlgPushBtn to have been called first.
 		return _getDlgPushBtn(dlgIdx, index);

@@ -567,7 +567,7 @@ public class CdeckEdit : CflowBase
 						coverWebView.Open();
 						SetState(eState.webview);
 					}
-					else if (guiPushBtn == (int)CguiDsDspAll.eBtn.entrust) {
+					else if (guiPushBtn == (int)CguiDsDspAll.eDsBtnIdx.entrust) {
 						//====
 						// 依頼ダイアログ
 						//====

@@ -467,9 +467,9 @@ public class Cevent : CflowBase
 				
 				switch(guiUnder.GetMenuCtrl().GetPushBtn())
 				{
-				case (int)CguiEvMnUnder.eButton.close:
+				case (int)CguiEvMnUnder.eButton.back:
 					break;
-				case (int)CguiEvMnUnder.eButton.hide:
+				case (int)CguiEvMnUnder.eButton.remove:
 					if(_guiHide == false)
 					{
 						Vector3 pos = guimsg.transform.localPosition;
@@ -509,9 +509,7 @@ public class Cevent : CflowBase
 					}
 					CsoundManagerCri.Instance.Play((int)CsoundBootSheet.eSe.CLOSE_MENU, false, 0.0f, (int)eEventVoicePlayId.SE, 0, (int)CsoundLayer.EV_SE);
 					break;
-				case (int)CguiEvMnUnder.eButton.log:
-					break;
-				case (int)CguiEvMnUnder.eButton.skip:
+				case (int)CguiEvMnUnder.eButton.end:
 					// Bottom menu skip is accepted only on the message screen and only when
 					// _endButtonPossible was set in Begin.
 					if(_guiStateNo == eGuiStateNo.Msg && _endButtonPossible == true)
@@ -745,7 +743,7 @@ public class Cevent : CflowBase
 						{
 							//選択選択肢入力の待ち時間または GUIを隠している時 はキャンセルやメニュー操作は受け付けない
 						}else if((Input.GetKeyDown(KeyCode.Escape) == true && _guiHideCommand == false && _fadeCommandState == eFadeCommandState.None)
-						   || guimsg.IsDown() == CguiEvMnMsg.eBtn.back)//括弧の位置次第でGUI隠し中にキャンセルが使えるととジャマになるのでgui隠し中はキャンセルキーは効かないように
+						   || guimsg.IsDown() == CguiEvMnMsg.eBtn.log)//括弧の位置次第でGUI隠し中にキャンセルが使えるととジャマになるのでgui隠し中はキャンセルキーは効かないように
 						{
 							//ログ要求
 							_guiStateNoPrev = _guiStateNo;
@@ -815,8 +813,8 @@ public class Cevent : CflowBase
 					}
 					break;
 				case eGuiStateNo.Log:
-					CguiEvLog guiLog = _stateMgr[0].GetGui((int)eGui.log) as CguiEvLog;
-					int no = guiLog.GetPushVoiceBtn();
+					CguiEvLog logGui = _stateMgr[0].GetGui((int)eGui.log) as CguiEvLog;
+					int no = logGui.GetPushVoiceBtn();
 					if(no >= 0)
 					{
 						int index = _eventCtrl.GetLogVoiceIndex(no);
@@ -828,7 +826,7 @@ public class Cevent : CflowBase
 							CsoundManagerCri.Instance.StopLayer(CsoundLayer.EV_VOICE2, 0.0f);//last voice stop
 							CsoundManagerCri.Instance.Play(((int)eCriVoiceBase.LOG0) + index, false, 0.0f, (int)CsoundLayer.EV_VOICE2, 1, (int)CsoundLayer.EV_SE);
 						}
-					}else if(Input.GetKeyDown(KeyCode.Escape) == true || guiUnder.GetMenuCtrl().GetPushBtn() == (int)CguiEvMnUnder.eButton.close)
+					}else if(Input.GetKeyDown(KeyCode.Escape) == true || guiUnder.GetMenuCtrl().GetPushBtn() == (int)CguiEvMnUnder.eButton.back)
 					{
 						_guiStateNoPrev = _guiStateNo;
 						_guiStateNo = eGuiStateNo.Msg;
@@ -852,7 +850,7 @@ public class Cevent : CflowBase
 					break;
 				case eGuiStateNo.VolumeCtrl:
 					if(Input.GetKeyDown(KeyCode.Escape) == true
-					   || guiUnder.GetMenuCtrl().GetPushBtn() == (int)CguiEvMnUnder.eButton.close
+					   || guiUnder.GetMenuCtrl().GetPushBtn() == (int)CguiEvMnUnder.eButton.back
 					   || guiUnder.GetMenuCtrl().GetPushBtn() == (int)CguiEvMnUnder.eButton.option)
 					{
 						//終了
@@ -1125,7 +1123,7 @@ public class Cevent : CflowBase
 	
 	public void EventWipeOut()
 	{
-		CfadeManager.Instance.FadeOut((int)CfadeManager.eRenderQueue.menu, 0, 0.25f);
+		CfadeManager.Instance.FadeOut((int)eFadeGui.wave, 0, 0.25f);
 	}
 	
 	/// <summary>

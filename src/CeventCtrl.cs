@@ -4430,9 +4430,9 @@ public class CeventCtrl : MonoBehaviour
 					// These loop types end the command at once. Other types wait until the named
 					// animation ends, and with a list only the first name is checked.
 					if (ctrlObj.model == null || com._type == (int)Clive2DModel.eParamAnimLoop.None ||
-						com._type == (int)Clive2DModel.eParamAnimLoop.HalfLoop ||
-						com._type == (int)Clive2DModel.eParamAnimLoop.Seesaw ||
-						com._type == (int)Clive2DModel.eParamAnimLoop.SeesawAdd
+						com._type == (int)Clive2DModel.eParamAnimLoop.PingPong ||
+						com._type == (int)Clive2DModel.eParamAnimLoop.Sin ||
+						com._type == (int)Clive2DModel.eParamAnimLoop.Cos
 					   )
 					{
 						done = true;

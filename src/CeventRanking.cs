@@ -379,19 +379,19 @@ public class CeventRanking : CcoverBase
 				btnVal = _gui.GetBottomPush();
 				switch(btnVal)
 				{
-				case (int)CguiIEWrankingSet.ePush.Down:
+				case (int)CguiIEWwindowBottom.eBtn.arrowL:
 					// Both paging directions clamp at 1 so the request offset (offset - 1) never
 					// goes below index 0.
 					_readOffset -= _readCount;
 					if(_readOffset < 1) _readOffset = 1;
 					SetState( eState.connect );
 					break;
-				case (int)CguiIEWrankingSet.ePush.Up:
+				case (int)CguiIEWwindowBottom.eBtn.arrowR:
 					_readOffset += _readCount;
 					if(_readOffset < 1) _readOffset = 1;
 					SetState( eState.connect );
 					break;
-				case (int)CguiIEWrankingSet.ePush.Close:
+				case (int)CguiIEWwindowBottom.eBtn.btn_close:
 					_pushType = -1;
 					_pushIdx = -1;
 					SetState( eState.close );

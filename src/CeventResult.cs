@@ -98,7 +98,7 @@ public class CeventResult : CflowBase {
 		// 次のフロー設定
 		_nextFlow = (eFlowList)CscenarioStatus.eventResultNext;
 		// リセット
-		CscenarioStatus.eventResultNext = (int)eFlowList.adv_sce;
+		CscenarioStatus.eventResultNext = (int)eFlowList.event_select;
 
 		if(_notFadein)
 		{
@@ -381,7 +381,7 @@ public class CeventResult : CflowBase {
 		CresourceManager.Instance.Load( _chara_frm_resID, true, true );
 
 		//背景
-		BgMasterData d = Cserver.GetMasterBg(_flowMgr.GetDispBgMasterID( (int)eFlowList.save, _chara.charaID ));
+		BgMasterData d = Cserver.GetMasterBg(_flowMgr.GetDispBgMasterID( (int)CflowManager.eBgType.charaStory, _chara.charaID ));
 		_bg_resID = (int)d.resourceId[0];
 		CresourceManager.Instance.Load( _bg_resID, true, true );
 
@@ -485,7 +485,7 @@ public class CeventResult : CflowBase {
 				{
 					SetState( eState.end );
 					CsoundManager sound = CsoundManagerCri.Instance;
-					sound.Play( /* ok_thank you*/97, false, 0.0f, CsoundManager.eParam.SeVoice, 0, 5 );
+					sound.Play( /* ok_thank you*/97, false, 0.0f, (int)eSoundLayer.menuVoice, 0, 5 );
 				}
 			}
 			break;

@@ -578,12 +578,12 @@ public class CeventSelect : CflowBase
 					
 					pushBtn = _guiMainSce.GetPushBtn();
 					switch( pushBtn ){
-					case (int)ScenarioSelectMenu.eEvsMainGuiBtn.arrow_up:
+					case (int)CguiEvsMainMenu.eBtn.arrowL:
 						if( !_guiMainSce.IsScroll() ){
 							_guiMainSce.MoveScroll( true );
 						}
 						break;
-					case (int)ScenarioSelectMenu.eEvsMainGuiBtn.arrow_down:
+					case (int)CguiEvsMainMenu.eBtn.arrowR:
 						if( !_guiMainSce.IsScroll() ){
 							_guiMainSce.MoveScroll( false );
 						}
@@ -726,17 +726,17 @@ public class CeventSelect : CflowBase
 					
 					pushBtn = _guiCharaSce.GetPushBtn();
 					switch( pushBtn ){
-					case (int)ScenarioSelectMenu.eEvsCharaGuiBtn.arrow_up:
+					case (int)CguiEvsCharaMenu.eBtn.arrowL:
 						if( !_guiCharaSce.IsScroll() ){
 							_guiCharaSce.MoveScroll( true );
 						}
 						break;
-					case (int)ScenarioSelectMenu.eEvsCharaGuiBtn.arrow_down:
+					case (int)CguiEvsCharaMenu.eBtn.arrowR:
 						if( !_guiCharaSce.IsScroll() ){
 							_guiCharaSce.MoveScroll( false );
 						}
 						break;
-					case (int)ScenarioSelectMenu.eEvsCharaGuiBtn.change_btn:
+					case (int)CguiEvsCharaMenu.eBtn.btnChara:
 						_charaSelect.Open();
 						_wait = (byte)eCharaSce.charaSelect;
 						break;
@@ -889,12 +889,12 @@ public class CeventSelect : CflowBase
 					
 					pushBtn = _guiMainSce.GetPushBtn();
 					switch( pushBtn ){
-					case (int)ScenarioSelectMenu.eEvsMainGuiBtn.arrow_up:
+					case (int)CguiEvsMainMenu.eBtn.arrowL:
 						if( !_guiMainSce.IsScroll() ){
 							_guiMainSce.MoveScroll( true );
 						}
 						break;
-					case (int)ScenarioSelectMenu.eEvsMainGuiBtn.arrow_down:
+					case (int)CguiEvsMainMenu.eBtn.arrowR:
 						if( !_guiMainSce.IsScroll() ){
 							_guiMainSce.MoveScroll( false );
 						}

@@ -120,7 +120,7 @@ public class CexpectManager : CguiPool
 					}
 					_gui[num2].SetScale(localScale);
 					_gui[num2].UpdateTransform();
-					Open(num2, openRequest: false);
+					Open(num2, force: false);
 				}
 				_occur.time = 0f;
 				// Next spawn comes 0.1 to 0.5 seconds of scaled time later.

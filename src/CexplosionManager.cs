@@ -20,7 +20,7 @@ public class CexplosionManager : CguiPool
 			pos.z = _obj[num].z;
 			_gui[num].SetPosition(pos);
 			_gui[num].UpdateTransform();
-			Open(num, openRequest: false);
+			Open(num, force: false);
 		}
 		return num;
 	}
@@ -37,12 +37,12 @@ public class CexplosionManager : CguiPool
 			_gui[num].UpdateTransform();
 			(_gui[num] as CguiChangeSprite).SetSprite(0, sprite);
 			(_gui[num] as CguiChangeSprite).SetSprite(1, sprite);
-			Open(num, openRequest: false);
+			Open(num, force: false);
 		}
 		return num;
 	}
 
-	public int Item(Vector3 pos, Sprite sprite, bool bad)
+	public int Item(Vector3 pos, Sprite sprite, bool bad = false)
 	{
 		// Template 3 must be a CguiGaBitEffect; its flag receives the inverse of bad.
 		int num = CreateDynamic(3);
@@ -53,7 +53,7 @@ public class CexplosionManager : CguiPool
 			_gui[num].SetPosition(pos);
 			_gui[num].UpdateTransform();
 			(_gui[num] as CguiGaBitEffect).SetSprite(sprite, !bad);
-			Open(num, openRequest: false);
+			Open(num, force: false);
 		}
 		return num;
 	}
@@ -67,8 +67,8 @@ public class CexplosionManager : CguiPool
 		}
 		_explosionMgr = this;
 		base.Init();
-		// Pool of 32 slots filled on demand by CreateDynamic.
-		InitObjectPool(32, -30f, -30f, oppClose: true, loop: true);
+		// Pool of 32 swap pairs filled on demand by CreateDynamic.
+		InitObjectPool(32, -30f, -30f, true, true);
 	}
 
 	protected override void Term()

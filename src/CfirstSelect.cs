@@ -115,7 +115,7 @@ public class CfirstSelect : CflowBase
 		_guiAll.SetChoiceNo(_selectcCnt);
 
 		_guiAll.SetInitItemNum( CcharaBox.Instance.GetParamCount());
-		_pad.SetFlickFlg(CtapCursor.eDir.Right | CtapCursor.eDir.Left );
+		_pad.SetFlickFlg((int)eFlickFlg.right | (int)eFlickFlg.left );
 
 		for( int i = 0; i < CcharaBox.Instance.GetParamCount(); ++i)
 		{
@@ -225,13 +225,13 @@ public class CfirstSelect : CflowBase
 				{
 				case -1:
 					break;
-				case (int)CguiFisAll.eBtnChara.next:
+				case (int)CguiFisAll.eBtn.arrow_r:
 					_guiAll.MoveScroll(false);
 					break;
-				case (int)CguiFisAll.eBtnChara.prev:
+				case (int)CguiFisAll.eBtn.arrow_l:
 					_guiAll.MoveScroll(true);
 					break;
-				case (int)CguiFisAll.eBtnChara.select:
+				case (int)CguiFisAll.eBtn.btn:
 					int scrIdx = _guiAll.GetScrIdx();
 
 					// Extra presses after the third pick do nothing.

@@ -174,7 +174,7 @@ public class CfishingManager : CguiPool
 				// Non-zero can kinds are placed 10 units lower in z than kind 0.
 				occur.z = _obj[num].z - (float)((canID != 0) ? 10 : 0);
 				cguiCan.Born(occur, delay, enemyType, hpNo, canID);
-				Open(num, openRequest: false);
+				Open(num, force: false);
 			}
 		}
 		else
@@ -209,7 +209,7 @@ public class CfishingManager : CguiPool
 					// Kind 0 plays sound 28, every other kind sound 99.
 					int blockID = (((int)can != 0) ? 99 : 28);
 					((CsoundManager)CsoundManagerCri.Instance).Play(blockID);
-					Close(guiNo, closeRequest: false);
+					Close(guiNo, force: false);
 				}
 			}
 		}

@@ -1008,11 +1008,11 @@ public class CflowBase : MonoBehaviour
 	 * @param		text		string		テキスト文字列
 	 * @param		btnInfo		sDlgConvBtnInfo		ボタン情報
 	 */
-	protected void RequestDialog( string title, string text, sDlgConvBtnInfo[] btnInfo )
+	protected void RequestDialog( string title, string text, params sDlgConvBtnInfo[] btnInfo )
 	{
 		RequestDialog( 0, title, text, btnInfo );
 	}
-	protected void RequestDialog( CguiCoDlgConv.eTitle title, string text, sDlgConvBtnInfo[] btnInfo )
+	protected void RequestDialog( CguiCoDlgConv.eTitle title, string text, params sDlgConvBtnInfo[] btnInfo )
 	{
 		RequestDialog( 0, title, text, btnInfo );
 	}
@@ -1104,7 +1104,7 @@ public class CflowBase : MonoBehaviour
 	/*! 次のダイアログ情報を再生する
 	 * @param		pushIdx					押されたボタンのindex
 	 */
-	protected void NextDialog( int pushIdx )
+	protected void NextDialog( int pushIdx = -1 )
 	{
 		// A button can only be added from outside while the normal dialog is idle. The next page
 		// then follows through the wait state.
@@ -1349,7 +1349,7 @@ public class CflowBase : MonoBehaviour
 	 * @param		before			eFlowList		さらに一つ前の画面
 	 * @retval		bool		例外遷移ならtrue
 	 */
-	protected bool IsExceptionFlow( eFlowList now, eFlowList next, eFlowList before )
+	protected bool IsExceptionFlow( eFlowList now, eFlowList next, eFlowList before = eFlowList.non )
 	{
 		bool ret = false;
 		switch( now )
@@ -1838,8 +1838,8 @@ public class CflowBase : MonoBehaviour
 			switch( pushIdx )
 			{
 			case (int)CguiHoDspMenuBtn.eBtnIdx.home:		nextFlow = eFlowList.home;				break;	// ホーム
-			case (int)CguiHoDspMenuBtn.eBtnIdx.ikesu:		nextFlow = eFlowList.ikesu_top;			break;	// イケス
-			case (int)CguiHoDspMenuBtn.eBtnIdx.@event:		nextFlow = eFlowList.event_select;		break;	// イベント
+			case (int)CguiHoDspMenuBtn.eBtnIdx.fishery:		nextFlow = eFlowList.ikesu_top;			break;	// イケス
+			case (int)CguiHoDspMenuBtn.eBtnIdx.scenario:		nextFlow = eFlowList.event_select;		break;	// イベント
 			case (int)CguiHoDspMenuBtn.eBtnIdx.training:	nextFlow = eFlowList.training_top;		break;	// 合成
 			case (int)CguiHoDspMenuBtn.eBtnIdx.gacha:		nextFlow = eFlowList.gacha;				break;	//	ガチャ
 			case (int)CguiHoDspMenuBtn.eBtnIdx.shop:		nextFlow = eFlowList.shop;				break;	// ショップ
@@ -2009,7 +2009,7 @@ public class CflowBase : MonoBehaviour
 							_dlgInfo[ i ].playSoundID = CsoundManagerCri.Instance.Play(
 									_tutorial.GetTutorialCri( _dlgInfo[ i ].dispIdx ),
 									false, 0.0f,
-									(int)CsoundManagerCri.eCategory.voice, 0, (int)CsoundManagerCri.eCue.mstr_stop );
+									(int)eSoundLayer.menuVoice, 0, 5 );
 						}
 						else
 						{
@@ -3293,7 +3293,7 @@ public class CflowBase : MonoBehaviour
 			texture = CguiGaBtnDlg.eTexture.non;
 		}
 
-		public sDlgConvBtnInfo( int index, CguiGaBtnDlg.eTexture texture, CguiGaBtnDlg.eTexture color, bool enable=true )
+		public sDlgConvBtnInfo( int index, CguiGaBtnDlg.eTexture texture, CguiGaBtnDlg.eTexture color = CguiGaBtnDlg.eTexture.pink, bool enable=true )
 		{
 			this.index = index;
 			this.text = null;

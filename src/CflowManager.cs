@@ -766,7 +766,7 @@ public class CflowManager : MonoBehaviour
                 }
 
                 _bgm.playNo = CsoundManagerCri.Instance.Play(_bgm.criArray[index].res[0],
-                    true, 0.0f, (int)layer, (int)CsoundManagerCri.ePlayerNo.music, (int)CsoundManagerCri.ePriority.m0);
+                    true, 0.0f, (int)layer, 0, 5);
 
                 if (_bgm.playNo != -1)
                 {
@@ -805,7 +805,7 @@ public class CflowManager : MonoBehaviour
     /// <summary>
     /// bgmを止める
     /// </summary>
-    public void StopBgm(float time)
+    public void StopBgm(float time = 0.0f)
     {
         // All four fields go back to -1 together. -1 is the "nothing playing" value the other BGM
         // methods check.

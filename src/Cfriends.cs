@@ -1790,13 +1790,13 @@ public class Cfriends : CflowBase
 			case 10:
 			case 12:
 			case 13:
-				value = compare(a, b, (int)CsortState.eSortKind.element);
+				value = compare(a, b, (int)CsortState.eSortMenu.element);
 				break;
 			case 5:
 			case 6:
 			case 7:
 			case 11:
-				value = compare(a, b, (int)CsortState.eSortKind.star);
+				value = compare(a, b, (int)CsortState.eSortMenu.rare_high);
 				break;
 			case 14:
 				break;
@@ -1816,14 +1816,14 @@ public class Cfriends : CflowBase
 			case 6:
 			case 7:
 			case 11:
-				value = compare(a, b, (int)CsortState.eSortKind.lv);
+				value = compare(a, b, (int)CsortState.eSortMenu.lv);
 				break;
 			case 8:
 			case 9:
 			case 10:
 			case 12:
 			case 13:
-				value = compare(a, b, (int)CsortState.eSortKind.star);
+				value = compare(a, b, (int)CsortState.eSortMenu.rare_high);
 				break;
 		}
 		if(value != 0)
@@ -1831,7 +1831,7 @@ public class Cfriends : CflowBase
 			return value;
 		}
 		//コンプしたら図鑑番号.
-		value = compare(a, b, (int)CsortState.eSortKind.orderNo);
+		value = compare(a, b, (int)CsortState.eSortMenu.No);
 		return value;
 	}
 

@@ -71,6 +71,14 @@ public class Cgacha : CflowBase
 		scroll,
 	};
 
+	/// Values of the gacha master's priceType (an int): which diamonds pay for a pull.
+	public static class ePriceType
+	{
+		public const int allDia = 0;			// paid and free
+		public const int payDia = 1;			// paid only
+		public const int freeAndBonusDia = 2;	// free and bonus
+	};
+
 	public enum ePayType
 	{
 		non = -1,
@@ -1218,15 +1226,15 @@ public class Cgacha : CflowBase
 		{
 			switch(_gachaList[i0].gateType)
 			{
-			case (int)CgachaData.eGateType.basic:
+			case (int)CgachaData.eGateType.main:
 				TopFlag = true;
 				break;
 
-			case (int)CgachaData.eGateType.element:
+			case (int)CgachaData.eGateType.costume:
 				ElementFlag = true;
 				break;
 
-			case (int)CgachaData.eGateType.generation:
+			case (int)CgachaData.eGateType.special:
 				GenerationFlag = true;
 				break;
 

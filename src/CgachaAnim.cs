@@ -732,7 +732,7 @@ public class CgachaAnim : CflowBase
 					
 				}
 				//オブジェクトの設定
-				if (animList[i].type == (int)CgachaAnimRes.CgAnimRes.eSOUND)
+				if (animList[i].type == (int)CgachaAnimRes.eType.sound)
 				{
 					if (!string.IsNullOrEmpty(animList[i].cmd))
 					{
@@ -785,7 +785,7 @@ public class CgachaAnim : CflowBase
 						continue;
 					}
 				}
-				else if (animList[i].type == (int)CgachaAnimRes.CgAnimRes.eAE)
+				else if (animList[i].type == (int)CgachaAnimRes.eType.ae)
 				{
 					// AE entries keep the GUI index to draw as the first play_state string, so
 					// that string must parse as an integer or int.Parse throws.
@@ -927,7 +927,7 @@ public class CgachaAnim : CflowBase
 				//アニメーションデータに適用していく（コライダーは除く）共通のデータを先に入れる
 				CgachaAnimData temp2 = CreateTempAnimData(godanimList[j]);
 
-				if (godanimList[j].type == (int)CgachaAnimRes.CgAnimRes.eSOUND
+				if (godanimList[j].type == (int)CgachaAnimRes.eType.sound
 					&& rand != -1 && godanimList[j].soundIdx != null && godanimList[j].soundIdx.Length > 0
 					&& godanimList[j].soundIdx[rand] != -1)
 				{
@@ -1163,13 +1163,13 @@ public class CgachaAnim : CflowBase
 		{
 			switch (animList.type)
 			{
-				case (int)CgachaAnimRes.CgAnimRes.eOBJ:
+				case (int)CgachaAnimRes.eType.objectt:
 					if (animList.objIdx_list != null && animList.objIdx_list.Length > 0)
 					{
 						ret = 0;
 					}
 					break;
-				case (int)CgachaAnimRes.CgAnimRes.eSOUND:
+				case (int)CgachaAnimRes.eType.sound:
 					if (animList.soundIdx != null && animList.soundIdx.Length > 0)
 					{
 						ret = 0;
@@ -2221,4 +2221,35 @@ public class CgachaAnim : CflowBase
 
 	}
 
+	/// UV of an icon cut from a sheet, as CmenuUtility.SettingTexOffset* lay it on an 84 (item type
+	/// 19010: 92) mesh: the master's texOffs and mesh/sprite tiling; a sprite under two meshes wide is
+	/// shown whole.
+	private static void SetUvData(out Vector2 uvPos, out Vector2 uvSize, Vector3 sprSize, bool found, float offsX, float offsY, float meshSize)
+	{
+		uvPos = Vector2.zero;
+		uvSize = Vector2.one;
+		if (found && sprSize.x >= meshSize * 2.0f)
+		{
+			uvPos = new Vector2(offsX, offsY);
+			uvSize = new Vector2(meshSize / sprSize.x, meshSize / sprSize.y);
+		}
+	}
+
+	private void SetItemUvData(out Vector2 uvPos, out Vector2 uvSize, Vector3 sprSize, int id)
+	{
+		ItemMasterData m = Cserver.GetMasterItem(id);
+		SetUvData(out uvPos, out uvSize, sprSize, m != null, m != null ? m.texOffsX : 0f, m != null ? m.texOffsY : 0f, (m != null && m.type == 19010) ? 92f : 84f);
+	}
+
+	private void SetGiftUvData(out Vector2 uvPos, out Vector2 uvSize, Vector3 sprSize, int id)
+	{
+		GiftMasterData m = Cserver.GetMasterGift(id);
+		SetUvData(out uvPos, out uvSize, sprSize, m != null, m != null ? m.texOffsX : 0f, m != null ? m.texOffsY : 0f, 84f);
+	}
+
+	private void SetOrbUvData(out Vector2 uvPos, out Vector2 uvSize, Vector3 sprSize, int id)
+	{
+		OrbMasterData m = Cserver.GetMasterOrb(id);
+		SetUvData(out uvPos, out uvSize, sprSize, m != null, m != null ? m.texOffsX : 0f, m != null ? m.texOffsY : 0f, 84f);
+	}
 }

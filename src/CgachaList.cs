@@ -60,7 +60,7 @@ public class CgachaList : CflowBase
 	/// <summary>
 	/// ガチャの種類
 	/// </summary>
-	private static CgachaData.eGachaType _gachaType = CgachaData.eGachaType.gacha;
+	private static CgachaData.eGachaType _gachaType = CgachaData.eGachaType.normal;
 
 	/// <summary>
 	/// リセット回数

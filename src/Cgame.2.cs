@@ -15,22 +15,22 @@ public partial class Cgame : CflowBase
 		// Slot order is fixed: 0 battle, 1 boss, 2 rare, 3 bun BGM. A slot stays null when its
 		// asset is not loaded, and the flow manager receives the array with those gaps.
 		CsoundResourcesCri[] array = new CsoundResourcesCri[4];
-		GameObject assetCri = CresourceManager.Instance.GetAsset((ulong)this._battleBgmID) as GameObject;
+		GameObject assetCri = CresourceManager.Instance.GetAsset(_battleBgmID) as GameObject;
 		if (assetCri != null)
 		{
 			array[0] = assetCri.GetComponent<CsoundResourcesCri>();
 		}
-		assetCri = (CresourceManager.Instance.GetAsset((ulong)this._bossBgmID) as GameObject);
+		assetCri = (CresourceManager.Instance.GetAsset(_bossBgmID) as GameObject);
 		if (assetCri != null)
 		{
 			array[1] = assetCri.GetComponent<CsoundResourcesCri>();
 		}
-		assetCri = (CresourceManager.Instance.GetAsset((ulong)this._rareBgmID) as GameObject);
+		assetCri = (CresourceManager.Instance.GetAsset(_rareBgmID) as GameObject);
 		if (assetCri != null)
 		{
 			array[2] = assetCri.GetComponent<CsoundResourcesCri>();
 		}
-		assetCri = (CresourceManager.Instance.GetAsset((ulong)this._bunBgmID) as GameObject);
+		assetCri = (CresourceManager.Instance.GetAsset(_bunBgmID) as GameObject);
 		if (assetCri != null)
 		{
 			array[3] = assetCri.GetComponent<CsoundResourcesCri>();
@@ -39,18 +39,18 @@ public partial class Cgame : CflowBase
 		Csection.Instance.Initialize(11, 12);
 		// With no items the icon array is left unassigned, and the foreach below does not run, so
 		// SetUseItem gets whatever the field already held.
-		if (this._useItemLoad.Count > 0)
+		if (_useItemLoad.Count > 0)
 		{
-			this._useItemIcon = new CgameItemRes[this._useItemLoad.Count];
+			this._useItemIcon = new CgameItemRes[_useItemLoad.Count];
 		}
 		int num = 0;
 		// Icons are stored in the dictionary's enumeration order, so an icon's index follows key
 		// enumeration, not the item ID.
-		foreach (int num2 in this._useItemLoad.Keys)
+		foreach (int num2 in _useItemLoad.Keys)
 		{
-			GameObject assetCri2 = CresourceManager.Instance.GetAsset(this._useItemLoad[num2].resID) as GameObject;
-			this._useItemLoad[num2].res = assetCri2.GetComponent<CgameItemRes>();
-			this._useItemIcon[num] = this._useItemLoad[num2].res;
+			GameObject assetCri2 = CresourceManager.Instance.GetAsset(_useItemLoad[num2].resID) as GameObject;
+			_useItemLoad[num2].res = assetCri2.GetComponent<CgameItemRes>();
+			this._useItemIcon[num] = _useItemLoad[num2].res;
 			num++;
 		}
 		CbattleItemManager.Instance.SetUseItem(CgameStatus.itemID, CgameStatus.itemQuantity, this._useItemIcon);
@@ -58,23 +58,23 @@ public partial class Cgame : CflowBase
 		// A state manager is instantiated only when its slot is empty and its resource ID is
 		// non-zero. Slot 0 is the game GUI, 1 multiplayer and 2 event; only slot 0 is used later
 		// without a null check.
-		if (this._stateMgr[0] == null && this._stateLoad.gameResID != 0UL)
+		if (this._stateMgr[0] == null && _stateLoad.gameResID != 0)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(CresourceManager.Instance.GetAsset(this._stateLoad.gameResID)) as GameObject;
+			GameObject gameObject = UnityEngine.Object.Instantiate(CresourceManager.Instance.GetAsset(_stateLoad.gameResID)) as GameObject;
 			this._stateMgr[0] = gameObject.GetComponent<CstateManager>();
 		}
-		if (this._stateMgr[1] == null && this._stateLoad.multiResID != 0UL)
+		if (this._stateMgr[1] == null && _stateLoad.multiResID != 0)
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate(CresourceManager.Instance.GetAsset(this._stateLoad.multiResID)) as GameObject;
+			GameObject gameObject2 = UnityEngine.Object.Instantiate(CresourceManager.Instance.GetAsset(_stateLoad.multiResID)) as GameObject;
 			this._stateMgr[1] = gameObject2.GetComponent<CstateManager>();
 		}
-		if (this._stateMgr[2] == null && this._stateLoad.eventResID != 0UL)
+		if (this._stateMgr[2] == null && _stateLoad.eventResID != 0)
 		{
-			GameObject gameObject3 = UnityEngine.Object.Instantiate(CresourceManager.Instance.GetAsset(this._stateLoad.eventResID)) as GameObject;
+			GameObject gameObject3 = UnityEngine.Object.Instantiate(CresourceManager.Instance.GetAsset(_stateLoad.eventResID)) as GameObject;
 			this._stateMgr[2] = gameObject3.GetComponent<CstateManager>();
 		}
-		GameObject assetCri3 = CresourceManager.Instance.GetAsset(this._gateLoad.resID) as GameObject;
-		this._gateLoad.res = assetCri3.GetComponent<CgameGateRes>();
+		GameObject assetCri3 = CresourceManager.Instance.GetAsset(_gateLoad.resID) as GameObject;
+		_gateLoad.res = assetCri3.GetComponent<CgameGateRes>();
 		GateMasterData masterGate = Cserver.GetMasterGate(CgameStatus.gateID);
 		CfishingManager.Instance.maxGoldCanNum = masterGate.maxGoldCanNum;
 		CfishingManager.Instance.maxRainbowCanNum = masterGate.maxRainbowCanNum;
@@ -93,79 +93,79 @@ public partial class Cgame : CflowBase
 		this._waveData = new CwaveData();
 		this._waveData.Initialize((int)masterGate.waveGroupId);
 		this._waveMax = this._waveData.GetWaveCount();
-		for (int i = 0; i < this._charaLoad.Length; i++)
+		for (int i = 0; i < _charaLoad.Length; i++)
 		{
-			if (this._charaLoad[i].resID != 0UL)
+			if (_charaLoad[i].resID != 0)
 			{
-				GameObject assetCri4 = CresourceManager.Instance.GetAsset(this._charaLoad[i].resID) as GameObject;
-				this._charaLoad[i].res = assetCri4.GetComponent<CgameCharaRes>();
+				GameObject assetCri4 = CresourceManager.Instance.GetAsset(_charaLoad[i].resID) as GameObject;
+				_charaLoad[i].res = assetCri4.GetComponent<CgameCharaRes>();
 			}
-			if (this._charaLoad[i].cutinResID != 0UL)
+			if (_charaLoad[i].cutinResID != 0)
 			{
-				this._charaLoad[i].cutinRes = (CresourceManager.Instance.GetAsset(this._charaLoad[i].cutinResID) as Sprite);
+				_charaLoad[i].cutinRes = (CresourceManager.Instance.GetAsset(_charaLoad[i].cutinResID) as Sprite);
 			}
 		}
 		// Skill resources are only queued here and picked up later by CalcResource, so the load
 		// state switches to load right after.
 		bool flag = true;
-		for (int i = 0; i < this._godLoad.Length; i++)
+		for (int i = 0; i < _godLoad.Length; i++)
 		{
-			if (this._godLoad[i].skillResID != 0UL)
+			if (_godLoad[i].skillResID != 0)
 			{
-				CresourceManager.Instance.Load(this._godLoad[i].skillResID, flag, true, -1);
+				CresourceManager.Instance.Load(_godLoad[i].skillResID, flag, true, -1);
 			}
 		}
 		this._loadState = Cgame.eLoadState.load;
-		foreach (int num2 in this._gimmickLoad.Keys)
+		foreach (int num2 in _gimmickLoad.Keys)
 		{
-			GameObject assetCri5 = CresourceManager.Instance.GetAsset(this._gimmickLoad[num2].resID) as GameObject;
-			this._gimmickLoad[num2].res = assetCri5.GetComponent<CgameObjectRes>();
-			CgimmickWall.Instance.AddResource(num2, this._gimmickLoad[num2].res.effect[2], this._gimmickLoad[num2].res.effect[1]);
+			GameObject assetCri5 = CresourceManager.Instance.GetAsset(_gimmickLoad[num2].resID) as GameObject;
+			_gimmickLoad[num2].res = assetCri5.GetComponent<CgameObjectRes>();
+			CgimmickWall.Instance.AddResource(num2, _gimmickLoad[num2].res.effect[2], _gimmickLoad[num2].res.effect[1]);
 		}
-		foreach (int num3 in this._battleItemLoad.Keys)
+		foreach (int num3 in _battleItemLoad.Keys)
 		{
-			GameObject assetCri6 = CresourceManager.Instance.GetAsset(this._battleItemLoad[num3].resID) as GameObject;
-			this._battleItemLoad[num3].res = assetCri6.GetComponent<CgameObjectRes>();
+			GameObject assetCri6 = CresourceManager.Instance.GetAsset(_battleItemLoad[num3].resID) as GameObject;
+			_battleItemLoad[num3].res = assetCri6.GetComponent<CgameObjectRes>();
 		}
-		foreach (int num4 in this._debuffLoad.Keys)
+		foreach (int num4 in _debuffLoad.Keys)
 		{
-			GameObject assetCri7 = CresourceManager.Instance.GetAsset(this._debuffLoad[num4].resID) as GameObject;
-			this._debuffLoad[num4].res = assetCri7.GetComponent<CdebuffRes>();
+			GameObject assetCri7 = CresourceManager.Instance.GetAsset(_debuffLoad[num4].resID) as GameObject;
+			_debuffLoad[num4].res = assetCri7.GetComponent<CdebuffRes>();
 		}
-		foreach (int num5 in this._elementLoad.Keys)
+		foreach (int num5 in _elementLoad.Keys)
 		{
-			GameObject assetCri8 = CresourceManager.Instance.GetAsset(this._elementLoad[num5].resID) as GameObject;
-			this._elementLoad[num5].res = assetCri8.GetComponent<CelementRes>();
+			GameObject assetCri8 = CresourceManager.Instance.GetAsset(_elementLoad[num5].resID) as GameObject;
+			_elementLoad[num5].res = assetCri8.GetComponent<CelementRes>();
 		}
 		this._deck = CgameStatus.deck;
 		// Gate objects 0 to 3 go to the background slots with the same numbers, objects 4 and 5
 		// feed CexpectManager, and object 6, if present, fills background slot 4.
 		for (int i = 0; i < 3; i++)
 		{
-			CbgManager.Instance.AddResource(i, this._gateLoad.res.objects[i]);
+			CbgManager.Instance.AddResource(i, _gateLoad.res.objects[i]);
 		}
-		CbgManager.Instance.AddResource(3, this._gateLoad.res.objects[3]);
+		CbgManager.Instance.AddResource(3, _gateLoad.res.objects[3]);
 		// Runs once; the length check lets gates whose objects array stops at 6 entries skip the
 		// extra background.
 		for (int i = 0; i < 1; i++)
 		{
-			if (i + 6 >= this._gateLoad.res.objects.Length)
+			if (i + 6 >= _gateLoad.res.objects.Length)
 			{
 				break;
 			}
-			if (this._gateLoad.res.objects[i + 6] != null)
+			if (_gateLoad.res.objects[i + 6] != null)
 			{
-				CbgManager.Instance.AddResource(i + 4, this._gateLoad.res.objects[i + 6]);
+				CbgManager.Instance.AddResource(i + 4, _gateLoad.res.objects[i + 6]);
 			}
 		}
-		CbgManager.Instance.SetFixedBgPos(this._gateLoad.res.fixedBgPos);
+		CbgManager.Instance.SetFixedBgPos(_gateLoad.res.fixedBgPos);
 		CbgManager.Instance.Setting();
 		CbgManager.Instance.SetWorldWidth(640f);
 		CbgManager.Instance.SetWorldHeight(1136f);
-		CbgManager.Instance.SetBgScale(this._gateLoad.res.bgScale);
-		CbgManager.Instance.SetBgColor(this._gateLoad.res.bgColor);
-		CexpectManager.Instance.AddResource(0, this._gateLoad.res.objects[4]);
-		CexpectManager.Instance.AddResource(1, this._gateLoad.res.objects[5]);
+		CbgManager.Instance.SetBgScale(_gateLoad.res.bgScale);
+		CbgManager.Instance.SetBgColor(_gateLoad.res.bgColor);
+		CexpectManager.Instance.AddResource(0, _gateLoad.res.objects[4]);
+		CexpectManager.Instance.AddResource(1, _gateLoad.res.objects[5]);
 		CexpectManager.Instance.Setting();
 		CexpectManager.Instance.SetWorldWidth(640f);
 		CexpectManager.Instance.SetWorldHeight(1136f);
@@ -182,7 +182,7 @@ public partial class Cgame : CflowBase
 		camera.SetPos(new Vector3(0f, -0f, 0f));
 		CcomboCounter.Initialize();
 		CguiBg cguiBg = stateManager.GetGui(0) as CguiBg;
-		cguiBg.SetMaterials(this._gateLoad.res.materials);
+		cguiBg.SetMaterials(_gateLoad.res.materials);
 		CfadeCtrl cfadeCtrl = stateManager.GetGui(26) as CfadeCtrl;
 		cfadeCtrl.SetFadeColor(new Color(0f, 0f, 0f, 0.7f));
 		cfadeCtrl.SetMaxTime(0.25f);
@@ -194,9 +194,9 @@ public partial class Cgame : CflowBase
 		CguiGasAll cguiGasAll = cguiParent.GetChild(0) as CguiGasAll;
 		this._scroll.SetEventSystem(this._input[2]);
 		cguiGasAll.SetScrollPad(this._scroll);
-		foreach (int num6 in this._debuffLoad.Keys)
+		foreach (int num6 in _debuffLoad.Keys)
 		{
-			CdebuffManager.Instance.SetDebuffBox(num6, this._debuffLoad[num6].res);
+			CdebuffManager.Instance.SetDebuffBox(num6, _debuffLoad[num6].res);
 		}
 		CguiParent cguiParent2 = stateManager.GetGui(32) as CguiParent;
 		CguiGaGauBossHp child = cguiParent2.GetChild(0) as CguiGaGauBossHp;
@@ -212,13 +212,13 @@ public partial class Cgame : CflowBase
 			CgodParam gp = this._deck.units[j].gp;
 			if (cp != null && gp != null)
 			{
-				frameUnder.SetElement(j, this._godLoad[j].elementIcon.icon);
-				frameUnder.SetSpriteGod(j, this._godLoad[j].objRes.sprite[1]);
-				CtalkGodManager.Instance.SetTalkResource(j, this._godLoad[j].objRes.talkRes[0]);
-				CtalkManager.Instance.SetTalkResource(j, this._charaLoad[j].res.talkRes[0]);
-				CvoiceManager.Instance.SetSoundResource(j, this._charaLoad[j].res.voice);
-				CcutinManager.Instance.SetTalkResource(j, this._charaLoad[j].res.talkRes[1], this._charaLoad[j].cutinRes, this._charaLoad[j].res.sprite[3]);
-				frameUnder.SetSpriteChara(j, this._charaLoad[j].res.sprite[0], this._charaLoad[j].res.sprite[1]);
+				frameUnder.SetElement(j, _godLoad[j].elementIcon.icon);
+				frameUnder.SetSpriteGod(j, _godLoad[j].objRes.sprite[1]);
+				CtalkGodManager.Instance.SetTalkResource(j, _godLoad[j].objRes.talkRes[0]);
+				CtalkManager.Instance.SetTalkResource(j, _charaLoad[j].res.talkRes[0]);
+				CvoiceManager.Instance.SetSoundResource(j, _charaLoad[j].res.voice);
+				CcutinManager.Instance.SetTalkResource(j, _charaLoad[j].res.talkRes[1], _charaLoad[j].cutinRes, _charaLoad[j].res.sprite[3]);
+				frameUnder.SetSpriteChara(j, _charaLoad[j].res.sprite[0], _charaLoad[j].res.sprite[1]);
 				// Offline, -1 is passed as the player number.
 				if (!CphotonManager.Instance.offline)
 				{
@@ -401,6 +401,91 @@ public partial class Cgame : CflowBase
 		return result;
 	}
 
+	/// Route entries are grouped by wave order; an entry branches to the next group like a tree
+	/// (one child per entry when the groups are equal, two when the next one is twice as large).
+	/// Returns refNo itself when there is no next group.
+	private int GetNextWave(int waveCount, int refNo, int select)
+	{
+		int begin = 0, num = 0, level = -1;
+		int nextBegin = -1, nextNum = 0;
+		for (int i = 0; i < _waves.Length; i++)
+		{
+			if (i == 0 || _waveData.GetOrderNo(i) != _waveData.GetOrderNo(i - 1))
+			{
+				level++;
+				if (level == waveCount + 1) nextBegin = i;
+				else if (level > waveCount + 1) break;
+				else { begin = i; num = 0; }
+			}
+			if (level == waveCount) num++;
+			else if (level == waveCount + 1) nextNum++;
+		}
+		if (nextBegin < 0 || num == 0) return refNo;
+		int per = Mathf.Max(1, nextNum / num);
+		int next = nextBegin + (refNo - begin) * per + Mathf.Clamp(select, 0, per - 1);
+		return Mathf.Clamp(next, nextBegin, nextBegin + nextNum - 1);
+	}
+
+	/// Sonar score of a route entry: its mean can rate in percent (100 = normal). 0 when the
+	/// wave is past the order or the event list has no row for it.
+	private int GetSonarWaveScore(System.Collections.Generic.List<EventSonarWaveMasterData> list, int waveCount, int refNo)
+	{
+		int index = (refNo < _waves.Length) ? _waves[refNo].waveIndex : refNo;
+		if (list == null || waveCount >= _waveOrderMax || index < 0 || index >= list.Count || list[index].rateDeno == 0)
+		{
+			return 0;
+		}
+		EventSonarWaveMasterData data = list[index];
+		return (data.silverCanRate + data.goldCanRate + data.partsCrashCanRate) * 100 / (data.rateDeno * 3);
+	}
+
+	/// Draws the pendulum step maximum (throw and rethrow) by the weights of the config's bunRate.
+	private void PendulumStepLot()
+	{
+		int[] rate = Cserver.GetMasterBattleConfig(1).bunRate;
+		int total = 0;
+		for (int i = 0; i < rate.Length; i++) total += rate[i];
+		int[] step = new int[2];
+		for (int j = 0; j < step.Length; j++)
+		{
+			int rnd = UnityEngine.Random.Range(0, Mathf.Max(total, 1));
+			for (step[j] = 0; step[j] < rate.Length - 1 && rnd >= rate[step[j]]; step[j]++) rnd -= rate[step[j]];
+		}
+		_pendulumStepMax = step[0];
+		_pendulumStepMax2 = step[1];
+	}
+
+	/// Rolls (0-99) for the clap chance (against attackRate) and the clap result (against the resultRate sums).
+	private void ClapResultLot()
+	{
+		_clappableRate = UnityEngine.Random.Range(0, 100);
+		_clapResultRate = UnityEngine.Random.Range(0, 100);
+	}
+
+	/// Route table from CgameSync.InitWaves; starts at the first entry, outside a rare wave.
+	public void InitWaves(int[] wave, int[] rare, int[] expect, int[] waveIndex, bool rareFlg)
+	{
+		_waves = new Cwaves[wave.Length];
+		_waveOrderMax = 0;
+		for (int i = 0; i < _waves.Length; i++)
+		{
+			_waves[i].normal = wave[i];
+			_waves[i].rare = rare[i];
+			_waves[i].expect = expect[i];
+			_waves[i].waveIndex = waveIndex[i];
+			if (i == 0 || _waveData.GetOrderNo(i) != _waveData.GetOrderNo(i - 1)) _waveOrderMax++;
+		}
+		if (rareFlg) _flg |= (int)eFlg.rareBorn;
+		_waveCount = 0;
+		_waveRefNo = 0;
+		_waveRet = -1;
+		if (_waves.Length > 0)
+		{
+			_waveIndex = _waves[0].waveIndex;
+			_waveNo = _waves[0].normal;
+		}
+	}
+
 	/// <summary>
 	/// Game logic is paused during a tutorial pause and for as long as a skill runs.
 	/// </summary>
@@ -422,20 +507,20 @@ public partial class Cgame : CflowBase
 	/// </summary>
 	private void CalcResource()
 	{
-		for (int i = 0; i < this._godLoad.Length; i++)
+		for (int i = 0; i < _godLoad.Length; i++)
 		{
-			if (this._godLoad[i].skillRes == null && this._godLoad[i].skillResID != 0UL)
+			if (_godLoad[i].skillRes == null && _godLoad[i].skillResID != 0)
 			{
-				GameObject assetCri = CresourceManager.Instance.GetAsset(this._godLoad[i].skillResID) as GameObject;
+				GameObject assetCri = CresourceManager.Instance.GetAsset(_godLoad[i].skillResID) as GameObject;
 				if (assetCri != null)
 				{
-					this._godLoad[i].skillRes = assetCri.GetComponent<CskillRes>();
+					_godLoad[i].skillRes = assetCri.GetComponent<CskillRes>();
 					// Resources are registered only for units with a god; the unit index doubles
 					// as the skill slot.
 					CgodParam gp = this._deck.units[i].gp;
 					if (gp != null)
 					{
-						CskillManager.Instance.AddResources(i, gp.skillID, this._godLoad[i].skillRes);
+						CskillManager.Instance.AddResources(i, gp.skillID, _godLoad[i].skillRes);
 					}
 				}
 			}
@@ -487,8 +572,8 @@ public partial class Cgame : CflowBase
 		this._clap.timeFix = time;
 		CsoundManagerCri.Instance.Play(41, false, 0f, 0, 1, 5);
 		CcameraManager.Instance.Shake(8f, 40f, 0.5f);
-		this.AddMissionCount(eVariable.clap, 1);
-		this.AddAchievementCount(CgameStatus.eAchievement.clap, 1, 0);
+		AddMissionCount(eVariable.clap, 1);
+		AddAchievementCount(CgameStatus.eAchievement.clap, 1, 0);
 		this._stateMgr[0].SetDraw(27, true, 1f, true);
 		// _wait frames hold the flow before its next step; clap waits longest at 70.
 		this._wait = 70;
@@ -583,8 +668,8 @@ public partial class Cgame : CflowBase
 		{
 			@object.ResetMp();
 		}
-		this.AddMissionCount(eVariable.skill, 1);
-		this.AddAchievementCount(CgameStatus.eAchievement.skill, 1, deckNo);
+		AddMissionCount(eVariable.skill, 1);
+		AddAchievementCount(CgameStatus.eAchievement.skill, 1, deckNo);
 		this._clap.state = 0;
 		this._wait = 30;
 		this._time = 0f;
@@ -895,7 +980,7 @@ public partial class Cgame : CflowBase
 					{
 						cguiGasAll.SetName(masterGod.name);
 						// Second fish icons appear only while the god's durability is above zero.
-						cguiGasAll.SetFishEffective(this._godLoad[cgod.GetDeckNo()].kindIcon01.ToArray(), (cgod.GetDurableRate() <= 0f) ? null : this._godLoad[cgod.GetDeckNo()].kindIcon02.ToArray());
+						cguiGasAll.SetFishEffective(_godLoad[cgod.GetDeckNo()].kindIcon01.ToArray(), (cgod.GetDurableRate() <= 0f) ? null : _godLoad[cgod.GetDeckNo()].kindIcon02.ToArray());
 						SkillMasterData masterSkill = Cserver.GetMasterSkill(masterGod.skillId);
 						if (masterSkill != null)
 						{
@@ -913,7 +998,7 @@ public partial class Cgame : CflowBase
 						KindMasterData masterKind = Cserver.GetMasterKind((int)masterEnemy.type);
 						if (masterKind != null)
 						{
-							cguiGasAll.SetFish(this._enemyLoad[masterID].kindIcon.icon, masterKind.name);
+							cguiGasAll.SetFish(_enemyLoad[masterID].kindIcon.icon, masterKind.name);
 						}
 					}
 					cguiGasAll.SetType(CguiGasAll.eType.enemy);
@@ -930,7 +1015,7 @@ public partial class Cgame : CflowBase
 						cguiGasAll.SetInfo(i, masterStateChange.name, masterStateChange.description, debuffTurn);
 					}
 					// A debuff ID with no loaded resource throws here.
-					cguiGasAll.SetSprite(i, this._debuffLoad[debuffID].res.sprite[0]);
+					cguiGasAll.SetSprite(i, _debuffLoad[debuffID].res.sprite[0]);
 				}
 				this._stateMgr[0].SetDraw(31, true, 0f, false);
 				this._status.state = 2;

@@ -1093,7 +1093,7 @@ public partial class Cgame : CflowBase
 
 
                                 CguiGaTurn_ guiTurn = (_stateMgr[0].GetGui((int)eGui.turn)as CguiGaTurn_);
-                                guiTurn.SetType((_enemy.turn) ? CguiGaTurn_.eType.enemy : CguiGaTurn_.eType.god);
+                                guiTurn.SetType((_enemy.turn) ? CguiGaTurn_.eType.enemy : CguiGaTurn_.eType.player);
                                 for (i = 0; i < 4; i++) {
                                 Cgod god = CobjectManager.Instance.GetObject(i) as Cgod;
                                 if (god != null) {
@@ -2635,30 +2635,30 @@ public partial class Cgame : CflowBase
                                         sonarScore = GetSonarWaveScore(sonarWaveGroup, _waveCount + 1, sonarNo);
                                     }
                                     // A top-band route picks a cut-in by how far the boss is:
-                                    // sonar1 when the boss is next, sonar2 when it is two waves
-                                    // away, otherwise sonar3.
+                                    // sonarLv5 when the boss is next, sonarLv4 when it is two waves
+                                    // away, otherwise sonarLv3.
                                     if (sonarScore >= 100)
                                     {
                                         if (_waveCount == _waveOrderMax - 2)
                                         {
-                                            _sonarCutinID = (int)CcutinManager.eTalk.sonar1;
+                                            _sonarCutinID = (int)CcutinManager.eTalk.sonarLv5;
                                         }
                                         else if (_waveCount == _waveOrderMax - 3)
                                         {
-                                            _sonarCutinID = (int)CcutinManager.eTalk.sonar2;
+                                            _sonarCutinID = (int)CcutinManager.eTalk.sonarLv4;
                                         }
                                         else
                                         {
-                                            _sonarCutinID = (int)CcutinManager.eTalk.sonar3;
+                                            _sonarCutinID = (int)CcutinManager.eTalk.sonarLv3;
                                         }
                                     }
                                     else if (sonarScore >= 50)
                                     {
-                                        _sonarCutinID = (int)CcutinManager.eTalk.sonar4;
+                                        _sonarCutinID = (int)CcutinManager.eTalk.sonarLv2;
                                     }
                                     else
                                     {
-                                        _sonarCutinID = (int)CcutinManager.eTalk.sonar5;
+                                        _sonarCutinID = (int)CcutinManager.eTalk.sonarLv1;
                                     }
                                 }
                             }

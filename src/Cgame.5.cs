@@ -213,6 +213,22 @@ public partial class Cgame : CflowBase {
 		clapCutin,
 		clapDaikichi,
 		item,
+		// used by Run (Cgame.4.cs); slots after the ones above
+		menu,
+		waveName,
+		startCt,
+		bossName,
+		cutin,
+		rareTurn,
+		preItem,
+		bunCountDouble,
+		clapTap,
+		clapStep,
+		cutinAll,
+		fortune,
+		rareEscape,
+		result,
+		defeat,
 
 		//マルチ
 		chat = 0,
@@ -425,7 +441,7 @@ public partial class Cgame : CflowBase {
 					}
 				}
 				//承認
-				if(applyType == CgameSync.eType.bun) {
+				if(applyType == CgameSync.eType.throww) {
 					switch(applied) {
 					case CgameSync.eApply.apply:
 						//送り側

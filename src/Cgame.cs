@@ -27,7 +27,7 @@ public partial class Cgame : CflowBase
 	private int _flg = 0;
 
 	/// 状態
-	private eState _state = eState.NONE;
+	private eState _state = eState.non;
 
 	/// 待ち
 	private int _wait = 0;
@@ -93,7 +93,7 @@ public partial class Cgame : CflowBase
 	[SerializeField] private CmtUIEventSystem[] _input = null;
 	
 	/// バースト
-	private sBurst _burst = null;
+	private sBurst _burst;
 
 	/// デッキ
 	private Cdeck _deck = null;
@@ -114,26 +114,26 @@ public partial class Cgame : CflowBase
 	private Cwaves[] _waves = null;
 
 	/// エネミー
-	private sEnemy _enemy = null;
+	private sEnemy _enemy;
 
 	/// カタパルト
-	private sCatapult _catapult = null;
+	private sCatapult _catapult;
 
 	/// 共通HP
 	private Cvalue _commonHp = null;
 
 	/// ヒットストップ
-	private sHitStop _hitStop = null;
+	private sHitStop _hitStop;
 
 	/// 角度情報
-	private sGyro _gyro = null;
+	private sGyro _gyro;
 
-	private sClap _clap = null;
+	private sClap _clap;
 
-	private sEscape _escape = null;
+	private sEscape _escape;
 
 	/// 必殺技
-	private sSkill _skill = null;
+	private sSkill _skill;
 
 	/// コンティニュー数
 	private int 				_continueCount = 0;
@@ -143,7 +143,7 @@ public partial class Cgame : CflowBase
 	private int[] 				_battleItemRemainCount = null;
 
 	/// マルチプレイ
-	private sMulti _multi = null;
+	private sMulti _multi;
 
 	/// スクロールボタン
 	[SerializeField] private CbuttonCtrl	_scroll = null;
@@ -151,7 +151,7 @@ public partial class Cgame : CflowBase
 	////////////////////////////////////////////////////////////////////////////////////////////////////
 	//	ロード用変数.
 	////////////////////////////////////////////////////////////////////////////////////////////////////
-	private eLoadState	_loadState	= eLoadState.NONE;
+	private eLoadState	_loadState	= eLoadState.non;
 
 	/// BGM
 	private static int _battleBgmID;
@@ -305,6 +305,10 @@ public partial class Cgame : CflowBase
 		_state	= (eState)state;
 		_wait	= wait;
 		_time	= 0f;
+	}
+	private void SetState( eState state, int wait = 0 )
+	{
+		SetState( (int)state, wait );
 	}
 
 
@@ -584,7 +588,7 @@ public partial class Cgame : CflowBase
 		else _waveIndex = _waveRefNo;
 		// The final-wave display turns on when the next wave is the last of the order. For
 		// example, with an order maximum of 5 it shows at a wave count of 4.
-		if (_waveCount + 1 == _waveOrderMax) _stateMgr[0].SetDraw((int)eDrawName.DRAW_WAVE_FINAL, true, 0f, false);
+		if (_waveCount + 1 == _waveOrderMax) _stateMgr[0].SetDraw((int)eGui.wave, true, 0f, false);
 
 		CgameStatus.boss = CgameSaveData.data.main.boss;
 		if ( CgameSaveData.data.main.itemUse != null ) CbattleItemManager.Instance.itemUse = CgameSaveData.data.main.itemUse;
@@ -683,7 +687,7 @@ public partial class Cgame : CflowBase
 		if ( CgameSaveData.data.main.debuff != null ) CdebuffManager.Instance.obj = CgameSaveData.data.main.debuff;
 		
 		//	ゲージ
-		CguiGaFrame_ commonGaFrame = _stateMgr[0].GetGui((int)eDrawName.DRAW_COMMON_GA_FRAME) as CguiGaFrame_;
+		CguiGaFrame_ commonGaFrame = _stateMgr[0].GetGui((int)eGui.frame) as CguiGaFrame_;
 		// The gauge rate reads _commonHp, so it only shows the saved value once ResumeSetting has
 		// restored it.
 		CguiGaFrameUnder_ frame = commonGaFrame.GetFrameUnder();
@@ -885,5 +889,220 @@ public partial class Cgame : CflowBase
 				_godLoad[i].kindDic02.Add( kindID, kind );
 			}
 		}
+	}
+
+	/// ロード２: picks up what Load01 loaded (god models and icons) and queues what the battle uses
+	/// next: the GUI states (flow table res_state: game, multi, event), the enemies of the gate's
+	/// waves with their weak element and kind icons, gimmicks, battle items, use items, every
+	/// debuff and the event's BGM.
+	public static void Load02()
+	{
+		bool	isBase	= true;
+		CresourceManager	res	= CresourceManager.Instance;
+
+		for ( int i=0; i<_godLoad.Length; i++ )
+		{
+			CgodLoad	god	= _godLoad[i];
+			GameObject	obj	= ( god.objResID != 0 ) ? res.GetAsset( god.objResID ) as GameObject : null;
+			if ( obj != null ) god.objRes = obj.GetComponent<CgameObjectRes>();
+			if ( god.elementIcon != null ) god.elementIcon.icon = res.GetAsset( god.elementIcon.resID ) as Sprite;
+			if ( god.supportIcon != null ) god.supportIcon.icon = res.GetAsset( god.supportIcon.resID ) as Sprite;
+			god.kindIcon01	= GetIcons( god.kindDic01 );
+			god.kindIcon02	= GetIcons( god.kindDic02 );
+		}
+
+		// GUI
+		ZDS_TFlowList	flow	= CdataTable.Instance.GetFlowList( (int)eFlowList.game02 );
+		EventMasterData	eventData	= ( CgameStatus.response != null && CgameStatus.response.eventId != 0 ) ? Cserver.GetMasterEvent( CgameStatus.response.eventId ) : null;
+		_stateLoad	= new CstateLoad();
+		if ( flow != null )
+		{
+			_stateLoad.gameResID	= flow.res_state[0];
+			if ( CmenuStatus.multi ) _stateLoad.multiResID = flow.res_state[1];
+			if ( eventData != null && eventData.sonarWaveGroupId != 0 ) _stateLoad.eventResID = flow.res_state[2];
+		}
+		LoadResID( _stateLoad.gameResID, isBase );
+		LoadResID( _stateLoad.multiResID, isBase );
+		LoadResID( _stateLoad.eventResID, isBase );
+
+		// 敵・障害物・宝箱 (the event's replace group swaps enemies and BGM)
+		_enemyLoad		= new Dictionary<int, CenemyLoad>();
+		_gimmickLoad	= new Dictionary<int, CgimmickLoad>();
+		_battleItemLoad	= new Dictionary<int, CbattleItemLoad>();
+		_battleBgmID = _bossBgmID = _rareBgmID = _bunBgmID = 0;
+		List<EventPartsMasterData>	replace	= ( eventData != null && eventData.replacePartsGroupId != 0 ) ? Cserver.GetMasterEventPartsGroup( eventData.replacePartsGroupId ) : null;
+		if ( replace != null )
+		{
+			foreach ( EventPartsMasterData rep in replace )
+			{
+				if ( rep.destEnemyId != 0 ) LoadEnemy( (int)rep.destEnemyId, isBase );
+				if ( rep.battleBgm != 0 ) _battleBgmID = (int)rep.battleBgm;
+				if ( rep.bossEnemyBgm != 0 ) _bossBgmID = (int)rep.bossEnemyBgm;
+				if ( rep.rareEnemyBgm != 0 ) _rareBgmID = (int)rep.rareEnemyBgm;
+			}
+		}
+		LoadResID( _battleBgmID, isBase );
+		LoadResID( _bossBgmID, isBase );
+		LoadResID( _rareBgmID, isBase );
+
+		GateMasterData	gateData	= Cserver.GetMasterGate( CgameStatus.gateID );
+		List<WaveMasterData>	waves	= Cserver.GetMasterWaveGroup( gateData.waveGroupId );
+		foreach ( WaveMasterData wave in waves )
+		{
+			long[]	partsGroup	= { wave.parts1GroupId, wave.parts2GroupId, wave.parts3GroupId, wave.parts4GroupId, wave.parts5GroupId };
+			foreach ( long groupId in partsGroup )
+			{
+				if ( groupId == 0 ) continue;
+				foreach ( PartsMasterData parts in Cserver.GetMasterPartsGroup( groupId ) )
+				{
+					if ( parts.enemyId != 0 ) LoadEnemy( (int)parts.enemyId, isBase );
+					GimmickMasterData	gimmick	= ( parts.gimmickId != 0 ) ? Cserver.GetMasterGimmick( parts.gimmickId ) : null;
+					if ( gimmick != null && !_gimmickLoad.ContainsKey( (int)gimmick.id ) )
+					{
+						CgimmickLoad	load	= new CgimmickLoad();
+						load.resID	= (int)gimmick.gameResourceId;
+						LoadResID( load.resID, isBase );
+						_gimmickLoad.Add( (int)gimmick.id, load );
+					}
+				}
+			}
+			if ( wave.battleItemBoxGroupId == 0 ) continue;
+			foreach ( BattleItemBoxMasterData box in Cserver.GetMasterBattleItemBoxGroup( wave.battleItemBoxGroupId ) )
+			{
+				BattleItemMasterData	item	= Cserver.GetMasterBattleItem( box.battleItemId );
+				if ( item == null || _battleItemLoad.ContainsKey( (int)item.id ) ) continue;
+				CbattleItemLoad	load	= new CbattleItemLoad();
+				load.resID	= (int)item.gameResourceId;
+				LoadResID( load.resID, isBase );
+				_battleItemLoad.Add( (int)item.id, load );
+			}
+		}
+
+		// 消費アイテム
+		_useItemLoad	= new Dictionary<int, CuseItemLoad>();
+		for ( int i=0; CgameStatus.itemID != null && i<CgameStatus.itemID.Length; i++ )
+		{
+			ItemMasterData	item	= Cserver.GetMasterItem( CgameStatus.itemID[i] );
+			if ( item == null || item.resourceId == null || item.resourceId.Length == 0 || _useItemLoad.ContainsKey( (int)item.id ) ) continue;
+			CuseItemLoad	load	= new CuseItemLoad();
+			load.resID	= (int)item.resourceId[0];
+			LoadResID( load.resID, isBase );
+			_useItemLoad.Add( (int)item.id, load );
+		}
+
+		// デバフ: every one, since a debuff shown without its resource throws
+		_debuffLoad	= new Dictionary<int, CdebuffLoad>();
+		foreach ( StateChangeMasterData debuff in Cserver.GetMasterStateChangeAll() )
+		{
+			if ( debuff.gameResourceId == 0 || _debuffLoad.ContainsKey( (int)debuff.id ) ) continue;
+			CdebuffLoad	load	= new CdebuffLoad();
+			load.resID	= (int)debuff.gameResourceId;
+			LoadResID( load.resID, isBase );
+			_debuffLoad.Add( (int)debuff.id, load );
+		}
+	}
+
+	/// ロード３: picks up the enemies queued by Load02 (the rest is picked up by Setting).
+	public static void Load03()
+	{
+		CresourceManager	res	= CresourceManager.Instance;
+		foreach ( CenemyLoad enemy in _enemyLoad.Values )
+		{
+			GameObject	obj	= res.GetAsset( enemy.resID ) as GameObject;
+			if ( obj != null ) enemy.res = obj.GetComponent<CgameObjectRes>();
+			foreach ( CiconLoad icon in enemy.elementDic.Values ) icon.icon = res.GetAsset( icon.resID ) as Sprite;
+			enemy.elementIcon	= GetIcons( enemy.elementDic );
+			if ( enemy.kindIcon != null ) enemy.kindIcon.icon = res.GetAsset( enemy.kindIcon.resID ) as Sprite;
+		}
+	}
+
+	/// Releases what Load01 to Load03 and Setting loaded, one Unload for each Load.
+	private static void Unload()
+	{
+		if ( CresourceManager.Instance == null ) return;
+		if ( _stateLoad != null ) { UnloadResID( _stateLoad.gameResID ); UnloadResID( _stateLoad.multiResID ); UnloadResID( _stateLoad.eventResID ); }
+		if ( _gateLoad != null ) UnloadResID( _gateLoad.resID );
+		for ( int i=0; _charaLoad != null && i<_charaLoad.Length; i++ ) { UnloadResID( _charaLoad[i].resID ); UnloadResID( _charaLoad[i].cutinResID ); }
+		for ( int i=0; _godLoad != null && i<_godLoad.Length; i++ )
+		{
+			CgodLoad	god	= _godLoad[i];
+			UnloadResID( god.objResID );
+			UnloadResID( god.skillResID );
+			if ( god.elementIcon != null ) UnloadResID( god.elementIcon.resID );
+			if ( god.supportIcon != null ) UnloadResID( god.supportIcon.resID );
+			if ( god.kindDic01 != null ) foreach ( CiconLoad icon in god.kindDic01.Values ) UnloadResID( icon.resID );
+			if ( god.kindDic02 != null ) foreach ( CiconLoad icon in god.kindDic02.Values ) UnloadResID( icon.resID );
+		}
+		if ( _elementLoad != null ) foreach ( CelementLoad load in _elementLoad.Values ) UnloadResID( load.resID );
+		if ( _enemyLoad != null )
+		{
+			foreach ( CenemyLoad enemy in _enemyLoad.Values )
+			{
+				UnloadResID( enemy.resID );
+				foreach ( CiconLoad icon in enemy.elementDic.Values ) UnloadResID( icon.resID );
+				if ( enemy.kindIcon != null ) UnloadResID( enemy.kindIcon.resID );
+			}
+		}
+		if ( _gimmickLoad != null ) foreach ( CgimmickLoad load in _gimmickLoad.Values ) UnloadResID( load.resID );
+		if ( _battleItemLoad != null ) foreach ( CbattleItemLoad load in _battleItemLoad.Values ) UnloadResID( load.resID );
+		if ( _useItemLoad != null ) foreach ( CuseItemLoad load in _useItemLoad.Values ) UnloadResID( load.resID );
+		if ( _debuffLoad != null ) foreach ( CdebuffLoad load in _debuffLoad.Values ) UnloadResID( load.resID );
+		UnloadResID( _battleBgmID );
+		UnloadResID( _bossBgmID );
+		UnloadResID( _rareBgmID );
+		UnloadResID( _bunBgmID );
+		_stateLoad = null; _gateLoad = null; _charaLoad = null; _godLoad = null;
+		_enemyLoad = null; _gimmickLoad = null; _battleItemLoad = null; _useItemLoad = null; _debuffLoad = null; _elementLoad = null;
+		_battleBgmID = _bossBgmID = _rareBgmID = _bunBgmID = 0;
+	}
+
+	/// Queues one enemy with its weak element icons and kind icon, once per master ID.
+	private static void LoadEnemy( int enemyID, bool isBase )
+	{
+		EnemyMasterData	master	= Cserver.GetMasterEnemy( enemyID );
+		if ( master == null || _enemyLoad.ContainsKey( enemyID ) ) return;
+		CenemyLoad	load	= new CenemyLoad();
+		load.resID		= (int)master.gameResourceId;
+		load.elementDic	= new Dictionary<int, CiconLoad>();
+		LoadResID( load.resID, isBase );
+		for ( int k=0; master.weakPoint != null && k<master.weakPoint.Length; k++ )
+		{
+			ElementMasterData	element	= master.weakPoint[k] ? Cserver.GetMasterElement( Cserver.GetMasterElementID( k ) ) : null;
+			if ( element == null ) continue;
+			CiconLoad	icon	= new CiconLoad();
+			icon.resID	= (int)element.resourceId[0];
+			LoadResID( icon.resID, isBase );
+			load.elementDic.Add( k, icon );
+		}
+		KindMasterData	kind	= Cserver.GetMasterKind( master.type );
+		load.kindIcon	= new CiconLoad();
+		if ( kind != null )
+		{
+			load.kindIcon.resID	= (int)kind.iconFileId[0];
+			LoadResID( load.kindIcon.resID, isBase );
+		}
+		_enemyLoad.Add( enemyID, load );
+	}
+
+	private static List<Sprite> GetIcons( Dictionary<int, CiconLoad> dic )
+	{
+		List<Sprite>	list	= new List<Sprite>();
+		if ( dic == null ) return list;
+		foreach ( CiconLoad icon in dic.Values )
+		{
+			if ( icon.icon == null ) icon.icon = CresourceManager.Instance.GetAsset( icon.resID ) as Sprite;
+			list.Add( icon.icon );
+		}
+		return list;
+	}
+
+	private static void LoadResID( int resID, bool isBase )
+	{
+		if ( resID != 0 ) CresourceManager.Instance.Load( resID, isBase, true, -1 );
+	}
+
+	private static void UnloadResID( int resID )
+	{
+		if ( resID != 0 ) CresourceManager.Instance.Unload( resID, true );
 	}
 }

@@ -369,7 +369,7 @@ public class CgameSaveData
 	/// <summary>
 	/// Needs Load first, since it writes into the existing _data, main and helper.
 	/// </summary>
-	public static void Save(elrinex.response.AreaResponse response)
+	public static void Save(elrinex.response.AreaResponse response = null)
 	{
 		_data.response = response;
 		_data.main.ikesuType = CmenuStatus.ikesuType;

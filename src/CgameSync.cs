@@ -771,7 +771,7 @@ public class CgameSync : CnetworkSync
 	/// <param name="hpNo">Hp no.</param>
 	/// <param name="ignore">If set to <c>true</c> ignore.</param>
 	/// <param name="delay">Delay.</param>
-	public void Attack(eAttackType attackType, int objectID, int str, float multi, int[] element, int critical, int criticalDeno, int hitCount, int targetID, int hpNo, bool ignore, Vector3 pos, float size, float delay)
+	public void Attack(eAttackType attackType, int objectID, int str, float multi, int[] element, int critical, int criticalDeno, int hitCount, int targetID, int hpNo, bool ignore, Vector3 pos, float size = 1.0f, float delay = 0.0f)
 	{
 		if (!ctrl){
 			return;
@@ -1217,7 +1217,7 @@ public class CgameSync : CnetworkSync
 	//カンの出現
 	//--------------------------------------------------------------------------------------
 	//カンの出現通知
-	public void SpawnCan(int objectID, int hpNo, int canID = -1, float canRate = 1f)
+	public void SpawnCan(int objectID, int hpNo = 0, int canID = -1, float canRate = 1f)
 	{
 		if (!ctrl){
 			return;
@@ -1273,7 +1273,7 @@ public class CgameSync : CnetworkSync
 
 
 	//回復増加通知
-	public void RecoveryHp(float rate, bool continuee)
+	public void RecoveryHp(float rate, bool continuee = false)
 	{
 		if (!ctrl){
 			return;

@@ -298,7 +298,7 @@ public class Cgate : CflowBase
 		}
 
 		SetState(eState.ikesu);
-		CguiCoCont	cont = CmainMenu.Instance.GetStateMgr().GetGui((int)CmainMenu.eComGui.com4) as CguiCoCont;
+		CguiCoCont	cont = CmainMenu.Instance.GetStateMgr().GetGui((int)CmainMenu.eGui.contain) as CguiCoCont;
 		schedule.SetCont(cont);
 		SetContainTexture(_contTex);
 
@@ -720,7 +720,7 @@ public class Cgate : CflowBase
 		CguiCoMnButton	gui2 = _stateMgr[(int)eStateType.main].GetGui((int)eGui.change) as CguiCoMnButton;
 		CguiAe			gui3 = _stateMgr[(int)eStateType.main].GetGui((int)eGui.schedule) as CguiAe;
 		CguiIkMnNumber	gui4 = _stateMgr[(int)eStateType.main].GetGui((int)eGui.number) as CguiIkMnNumber;
-		CguiCoCont		cont = CmainMenu.Instance.GetStateMgr().GetGui((int)CmainMenu.eComGui.com4) as CguiCoCont;
+		CguiCoCont		cont = CmainMenu.Instance.GetStateMgr().GetGui((int)CmainMenu.eGui.contain) as CguiCoCont;
 		CguiAe			ae = _stateMgr[(int)eStateType.main].GetGui((int)eGui.team) as CguiAe;
 		CikesuSchedule	schedule = _coverBase[(int)eCover.schedule] as CikesuSchedule;
 

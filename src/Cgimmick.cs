@@ -45,7 +45,7 @@ public class Cgimmick : Cobject
 	private enum eFlg
 	{
 		/// <summary>
-		/// These are bit flags in _flg and must not overlap with Cobject.eFlg bits used on the same
+		/// These are bit flags in _flg and must not overlap with Cobject.eCmnFlg bits used on the same
 		/// field.
 		/// </summary>
 		revival		= 0x00000001,
@@ -245,7 +245,7 @@ public class Cgimmick : Cobject
 		// ダメージエリアのときはサウンド鳴らす。
 		if(_objType == eObjType.area){
 			if(_se.res[(int)eSe.hitWall] != null){
-				CsoundManagerCri.Instance.Play(_se.res[(int)eSe.hitWall], false, 0f, 0, 1, (int)CsoundManagerCri.eCue.SE);
+				CsoundManagerCri.Instance.Play(_se.res[(int)eSe.hitWall], false, 0f, 0, 1, 5);
 			}
 		}
 
@@ -273,7 +273,7 @@ public class Cgimmick : Cobject
 
 		// サウンド再生
 		if(_se.res[(int)eSe.damage] != null){
-			CsoundManagerCri.Instance.Play(_se.res[(int)eSe.damage], false, 0f, 0, 1, (int)CsoundManagerCri.eCue.SE);
+			CsoundManagerCri.Instance.Play(_se.res[(int)eSe.damage], false, 0f, 0, 1, 5);
 		}
 
 		return damage;
@@ -352,7 +352,7 @@ public class Cgimmick : Cobject
 		Clerp.PlayLerp(ref _ld, 1000f, 0f, time, 0f, eLerpMode.sub, false);
 		CalcDepth();
 		// This is set after base.Born so the rise has no damage or hits.
-		_flg |= (int)Cobject.eFlg.born;	// 生まれる際は、ダメージ・当たり判定が出ない
+		_flg |= (int)Cobject.eCmnFlg.born;	// 生まれる際は、ダメージ・当たり判定が出ない
 	}
 
 	/// <summary> 生まれる処理 </summary>
@@ -408,7 +408,7 @@ public class Cgimmick : Cobject
 		}
 
 		if(_se.res[idxSe] != null){
-			CsoundManagerCri.Instance.Play(_se.res[idxSe], false, 0f, 0, 1, (int)CsoundManagerCri.eCue.SE);
+			CsoundManagerCri.Instance.Play(_se.res[idxSe], false, 0f, 0, 1, 5);
 		}
 
 		// ミッション用のカウント。
@@ -480,8 +480,8 @@ public class Cgimmick : Cobject
 	/// <summary> 呼ばれて出現 </summary>
 	public override void Call()
 	{
-		// The base flag eFlg.call is used, not this class's eFlg.
-		if((_flg & (int)Cobject.eFlg.call) == 0){	// ギミック付けるからここは親を使わない。
+		// The base flag eCmnFlg.call is used, not this class's eFlg.
+		if((_flg & (int)Cobject.eCmnFlg.call) == 0){	// ギミック付けるからここは親を使わない。
 			return;
 		}
 
@@ -638,7 +638,7 @@ public class Cgimmick : Cobject
 								_wall.state = 2;
 
 								if(_se.res[(int)eSe.fireWall] != null){
-									CsoundManagerCri.Instance.Play(_se.res[(int)eSe.fireWall], false, 0f, 0, 1, (int)CsoundManagerCri.eCue.SE);
+									CsoundManagerCri.Instance.Play(_se.res[(int)eSe.fireWall], false, 0f, 0, 1, 5);
 								}
 							}
 							break;
@@ -652,7 +652,7 @@ public class Cgimmick : Cobject
 								if(_effect[(int)eEffect.gimmick] != null){
 									_effectID[(int)eEffect.gimmick] = CeffectManager.Instance.Play(_effect[(int)eEffect.gimmick]);
 									if(_se.res[(int)eSe.fireAreaStart] != null){
-										CsoundManagerCri.Instance.Play(_se.res[(int)eSe.fireAreaStart], false, 0f, 0, 1, (int)CsoundManagerCri.eCue.SE);
+										CsoundManagerCri.Instance.Play(_se.res[(int)eSe.fireAreaStart], false, 0f, 0, 1, 5);
 									}
 								}
 							}

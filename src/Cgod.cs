@@ -309,7 +309,7 @@ public class Cgod : Cobject
 		// The time argument is ignored; the base method always receives 1.0.
 		base.Born(1.0f);
 
-		if(_godGui.GetState() == eGuiState.none || _godGui.GetState() == eGuiState.close){
+		if(_godGui.GetState() == eGuiState.non || _godGui.GetState() == eGuiState.close){
 			_godGui.Open(0.0f);
 		}
 		_degree = 90.0f;
@@ -377,7 +377,7 @@ public class Cgod : Cobject
 	{
 		base.Wait();
 
-		if(_godGui.GetState() == eGuiState.none || _godGui.GetState() == eGuiState.close){
+		if(_godGui.GetState() == eGuiState.non || _godGui.GetState() == eGuiState.close){
 			_godGui.Open(0.0f);
 		}
 		_degree = 90.0f;
@@ -595,7 +595,7 @@ public class Cgod : Cobject
 									}
 									// 攻撃
 									if(IsOrder()){
-										if(IsTarget() && _coll[n].type == (int)Cobject.eCollType.circle){
+										if(IsTarget() && _coll[n].type == Chit.eType.main){
 											Vector3 shiftPos = Vector3.zero;
 											bool shift=false;
 
@@ -664,7 +664,7 @@ public class Cgod : Cobject
 										normalReflect = true;
 									}
 									// 反射
-									if(reflect && _coll[n].type == (int)Cobject.eCollType.circle){
+									if(reflect && _coll[n].type == Chit.eType.main){
 										Vector3 hitPos = end - start;
 										Vector3 objPos = obj.GetPosition();
 										Vector3 normal = _coll[n].normal;

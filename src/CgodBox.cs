@@ -446,20 +446,20 @@ public class CgodBox : CsortBox<CgodParam>
 
         switch ((CsortState.eSortMenu)type)
         {
-            case CsortState.eSortMenu.get: //獲得順
+            case CsortState.eSortMenu.getTime: //獲得順
                 // The long difference is cast to int, so ids more than int.MaxValue apart can flip
                 // sign.
                 value = (int)(param1.uniqueID - param2.uniqueID);
                 break;
-            case CsortState.eSortMenu.lowRarity:
+            case CsortState.eSortMenu.rare_low:
                 RarityMasterData data1 = Cserver.GetMasterRarity(param1.godRarityID);
                 RarityMasterData data2 = Cserver.GetMasterRarity(param2.godRarityID);
 
-                // Named lowRarity but ordering higher star counts first, because data2 is
+                // Named rare_low but ordering higher star counts first, because data2 is
                 // subtracted from data1.
                 value = data2.starNum - data1.starNum;
                 break;
-            case CsortState.eSortMenu.highRarity:
+            case CsortState.eSortMenu.rare_high:
                 RarityMasterData data3 = Cserver.GetMasterRarity(param1.godRarityID);
                 RarityMasterData data4 = Cserver.GetMasterRarity(param2.godRarityID);
 
@@ -468,12 +468,12 @@ public class CgodBox : CsortBox<CgodParam>
             case CsortState.eSortMenu.element:
                 value = param1.elementID - param2.elementID;
                 break;
-            case CsortState.eSortMenu.str: // sort by physical attack
+            case CsortState.eSortMenu.atc: // sort by physical attack
                 // Multiplying back by hit count compares total throw attack rather than per-hit,
                 // up to the truncation in godStr.
                 value = param2.godStr * param2.strHitNum - param1.godStr * param1.strHitNum;
                 break;
-            case CsortState.eSortMenu.coopStr:
+            case CsortState.eSortMenu.coopAtc:
                 value = param2.godCoopStr * param2.coopStrHitNum - param1.godCoopStr * param1.coopStrHitNum;
                 break;
             case CsortState.eSortMenu.hp:
@@ -489,7 +489,7 @@ public class CgodBox : CsortBox<CgodParam>
                 break;
             // Ranks each side by its lowest-id type 0 ability; entries with such an ability come
             // before those without.
-            case CsortState.eSortMenu.ability:
+            case CsortState.eSortMenu.week:
                 AbilityMasterData abilityData1 = null;
                 AbilityMasterData abilityData2 = null;
 
@@ -556,7 +556,7 @@ public class CgodBox : CsortBox<CgodParam>
 
                 value = gdata2.moveType - gdata1.moveType;
 				break;
-            case CsortState.eSortMenu.godID:
+            case CsortState.eSortMenu.No:
                 GodMasterData gdata3 = Cserver.GetMasterGod(param1.godID);
                 GodMasterData gdata4 = Cserver.GetMasterGod(param2.godID);
 
@@ -564,7 +564,7 @@ public class CgodBox : CsortBox<CgodParam>
                 break;
             // Weighted sum of stats; for example godHp 18750 alone adds 1.0 before the *100
             // scaling, that is 100 points.
-            case CsortState.eSortMenu.total : // sort by overall power
+            case CsortState.eSortMenu.sum : // sort by overall power
 				RarityMasterData rdata1 = Cserver.GetMasterRarity( param1.godRarityID );
 				RarityMasterData rdata2 = Cserver.GetMasterRarity( param2.godRarityID );
 				
@@ -622,9 +622,9 @@ public class CgodBox : CsortBox<CgodParam>
 
         switch ((CsortState.eSortMenu)type)
         {
-            case CsortState.eSortMenu.get:
-            case CsortState.eSortMenu.lowRarity:
-            case CsortState.eSortMenu.highRarity:
+            case CsortState.eSortMenu.getTime:
+            case CsortState.eSortMenu.rare_low:
+            case CsortState.eSortMenu.rare_high:
             case CsortState.eSortMenu.hp:
             case CsortState.eSortMenu.def:
             case CsortState.eSortMenu.speed:
@@ -634,11 +634,11 @@ public class CgodBox : CsortBox<CgodParam>
 				value = compare(param1, param2, (int)CsortState.eSortMenu.element);
                 break;
             case CsortState.eSortMenu.element:
-            case CsortState.eSortMenu.str:
-            case CsortState.eSortMenu.coopStr:
-            case CsortState.eSortMenu.ability:
+            case CsortState.eSortMenu.atc:
+            case CsortState.eSortMenu.coopAtc:
+            case CsortState.eSortMenu.week:
 				// Element, attack and ability orders break ties by rarity.
-				value = compare(param1, param2, (int)CsortState.eSortMenu.lowRarity);
+				value = compare(param1, param2, (int)CsortState.eSortMenu.rare_low);
                 break;
             default:
                 break;
@@ -649,13 +649,13 @@ public class CgodBox : CsortBox<CgodParam>
         }
         switch ((CsortState.eSortMenu)type)
         {
-            case CsortState.eSortMenu.get:
-            case CsortState.eSortMenu.lowRarity:
-            case CsortState.eSortMenu.highRarity:
+            case CsortState.eSortMenu.getTime:
+            case CsortState.eSortMenu.rare_low:
+            case CsortState.eSortMenu.rare_high:
             case CsortState.eSortMenu.element:
-            case CsortState.eSortMenu.str:
-            case CsortState.eSortMenu.coopStr:
-            case CsortState.eSortMenu.ability:
+            case CsortState.eSortMenu.atc:
+            case CsortState.eSortMenu.coopAtc:
+            case CsortState.eSortMenu.week:
 				// Second tie-breaker is level for these types and rarity for the rest.
 				value = compare(param1, param2, (int)CsortState.eSortMenu.lv);
                 break;
@@ -664,7 +664,7 @@ public class CgodBox : CsortBox<CgodParam>
             case CsortState.eSortMenu.speed:
             case CsortState.eSortMenu.lv:
             case CsortState.eSortMenu.moveType:
-				value = compare(param1, param2, (int)CsortState.eSortMenu.lowRarity);
+				value = compare(param1, param2, (int)CsortState.eSortMenu.rare_low);
                 break;
             default:
                 break;
@@ -675,7 +675,7 @@ public class CgodBox : CsortBox<CgodParam>
         }
 
         // Entries equal on every key stay tied, and List.Sort does not keep their previous order.
-        value = compare(param1, param2, (int)CsortState.eSortMenu.godID);
+        value = compare(param1, param2, (int)CsortState.eSortMenu.No);
 
         return value;
     }

@@ -438,12 +438,12 @@ public class CgodStatus : CcoverBase
 
                 i = _guiAll.GetMenuCtrl().GetPushBtn();
 
-				switch ((CguiStgMenu.eMenuNum)i)
+				switch ((CguiStgAll.eBtn)i)
 				{
 					// Jumps to the next evolution, or to the previous one when there is none. The
 					// current effect is killed first so SetSprite spawns a new one for the new
 					// character.
-					case CguiStgMenu.eMenuNum.evo:
+					case CguiStgAll.eBtn.godu:
 						if (_effectID != -1)
 						{
 							CeffectManager.Instance.Kill(_effectID);
@@ -464,7 +464,7 @@ public class CgodStatus : CcoverBase
 							_playId = -1;
 						}
 						break;
-					case CguiStgMenu.eMenuNum.beforeevo:
+					case CguiStgAll.eBtn.godd:
 						if (_effectID != -1)
 						{
 							CeffectManager.Instance.Kill(_effectID);
@@ -478,7 +478,7 @@ public class CgodStatus : CcoverBase
 							_playId = -1;
 						}
 						break;
-					case CguiStgMenu.eMenuNum.favorite:
+					case CguiStgAll.eBtn.favo:
 						// _wait = 1 stops status input until the favourite request finishes. _favo
 						// and its icon are flipped only after the server reports success; on
 						// failure _wait stays at 1.
@@ -498,7 +498,7 @@ public class CgodStatus : CcoverBase
 						_void_dl	= false;
 						break;
 							
-					case (int)CguiStgStatus.eBtn.description:
+					case (int)CguiStgStatusPanel.eBtn.move:
 						SetState( eState.dialog );
 						ClearDialogInfo( (int)eGui.title );
 						// Description text depends on move type; any value other than 0 or 1 still
@@ -514,7 +514,7 @@ public class CgodStatus : CcoverBase
 						StartDialog( (int)eGui.title, -962.0f );
 						break;
 
-					case (int)CguiStgStatus.eBtn.coop_description:
+					case (int)CguiStgStatusPanel.eBtn.shot:
 						AttackMasterData	coopStr	= Cserver.GetMasterAttack( _coopStrId );
 						if( coopStr != null ){
 							SetState( eState.dialog );
@@ -526,10 +526,10 @@ public class CgodStatus : CcoverBase
 						break;
 
 					default:
-						if( (int)CguiStgStatus.eBtn.gemS <= i && i <= (int)CguiStgStatus.eBtn.gemE1 ){
-							// The gem buttons map onto consecutive ids from gemS through gemE1.
-							// For example, the button at gemS + 2 opens the help for _gemId[2].
-							int	pos	= i - (int)CguiStgStatus.eBtn.gemS;
+						if( (int)CguiStgStatusPanel.eBtn.gem1 <= i && i <= (int)CguiStgStatusPanel.eBtn.gem10 ){
+							// The gem buttons map onto consecutive ids from gem1 through gem10.
+							// For example, the button at gem1 + 2 opens the help for _gemId[2].
+							int	pos	= i - (int)CguiStgStatusPanel.eBtn.gem1;
 							OrbMasterData	gem	= Cserver.GetMasterOrb( _gemId[ pos ] );
 							if( gem != null ){
 								SetState( eState.dialog );
@@ -627,7 +627,7 @@ public class CgodStatus : CcoverBase
 						if( _playId != -1 && CsoundManagerCri.Instance.IsPlay( _playId ) ){
 							CsoundManagerCri.Instance.Stop( _playId );
 						}
-						_playId = CsoundManagerCri.Instance.Play( status.sound.res[ _voiceIdx ], false, 0.0f, (int)CsoundManagerCri.eCategory.GODVOICE, (int)CsoundManagerCri.eCue.GODVOICE_1, 5 );
+						_playId = CsoundManagerCri.Instance.Play( status.sound.res[ _voiceIdx ], false, 0.0f, (int)eSoundLayer.menuVoice, 1, 5 );
 					}
 				}
 			}

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using elrinex.entity;
+using sDlgConvBtnInfo = CflowBase.sDlgConvBtnInfo;
 //============================================================================
 // 召喚情報画面
 //============================================================================

@@ -84,7 +84,7 @@ public class CguiCan : CguiSprite
 	}
 
 	// 投げられた演出
-	public void Throw( Vector3 end, float delay, float timeMax )
+	public void Throw( Vector3 end, float delay, float timeMax = 0.15f )
 	{
 		// Only a can that has finished popping in can be thrown; calls in any other state are
 		// ignored.

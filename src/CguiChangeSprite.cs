@@ -5,6 +5,9 @@ using UnityEngine;
 //==============================
 public class CguiChangeSprite : CguiAe
 {
+	/// Layers of a banner (CguiIkMnBanner): a single banner on layer 0, two banners on 0 and 1.
+	public enum eBase { banner = 0, banner1 = 0, banner2 = 1, }
+
 	//---
 
 	// スプライトの変更

@@ -16,6 +16,11 @@ public class CguiCoDlgConv : CguiAe {
 		tips,
 	};
 
+	/// Button IDs (sDlgConvBtnInfo.index) by position: the first button is 0, the next 1.
+	public enum eResult { btn0 = 0, btn1, };
+	public enum eBtnLoc { left = 0, right, };
+	public enum eSelect { ok = 0, };
+
 	public CguiCoDlgConv () {
 	
 	}

@@ -206,7 +206,7 @@ public class CguiCrMnHeart : CguiAe
 	}
 	
 	// ゲージの増え方処理
-	public void	StartGaugeAnim( int nextVal, float time )
+	public void	StartGaugeAnim( int nextVal, float time = 1.0f )
 	{
 		// The count starts from the trust last passed to SetTrust, so SetTrust must have run once
 		// before the animation starts.

@@ -183,7 +183,7 @@ public class CguiEvsCharaMenu : CguiScrollBase
 
 		// スクロールでボタンが押せると申請が出てないので特殊処理
 		CbuttonCtrl btnCs = _childInfo[(int)eChild.itemL].gui.GetChildInfo( (int)eChildChild.bigItem ).gui.GetButtonCtrl();
-		btnCs.SetFlickFlg( CbuttonCtrl.FLICK_BIT_L | CbuttonCtrl.FLICK_BIT_R );
+		btnCs.SetFlickFlg( (int)eFlickFlg.left | (int)eFlickFlg.right );
 		btnCs.SetHoldOutSide( true );// スクロールでボタンが押せると申請が出てないので特殊処理
 
 		_menuCtrl.SetBtnInfo( 0, _childInfo[(int)eChild.btnChara].gui.GetButtonCtrl(), (int)eChild.btnChara );

@@ -1,4 +1,5 @@
 using UnityEngine;
+using prironor.ae;
 
 /// <summary>
 /// Character button with face and damage layers, a special-gauge number, an energy gauge and

@@ -5,6 +5,9 @@ using UnityEngine;
 /// </summary>
 public class CguiGaChatSet : CguiCoMnButton
 {
+		/// Players in a multi-play room (four decks); CguiGaChatAll keeps one chat page each.
+		public const int sPlayerNumMax = 4;
+
         //
         // 自クラスの静的メンバ変数
         //

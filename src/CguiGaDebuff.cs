@@ -1,4 +1,5 @@
 using UnityEngine;
+using prironor.ui;
 
 /// <summary>
 /// Up to ten debuff icons placed on a ring of radius 56.32.

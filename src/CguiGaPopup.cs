@@ -58,7 +58,7 @@ public class CguiGaPopup : CguiChangeSprite {
         popup.SetTalk( str, talkID );
 
         // o^Ì|bvÈçÇÁ[ÇÜÅé
-        if( talkID >= CtalkManager.eTalk.quest_s1 ){
+        if( talkID >= CtalkManager.eTalk.req_begin ){
             // Not null-checked, so this range requires the child to be a CguiGaPopupMulti.
             CguiGaPopupMulti popupMulti = _childInfo[(int)eChild.popup].gui as CguiGaPopupMulti;
 

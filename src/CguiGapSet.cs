@@ -1,4 +1,5 @@
 using UnityEngine;
+using prironor.ae;
 
 /// <summary>
 /// Pause contents: timer, three counters and missions, laid out with or without the mission block.

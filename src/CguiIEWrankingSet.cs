@@ -178,7 +178,7 @@ public class CguiIEWrankingSet : CguiScrollBase
 			if (ret != -1)
 			{
 				// 長押しは無視する
-				if (ret == (int)CguiIEWplayerData.eBtn.l)
+				if (ret == (int)CguiIEWplayerData.eBtn.board)
 				{
 					ret = -1;	// 無効値
 				}
@@ -188,7 +188,7 @@ public class CguiIEWrankingSet : CguiScrollBase
 				ret = tp.GetMenuCtrl().GetPushBtn();
 				if (ret != -1)
 				{
-					ret = (int)CguiIEWplayerData.eBtn.l;
+					ret = (int)CguiIEWplayerData.eBtn.board;
 				}
 			}
 

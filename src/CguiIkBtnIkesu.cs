@@ -40,6 +40,11 @@ public class CguiIkBtnIkesu : CguiCoMnButton {
 		rui
 	}
 
+	/// Area silhouette state (CbossStatus phase) whose boss icon is drawn dark: 0, not yet revealed.
+	public enum eBossIcon {
+		small	= 0,
+	}
+
    	public enum eStamp {
 		non		= -1, 
 		start	= 0,

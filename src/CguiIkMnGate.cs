@@ -285,7 +285,7 @@ public class CguiIkMnGate : CguiScrollBase
 		// fRevY is the part of the offset past the top row. All panels are shifted by it so
 		// scrolling moves smoothly between rows.
 		fRevY = offset - wk;
-		if( m_objScrType == eScrollType.horizon )
+		if( m_objScrType == eScrollType.horizontal )
 		{
 			pos.x -= fRevY;
 		}
@@ -337,7 +337,7 @@ public class CguiIkMnGate : CguiScrollBase
 
 			float wkObj = GetHeightToIndexInfo( obj_idx );
 			fAdd = wkObj - wk;
-			if( m_objScrType == eScrollType.horizon )
+			if( m_objScrType == eScrollType.horizontal )
 			{
 				tmpPos.x += fAdd;
 			}

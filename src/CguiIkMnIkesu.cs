@@ -403,7 +403,7 @@ public class CguiIkMnIkesu : CguiScrollBase
 	///<summary>
 	///新着情報の更新
 	///</summary>
-	public bool SetIkesuNew(int idx, bool isNew, sbyte stamp, bool reset = false)
+	public bool SetIkesuNew(int idx, bool isNew, sbyte stamp = -1, bool reset = false)
 	{
 		// Changes only entries still marked new, unless reset forces it. Returns whether anything
 		// changed.

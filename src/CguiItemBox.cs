@@ -433,7 +433,7 @@ public class CguiItemBox : CguiScrollBase
 
             ico = ((_childInfo[(int)eChild.beginItem + i]).gui as CguiTrCmnItem).GetChild(0) as CguiCoItemSet;
             // Hidden slots are skipped, so only visible slots get their data refreshed.
-            if (ico != null && (ico.GetAe() as CguiAe).Visible)
+            if (ico != null && ico.GetAe().Visible)
             {
                 switch(_category)
                 {
@@ -601,7 +601,7 @@ public class CguiItemBox : CguiScrollBase
                 var ico = _childInfo[(int)eChild.beginItem + i].gui as CguiCoItemSet;
                 if (ico != null)
                 {
-                    ico.SetBtnUse(_preIsScroll == false && _enableBtn && _alphaEnableBtn[i] && (ico.GetAe() as CguiAe).Visible);
+                    ico.SetBtnUse(_preIsScroll == false && _enableBtn && _alphaEnableBtn[i] && ico.GetAe().Visible);
                 }
             }
         }

@@ -143,7 +143,7 @@ public class CguiLbAll : CguiAe
 
 		// Sound id 1036 with the same offset and priority arguments that the item stamp uses with
 		// 1048.
-		CsoundManagerCri.Instance.Play( 1036, false, timeOffset: 8, priority : 5 );
+		CsoundManagerCri.Instance.Play( 1036, false, 0.0f, 8, 0, 5 );
 
 
 	}

@@ -76,7 +76,7 @@ public class CguiMrBtnPlayer : CguiAe
 
             eGuiState state = cs.GetState();
             var ae = parent.GetAe();
-            if (state == eGuiState.none || state == eGuiState.close || ae.Visible == false)
+            if (state == eGuiState.non || state == eGuiState.close || ae.Visible == false)
             {
                 GetChildGui(_chatChildIdx).Open();
             }

@@ -125,7 +125,7 @@ public class CguiNumberBase : CguiAe
 	/// <summary>
 	/// 数値の設定.
 	/// </summary>
-	public void SetValue(int val, float time)
+	public void SetValue(int val, float time = 0.0f)
 	{
 		if (time <= 0.0f)
 		{

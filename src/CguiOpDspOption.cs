@@ -705,7 +705,7 @@ public class CguiOpDspOption : CguiScrollBase
         // GetToThisHeight(-1) returns 0.
         nextOfs = offset - GetToThisHeight(leftIdx);
 
-        if (m_objScrType == eScrollType.horizon)
+        if (m_objScrType == eScrollType.horizontal)
             pos.x -= nextOfs;
         else
             pos.y += nextOfs;

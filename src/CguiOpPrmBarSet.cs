@@ -53,10 +53,10 @@ public class CguiOpPrmBarSet : CguiEvControlVol
     public bool IsSelectBtn()
     {
         bool selectBtn = false;
-        for (int i = 0; i < (int)eBtnIdx.num; ++i)
+        for (int i = 0; i < cBarNum; ++i)
         {
             // Only the scroll pads, stored in the upper half of the menu indexes, are checked.
-            if (_menuCtrl.GetBtnState(i + (int)eBtnIdx.num) == eButtonState.select)
+            if (_menuCtrl.GetBtnState(i + cBarNum) == eButtonState.select)
             {
                 selectBtn = true;
             }
@@ -73,12 +73,12 @@ public class CguiOpPrmBarSet : CguiEvControlVol
         base.Begin();
 
         //ボタン情報数
-        _menuCtrl.InitSetBtnNum(((int)eBtnIdx.num) << 1); //最大数
+        _menuCtrl.InitSetBtnNum((cBarNum) << 1); //最大数
 
-        for (int i = 0; i < (int)eBtnIdx.num; ++i)
+        for (int i = 0; i < cBarNum; ++i)
         {
             _menuCtrl.SetBtnInfo(i, _childInfo[4 + i].gui.GetButtonCtrl(), i);							   //ボタン
-            _menuCtrl.SetBtnInfo(i + (int)eBtnIdx.num, _childInfo[i].gui.GetButtonCtrl(), i + (int)eBtnIdx.num);           //スクロールパド
+            _menuCtrl.SetBtnInfo(i + cBarNum, _childInfo[i].gui.GetButtonCtrl(), i + cBarNum);           //スクロールパド
         }
     }
 }

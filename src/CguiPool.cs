@@ -20,7 +20,7 @@ public class CguiPool : CobjectPool
 	//----------------------------------------------------------------------------
 	// @return  void
 	//============================================================================
-	protected override int InitObjectPool(int max, float zMin, float zMax, bool swap, bool dynamic)
+	protected override int InitObjectPool(int max, float zMin, float zMax, bool swap = false, bool dynamic = false)
 	{
 		// The base may change the requested size, so the array follows its returned value.
 		max = base.InitObjectPool(max, zMin, zMax, swap, dynamic);
@@ -139,7 +139,7 @@ public class CguiPool : CobjectPool
 			//------------------------------------
 			if (force == true
 			||  state == eGuiState.close
-			||  state == eGuiState.end)
+			||  state == eGuiState.non)
 			{
 				_gui[guiNo].Open();
 				flg = true;
@@ -243,7 +243,7 @@ public class CguiPool : CobjectPool
 			{
 				for (i = 0; i < _gui.Length; i++)
 				{
-					if (_gui[i] != null && _gui[i].GetState() == eGuiState.end)
+					if (_gui[i] != null && _gui[i].GetState() == eGuiState.non)
 					{
 						Destroy(i);
 					}
@@ -254,7 +254,7 @@ public class CguiPool : CobjectPool
 				for (i = 0; i < _gui.Length; i++)
 				{
 					// The active check stops deactivating a slot that is already inactive.
-					if (_gui[i] != null && _gui[i].GetState() == eGuiState.end && _obj[i].active == true)
+					if (_gui[i] != null && _gui[i].GetState() == eGuiState.non && _obj[i].active == true)
 					{
 						InactiveObject(i);
 					}

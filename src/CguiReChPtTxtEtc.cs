@@ -128,7 +128,7 @@ public class CguiReChPtTxtEtc : CguiAe
             // silently.
             if(_expGauge.Progress != 1f)
             {
-                _soundID = CsoundManagerCri.Instance.Play((int)CsoundManagerCri.cueSheet_eSE.se_touch_1, loop: true, delay: 0f, category: (int)CsoundManagerCri.eCategory.system, bus: (int)CsoundManagerCri.eSeVoiceBus.SE, playingTimes: (int)CsoundManagerCri.eSePlayingTimes.Single);
+                _soundID = CsoundManagerCri.Instance.Play((int)CsoundManagerCri.cueSheet_eSE.se_touch_1, true, 0f, (int)eSoundLayer.menuSe, 0, 5);
             }
 			_expGauge.GaugeReStart ();
 		}
@@ -155,7 +155,7 @@ public class CguiReChPtTxtEtc : CguiAe
 		// The loop sound plays only when there is exp to count, so a zero gain stays silent.
 		if(_getExpNum > 0)
         {
-            _soundID = CsoundManagerCri.Instance.Play((int)CsoundManagerCri.cueSheet_eSE.se_touch_1, loop: true, delay: 0f, category: (int)CsoundManagerCri.eCategory.system, bus: (int)CsoundManagerCri.eSeVoiceBus.SE, playingTimes: (int)CsoundManagerCri.eSePlayingTimes.Single);
+            _soundID = CsoundManagerCri.Instance.Play((int)CsoundManagerCri.cueSheet_eSE.se_touch_1, true, 0f, (int)eSoundLayer.menuSe, 0, 5);
         }
 	}
 

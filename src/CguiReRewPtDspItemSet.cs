@@ -201,7 +201,7 @@ public class CguiReRewPtDspItemSet: CguiScrollBase
 			{
 				
 				  
-				CguiReRecDspItemFrm.eItemState state= (_itemInfo[itemIdx].open) ? CguiReRecDspItemFrm.eItemState.open : CguiReRecDspItemFrm.eItemState.getEnd;
+				CguiReRecDspItemFrm.eItemState state= (_itemInfo[itemIdx].open) ? CguiReRecDspItemFrm.eItemState.open : CguiReRecDspItemFrm.eItemState.close;
 				
 				seq.SetItemInfo(
 					_itemInfo[itemIdx].masterId, _itemInfo[itemIdx].item, _itemInfo[itemIdx].sub, _itemInfo[itemIdx].itemType, _itemInfo[itemIdx].num, _itemInfo[itemIdx].getType,

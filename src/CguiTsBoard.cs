@@ -122,7 +122,7 @@ public class CguiTsBoard : CguiAe
 		_use=use;
 		// The sprite and stamp change only when the board is not in the open state; the flag is
 		// still stored and is applied on the next Open.
-		if(GetState()!=CguiAe.eState.open)
+		if(GetState()!=eGuiState.open)
 		{
 			if(!use)
 				_ae.SetLayerSprite( ConvLayerIdx((int)eLayer.waku), _changeSprite[(int)eTexture.waku_off]);
@@ -148,7 +148,7 @@ public class CguiTsBoard : CguiAe
 	public void ChangeUse(bool use)
 	{
 		// Like SetUse but does not store the flag, so a later Open restores the last SetUse value.
-		if(GetState()!=CguiAe.eState.open)
+		if(GetState()!=eGuiState.open)
 		{
 			_childInfo[(int)eChild.stamp].gui.Hide(!use);
 			if(!use)

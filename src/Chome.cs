@@ -230,7 +230,7 @@ public class Chome : CflowBase
 					guiRight.SetUpdateIcn( 3, storyUpdate );
 
 					guiCenter.SetEvent( CmenuStatus.homeResponse.mainData.eventFlag );
-					guiCenter.SetKaihou( CitemBox.Instance.GetPlayRestMinute((int)CitemBox.eID.serial)>=0 );
+					guiCenter.SetKaihou( CitemBox.Instance.GetPlayRestMinute()>=0 );
 					guiCenter.SetUpdateIcn( 1, scenarioUpdate );
 					guiCenter.SetUpdateIcn( 0, false );
 					guiCenter.SetUpdateIcn( 2, false );

@@ -274,7 +274,7 @@ public class CikesuConfirm : CflowBase
         {
             for (int i = 0; i < setting.Count; ++i)
             {
-                if (setting[i].enemyType == eEnemyType.boss)
+                if (setting[i].enemyType == (int)eEnemyType.boss)
                 {
                     result = setting[i].enemyLevel;
 
@@ -499,10 +499,10 @@ public class CikesuConfirm : CflowBase
                     if (gui != null)
                     {
                         pushBtn = gui.GetMenuCtrl().GetPushBtn();
-                        if (pushBtn == (int)CguiIcDspAll.eMenu.cikesu)
+                        if (pushBtn == (int)CguiIcDspAll.eIcBtnIdx.fishery)
                         {
                             _nextFlow   =   eFlowList.game02;
-                        }else if(pushBtn == (int)CguiIcDspAll.eMenu.item_select)
+                        }else if(pushBtn == (int)CguiIcDspAll.eIcBtnIdx.dlgBtn)
                         {
                             _nextFlow = eFlowList.item_select;
                         }

@@ -103,9 +103,9 @@ public class CikesuEvent : CflowBase
             sDlgConvBtnInfo[] btn = new sDlgConvBtnInfo[] { new sDlgConvBtnInfo(0, CguiGaBtnDlg.eTexture.home, CguiGaBtnDlg.eTexture.yellow) };
 
             SetState(eState.error);
-            ClearDialogInfo((int)eDlgPrio.notice);
-            RequestDialog((int)eDlgPrio.notice, CguiCoDlgConv.eTitle.confirm, Cserver.GetMasterTextText(425L), btn);
-            StartDialog((int)eDlgPrio.notice, -900f);
+            ClearDialogInfo((int)eDlgIdx.normal);
+            RequestDialog((int)eDlgIdx.normal, CguiCoDlgConv.eTitle.confirm, Cserver.GetMasterTextText(425L), btn);
+            StartDialog((int)eDlgIdx.normal, -900f);
             _Request = true;
 
             return;
@@ -326,7 +326,7 @@ public class CikesuEvent : CflowBase
 
                 switch (pushBtn)
                 {
-                    case (int)CguiIeAll.eButton.ranking:
+                    case (int)CguiIeAll.eBtn.rank:
 
                         // Ranking and reward wait for any pending request, such as the event
                         // detail, before starting their own.
@@ -337,7 +337,7 @@ public class CikesuEvent : CflowBase
                         }
                         break;
 
-                    case (int)CguiIeAll.eButton.reward:
+                    case (int)CguiIeAll.eBtn.reward:
                         if (IsEndServer())
                         {
                             // Reward tabs count the point reward types plus the ranking reward
@@ -356,23 +356,23 @@ public class CikesuEvent : CflowBase
                             SetState(eState.reward_wait);
                         }
                         break;
-                    case (int)CguiIeAll.eButton.cheake:
+                    case (int)CguiIeAll.eBtn.team:
                         _NextFlow = eFlowList.deck_edit;
                         SetState(eState.flow);
                         break;
-                    case (int)CguiIeAll.eButton.skip:
+                    case (int)CguiIeAll.eBtn.ikesu:
                         CmenuStatus.eventId = (int)_EventMaster.id;
                         CmenuStatus.ikesuType = (int)_EventMaster.areaTypeId[0];
                         _NextFlow = eFlowList.ikesu;
                         SetState(eState.flow);
                         btn.PlayIkBtn();
                         break;
-                    case (int)CguiIeAll.eButton.gacha:
+                    case (int)CguiIeAll.eBtn.gacha:
                         Cgacha.SetGachaId(_DetailMaster.gachaId);
                         _NextFlow = eFlowList.gacha;
                         SetState(eState.flow);
                         break;
-                    case (int)CguiIeAll.eButton.rule:
+                    case (int)CguiIeAll.eBtn.rule:
 
                         CwebViewManager web = _coverBase[(int)eCover.web] as CwebViewManager;
 
@@ -405,17 +405,17 @@ public class CikesuEvent : CflowBase
 
                         switch (ranking.pushType)
                         {
-                            case (int)CrankingTable.eButtonType.user:
+                            case (int)CguiIEWplayerData.eBtn.board:
                                 Cserver.RequestEventUserDetail(_EventMaster.id, _userData.id);
 
                                 SetState(eState.deck_wait);
                                 break;
 
-                            case (int)CrankingTable.eButtonType.god:
+                            case (int)CguiIEWplayerData.eBtn.icon_god:
                                 SetState(eState.god_wait);
                                 break;
 
-                            case (int)CrankingTable.eButtonType.chara:
+                            case (int)CguiIEWplayerData.eBtn.icon_chara:
                                 SetState(eState.chara_wait);
                                 break;
                         }
@@ -606,11 +606,11 @@ public class CikesuEvent : CflowBase
                 int start = 0;
                 switch (rewardType)
                 {
-                    case eRewardType.gem:
+                    case (int)CmenuUtility.eRewardDlgType.orb:
                         type = CguiCoIcnAll.eIconType.gem;
                         break;
 
-                    case eRewardType.gift:
+                    case (int)CmenuUtility.eRewardDlgType.gift:
                         type = CguiCoIcnAll.eIconType.gift;
                         break;
 
@@ -627,7 +627,7 @@ public class CikesuEvent : CflowBase
                 int num = CmenuUtility.GetRewardDataNum(_NextReward);
 
                 // A reward of type none always shows a count of 0.
-                if (CmenuUtility.GetRewardDataType(_NextReward) == eRewardType.none)
+                if (CmenuUtility.GetRewardDataType(_NextReward) == (int)CmenuUtility.eRewardDlgType.non)
                 {
                     num = 0;
                 }

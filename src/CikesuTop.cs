@@ -184,7 +184,7 @@ public class CikesuTop : CflowBase
 
         top.SetPositionX(_x);
 
-        CguiCoCont cont = CmainMenu.Instance.GetStateMgr().GetGui((int)CmainMenu.eGui.cocont) as CguiCoCont;
+        CguiCoCont cont = CmainMenu.Instance.GetStateMgr().GetGui((int)CmainMenu.eGui.contain) as CguiCoCont;
 
         CikesuSchedule schedule = _coverBase[(int)eCover.schedule] as CikesuSchedule;
         schedule.SetCont(cont);
@@ -246,7 +246,7 @@ public class CikesuTop : CflowBase
         CguiIkMnTop top = _stateMgr[(int)eStateType.main].GetGui((int)eGui.top) as CguiIkMnTop;
         CguiAe schedule = _stateMgr[(int)eStateType.main].GetGui((int)eGui.schedule) as CguiAe;
 
-        CguiCoCont cont = CmainMenu.Instance.GetStateMgr().GetGui((int)CmainMenu.eGui.cocont) as CguiCoCont;
+        CguiCoCont cont = CmainMenu.Instance.GetStateMgr().GetGui((int)CmainMenu.eGui.contain) as CguiCoCont;
 
         CikesuSchedule scheduleCover = _coverBase[(int)eCover.schedule] as CikesuSchedule;
 

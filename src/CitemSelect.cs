@@ -140,7 +140,7 @@ public class CitemSelect : CflowBase
       case CitemSelect.eState.start:
         int num1 = gui.GetMenuCtrl().GetPushBtn();
         if (num1 != -1)
-          ((CsoundManager) CsoundManagerCri.Instance).Play(97, false, 0.0f, bus: 8, category: 5);
+          ((CsoundManager) CsoundManagerCri.Instance).Play(97, false, 0.0f, 8, 0, 5);
         switch (num1)
         {
           case 0:
@@ -223,7 +223,7 @@ public class CitemSelect : CflowBase
         if (this._time > 0.3f)
         {
           this.SetState(CitemSelect.eState.end);
-          this.EndProc(this._nextFlow, finishTime: 0.25f);
+          this.EndProc(this._nextFlow, fadeTime: 0.25f);
           break;
         }
         break;

@@ -88,7 +88,7 @@ public class Clerp : MonoBehaviour
         return rate + sin;
     }
 
-    public static void PlayLerp<T>(ref sLerp<T> lerp, T start, T end, float timeMax, float delay, eLerpMode mode, bool loop)
+    public static void PlayLerp<T>(ref sLerp<T> lerp, T start, T end, float timeMax, float delay = 0.0f, eLerpMode mode = eLerpMode.linear, bool loop = false)
     {
         // A zero duration is replaced by 0.01 so the Calc* methods never divide by zero.
         if(timeMax == 0.0f) {

@@ -120,7 +120,7 @@ public class ClinkManager : CguiPool
     }
 
     // リンク線削除(objはGod/Chara)
-    public bool Remove(int objectID01, int objectID02)
+    public bool Remove(int objectID01, int objectID02 = -1)
     {
         int num;
 

@@ -12,7 +12,7 @@ public class CloadDeckIcon
 	//----------------------------------------
 	//	デッキで使用するアイコンファイルの読み込み
 	//----------------------------------------
-	public static void LoadDeckIcon( eFlowList useFlow, bool loadFile )
+	public static void LoadDeckIcon( eFlowList useFlow, bool loadFile = true )
 	{
 		int ii, jj;
 		// Deck slot 0 is the battle deck, which is the deck at CgameStatus.deckNo. That deck's

@@ -287,7 +287,7 @@ public class CloginBonus : CflowBase
             switch( CmenuUtility.GetRewardDataType( list[ i ].reward ) )
             {
                 // 神キャラだぁ
-                case (int)CrewardTable.eCategory.char_god:
+                case (int)CmenuUtility.eRewardDlgType.god:
                 guiMain.SetBonus
                 (
                     i,
@@ -301,7 +301,7 @@ public class CloginBonus : CflowBase
                 );
                 break;
 
-                case (int)CrewardTable.eCategory.item_costume:
+                case (int)CmenuUtility.eRewardDlgType.costume:
                 guiMain.SetBonus
                 (
                     i,
@@ -315,7 +315,7 @@ public class CloginBonus : CflowBase
                 );
                 break;
 
-                case (int)CrewardTable.eCategory.item_gift:
+                case (int)CmenuUtility.eRewardDlgType.gift:
                 guiMain.SetBonus
                 (
                     i,
@@ -328,7 +328,7 @@ public class CloginBonus : CflowBase
                 );
                 break;
 
-                case (int)CrewardTable.eCategory.item_gem:
+                case (int)CmenuUtility.eRewardDlgType.orb:
                 guiMain.SetBonus
                 (
                     i,
@@ -368,24 +368,24 @@ public class CloginBonus : CflowBase
         
         switch( CmenuUtility.GetRewardDataType( list[ _today ].reward ) )
         {
-            case (int)CrewardTable.eCategory.char_god:
+            case (int)CmenuUtility.eRewardDlgType.god:
             _itemInfo.subSpr    = CmenuUtility.GetRewardDataElement( list[ _today ].reward );
             _itemInfo.starNum   = CmenuUtility.GetRewardDataStarNum( list[ _today ].reward );
             _itemInfo.num       = -1;
             _itemInfo.type      = CguiCoIcnAll.eIconType.god;
             break;
 
-            case (int)CrewardTable.eCategory.item_gift:
+            case (int)CmenuUtility.eRewardDlgType.gift:
             _itemInfo.num   = list[ _today ].num;
             _itemInfo.type  = CguiCoIcnAll.eIconType.gift;
             break;
 
-            case (int)CrewardTable.eCategory.item_gem:
+            case (int)CmenuUtility.eRewardDlgType.orb:
             _itemInfo.num   = list[ _today ].num;
             _itemInfo.type  = CguiCoIcnAll.eIconType.gem;
             break;
 
-            case (int)CrewardTable.eCategory.item_costume:
+            case (int)CmenuUtility.eRewardDlgType.costume:
             _itemInfo.subSpr    = CmenuUtility.GetRewardDataElement( list[ _today ].reward );
             _itemInfo.num       = -1;
             _itemInfo.type      = CguiCoIcnAll.eIconType.costume;
@@ -533,7 +533,7 @@ public class CloginBonus : CflowBase
                 SetState( eState.dlg );
 
                 ClearDialogInfo( 1 );
-                RequestDialog( 1, CguiCoDlgConv.eTitle.confirm, "を獲得しました！", cDlgEmpty, _itemInfo );
+                RequestDialog( 1, CguiCoDlgConv.eTitle.confirm, "を獲得しました！", cDlgEmpty, new sDlgConvItemInfo[] { _itemInfo } );
                 StartDialog( 1 );
             }
             break;

@@ -734,7 +734,7 @@ public class CmenuUtility
     /// </summary>
     /// <param name="data"></param>
     /// <param name="async"></param>
-    public static void LoadRewardDataIcon(RewardData data, bool async)
+    public static void LoadRewardDataIcon(RewardData data, bool async = true)
     {
         int iconID;
 
@@ -793,7 +793,7 @@ public class CmenuUtility
     /// <param name="data"></param>
     /// <param name="main"></param>
     /// <returns></returns>
-    public static Sprite GetRewardDataIcon(RewardData data, bool main)
+    public static Sprite GetRewardDataIcon(RewardData data, bool main = true)
     {
         int iconID = (int)GetRewardDataIconID(data, main);
         Sprite spr = null;

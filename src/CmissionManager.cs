@@ -251,14 +251,14 @@ public class CmissionManager
 	{
 		bool result = false;
 		// Only clear and time are handled here, and every other type gives false. Time passes when
-		// the clock value is strictly below mission1CompValue.
+		// the time value is strictly below mission1CompValue.
 		switch( (eMissionType)missionList.type )
 		{
 			case eMissionType.clear:
 				result = true;
 				break;
 			case eMissionType.time:
-				if( _value[(int)eVariable.clock] < missionList.mission1CompValue ){ result = true; }
+				if( _value[(int)eVariable.time] < missionList.mission1CompValue ){ result = true; }
 				break;
 		}
 		return result;

@@ -445,7 +445,7 @@ public class CmotionResManager : MonoBehaviour
 	/// </summary>
 	/// <param name="index">Index.</param>
 	/// <param name="unloadCostume">If set to <c>true</c> unload costume.</param>
-	public void Unload( int index, bool unloadCostume )
+	public void Unload( int index, bool unloadCostume = true )
 	{
 		UnloadModel( index, unloadCostume );
 	}

@@ -191,9 +191,9 @@ public class CmultiRoom : CflowBase
 			int atkStr = gp.str[0] + CabilityManager.GetTypeValue(CabilityManager.eType.str_shot, gp.abilityID);
 			int supStr = gp.str[1] + CabilityManager.GetTypeValue(CabilityManager.eType.str_support, gp.abilityID);
 			int hp = CdeckStatus.GetDeckHp(gp, cp, gp.abilityID, cp.abilityID);
-			int physical = gp.throwSpeed;
+			float physical = gp.throwSpeed;
 			int defense = gp.def;
-			int reflect = gp.reflect;
+			bool reflect = gp.reflect;
 			string skillName = string.Empty;
 			int turn = 0;
 			string titleName = string.Empty;

@@ -9,6 +9,7 @@ public class Cobject : Ctransform
     // 共通フラグ
     public enum eCmnFlg
     {
+        born                    = (1<<9),   // 出現中 (Cgimmick sets it on Born)
         invincible              = (1<<10),  // 無敵
         noAttack                = (1<<11),  // 攻撃しない
         noLock                  = (1<<12),  // ロックオン対象にしない
@@ -501,7 +502,7 @@ public class Cobject : Ctransform
     }
 
     // 耐久値回復
-    public void RecoveryDurable(float rate)
+    public void RecoveryDurable(float rate = 1.0f)
     {
         int max = _durable.GetMax();
         int durable = _durable.GetNow()+ (int)((float)max * rate);
@@ -529,7 +530,7 @@ public class Cobject : Ctransform
     }
 
     // HP回復
-    public void RecoveryHp(float rate)
+    public void RecoveryHp(float rate = 1.0f)
     {
         int max = _hp[0].GetMax();
         int hp = _hp[0].GetNow() + (int)((float)max * rate);
@@ -1603,7 +1604,7 @@ public class Cobject : Ctransform
     }
 
     // ルートを再生する
-    public void PlayRoute(int index, float timeMax, float delay, bool loop, float startTime = 0f, bool reverseX = false, bool reverseY = false, bool swap = false)
+    public void PlayRoute(int index, float timeMax, float delay = 0f, bool loop = false, float startTime = 0f, bool reverseX = false, bool reverseY = false, bool swap = false)
     {
         if (_routes == null)
         {
@@ -2178,7 +2179,7 @@ public class Cobject : Ctransform
     }
 
     // 補間移動を開始する
-    public void Move(Vector3 start, Vector3 end, float timeMax, float delay, eLerpMode mode, bool loop, bool swap = false)
+    public void Move(Vector3 start, Vector3 end, float timeMax, float delay, eLerpMode mode, bool loop = false, bool swap = false)
     {
         // ひとつ前の補間情報を退避させる
         if (swap)
@@ -2260,13 +2261,19 @@ public class Cobject : Ctransform
         _time = 0f;
     }
 
+    // 状態を得る
+    protected eState GetState()
+    {
+        return _state;
+    }
+
     // 壁の形状を考慮して移動
     protected virtual void CustomCollision(ref Vector3 start, ref Vector3 end, ref Vector3 dir, float update)
     {
     }
 
     // 当たり判定をする
-    public bool HitCircle(ref Vector3 start, ref Vector3 end, float radius, ref CgameUtility.sColl[] coll, ref byte[] hit, bool inner, bool always, bool weak)
+    public bool HitCircle(ref Vector3 start, ref Vector3 end, float radius, ref CgameUtility.sColl[] coll, ref byte[] hit, bool inner = false, bool always = false, bool weak = false)
     {
         // 判定しない
         if (!IsTarget() || !IsOnScreen())
@@ -2727,7 +2734,7 @@ public class Cobject : Ctransform
     }
 
     // 入り組んだデータで当たり判定をおこなう
-    public bool HitColl(ref Vector3 start, ref Vector3 end, float radius, ref CgameUtility.sColl[] coll, ref byte[] hit, bool inner, bool always, bool weak)
+    public bool HitColl(ref Vector3 start, ref Vector3 end, float radius, ref CgameUtility.sColl[] coll, ref byte[] hit, bool inner = false, bool always = false, bool weak = false)
     {
         bool result = false;
 
@@ -3993,7 +4000,7 @@ public class Cobject : Ctransform
     }
 
     // 通信対応実行時
-    protected void CommonSerializeView(PhotonStream stream, PhotonMessageInfo info, int mask)
+    protected void CommonSerializeView(PhotonStream stream, PhotonMessageInfo info, int mask = 0)
     {
         if (stream.isWriting)
         {

@@ -4,6 +4,9 @@ using System.Collections.Generic;
 
 public class CobjectManager : MonoBehaviour
 {
+	/// No object (the -1 that the ID searches return).
+	public const int cInvalidID = -1;
+
 	static CobjectManager _objectMgr;
 
 	static bool _hit;
@@ -687,7 +690,7 @@ public class CobjectManager : MonoBehaviour
 		return( count );
 	}
 	// 出現しているボスの数
-	public int GetBornBossCount( int waveCount, bool bossOnly )
+	public int GetBornBossCount( int waveCount, bool bossOnly = false )
 	{
 		int i;
 		int count = 0;

@@ -96,8 +96,8 @@ public class CobjectPool : MonoBehaviour {
         int max,
         float zMin,
         float zMax,
-        bool swap,
-        bool dynamic)
+        bool swap = false,
+        bool dynamic = false)
     {
         _zMin = zMin;
         _zMax = zMax;
@@ -276,7 +276,7 @@ public class CobjectPool : MonoBehaviour {
         return objNo;
     }
 
-    protected int CreateObject(int objNo, int resNo, int group)
+    protected int CreateObject(int objNo, int resNo = 0, int group = 0)
     {
         if(_dic == null || _dic.ContainsKey(resNo) == false) {
             return -1;
@@ -333,7 +333,7 @@ public class CobjectPool : MonoBehaviour {
         _obj[objNo].active = false;
     }
 
-    protected int CreateDynamic(int resNo, int priority)
+    protected int CreateDynamic(int resNo, int priority = 0)
     {
         if(_dic == null || _dic.ContainsKey(resNo) == false) {
             return -1;

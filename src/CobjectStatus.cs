@@ -287,7 +287,7 @@ public class CobjectStatus : CguiPool
 			// When the object is gone, the slot stays in use until its close animation reaches
 			// Close, and is released only then.
 			Close(guiNo, false);
-			if(_gui[guiNo].GetState() == (int)CguiPlus.eState.Close){
+			if(_gui[guiNo].GetState() == eGuiState.non){
 				InactiveObject(guiNo);
 			}
 			return;

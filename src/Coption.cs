@@ -267,10 +267,10 @@ public class Coption : CflowBase
                     switch (button)
                     {
 
-                        case (int)CguiOpDspOption.eButton.startTime:
+                        case (int)CguiOpPrmTimeSet.eBtnIdx.startTime:
                             UnityEngine.Debug.Log("startTime");
                             break;
-                        case (int)CguiOpDspOption.eButton.endTime:
+                        case (int)CguiOpPrmTimeSet.eBtnIdx.endTime:
                             UnityEngine.Debug.Log("endTime");
                             break;
                     }
@@ -424,7 +424,7 @@ public class Coption : CflowBase
                 int idx = -1;
 
                 //どっちのスクロールバーが押されたか判断
-                if (push == (int)CguiOpDspOption.eButton.startTime)
+                if (push == (int)CguiOpPrmTimeSet.eBtnIdx.startTime)
                 {
                     //起動設定
                     idx = GetIdx(CguiOpPrmTimeSet.eTime.startTime, _startTime);
@@ -432,19 +432,19 @@ public class Coption : CflowBase
                     // current value so that value is near the middle of the 8 visible rows.
                     _menuBirth.PullOpen(CguiOpPrmTimeSet.eTime.startTime, 24, idx);
                 }
-                else if (push == (int)CguiOpDspOption.eButton.startMinute)
+                else if (push == (int)CguiOpPrmTimeSet.eBtnIdx.startMinute)
                 {
                     //起動分設定
                     idx = GetIdx(CguiOpPrmTimeSet.eTime.startMinute, _startMinute);
                     _menuBirth.PullOpen(CguiOpPrmTimeSet.eTime.startMinute, 60, idx);
                 }
-                else if (push == (int)CguiOpDspOption.eButton.endTime)
+                else if (push == (int)CguiOpPrmTimeSet.eBtnIdx.endTime)
                 {
                     //終了設定
                     idx = GetIdx(CguiOpPrmTimeSet.eTime.endTime, _endTime);
                     _menuBirth.PullOpen(CguiOpPrmTimeSet.eTime.endTime, 24, idx);
                 }
-                else if (push == (int)CguiOpDspOption.eButton.endMinute)
+                else if (push == (int)CguiOpPrmTimeSet.eBtnIdx.endMinute)
                 {
                     //終了分設定
                     idx = GetIdx(CguiOpPrmTimeSet.eTime.endMinute, _endMinute);

@@ -649,7 +649,7 @@ public class CphotonManager : Photon.PunBehaviour
   /// <summary>
   /// Plain room with no advertised properties. The lobby accessors return defaults for it.
   /// </summary>
-  public void CreateRoom(string roomName, byte maxPlayers)
+  public void CreateRoom(string roomName, byte maxPlayers = 1)
   {
     this._errorCode = 0;
     RoomOptions options = new RoomOptions();

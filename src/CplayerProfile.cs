@@ -606,7 +606,7 @@ public class CplayerProfile : CflowBase
 						
 						switch( idx )
 						{
-							case (int)CguiInpMnBirth.ePush.entry://決定
+							case (int)CguiInpMnBirth.eBtnID.ok://決定
 								System.DateTime inputDay = new System.DateTime(_year, _month, _day);
 								System.DateTime nowDay = System.DateTime.Now;
 								
@@ -634,7 +634,7 @@ public class CplayerProfile : CflowBase
 								
 								break;
 									
-							case (int)CguiInpMnBirth.ePush.cancel://キャンセル
+							case (int)CguiInpMnBirth.eBtnID.back://キャンセル
 								_wait = 4;
 								_time = 0;
 								_menuBirth.GetMenuCtrl().SetBtnEnableAll(false);
@@ -823,10 +823,10 @@ public class CplayerProfile : CflowBase
 		{
 			// Each line of the master text is laid out as two digits, two more digits, then free
 			// text, and fills three consecutive text slots per line, so line i uses slots i*3 to
-			// i*3+2 from place1_1st_1.
-			_guiDoc.SetText((CguiPlpMnDoc.eFont)((int)CguiPlpMnDoc.eFont.place1_1st_1+(i*3)),	int.Parse(places[i].Substring(0,2)).ToString()	);
-			_guiDoc.SetText((CguiPlpMnDoc.eFont)((int)CguiPlpMnDoc.eFont.place1_1st_1+(i*3)+1),	int.Parse(places[i].Substring(2,2)).ToString()	);
-			_guiDoc.SetText((CguiPlpMnDoc.eFont)((int)CguiPlpMnDoc.eFont.place1_1st_1+(i*3)+2),	places[i].Substring(4,places[i].Length-4)			);
+			// i*3+2 from license0_year.
+			_guiDoc.SetText((CguiPlpMnDoc.eFont)((int)CguiPlpMnDoc.eFont.license0_year+(i*3)),	int.Parse(places[i].Substring(0,2)).ToString()	);
+			_guiDoc.SetText((CguiPlpMnDoc.eFont)((int)CguiPlpMnDoc.eFont.license0_year+(i*3)+1),	int.Parse(places[i].Substring(2,2)).ToString()	);
+			_guiDoc.SetText((CguiPlpMnDoc.eFont)((int)CguiPlpMnDoc.eFont.license0_year+(i*3)+2),	places[i].Substring(4,places[i].Length-4)			);
 		}
 
 		TitleMasterData titleMaster=Cserver.GetMasterTitle(_dispUserData.titleId);

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using prironor.ui;
 using elrinex.entity;
 using elrinex.dataTable;
+using sDlgConvBtnInfo = CflowBase.sDlgConvBtnInfo;
 
 /// <summary>
 /// ランキングのデッキ表示

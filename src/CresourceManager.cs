@@ -364,7 +364,7 @@ public class CresourceManager : MonoBehaviour
 	/// Each call increments the count and adds one layer entry, so each call needs a matching
 	/// Unload.
 	/// </summary>
-	public void Load(int fileID, bool async, bool verCheck = true, int layerNo = -1)
+	public void Load(int fileID, bool async = true, bool verCheck = true, int layerNo = -1)
 	{
 		if(_fileDic.ContainsKey(fileID))
 		{
@@ -725,7 +725,7 @@ public class CresourceManager : MonoBehaviour
 				else if(file.assetBundle.GetState() == eAssetState.success)
 				{
 					file.asset = file.assetBundle.asset;
-					if(list.fileType == (int)eFileType.Texture)
+					if(list.fileType == (int)eFileType.sprite)
 					{
 						Texture2D texture = file.asset as Texture2D;
 						if(texture != null)

@@ -947,7 +947,7 @@ public class Cresult : CflowBase {
 		// cleared.
 		for(int i = 0; i < (int)eEnemyType.num; i++)
 		{
-			for(int ii = 0; ii < (int)eColor.num; ii++)
+			for(int ii = 0; ii < (int)eHp.num; ii++)
 			{
 				for(int iii = 0; iii < (int)eCan.num; iii++)
 				{
@@ -2384,7 +2384,7 @@ public class Cresult : CflowBase {
 				}
 				else if(_wait == 9){
 					//チュートリアルの最終スキップまでここで待つ
-					if(IsTutorialDispTips(false)==false){
+					if(IsTutorialDispTips()==false){
 						// With a helper the friend dialog follows; otherwise it goes straight to
 						// the review check at 13.
 						if(_helper){

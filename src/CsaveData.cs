@@ -20,6 +20,13 @@ public class CsaveData
 		regster		= 1 << 4,
 	};
 
+	/// Item select sort flags (CitemSelect keeps bool[2]); only have, index 0, is used.
+	public enum eItemSort
+	{
+		have	= 0,
+		num		= 2,
+	};
+
 	public enum eReviewFlg
 	{
 		ikesu05		= 1 << 0,

@@ -12,7 +12,7 @@ public class CscrollTest : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Reopens the GUI whenever it reaches the closed state, so it keeps cycling.
-		if ( null != _guiObj && CguiObject.eState.Close ==_guiObj.GetState() ) {
+		if ( null != _guiObj && eGuiState.non ==_guiObj.GetState() ) {
 			_guiObj.Open( 0.0f );
 		}
 	}

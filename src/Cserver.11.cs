@@ -803,7 +803,7 @@ public partial class Cserver : MonoBehaviour
     /// <param name="charaId"></param>
     /// <param name="lv"></param>
     /// <returns></returns>
-    public static CcharaParam CreateCharaParam(long charaId, int lv, uint exp = 0)
+    public static CcharaParam CreateCharaParam(long charaId, int lv = 1, uint exp = 0)
     {
         CcharaParam param = new CcharaParam();
         elrinex.entity.StudentMasterData master = GetMasterChara(charaId);

@@ -86,7 +86,7 @@ public partial class Cserver : MonoBehaviour {
 	/// Returns null when the unit has no master entry; callers that dereference the result must
 	/// check for that.
 	/// </summary>
-	public static CgodParam CreateGodParam(long godId, int lv) {
+	public static CgodParam CreateGodParam(long godId, int lv = 1) {
 		int i;
 
 		CgodParam ret = new CgodParam();
@@ -519,7 +519,7 @@ public partial class Cserver : MonoBehaviour {
 			}
 			// The box is re-sorted after every batch so that added units take their place in data
 			// order.
-			CgodBox.Instance.Sort(CboxBase.eSortType.Data, CboxBase.eSortOrder.ascending);
+			CgodBox.Instance.Sort((int)CgodBox.eSort.id, eSortOrder.ascending);
 		}
 	}
 

@@ -782,7 +782,7 @@ public partial class Cserver : MonoBehaviour
 		/// </summary>
 		/// <param name="itemId">対象の欠片ID</param>
 		/// <param name="quantity">使用する数(負は増やす)</param>
-		public static void		SendUseItem(long itemId, int quantity)
+		public static void		SendUseItem(long itemId, int quantity = 1)
 		{
 			Debug.Log("RequestUseItem");
 			if (_isEnd)

@@ -490,7 +490,7 @@ public partial class Cserver : MonoBehaviour
     //    @param  id    バトルコンフィグマスタIDOfStringValue
     //    @retval バトルコンフィグマスタデータ
     //-------------------------------------------------------------
-    static public BattleConfigMasterData GetMasterBattleConfig( long id )
+    static public BattleConfigMasterData GetMasterBattleConfig( long id = 1 )
     {
         // A missing table and a missing id both give null.
         if(    _battleConfigDic == null

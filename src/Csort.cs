@@ -97,7 +97,7 @@ public class Csort : CcoverBase {
 	public override void Open()	{
 		SetState( eState.open );
 
-		_stateMgr[(int)eStateType.main].SetState( (int)CsoGl.eState.open, false );
+		_stateMgr[(int)eStateType.main].SetState( (int)eState.open, false );
 
 		// ソート状態（すアイコン・テキスト）反映.
 		_guiAll.SetSortFlag(_sortParam.sortNo ,_sortParam.sortTable.Length);
@@ -155,7 +155,7 @@ public class Csort : CcoverBase {
 		_sortParam.sortNo = _guiAll.GetSortNo ();
 		_sortParam.filterAbiTable = _guiAll.GetAbiFlags ();
 		_sortParam.filterEleTable = _guiAll.GetEleFlags ();
-		_stateMgr[(int)eStateType.main].SetState((int)CsoGl.eState.close, false);
+		_stateMgr[(int)eStateType.main].SetState((int)eState.close, false);
 		_scrPad.SetBtnEnable (false);
 		for(int i = 0; i < _stopper.Length; i++){
 			_stopper[i].SetBtnEnable (false);			
@@ -164,7 +164,7 @@ public class Csort : CcoverBase {
 
 	public override bool IsEnd()	{
 		// Finished once the close state stops drawing, that is after the close animation.
-		return !_stateMgr[(int)eStateType.main].IsDraw( (int)CsoGl.eState.close );
+		return !_stateMgr[(int)eStateType.main].IsDraw( (int)eState.close );
 	}
 
 	//===============================
@@ -279,7 +279,7 @@ public class Csort : CcoverBase {
 		switch( _state ){
 		case eState.open:
 			switch( _guiAll.GetPushBtn() ){
-			case (int)CguiSoMnAll.eButton.sort:			// ソート押下.
+			case (int)CguiSoMnAll.eBtn.sort:			// ソート押下.
 				// Each only-mode blocks switching to the other tab.
 				if( _type != eType.filter_only ){
 					_guiAll.ChangeType(eType.sort);
@@ -287,14 +287,14 @@ public class Csort : CcoverBase {
 					_type = eType.sort;
 				}
 				break;
-			case (int)CguiSoMnAll.eButton.filter:		// フィルター押下.
+			case (int)CguiSoMnAll.eBtn.filter:		// フィルター押下.
 				if( _type != eType.sort_only ){
 					_guiAll.ChangeType(eType.filter);
 					_scrPad.SetBtnEnable (true);
 					_type = eType.filter;
 				}
 				break;
-			case (int)CguiSoMnAll.eButton.back:			// もどる押下.
+			case (int)CguiSoMnAll.eBtn.close:			// もどる押下.
 				SetState( eState.close );
 				break;
 

@@ -7,6 +7,13 @@ using UnityEngine.Serialization;
 ---------------------------------------------------------------------------------------------*/
 public class CsoundManager : MonoBehaviour
 {
+	// Sound numbers (resNo) that callers name; src states no numbers: each takes the one in its name.
+	public enum eId { se_game_9 = 9, }
+	public enum eCueTypeCri { SE_5_INTERFACE = 5, SE_6_COUNT = 6, }
+	public enum eSE { SDL_SE_04 = 4, SDL_SE_05 = 5, }
+	/// Resource offset (AddResources offs) of the SE sheet.
+	public enum eResSheet { SE = 0, }
+
 	private Dictionary<int,AudioClip>	_dic;
 	private CsoundObject[]				_sounds;
 	protected static CsoundManager		_soundMgr = null;
@@ -247,7 +254,7 @@ public class CsoundManager : MonoBehaviour
 	/*=============================================================================================
 		再生・停止など
 	=============================================================================================*/
-	public virtual int Play(int resNo, bool loop, float delay, int layerNo, int priority=0, int checkFrame=5)
+	public virtual int Play(int resNo, bool loop=false, float delay=0.0f, int layerNo=0, int priority=0, int checkFrame=5)
 	{
 		if(_dic.ContainsKey(resNo) == false)return -1;
 		
@@ -258,7 +265,7 @@ public class CsoundManager : MonoBehaviour
 	/// Delay is converted to frames. For example, a 0.5 s delay at 60 fps with checkFrame 5 gives
 	/// countMin 30 and countMax 35. A null clip throws on audioClip.name.
 	/// </summary>
-	public int Play(AudioClip audioClip, bool loop, float delay, int layerNo, int priority=0, int checkFrame=5)
+	public int Play(AudioClip audioClip, bool loop=false, float delay=0.0f, int layerNo=0, int priority=0, int checkFrame=5)
 	{
 		int countMin = (int)(delay*Capplication.frameRate);
 		int countMax = countMin+checkFrame;

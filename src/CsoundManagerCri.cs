@@ -7,6 +7,9 @@ using System.Collections.Generic;
 
 public class CsoundManagerCri : CsoundManager
 {
+	/// Sound number (resNo) that callers name; src states none: it takes the one in its name.
+	public enum cueSheet_eSE { se_touch_1 = 1, }
+
 	protected Dictionary<int, CsoundResourcesCri.Cres>
 						_dicCri;				///< Sound Resources (CRI)
 
@@ -251,7 +254,7 @@ public class CsoundManagerCri : CsoundManager
 	//! @param[in] priority		プライオリティ
 	//! @param[in] checkFrame	重複チェックするフレーム数
 	//! @return	再生を開始したSEObjのindex番号、再生開始に失敗していたら-1
-	public override int Play(int resNo, bool loop, float delay, int layerNo, int priority = 0, int checkFrame = 5)
+	public override int Play(int resNo, bool loop = false, float delay = 0.0f, int layerNo = 0, int priority = 0, int checkFrame = 5)
 	{
 		if(!_dicCri.ContainsKey(resNo)) { return -1; }
 
@@ -263,7 +266,7 @@ public class CsoundManagerCri : CsoundManager
 	//! @param[in] sr			CsoundResourcesCri.Cres
 	//! @param[in] loop			true:ループON/false:ループOFF
 	//! @return	再生を開始したSEObjのindex番号、再生開始に失敗していたら-1
-	public int Play(CsoundResourcesCri.Cres sr, bool loop, float delay, int layerNo, int priority = 0, int checkFrame = 5)
+	public int Play(CsoundResourcesCri.Cres sr, bool loop = false, float delay = 0.0f, int layerNo = 0, int priority = 0, int checkFrame = 5)
 	{
 		if(sr == null) { return -1; }
 

@@ -174,7 +174,7 @@ public class Csplash : CflowBase
 		SetInput( _input[(int)eInput.input] );
 		SetScrollInput( _input[(int)eInput.scroll] );
 		
-		_stateMgr[ (int)eStateType.main ].SetGuiInput( (int)CflowBase.eStateType.main, _input[(int)eInput.input] );
+		_stateMgr[ (int)eStateType.main ].SetGuiInput( (int)eStateType.main, _input[(int)eInput.input] );
 
 		_pad.SetEventSystem( _input[(int)eInput.input] );
 		_pad.SetRectScreenAll( true );
@@ -210,7 +210,7 @@ public class Csplash : CflowBase
 		fontObject.SetColor( new Color32( 71, 97, 122, 255 ) );
 		fontObject.SetFontSize( 32.0f );
 
-		_stateMgr[ (int)eStateType.main ].SetState( (int)CflowBase.eStateType.main, false );
+		_stateMgr[ (int)eStateType.main ].SetState( (int)eStateType.main, false );
 		FadeIn();
 		
 		// The flow starts at the warning screen; the logo state is not entered from here.

@@ -20,6 +20,22 @@ public class CstateManager : MonoBehaviour
 		fit
 	};
 
+	/// The main menu's GUI slots (CmainMenu.eGui) under the names CflowBase uses.
+	public enum eMainGui
+	{
+		parameter				= (int)CmainMenu.eGui.parameter,
+		menuBtn					= (int)CmainMenu.eGui.menu,
+		masterHide				= (int)CmainMenu.eGui.dlgFade,
+		container				= (int)CmainMenu.eGui.contain,
+		dialogConv				= (int)CmainMenu.eGui.dlgConv,
+		dialogConvNetErr		= (int)CmainMenu.eGui.errDlg,
+		dialogConvNetErrFade	= (int)CmainMenu.eGui.errFade,
+		dialogConvItem			= (int)CmainMenu.eGui.itemDlg,
+		tutorialArrowNo			= (int)CmainMenu.eGui.beginArrow,
+		dialogConvFisNavi		= (int)CmainMenu.eGui.narumiDlg,
+		tutorialTipsAll			= (int)CmainMenu.eGui.tips,
+	};
+
 	private enum eDir
 	{
 		upper_left = 0,
@@ -401,7 +417,7 @@ public class CstateManager : MonoBehaviour
 			// Because && binds tighter than ||, force opens the panel regardless of every other
 			// condition.
 			if(_guiInfo[i].draw == true
-			&& (_gui[i].GetState() == eGuiState.close || _gui[i].GetState() == eGuiState.none)
+			&& (_gui[i].GetState() == eGuiState.close || _gui[i].GetState() == eGuiState.non)
 			&& ((_guiInfo[i].swap == true ||  allClose == true) && _openTime[_guiInfo[i].layer] >= _guiInfo[i].delay)
 			|| _guiInfo[i].force == true
 			){

@@ -299,7 +299,7 @@ public class CtrainingEvolve : CflowBase
 			{
 				int		btn	= gui.GetMenuCtrl().GetPushBtn();
 
-				if( btn == (int)CguiTrEvMnBtn.eButton.status ) {
+				if( btn == (int)CguiTrEvMnUnder.eBtn.left ) {
 					if( _godParam != null ) {
 						// ステータス表示画面に移動.
 						CgodStatus	s	= (CgodStatus)( _coverBase[(int)eCover.godstatus] );
@@ -309,7 +309,7 @@ public class CtrainingEvolve : CflowBase
 					}
 				}
 
-				if( btn == (int)CguiTrEvMnBtn.eButton.conv ) {
+				if( btn == (int)CguiTrEvMnUnder.eBtn.right ) {
 					//.	強化ダイアログ表示.
 					ClearDialogInfo();
 					// With no next form, only a one-button notice is shown and the state stays

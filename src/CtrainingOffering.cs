@@ -10,6 +10,8 @@ using elrinex.entity;
 public class CtrainingOffering : CflowBase {
 	public CtrainingOffering() : base() { }
 
+	private const float kTIME_FADE = 0.25f;	// CflowBase.FadeIn's default
+
 	enum eState {
 		non = -1,	// 無し
 		start = 0,	// 初期化中
@@ -190,7 +192,7 @@ public class CtrainingOffering : CflowBase {
 
 		bool is_end = true;
 
-		CguiTrOfDspAll gui_tr_ofdisp = _stateMgr[eStateType.main].GetGui( (int)eGui.all ) as CguiTrOfDspAll;
+		CguiTrOfDspAll gui_tr_ofdisp = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.all ) as CguiTrOfDspAll;
 
 		for( i=0; i<10; i++ ) {
 			int set_id = 0;
@@ -287,9 +289,9 @@ public class CtrainingOffering : CflowBase {
 		// Input entries are used by eInput position, so the serialized array needs at least 2
 		// elements.
 		SetScrollInput( _input[(int)eInput.scroll] );
-		_stateMgr[eStateType.main].SetGuiInput( (int)eGui.all, _input[(int)eInput.input] );
+		_stateMgr[(int)eStateType.main].SetGuiInput( (int)eGui.all, _input[(int)eInput.input] );
 
-		CguiTrOfDspAll gui_tr_ofdisp = _stateMgr[eStateType.main].GetGui( (int)eGui.all ) as CguiTrOfDspAll;
+		CguiTrOfDspAll gui_tr_ofdisp = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.all ) as CguiTrOfDspAll;
 
 		gui_tr_ofdisp.SetCampainFlag( CmenuUtility.GetCampainFlag( CmenuStatus.homeResponse, CmenuUtility.eCampainPlace.offering ) );
 
@@ -344,7 +346,7 @@ public class CtrainingOffering : CflowBase {
 		}
 			
 		//! 初期状態
-		_stateMgr[eStateType.main].SetState((int)eGui.all, false );
+		_stateMgr[(int)eStateType.main].SetState((int)eGui.all, false );
 
 		//! フェードイン開始
 		FadeIn(kTIME_FADE);
@@ -528,7 +530,7 @@ public class CtrainingOffering : CflowBase {
 			dt = 0;
 		}
 
-		CguiTrOfDspAll gui_tr_ofdisp = _stateMgr[eStateType.main].GetGui( (int)eGui.all ) as CguiTrOfDspAll;
+		CguiTrOfDspAll gui_tr_ofdisp = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.all ) as CguiTrOfDspAll;
 
 		switch( _state )
 		{
@@ -662,7 +664,7 @@ public class CtrainingOffering : CflowBase {
 							// The item box reads this slot number to know which slot the chosen
 							// gem goes into.
 							CmenuStatus.SelectSlotNo = btn_sel;
-							CitemBoxFlow.SetCategory( (int)CitemBox.eCategory.gem );
+							CitemBoxFlow.SetCategory( 4 );	// the item box's orb list
 							_nextFlow = eFlowList.item_box;
 						}
 

@@ -7,6 +7,8 @@ using UnityEngine;
 /// </summary>
 public class CtrainingSelect : CflowBase
 {
+	private const float kTIME_FADE = 0.25f;	// CflowBase.FadeIn's default
+
 	enum eState
 	{
 		non = -1,	// 無し
@@ -73,13 +75,13 @@ public class CtrainingSelect : CflowBase
 	private void Setting()
 	{
 		//! 操作準備
-		_stateMgr[eStateType.main].SetGuiInput( (int)eGui.menu, _inputTable[(int)eInput.main] );
+		_stateMgr[(int)eStateType.main].SetGuiInput( (int)eGui.menu, _inputTable[(int)eInput.main] );
 		SetMainMenuInput( _inputTable[(int)eInput.main] );
 
 		SetScrollInput( _inputTable[(int)eInput.scroll] );
 
 		//! 初期状態
-		_stateMgr[eStateType.main].SetState( (int)eGui.menu, false );
+		_stateMgr[(int)eStateType.main].SetState( (int)eGui.menu, false );
 
 
 		//! フェードイン開始
@@ -158,18 +160,18 @@ public class CtrainingSelect : CflowBase
 		//-------------------------------------------------
 			case eState.start:
 			{
-				CguiTrainSelect gui_trainselect = _stateMgr[eStateType.main].GetGui( (int)eGui.menu ) as CguiTrainSelect;
+				CguiTrainSelect gui_trainselect = _stateMgr[(int)eStateType.main].GetGui( (int)eGui.menu ) as CguiTrainSelect;
 
 				_nextFlow = eFlowList.non;
 
 				switch( gui_trainselect.GetPushBtn() )
 				{
 					case 1:	// 進化
-						CsoundManagerCri.Instance.Play( CsoundManager.eId.se_game_9, false, 0.0f, (int)CsoundManager.eVolType.se, (int)CsoundManager.ePlayType.seProc, (int)CsoundManager.eStopType.seProc );
+						CsoundManagerCri.Instance.Play( (int)CsoundManager.eId.se_game_9, false, 0.0f, (int)eSoundLayer.menuSe, 0, 5 );
 						_nextFlow = eFlowList.mix;
 					break;
 					case 0:	// 育成
-						CsoundManagerCri.Instance.Play( CsoundManager.eId.se_game_9, false, 0.0f, (int)CsoundManager.eVolType.se, (int)CsoundManager.ePlayType.seProc, (int)CsoundManager.eStopType.seProc );
+						CsoundManagerCri.Instance.Play( (int)CsoundManager.eId.se_game_9, false, 0.0f, (int)eSoundLayer.menuSe, 0, 5 );
 						_nextFlow = eFlowList.deck_edit;
 						break;
 				}

@@ -10,6 +10,8 @@ using UnityEngine;
 /// </summary>
 public class CtrainingSkill : CflowBase
 {
+	private const float kTIME_FADE = 0.25f;	// CflowBase.FadeIn's default
+
 	enum eState
 	{
 		non = -1,	// 無し
@@ -72,10 +74,10 @@ public class CtrainingSkill : CflowBase
 		SetInput( _input[(int)eInput.input] );
 		SetScrollInput( _input[(int)eInput.scroll] );
 		// The GUI at eGui.menuDebug gets the main touch input. The array needs at least 2 entries.
-		_stateMgr[eStateType.main].SetGuiInput( (int)eGui.menuDebug, _input[(int)eInput.input] );
+		_stateMgr[(int)eStateType.main].SetGuiInput( (int)eGui.menuDebug, _input[(int)eInput.input] );
 
 		//! 初期状態
-		_stateMgr[eStateType.main].SetState( (int)eGui.menuDebug, false );
+		_stateMgr[(int)eStateType.main].SetState( (int)eGui.menuDebug, false );
 
 		//! フェードイン開始
 		FadeIn(kTIME_FADE);

@@ -251,12 +251,12 @@ public class CtrainingTop : CflowBase {
 		if(CmenuStatus.homeResponse != null && CmenuStatus.homeResponse.mainData != null && CmenuStatus.homeResponse.mainData.campaignType != null) {
 			guiTop.SetUpdateIcon((CmenuStatus.homeResponse.mainData.campaignType.Length > 0));
 
-			guiMenu.SetCampainFlag((int)CguiTrToDspMenu.eBtn.strong,			CmenuUtility.GetCampainFlag(CmenuStatus.homeResponse, CmenuUtility.eCampainPlace.strong));
-			guiMenu.SetCampainFlag((int)CguiTrToDspMenu.eBtn.evolve,			CmenuUtility.GetCampainFlag(CmenuStatus.homeResponse, CmenuUtility.eCampainPlace.evolve));
-			guiMenu.SetCampainFlag((int)CguiTrToDspMenu.eBtn.limitDestruction,	CmenuUtility.GetCampainFlag(CmenuStatus.homeResponse, CmenuUtility.eCampainPlace.limit));
-			guiMenu.SetCampainFlag((int)CguiTrToDspMenu.eBtn.activeSkill,		CmenuUtility.GetCampainFlag(CmenuStatus.homeResponse, CmenuUtility.eCampainPlace.skill));
-			guiMenu.SetCampainFlag((int)CguiTrToDspMenu.eBtn.virtue,			CmenuUtility.GetCampainFlag(CmenuStatus.homeResponse, CmenuUtility.eCampainPlace.virtue));
-			guiMenu.SetCampainFlag((int)CguiTrToDspMenu.eBtn.offering,			CmenuUtility.GetCampainFlag(CmenuStatus.homeResponse, CmenuUtility.eCampainPlace.offering));
+			guiMenu.SetCampainFlag((int)CguiTrToDspMenu.eBtnIdx.strong,			CmenuUtility.GetCampainFlag(CmenuStatus.homeResponse, CmenuUtility.eCampainPlace.strong));
+			guiMenu.SetCampainFlag((int)CguiTrToDspMenu.eBtnIdx.evolve,			CmenuUtility.GetCampainFlag(CmenuStatus.homeResponse, CmenuUtility.eCampainPlace.evolve));
+			guiMenu.SetCampainFlag((int)CguiTrToDspMenu.eBtnIdx.limit,	CmenuUtility.GetCampainFlag(CmenuStatus.homeResponse, CmenuUtility.eCampainPlace.limit));
+			guiMenu.SetCampainFlag((int)CguiTrToDspMenu.eBtnIdx.skill,		CmenuUtility.GetCampainFlag(CmenuStatus.homeResponse, CmenuUtility.eCampainPlace.skill));
+			guiMenu.SetCampainFlag((int)CguiTrToDspMenu.eBtnIdx.virtue,			CmenuUtility.GetCampainFlag(CmenuStatus.homeResponse, CmenuUtility.eCampainPlace.virtue));
+			guiMenu.SetCampainFlag((int)CguiTrToDspMenu.eBtnIdx.offering,			CmenuUtility.GetCampainFlag(CmenuStatus.homeResponse, CmenuUtility.eCampainPlace.offering));
 		}
 
 		SettingDeckInfo(CgameStatus.deckNo, false);
@@ -374,9 +374,9 @@ public class CtrainingTop : CflowBase {
 			if(_wait == 0) {
 				btn = gui0.GetMenuCtrl().GetPushBtn();
 				switch(btn) {
-				case (int)CguiTrToDspTop.eMenu.box:		_nextFlow = eFlowList.god_box; break;
-				case (int)CguiTrToDspTop.eMenu.change:	_nextFlow = eFlowList.deck_edit; break;
-				case (int)CguiTrToDspTop.eMenu.train:
+				case (int)CguiTrToDspTop.eBtnIdx.godBox:		_nextFlow = eFlowList.god_box; break;
+				case (int)CguiTrToDspTop.eBtnIdx.deckEdit:	_nextFlow = eFlowList.deck_edit; break;
+				case (int)CguiTrToDspTop.eBtnIdx.menu:
 					// _wait 1 is a 0.5 s transition to the menu with all input disabled. Input is
 					// re-enabled when the menu state is entered.
 					_wait = 1;
@@ -386,10 +386,10 @@ public class CtrainingTop : CflowBase {
 						_input[i].Enabled = false;
 					}
 					break;
-				case (int)CguiTrToDspTop.eMenu.deck0:
-				case (int)CguiTrToDspTop.eMenu.deck1:
-				case (int)CguiTrToDspTop.eMenu.deck2:
-					_dispDeckIdx = btn - (int)CguiTrToDspTop.eMenu.deck0;
+				case (int)CguiTrToDspTop.eBtnIdx.god01:
+				case (int)CguiTrToDspTop.eBtnIdx.god02:
+				case (int)CguiTrToDspTop.eBtnIdx.god03:
+					_dispDeckIdx = btn - (int)CguiTrToDspTop.eBtnIdx.god01;
 					// Picking a deck card other than the one currently shown waits 0.4 s
 					// (statusWait) so the switch animation finishes first.
 					if(gui0.GetInfoIdx() != _dispDeckIdx) {
@@ -407,11 +407,11 @@ public class CtrainingTop : CflowBase {
 				if(btn == -1) {
 					btn = gui0.GetMenuCtrl().GetLongPressBtn();
 					switch(btn) {
-					case (int)CguiTrToDspTop.eMenu.deck0:
-					case (int)CguiTrToDspTop.eMenu.deck1:
-					case (int)CguiTrToDspTop.eMenu.deck2:
+					case (int)CguiTrToDspTop.eBtnIdx.god01:
+					case (int)CguiTrToDspTop.eBtnIdx.god02:
+					case (int)CguiTrToDspTop.eBtnIdx.god03:
 						gui0.GetMenuCtrl().ClearBtn(btn);
-						_dispDeckIdx = btn - (int)CguiTrToDspTop.eMenu.deck0;
+						_dispDeckIdx = btn - (int)CguiTrToDspTop.eBtnIdx.god01;
 						SetState(eState.status);
 						break;
 					}
@@ -450,27 +450,27 @@ public class CtrainingTop : CflowBase {
 			if(_wait == 0) {
 				btn = gui1.GetMenuCtrl().GetPushBtn();
 				switch(btn) {
-				case (int)CguiTrToDspMenu.eBtn.strong:				//強化
+				case (int)CguiTrToDspMenu.eBtnIdx.strong:				//強化
 					// Upgrade buttons store the target in CmenuStatus.NextFlow and go to the unit
 					// box first to choose a unit. activeSkill does nothing.
 					CmenuStatus.NextFlow = eFlowList.mix;
 					_nextFlow = eFlowList.god_box;
 					break;
-				case (int)CguiTrToDspMenu.eBtn.evolve:				//進化
+				case (int)CguiTrToDspMenu.eBtnIdx.evolve:				//進化
 					CmenuStatus.NextFlow = eFlowList.training_evolve;
 					_nextFlow = eFlowList.god_box;
 					break;
-				case (int)CguiTrToDspMenu.eBtn.limitDestruction:	//限界突破
+				case (int)CguiTrToDspMenu.eBtnIdx.limit:	//限界突破
 					CmenuStatus.NextFlow = eFlowList.training_limit;
 					_nextFlow = eFlowList.god_box;
 					break;
-				case (int)CguiTrToDspMenu.eBtn.activeSkill:			//アクティブスキル
+				case (int)CguiTrToDspMenu.eBtnIdx.skill:			//アクティブスキル
 					break;
-				case (int)CguiTrToDspMenu.eBtn.virtue:				//守護神配置転換
+				case (int)CguiTrToDspMenu.eBtnIdx.virtue:				//守護神配置転換
 					CmenuStatus.NextFlow = eFlowList.training_virtue;
 					_nextFlow = eFlowList.god_box;
 					break;
-				case (int)CguiTrToDspMenu.eBtn.offering:			//神への供物
+				case (int)CguiTrToDspMenu.eBtnIdx.offering:			//神への供物
 					CmenuStatus.NextFlow = eFlowList.training_offering;
 					_nextFlow = eFlowList.god_box;
 					break;

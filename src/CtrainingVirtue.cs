@@ -170,7 +170,7 @@ public class CtrainingVirtue : CflowBase {
 		switch(_state) {
 		case eState.start:
 			int btn = gui1.GetMenuCtrl().GetPushBtn();
-			if(btn == (int)CguiTrEvMnUnder.eBtn.mix) {
+			if(btn == (int)CguiTrEvMnUnder.eBtn.center) {
 				ClearDialogInfo();
 				if(_impsVirtue) {	//インペリアルボソンは配置転換不可
 					RequestDialog(CguiCoDlgConv.eTitle.confirm, Cserver.GetMasterTextText(379), cDlg1);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using prironor.ui;
+using sDlgConvBtnInfo = CflowBase.sDlgConvBtnInfo;
 
 /// <summary>
 /// Account transfer cover: the player enters another account's ID and password, the server confirms

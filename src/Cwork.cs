@@ -2,6 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using elrinex;
 using elrinex.entity;
+using sDlgConvBtnInfo = CflowBase.sDlgConvBtnInfo;
+using sDlgConvItemInfo = CflowBase.sDlgConvItemInfo;
 
 /// <summary>
 /// Menu screen for the job list (work) and the per-character training courses. It is driven by

@@ -2,6 +2,11 @@ using UnityEngine;
 
 public class CwtsCtrl : MonoBehaviour {
 
+	/// 2D screens registered with SetCamera2D: min is the lower one (0).
+	public enum eLayer {
+		min = 0,
+	}
+
 	//-------------------------
 	//--- メンバ変数		---
 	//-------------------------
@@ -111,7 +116,7 @@ public class CwtsCtrl : MonoBehaviour {
 	 *	@param	cameraNo		対象の2D画面
 	 */
 	/*==========================================================================*/
-	public static Vector3 WorldToScreen(Vector3 pos, int cameraNo) {
+	public static Vector3 WorldToScreen(Vector3 pos, int cameraNo = 1) {
 		// Viewport x and y are 0..1 rates and z is the camera distance, so the 3D point can be fed
 		// straight into GetScreenPos.
 		Vector3	p = _cam3D.WorldToViewportPoint(pos);

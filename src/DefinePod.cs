@@ -201,6 +201,14 @@ public enum eSoundLayer
 	menuSe,
 	menuVoice,
 	menuBgm,
+	titleCall,
+	log,
+	view,
+	dialog,
+	touchSystem,
+	touchFlow,
+	touchObj,
+	gameSystem,
 	/// <summary>
 	/// An alias of gameBgm (2), not a layer of its own. A switch cannot list both names.
 	/// </summary>

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// Application-wide settings: the game's frame rate (frame counts in data are divided by it, and it
+/// sets the engine's target frame rate) and the clipboard.
+/// </summary>
+public class Capplication
+{
+	private static float _frameRate = 30f;
+
+	public static float frameRate
+	{
+		get { return _frameRate; }
+		set {
+			_frameRate = value;
+			Application.targetFrameRate = (int)value;
+		}
+	}
+
+	// Text copied for the player (friend code, transfer id and password). The engine stand-in has
+	// no system clipboard, so it is kept here.
+	private static string _clipboard = string.Empty;
+
+	public static string clipboard
+	{
+		get { return _clipboard; }
+		set { _clipboard = value; }
+	}
+}

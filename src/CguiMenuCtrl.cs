@@ -1,0 +1,19 @@
+//==============================
+// GUIのメニュー制御
+//==============================
+/// <summary>
+/// The menu control of a GUI element (CguiObject._menuCtrl).
+/// </summary>
+public class CguiMenuCtrl : CmenuCtrl
+{
+	/// <summary>
+	/// Button values the deck select flow reads; they are those CguiDsDspAll registers
+	/// (eDsBtnIdx fishery, edit and password).
+	/// </summary>
+	public enum eMenu
+	{
+		cancel		= 10,
+		returnBtn	= 11,
+		key			= 12,
+	}
+}

@@ -1,0 +1,416 @@
+using UnityEngine;
+using prironor.ui;
+
+//==============================
+// GUIオブジェクト基底クラス
+//==============================
+/// <summary>
+/// Base of every GUI element. Init runs in Awake, Begin in Start, Run in Update, LateRun in
+/// LateUpdate and Term in OnDestroy. The state goes non → open (Open) → idle (IsOpenEnd) →
+/// close (Close) → non (IsCloseEnd). Open, Close, pause, speed, colour, event system and layer
+/// enable are passed on to the child elements.
+/// </summary>
+public class CguiObject : MonoBehaviour
+{
+	/// <summary>
+	/// A child element. Init replaces gui with an instance of it under parent, at local z posZ,
+	/// so one template may fill several slots.
+	/// </summary>
+	[System.Serializable]
+	public struct sChild
+	{
+		public CguiObject	gui;
+		public Transform	parent;
+		public float		posZ;
+	}
+
+	[SerializeField] protected sChild[]		_childInfo = new sChild[0];
+	[SerializeField] protected CguiMenuCtrl	_menuCtrl;
+	[SerializeField] protected CbuttonCtrl	_buttonCtrl;
+	[SerializeField] protected CfontCtrl	_fontCtrl;
+	[SerializeField] protected Canimator	_animator;
+
+	protected eGuiState			_guiState		= eGuiState.non;
+	protected bool				_pause;
+	protected float				_animSpeed		= 1.0f;
+	protected bool				_layerEnabled	= true;
+	protected CmtUIEventSystem	_eventSystem;
+
+	private bool		_hideOnEnd;
+	private int			_playNo			= -1;
+	private bool		_childCreated;
+
+	// 座標 (UpdateTransform で反映)
+	private Vector3		_position;
+	private Vector3		_offset;
+	private Vector3		_pivot;
+	private Vector3		_scale			= Vector3.one;
+	private float		_rotationZ;
+	private bool		_transformDirty;
+
+	//--------------------------------------------------
+	// 状態
+
+	public eGuiState GetState()
+	{
+		return _guiState;
+	}
+
+	public virtual void Open( float time = 0.0f )
+	{
+		Hide( false );
+		_guiState = eGuiState.open;
+		for ( int i = 0; i < _childInfo.Length; i++ ) {
+			if ( _childInfo[i].gui != null ) _childInfo[i].gui.Open( time );
+		}
+	}
+
+	public virtual void Close()
+	{
+		_guiState = eGuiState.close;
+		CheckState();
+	}
+
+	/// <summary>
+	/// Starts what the current state needs; closing closes the children. An element that isn't
+	/// shown closes at once, as its Run doesn't run.
+	/// </summary>
+	protected virtual void CheckState()
+	{
+		if ( _guiState != eGuiState.close ) return;
+		for ( int i = 0; i < _childInfo.Length; i++ ) {
+			if ( _childInfo[i].gui != null ) _childInfo[i].gui.Close();
+		}
+		if ( !gameObject.activeInHierarchy ) _guiState = eGuiState.non;
+	}
+
+	protected virtual bool IsOpenEnd()
+	{
+		return true;
+	}
+
+	protected virtual bool IsCloseEnd()
+	{
+		return true;
+	}
+
+	// 終了時に非表示にする
+	public void SetHideOnEnd( bool hide )
+	{
+		_hideOnEnd = hide;
+	}
+
+	public void Hide( bool hide )
+	{
+		gameObject.SetActive( !hide );
+	}
+
+	//--------------------------------------------------
+	// ボタン (CbuttonCtrl の状態変化で呼ばれる)
+
+	public virtual void Wait()
+	{
+	}
+
+	public virtual void Select()
+	{
+	}
+
+	public virtual void Fix()
+	{
+	}
+
+	public virtual bool IsFixEnd()
+	{
+		return true;
+	}
+
+	//--------------------------------------------------
+	// アニメ
+
+	public void Play( int playNo = 0, float startTime = 0.0f )
+	{
+		Play( playNo, IsLoop( playNo ), startTime, false );
+	}
+
+	public virtual void Play( int playNo, bool loop, float startTime = 0.0f, bool reverse = false )
+	{
+		_playNo = playNo;
+		if ( _animator != null ) _animator.Play( playNo );
+	}
+
+	protected virtual bool IsLoop( int playNo )
+	{
+		return false;
+	}
+
+	public virtual void Stop()
+	{
+	}
+
+	/// <summary>
+	/// playNo -1 asks whether anything plays.
+	/// </summary>
+	public virtual bool IsPlaying( int playNo = -1 )
+	{
+		if ( _animator == null || !_animator.IsPlaying() ) return false;
+		return ( playNo < 0 || playNo == _playNo );
+	}
+
+	public int GetPlayNo()
+	{
+		return _playNo;
+	}
+
+	public virtual void SetAnimSpeed( float speed )
+	{
+		_animSpeed = speed;
+		if ( _animator != null ) _animator.SetAnimSpeed( speed );
+		for ( int i = 0; i < _childInfo.Length; i++ ) {
+			if ( _childInfo[i].gui != null ) _childInfo[i].gui.SetAnimSpeed( speed );
+		}
+	}
+
+	public virtual void SetPause( bool pause )
+	{
+		_pause = pause;
+		if ( _animator != null ) _animator.SetPause( pause );
+		if ( _buttonCtrl != null ) _buttonCtrl.SetPause( pause );
+		for ( int i = 0; i < _childInfo.Length; i++ ) {
+			if ( _childInfo[i].gui != null ) _childInfo[i].gui.SetPause( pause );
+		}
+	}
+
+	public virtual void SetMasterColor( Color color )
+	{
+		for ( int i = 0; i < _childInfo.Length; i++ ) {
+			if ( _childInfo[i].gui != null ) _childInfo[i].gui.SetMasterColor( color );
+		}
+	}
+
+	//--------------------------------------------------
+	// 入力
+
+	public virtual void SetEventSystem( CmtUIEventSystem eventSystem )
+	{
+		_eventSystem = eventSystem;
+		if ( _buttonCtrl != null ) _buttonCtrl.SetEventSystem( eventSystem );
+		for ( int i = 0; i < _childInfo.Length; i++ ) {
+			if ( _childInfo[i].gui != null ) _childInfo[i].gui.SetEventSystem( eventSystem );
+		}
+	}
+
+	// 上のレイヤーが開いている間は押せなくする
+	public void SetLayerEnabled( bool enabled )
+	{
+		_layerEnabled = enabled;
+		if ( _buttonCtrl != null ) _buttonCtrl.SetLayerEnable( enabled );
+		for ( int i = 0; i < _childInfo.Length; i++ ) {
+			if ( _childInfo[i].gui != null ) _childInfo[i].gui.SetLayerEnabled( enabled );
+		}
+	}
+
+	public CguiMenuCtrl GetMenuCtrl()
+	{
+		return _menuCtrl;
+	}
+
+	public CbuttonCtrl GetButtonCtrl()
+	{
+		return _buttonCtrl;
+	}
+
+	//--------------------------------------------------
+	// 子
+
+	public sChild GetChildInfo( int idx )
+	{
+		return _childInfo[idx];
+	}
+
+	// Init より前に呼ぶと、Init がこの並びで子を作る
+	protected void SetChildInfoArray( sChild[] childInfo )
+	{
+		_childInfo = childInfo;
+	}
+
+	protected void SetChildPosZ( int idx, float posZ )
+	{
+		_childInfo[idx].posZ = posZ;
+		if ( _childCreated && _childInfo[idx].gui != null ) {
+			CguiObject gui = _childInfo[idx].gui;
+			Vector3 pos = gui.GetPosition();
+			pos.z = posZ;
+			gui.SetPosition( pos );
+			gui.UpdateTransform();
+		}
+	}
+
+	private void CreateChild()
+	{
+		for ( int i = 0; i < _childInfo.Length; i++ ) {
+			if ( _childInfo[i].gui == null ) continue;
+			CguiObject gui = Instantiate( _childInfo[i].gui );
+			gui.name = _childInfo[i].gui.name;
+			gui.transform.SetParent( _childInfo[i].parent != null ? _childInfo[i].parent : transform, false );
+			Vector3 pos = gui.GetPosition();
+			pos.z = _childInfo[i].posZ;
+			gui.SetPosition( pos );
+			gui.UpdateTransform();
+			_childInfo[i].gui = gui;
+		}
+		_childCreated = true;
+	}
+
+	//--------------------------------------------------
+	// 座標
+
+	public Vector3 GetPosition()
+	{
+		return _position;
+	}
+
+	public void SetPosition( Vector3 pos )
+	{
+		_position = pos;
+		_transformDirty = true;
+	}
+
+	// z は変えない
+	public void SetPositionXY( Vector3 pos )
+	{
+		_position.x = pos.x;
+		_position.y = pos.y;
+		_transformDirty = true;
+	}
+
+	public void SetOffsetXY( Vector3 offset )
+	{
+		_offset.x = offset.x;
+		_offset.y = offset.y;
+		_transformDirty = true;
+	}
+
+	/// <summary>
+	/// Pivot in units of the scale: (0, -0.5, 0) puts the origin on the bottom edge.
+	/// </summary>
+	public void SetPivot( Vector3 pivot, bool update )
+	{
+		_pivot = pivot;
+		_transformDirty = true;
+		if ( update ) UpdateTransform();
+	}
+
+	public Vector3 GetScale()
+	{
+		return _scale;
+	}
+
+	public void SetScale( Vector3 scale )
+	{
+		_scale = scale;
+		_transformDirty = true;
+	}
+
+	public void SetScaleXY( Vector3 scale )
+	{
+		_scale.x = scale.x;
+		_scale.y = scale.y;
+		_transformDirty = true;
+	}
+
+	public void SetRotationZ( float rotZ )
+	{
+		_rotationZ = rotZ;
+		_transformDirty = true;
+	}
+
+	// 反映 (変更があれば LateUpdate でも反映する)
+	public void UpdateTransform()
+	{
+		Vector3 pos = _position + _offset;
+		pos.x -= _pivot.x * _scale.x;
+		pos.y -= _pivot.y * _scale.y;
+		pos.z -= _pivot.z * _scale.z;
+		transform.localPosition = pos;
+		transform.localRotation = Quaternion.Euler( 0.0f, 0.0f, _rotationZ );
+		transform.localScale = _scale;
+		_transformDirty = false;
+	}
+
+	//--------------------------------------------------
+	// 処理
+
+	protected virtual void Init()
+	{
+		_position = transform.localPosition;
+		_scale = transform.localScale;
+		_rotationZ = transform.localEulerAngles.z;
+		if ( _menuCtrl == null ) _menuCtrl = GetComponent<CguiMenuCtrl>();
+		if ( _buttonCtrl == null ) _buttonCtrl = GetComponent<CbuttonCtrl>();
+		if ( _fontCtrl == null ) _fontCtrl = GetComponent<CfontCtrl>();
+		if ( _animator == null ) _animator = GetComponent<Canimator>();
+		if ( _childInfo == null ) _childInfo = new sChild[0];
+		CreateChild();
+	}
+
+	protected virtual void Begin()
+	{
+		// ボタンの状態変化でアニメを切り替える
+		if ( _buttonCtrl != null ) {
+			_buttonCtrl.SetStartAnim( eButtonState.wait, Wait );
+			_buttonCtrl.SetStartAnim( eButtonState.select, Select );
+			_buttonCtrl.SetStartAnim( eButtonState.fix, Fix );
+			_buttonCtrl.SetIsEndAnim( eButtonState.fix, IsFixEnd );
+		}
+	}
+
+	protected virtual void Run()
+	{
+		switch ( _guiState ) {
+		case eGuiState.open:
+			if ( IsOpenEnd() ) _guiState = eGuiState.idle;
+			break;
+		case eGuiState.close:
+			if ( IsCloseEnd() ) {
+				_guiState = eGuiState.non;
+				if ( _hideOnEnd ) Hide( true );
+			}
+			break;
+		}
+	}
+
+	protected virtual void LateRun()
+	{
+	}
+
+	protected virtual void Term()
+	{
+	}
+
+	void Awake()
+	{
+		Init();
+	}
+
+	void Start()
+	{
+		Begin();
+	}
+
+	void Update()
+	{
+		Run();
+	}
+
+	void LateUpdate()
+	{
+		LateRun();
+		if ( _transformDirty ) UpdateTransform();
+	}
+
+	void OnDestroy()
+	{
+		Term();
+	}
+}

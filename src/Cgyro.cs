@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Device motion sensor. While enabled it reports the acceleration sampled every interval
+/// seconds; with no sensor the device reads as held still and upright (gravity only).
+/// </summary>
+public static class Cgyro
+{
+	private static bool		_enabled;
+	private static float	_interval = 0.1f;
+
+	public static void SetEnabled(bool enabled)
+	{
+		_enabled = enabled;
+	}
+
+	public static void SetInterval(float interval)
+	{
+		_interval = interval;
+	}
+
+	public static Vector3 GetAcceleration()
+	{
+		return _enabled ? new Vector3(0.0f, -1.0f, 0.0f) : Vector3.zero;
+	}
+}

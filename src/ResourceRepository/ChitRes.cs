@@ -1,0 +1,34 @@
+using UnityEngine;
+
+namespace ResourceRepository
+{
+	/// <summary>
+	/// The hit outlines of an object, made at size scale (the object scales it by its own base
+	/// scale over this one). always keeps the outlines shown.
+	/// </summary>
+	public class ChitRes : MonoBehaviour
+	{
+		[SerializeField] private Chit[]	_hit;
+		[SerializeField] private float	_scale = 1.0f;
+		private bool					_always;
+
+		public float scale {
+			get { return _scale; }
+		}
+
+		public int GetHitCount()
+		{
+			return (_hit != null) ? _hit.Length : 0;
+		}
+
+		public Chit GetHit(int no)
+		{
+			return _hit[no];
+		}
+
+		public void SetAlways(bool always)
+		{
+			_always = always;
+		}
+	}
+}

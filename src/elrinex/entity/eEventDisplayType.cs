@@ -1,0 +1,12 @@
+namespace elrinex.entity
+{
+	/// <summary>
+	/// EventDisplayDetailMasterData.type: how the event ranks players (as CguiIeAll.eType).
+	/// Constants, because the field is an int switched on directly.
+	/// </summary>
+	public static class eEventDisplayType
+	{
+		public const int point		= 0;	// by points earned
+		public const int ranking	= 1;	// by ranking place
+	}
+}

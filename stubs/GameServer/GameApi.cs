@@ -1,0 +1,371 @@
+// Stand-in for the game's server: the game API (/api/...) and the auth service, with each player kept in memory.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using elrinex.entity;
+using elrinex.response;
+
+public partial class GameServer
+{
+	// The app version this release of the server requires, per platform.
+	static readonly Dictionary<string, Version> RequiredVersion = new Dictionary<string, Version> {
+		{ "Android", new Version(1, 0, 14) }, { "iOS", new Version(1, 0, 14) },
+	};
+	// Stamina comes back one point per this many seconds.
+	const int ApRecoverSec = 300;
+	const int DeckNum = 10;
+
+	class Player
+	{
+		public string uuid;
+		public ulong userId;
+		public string publicUserId;
+		public string sessionKey;
+		public DateTime sessionExpire;
+		public string lastRequestKey;
+		public Reply lastReply;
+		public long nextId = 1;
+		public PlayerResponse profile = new PlayerResponse();
+		public DateTime apTime;			// when currentAp was last set
+		public List<GodData> gods = new List<GodData>();
+		public List<StudentData> students = new List<StudentData>();
+		public List<CostumeData> costumes = new List<CostumeData>();
+		public List<DeckData> decks = new List<DeckData>();
+		public List<ItemData> items = new List<ItemData>();
+		public List<TitleData> titles = new List<TitleData>();
+		public OptionData option;
+		public string endPointArn;
+	}
+
+	readonly List<Player> _players = new List<Player>();
+	readonly Random _random = new Random();
+
+	class ApiError : Exception
+	{
+		public readonly string code;
+		public readonly int status;
+		public ApiError(string code, int status = 400) : base(code) { this.code = code; this.status = status; }
+	}
+
+	static string Now(DateTime t)
+	{
+		return t.ToString("s") + "Z";
+	}
+
+	//--------------------------------------------------
+	// Auth service (DorlatraAuth): /user/register, /user/auth, /devicechange/id
+	//--------------------------------------------------
+	Reply Auth(string path, byte[] body)
+	{
+		// The client's HTTP helper sends the parameters as JSON through ParamEncode (this cipher);
+		// a plain JSON body is taken too, and the answer goes back the way the request came.
+		JObject req = Decrypt(body);
+		bool encrypted = req != null;
+		req = req ?? ParseObject(Encoding.UTF8.GetString(body)) ?? new JObject();
+		JObject ans;
+		int status = 200;
+		lock (_lock) {
+			Player p = null;
+			string error = null;
+			switch (path) {
+			case "/user/register":
+				if (string.IsNullOrEmpty((string)req["osType"])) {
+					error = "A0400";
+					break;
+				}
+				p = NewPlayer();
+				NewSession(p);
+				break;
+			case "/user/auth":
+				p = _players.FirstOrDefault(x => x.uuid == (string)req["userUuid"]);
+				if (p == null) {
+					error = "A1404";
+					break;
+				}
+				NewSession(p);
+				break;
+			case "/devicechange/id":
+				p = Session((string)req["sessionId"], false);
+				if (p == null) {
+					error = "A2404";
+				}
+				break;
+			default:
+				error = "A0404";
+				break;
+			}
+			if (error != null) {
+				status = error == "A0400" ? 400 : 404;
+				ans = new JObject { ["status"] = status, ["code"] = error, ["message"] = error };
+			} else {
+				ans = new JObject { ["publicUserId"] = p.publicUserId, ["statusCode"] = "A0200" };
+				if (path != "/devicechange/id") {
+					ans["userUuid"] = p.uuid;
+					ans["userId"] = p.userId;
+					ans["sessionId"] = p.sessionKey;
+					ans["expireDatetime"] = Now(p.sessionExpire);
+				}
+			}
+		}
+		string json = ans.ToString(Formatting.None);
+		return encrypted ? Encrypted(json, status) : Json(json, status);
+	}
+
+	Player NewPlayer()
+	{
+		Player p = new Player();
+		p.uuid = Guid.NewGuid().ToString();
+		p.userId = (ulong)(1000 + _players.Count + 1);
+		p.publicUserId = (100000000 + _random.Next(900000000)).ToString();
+		DateTime now = DateTime.UtcNow;
+		JToken rank = Master("playerRankData").FirstOrDefault(r => (long)r["rank"] == 1);
+		PlayerResponse pr = p.profile;
+		pr.userId = (long)p.userId;
+		pr.playerName = string.Empty;
+		pr.rank = 1;
+		pr.maxAp = rank != null ? (int)rank["maxAp"] : 0;
+		pr.currentAp = pr.maxAp;
+		pr.maxFriendCount = rank != null ? (int)rank["maxFriendSize"] : 0;
+		pr.registDatetime = Now(now);
+		pr.lastLoginDatetime = Now(now);
+		pr.lastConsumeAp = Now(now);
+		pr.friendCode = (100000000 + _random.Next(900000000)).ToString();
+		pr.authority = "1";
+		pr.mainDeck = 1;
+		pr.tutorialFinishFlag = new bool[0];
+		pr.maxIngameCurrency = 99999999;
+		pr.maxOrbCount = 100;
+		p.apTime = now;
+		// A new player starts with one of each god and student of the master data, each student
+		// in its first costume, and empty decks.
+		foreach (JToken g in Master("godData")) {
+			p.gods.Add(NewGod(p, (long)g["id"]));
+		}
+		foreach (JToken s in Master("studentData")) {
+			long costumeId = (long)s["initCostumeId"];
+			StudentData sd = new StudentData { id = p.nextId++, studentId = (long)s["id"], level = 1, costumeId = costumeId,
+				elementStr = new int[Master("elementData").Count], accessorySlotId = new long[0], abilityId = new long[0] };
+			p.students.Add(sd);
+			if (costumeId != 0) {
+				p.costumes.Add(new CostumeData { id = p.nextId++, costumeId = costumeId, haveType = 1 });
+			}
+		}
+		for (int i = 1; i <= DeckNum; i++) {
+			p.decks.Add(new DeckData { id = p.nextId++, number = i, name = string.Empty });
+		}
+		p.option = new OptionData { timerStartTime = new int[0], timerEndTime = new int[0] };
+		_players.Add(p);
+		return p;
+	}
+
+	GodData NewGod(Player p, long godId)
+	{
+		JToken m = Master("godData").First(g => (long)g["id"] == godId);
+		return new GodData {
+			id = p.nextId++, godId = godId, level = 1, levelMax = 1,
+			str = (int)m["strMin"], hp = (int)m["hpMin"], durable = (int)m["durableMin"], def = (int)m["defMin"],
+			speed = (int)m["speedMin"], gauge = (int)m["gauge"],
+			elementStr = m["elementStrMin"].ToObject<int[]>(), abilityFlag = m["initAbilityFlag"].ToObject<bool[]>(),
+			slotId = new long[(int)m["slot"]],
+		};
+	}
+
+	void NewSession(Player p)
+	{
+		p.sessionKey = Guid.NewGuid().ToString("N");
+		p.sessionExpire = DateTime.UtcNow.AddDays(1);
+		p.lastRequestKey = null;
+		p.lastReply = null;
+	}
+
+	Player Session(string key, bool require = true)
+	{
+		Player p = string.IsNullOrEmpty(key) ? null : _players.FirstOrDefault(x => x.sessionKey == key && x.sessionExpire > DateTime.UtcNow);
+		if (p == null && require) {
+			throw new ApiError("S0001-01", 401);
+		}
+		return p;
+	}
+
+	//--------------------------------------------------
+	// Game API: /api/...
+	//--------------------------------------------------
+	Reply Api(string path, byte[] body)
+	{
+		JObject req = Decrypt(body);
+		if (req == null) {
+			return new Reply { status = 400 };
+		}
+		lock (_lock) {
+			Player p = null;
+			Reply reply;
+			try {
+				// Only the version check and the no-session background list go without a session.
+				if (path != "/auth/check_version" && path != "/bg/get") {
+					p = Session((string)req["sessionKey"]);
+					// A request key seen last time is a resend: it gets the same answer again.
+					string key = (string)req["requestKey"];
+					if (key != null && key == p.lastRequestKey) {
+						return p.lastReply;
+					}
+					p.lastRequestKey = key;
+				}
+				reply = Answer(p, Call(p, path, req), null);
+			} catch (Exception e) {
+				// A request that lacks a field or holds a wrong one is refused as a bad request.
+				ApiError ae = e as ApiError ?? new ApiError("S0001-03");
+				JToken row = Master("errorCodeData").FirstOrDefault(r => (string)r["code"] == ae.code);
+				JObject error = new JObject { ["code"] = ae.code, ["message"] = row != null ? row["message"] : ae.code };
+				reply = Answer(p, new JObject(), error, ae.status);
+			}
+			if (p != null) {
+				p.lastReply = reply;
+			}
+			return reply;
+		}
+	}
+
+	Reply Answer(Player p, object resp, JObject error, int status = 200)
+	{
+		JObject jo = resp as JObject ?? JObject.FromObject(resp, _json);
+		jo["common"] = p != null ? new JObject { ["sessionKey"] = p.sessionKey } : new JObject();
+		if (error != null) {
+			jo["error"] = error;
+		}
+		Reply reply = Encrypted(jo.ToString(Formatting.None), status);
+		reply.cookie = p != null ? p.sessionKey : null;
+		return reply;
+	}
+
+	object Call(Player p, string path, JObject req)
+	{
+		switch (path) {
+		case "/auth/check_version":
+			return CheckVersion((string)req["appVer"], (string)req["devicePf"]);
+		case "/auth/sns_register":
+			p.endPointArn = (string)req["endPointArn"];
+			return new AuthResponse();
+		case "/player/info":
+			p.profile.lastLoginDatetime = Now(DateTime.UtcNow);
+			return Profile(p);
+		case "/player/set_info":
+			return SetInfo(p, (string)req["playerName"], (string)req["birthday"]);
+		case "/player/set_progress":
+			p.profile.progress = (int)req["progress"];
+			p.profile.tutorialVer = (int)req["tutorialVer"];
+			p.profile.tutorialFinishFlag = req["tutorialFinishFlag"].ToObject<bool[]>() ?? new bool[0];
+			return Profile(p);
+		case "/stamina/detail":
+			return Profile(p);
+		case "/god/my_god":
+			return new GodResponse { data = p.gods };
+		case "/student/student_list":
+			return new StudentResponse { data = p.students };
+		case "/student/set_reaction":
+			return new StudentResponse();
+		case "/student/costume_list":
+			return new CostumeResponse { costumeData = p.costumes };
+		case "/enemy/get":
+			return new EnemyResponse { data = new List<EnemyData>() };
+		case "/deck/get":
+			return new DeckResponse { data = p.decks };
+		case "/deck/set_deck":
+			return SetDeck(p, req);
+		case "/title/title_list":
+			return new TitleResponse { titleData = p.titles };
+		case "/item/get_item_info":
+			return new ItemResponse { data = p.items };
+		case "/option/get":
+			return new OptionResponse { optionData = p.option };
+		case "/option/set":
+			p.option = req.ToObject<OptionData>();
+			return new OptionResponse { optionData = p.option };
+		case "/bg/get":
+		case "/bg_secure/get":
+			return new HomeResponse { bgData = Master("bgData").Select(r => new BgData { bgId = (long)r["id"] }).ToList() };
+		case "/banner/get":
+			return new HomeResponse { bannerData = Master("bannerData").Select(r => new BannerData { bannerId = (long)r["id"] }).ToList() };
+		case "/telop/get":
+			// No telop in the master set; the list is at the master set's version.
+			return new HomeResponse { telopData = new List<TelopData>(), version = MasterVersion };
+		case "/player/main_info":
+			return new HomeResponse {
+				mainData = new MainData { dispStudentId = p.students.Count > 0 ? p.students[0].studentId : 0,
+					spScenarioStudentId = new long[0], scenarioType = new int[0], campaignType = new int[0], shopType = new int[0] },
+				loginBonusData = new List<LoginBonusData>(), allLoginBonusData = new List<LoginBonusData>(),
+			};
+		case "/client_log/put":
+			return new DebugResponse();
+		}
+		throw new ApiError("S0001-02", 404);
+	}
+
+	AuthResponse CheckVersion(string appVer, string devicePf)
+	{
+		// An app older than the release for its platform, or one that names none, must update.
+		Version required, sent;
+		if (devicePf == null || !RequiredVersion.TryGetValue(devicePf, out required)
+				|| !Version.TryParse(appVer, out sent) || sent < required) {
+			throw new ApiError("A0001-01");
+		}
+		return new AuthResponse();
+	}
+
+	PlayerResponse Profile(Player p)
+	{
+		// Stamina recovers with time up to the maximum.
+		PlayerResponse pr = p.profile;
+		DateTime now = DateTime.UtcNow;
+		int gained = (int)((now - p.apTime).TotalSeconds / ApRecoverSec);
+		if (pr.currentAp < pr.maxAp && gained > 0) {
+			pr.currentAp = Math.Min(pr.maxAp, pr.currentAp + gained);
+			p.apTime = p.apTime.AddSeconds(gained * ApRecoverSec);
+		}
+		if (pr.currentAp >= pr.maxAp) {
+			p.apTime = now;
+		}
+		int missing = Math.Max(0, pr.maxAp - pr.currentAp);
+		int next = missing > 0 ? ApRecoverSec - (int)(now - p.apTime).TotalSeconds : 0;
+		pr.staminaData = new StaminaData { maxAP = pr.maxAp, currentAP = pr.currentAp, nextRecoverAPSec = next,
+			allRecoverAPSec = missing > 0 ? next + (missing - 1) * ApRecoverSec : 0 };
+		return pr;
+	}
+
+	PlayerResponse SetInfo(Player p, string name, string birthday)
+	{
+		DateTimeOffset birth;
+		if (birthday == null || !DateTimeOffset.TryParse(birthday.Length > 5 && birthday[birthday.Length - 5] == '+'
+				? birthday.Insert(birthday.Length - 2, ":") : birthday, out birth)) {
+			throw new ApiError("S0001-03");
+		}
+		PlayerResponse pr = Profile(p);
+		pr.ngWord = string.IsNullOrWhiteSpace(name) || name.Length > 12;
+		if (!pr.ngWord) {
+			pr.playerName = name;
+			pr.birthday = Now(birth.UtcDateTime);
+		}
+		return pr;
+	}
+
+	DeckResponse SetDeck(Player p, JObject req)
+	{
+		DeckData deck = p.decks.FirstOrDefault(d => d.number == (int)req["number"]);
+		long[] students = { (long)req["userStudentId1"], (long)req["userStudentId2"], (long)req["userStudentId3"] };
+		long[] gods = { (long)req["userGodId1"], (long)req["userGodId2"], (long)req["userGodId3"] };
+		// Each slot is empty (0 or -1) or holds a unit of this player, and no unit sits twice.
+		bool ok = deck != null
+			&& students.All(id => id <= 0 || p.students.Any(s => s.id == id))
+			&& gods.All(id => id <= 0 || p.gods.Any(g => g.id == id))
+			&& students.Where(id => id > 0).Distinct().Count() == students.Count(id => id > 0)
+			&& gods.Where(id => id > 0).Distinct().Count() == gods.Count(id => id > 0);
+		if (!ok) {
+			throw new ApiError("S0001-03");
+		}
+		deck.userStudentId1 = students[0]; deck.userStudentId2 = students[1]; deck.userStudentId3 = students[2];
+		deck.userGodId1 = gods[0]; deck.userGodId2 = gods[1]; deck.userGodId3 = gods[2];
+		return new DeckResponse { data = p.decks };
+	}
+}

@@ -1,0 +1,22 @@
+// Stand-in for the engine's Java bridge (AndroidJavaClass/AndroidJavaObject): never reached on this platform; calls return default.
+using System;
+
+namespace UnityEngine
+{
+	public class AndroidJavaObject : IDisposable
+	{
+		public AndroidJavaObject(string className, params object[] args) { }
+		public void Call(string methodName, params object[] args) { }
+		public T Call<T>(string methodName, params object[] args) { return default(T); }
+		public void CallStatic(string methodName, params object[] args) { }
+		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+		public T Get<T>(string fieldName) { return default(T); }
+		public T GetStatic<T>(string fieldName) { return default(T); }
+		public void Dispose() { }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+}
