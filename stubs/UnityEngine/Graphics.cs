@@ -46,6 +46,7 @@ namespace UnityEngine
 
 		public void SetInt(string name, int value) { props[name] = value; }
 		public void SetVector(string name, Vector4 value) { props[name] = value; }
+		public void SetVector(int nameID, Vector4 value) { props["#" + nameID] = value; }
 		public void SetTexture(string name, Texture value) { props[name] = value; }
 		public void SetTextureOffset(string name, Vector2 value) { props[name + "_ST.offset"] = value; }
 		public void SetTextureScale(string name, Vector2 value) { props[name + "_ST.scale"] = value; }
