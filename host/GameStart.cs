@@ -1,5 +1,7 @@
 // The start: plays the engine's part when the game is launched (first scene, player loop, scene loads), and no more.
 using System;
+using System.IO;
+using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -8,11 +10,22 @@ public class GameStart
 	// The flows entered so far, in order, by their flow-table name (eFlowList).
 	public readonly System.Collections.Generic.List<eFlowList> flows = new System.Collections.Generic.List<eFlowList>();
 
+	// The exceptions the game has logged so far (the engine logs them and goes on), each as its first lines.
+	public readonly System.Collections.Generic.List<string> exceptions = new System.Collections.Generic.List<string>();
+
+	// While this flow is shown, the player taps the middle of the screen once a second (the title's "touch to start").
+	public eFlowList tapFlow = eFlowList.title;
+
 	// Creates the first scene's flow and points the game at the server (after Cserver.Initialize has set MAIN).
 	public GameStart(string serverUrl)
 	{
+		// One start per process at a time: a later one takes over the log and the scene loads.
+		TextWriter log = Console.Out is LogWatch w ? w.inner : Console.Out;
+		Console.SetOut(new LogWatch(log, exceptions));
+		if (sceneLoaded != null) SceneManager.sceneLoaded -= sceneLoaded;
 		// A scene is named after the flow class that it holds (flow table, ZDS_TFlowList.scene).
-		SceneManager.sceneLoaded += (scene, mode) => CreateFlow(scene.name);
+		sceneLoaded = (scene, mode) => CreateFlow(scene.name);
+		SceneManager.sceneLoaded += sceneLoaded;
 		CreateFlow("CinitLoad");
 		LorvariaHttp.SetHostUrl(serverUrl);
 		LorvariaHttp.SetTaiokoAuthUrl(serverUrl);
@@ -21,29 +34,88 @@ public class GameStart
 		LorvariaHttp.SetNoticeUrl(serverUrl);
 	}
 
-	static void CreateFlow(string scene)
+	static Action<Scene, LoadSceneMode> sceneLoaded;
+
+	// The flow object of the scene loaded last.
+	public CflowBase flowObject { get; private set; }
+
+	void CreateFlow(string scene)
 	{
 		Type type = typeof(CflowBase).Assembly.GetType(scene);
 		if (type == null) {
 			Debug.LogError("no flow for scene " + scene);
 			return;
 		}
-		new GameObject(scene).AddComponent(type);
+		flowObject = (CflowBase)new GameObject(scene).AddComponent(type);
 	}
 
-	// Runs the player loop until the given flow is entered or the frames run out; true when the flow was reached.
-	public bool Run(int frames, eFlowList until = eFlowList.non)
+	// The flow's serialized references that are empty: what its scene would have set (GUI managers, inputs, covers).
+	public string[] EmptySceneFields()
 	{
-		for (int i = 0; i < frames && !EngineLoop.quitRequested; i++) {
-			EngineLoop.Step();
-			CflowManager mgr = CflowManager.Instance;
-			eFlowList flow = mgr != null ? mgr.GetFlow() : eFlowList.non;
-			if (flow != eFlowList.non && (flows.Count == 0 || flows[flows.Count - 1] != flow)) {
-				flows.Add(flow);
-				Console.WriteLine("[flow] " + flow + " (frame " + Time.frameCount + ")");
+		var names = new System.Collections.Generic.List<string>();
+		for (Type t = flowObject?.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
+			foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly)) {
+				bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
+				bool reference = typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || f.FieldType.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType.GetElementType());
+				if (serialized && reference && !f.IsStatic && f.GetValue(flowObject) == null) names.Add(t.Name + "." + f.Name);
 			}
+		}
+		return names.ToArray();
+	}
+
+	// The flow shown now (non before the flow manager exists).
+	public eFlowList flow {
+		get { CflowManager mgr = CflowManager.Instance; return mgr != null ? mgr.GetFlow() : eFlowList.non; }
+	}
+
+	// Runs the player loop until the given flow is entered, the frames run out, or (stopOnException) the game
+	// logs an exception; true when the flow was reached.
+	public bool Run(int frames, eFlowList until = eFlowList.non, bool stopOnException = false)
+	{
+		int tapFrame = 0;
+		for (int i = 0; i < frames && !EngineLoop.quitRequested; i++) {
+			Step();
 			if (until != eFlowList.non && flow == until) return true;
+			if (stopOnException && exceptions.Count > 0) return false;
+			if (flow == tapFlow && ++tapFrame % Application.targetFrameRate == 0) Touch(new Vector2(Screen.width / 2, Screen.height / 2));
 		}
 		return false;
+	}
+
+	// The player's tap at a screen position: the finger (the mouse on this platform) goes down for a frame and up.
+	public void Touch(Vector2 position)
+	{
+		Input.SetMouse(position, true);
+		Step();
+		Input.SetMouse(position, false);
+		Step();
+	}
+
+	void Step()
+	{
+		EngineLoop.Step();
+		eFlowList now = flow;
+		if (now != eFlowList.non && (flows.Count == 0 || flows[flows.Count - 1] != now)) {
+			flows.Add(now);
+			Console.WriteLine("[flow] " + now + " (frame " + Time.frameCount + ")");
+		}
+	}
+
+	// Passes the game's log through and keeps each exception that the engine logs ("Exception: …").
+	sealed class LogWatch : TextWriter
+	{
+		internal readonly TextWriter inner;
+		readonly System.Collections.Generic.List<string> exceptions;
+		public LogWatch(TextWriter inner, System.Collections.Generic.List<string> exceptions) { this.inner = inner; this.exceptions = exceptions; }
+		public override Encoding Encoding { get { return inner.Encoding; } }
+		public override void Write(char value) { inner.Write(value); }
+		public override void WriteLine(string value)
+		{
+			if (value != null && value.StartsWith("Exception: ")) {
+				string[] lines = value.Split('\n');
+				exceptions.Add(string.Join("\n", lines, 0, Math.Min(2, lines.Length)).TrimEnd());
+			}
+			inner.WriteLine(value);
+		}
 	}
 }

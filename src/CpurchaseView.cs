@@ -580,9 +580,9 @@ public class CpurchaseView : MonoBehaviour
     }
 
     /// <summary>
-    /// Age limits: 20 and over has no cap; 16 to 19 allows a monthly total below 20000; under 16
-    /// allows below 5000. The comparison is strict, so a sum of exactly 5000 or 20000 is refused.
-    /// Example: age 15, _monthlyCharge 4000, price 1000 gives sum 5000, which is refused.
+    /// Age limits, as the notice (cText) tells the player: 20 and over has no cap; 16 to 19 allows a
+    /// monthly total up to 20000; under 16 up to 5000.
+    /// Example: age 15, _monthlyCharge 4000, price 1000 gives sum 5000, which is allowed.
     /// </summary>
     bool IsPurchase( int price )
     {
@@ -595,11 +595,11 @@ public class CpurchaseView : MonoBehaviour
         {
             ret = true;
         }
-        else if( _age >= 16 && sum < 20000 )
+        else if( _age >= 16 && sum <= 20000 )
         {
             ret = true;
         }
-        else if( sum < 5000 )
+        else if( sum <= 5000 )
         {
             ret = true;
         }

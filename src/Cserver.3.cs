@@ -94,7 +94,7 @@ public partial class Cserver : MonoBehaviour
                 {
                     // 通信終了後の処理
                     UpdateUserData(response.updateUserStatusData);
-                    _continueCount = _areaResponse.continueCount;
+                    _continueCount = response.continueCount;
                 }
                 if (resultCode == LorvariaWebResultCodeType.OK) _areaResponse = response;
             };

@@ -93,6 +93,8 @@ public partial class GameServer
 					error = "A2404";
 				}
 				break;
+			case "/devicechange/password": case "/devicechange/id/link": case "/devicechange/id/complete":
+				return DeviceChange(path, req, encrypted);
 			default:
 				error = "A0404";
 				break;
@@ -134,7 +136,7 @@ public partial class GameServer
 		pr.lastConsumeAp = Now(now);
 		pr.friendCode = (100000000 + _random.Next(900000000)).ToString();
 		pr.authority = "1";
-		pr.mainDeck = 1;
+		pr.mainDeck = 0;
 		pr.tutorialFinishFlag = new bool[0];
 		pr.maxIngameCurrency = 99999999;
 		pr.maxOrbCount = 100;
@@ -153,7 +155,7 @@ public partial class GameServer
 				p.costumes.Add(new CostumeData { id = p.nextId++, costumeId = costumeId, haveType = 1 });
 			}
 		}
-		for (int i = 1; i <= DeckNum; i++) {
+		for (int i = 0; i < DeckNum; i++) {
 			p.decks.Add(new DeckData { id = p.nextId++, number = i, name = string.Empty });
 		}
 		p.option = new OptionData { timerStartTime = new int[0], timerEndTime = new int[0] };
@@ -276,8 +278,6 @@ public partial class GameServer
 			return SetDeck(p, req);
 		case "/title/title_list":
 			return new TitleResponse { titleData = p.titles };
-		case "/item/get_item_info":
-			return new ItemResponse { data = p.items };
 		case "/option/get":
 			return new OptionResponse { optionData = p.option };
 		case "/option/set":
@@ -295,10 +295,38 @@ public partial class GameServer
 			return new HomeResponse {
 				mainData = new MainData { dispStudentId = p.students.Count > 0 ? p.students[0].studentId : 0,
 					spScenarioStudentId = new long[0], scenarioType = new int[0], campaignType = new int[0], shopType = new int[0] },
-				loginBonusData = new List<LoginBonusData>(), allLoginBonusData = new List<LoginBonusData>(),
+				loginBonusData = LoginBonus(p), allLoginBonusData = AllLoginBonus(p),
 			};
+		case "/gacha/gacha_list": return GachaList(p, (bool)req["discountFlag"]);
+		case "/gacha/purchase_gacha": return GachaBuy(p, req);
+		case "/gacha/gacha_detail": return GachaDetail(p, (long)req["gachaId"]);
+		case "/gacha/reset_gacha": return GachaReset(p, (long)req["gachaId"]);
+		case "/shop/list": return ShopList(p);
+		case "/shop/buy": return ShopBuy(p, (long)req["shopId"], (int)req["buyCount"]);
+		case "/banner/shop_get": return ShopBanners();
+		case "/purchase/list": return PurchaseList(p);
+		case "/purchase/android": case "/purchase/ios": return PurchaseReceipt(req);
+		case "/purchase/history": return PurchaseHistory(p);
+		case "/present/list": return PresentList(p, (int)req["offset"], (int)req["count"], (bool)req["openFlag"]);
+		case "/present/receive": return PresentReceive(p, req);
+		case "/work/get": return WorkList(p, (int)req["type"]);
+		case "/work/start": return WorkStart(p, (long)req["workId"], (int)req["type"]);
+		case "/work/receive": return WorkReceive(p, req);
 		case "/client_log/put":
 			return new DebugResponse();
+		case "/event/get_info": case "/event/get_detail": case "/event/reward_info": case "/event/ranking": case "/event/user_event_deck":
+		case "/room/create": case "/room/change_state": case "/room/join": case "/room/get_deck": case "/room/leave":
+			return EventApi(p, path, req);
+		case "/god_compose/get_top_info": case "/god_compose/evolve": case "/god_compose/over": case "/god_compose/virtue":
+		case "/orb/get": case "/orb/set": case "/orb/sell": case "/god/favorite": case "/item/get_item_info": case "/item/use_item":
+		case "/friend/friend_list": case "/friend/offer_list": case "/friend/offer": case "/friend/accept": case "/friend/delete":
+		case "/friend/search": case "/friend/favorite": case "/player/set_message": case "/player/set_multi_message": case "/title/set_title":
+		case "/student/costume_set": case "/gift/get_info": case "/gift/send_present": case "/scenario/get_info": case "/scenario/send_read_info":
+			return CollectionApi(p, path, req);
+		case "/ikesu/get_info": case "/ikesu_top/get": case "/banner/ikesu_get": case "/ikesu_schedule/get": case "/ikesu/set_checked_id":
+		case "/item/get_buff_item_info": case "/deck/set_main": case "/ikesu/get_help_player": case "/ikesu/set_gate_info":
+		case "/ikesu/continue": case "/ikesu/set_result":
+			return BattleApi(p, path, req);
 		}
 		throw new ApiError("S0001-02", 404);
 	}

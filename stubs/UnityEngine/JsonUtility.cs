@@ -14,13 +14,7 @@ namespace UnityEngine
 		{
 			protected override List<MemberInfo> GetSerializableMembers(Type type)
 			{
-				var list = new List<MemberInfo>();
-				for (Type t = type; t != null && t != typeof(object); t = t.BaseType) {
-					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-						if (!f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) list.Add(f);
-					}
-				}
-				return list;
+				return Fields(type).Cast<MemberInfo>().ToList();
 			}
 
 			protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
@@ -38,6 +32,44 @@ namespace UnityEngine
 		};
 
 		public static string ToJson(object obj) { return obj == null ? "" : JsonConvert.SerializeObject(obj, settings); }
-		public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, settings); }
+		public static T FromJson<T>(string json)
+		{
+			T obj = JsonConvert.DeserializeObject<T>(json, settings);
+			Fill(obj, 0);
+			return obj;
+		}
+
+		static IEnumerable<FieldInfo> Fields(Type type)
+		{
+			for (Type t = type; t != null && t != typeof(object); t = t.BaseType) {
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					if (!f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) yield return f;
+				}
+			}
+		}
+
+		// As the engine reads, a field of a [Serializable] class, an array or a List is never left null
+		// (nested to the engine's depth of 10).
+		static void Fill(object obj, int depth)
+		{
+			if (obj == null || depth > 10 || obj is string || obj.GetType().IsPrimitive) return;
+			if (obj is System.Collections.IList list) {
+				foreach (object e in list) Fill(e, depth + 1);
+				return;
+			}
+			if (depth > 0 && !obj.GetType().IsDefined(typeof(SerializableAttribute), false)) return;
+			foreach (FieldInfo f in Fields(obj.GetType())) {
+				Type ft = f.FieldType;
+				object v = f.GetValue(obj);
+				if (v == null) {
+					if (ft.IsArray) v = Array.CreateInstance(ft.GetElementType(), 0);
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(ft);
+					else if (ft.IsClass && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null) v = Activator.CreateInstance(ft);
+					else continue;
+					f.SetValue(obj, v);
+				}
+				if (!ft.IsValueType) Fill(v, depth + 1);
+			}
+		}
 	}
 }

@@ -76,41 +76,82 @@ namespace UnityEngine
 			return go;
 		}
 
-		// {"components":[{"type":"FullTypeName","fields":{"fieldName": value}}]}; a string where an engine
-		// object is expected is a resource path.
+		// {"components":[{"type":"FullTypeName","fields":{"fieldName": value}}],"children":[{"name":"n",...}]};
+		// a string where an engine object is expected is a resource path, or "./" (this object) or "./a/b" (a
+		// child by its names) for an object of the same prefab; the field's type picks the component.
 		static GameObject LoadPrefab(string path, string file)
 		{
 			var go = new GameObject(Path.GetFileName(path));
 			go.MakeAsset();
 			JObject json = JObject.Parse(File.ReadAllText(file));
-			foreach (JObject c in json["components"] ?? new JArray()) {
-				string typeName = (string)c["type"];
-				Type t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).FirstOrDefault(x => x != null);
-				if (t == null) { Debug.LogError("prefab " + path + ": no type " + typeName); continue; }
-				Component comp = go.GetComponentOfType(t) ?? go.AddComponent(t);
-				if (c["fields"] is not JObject fields) continue;
-				foreach (var kv in fields) {
-					FieldInfo f = Object.SerializedFields(t).FirstOrDefault(x => x.Name == kv.Key);
+			var fields = new List<(Component, JObject)>();
+			Build(path, go, json, fields);
+			foreach (var (comp, fs) in fields) {
+				foreach (var kv in fs) {
+					FieldInfo f = Object.SerializedFields(comp.GetType()).FirstOrDefault(x => x.Name == kv.Key);
 					if (f == null) { Debug.LogError("prefab " + path + ": no field " + kv.Key); continue; }
-					f.SetValue(comp, FromJson(kv.Value, f.FieldType));
+					f.SetValue(comp, FromJson(kv.Value, f.FieldType, go.transform));
 				}
 			}
 			return go;
 		}
 
-		static object FromJson(JToken v, Type t)
+		static void Build(string path, GameObject go, JObject json, List<(Component, JObject)> fields)
+		{
+			foreach (JObject c in json["components"] ?? new JArray()) {
+				string typeName = (string)c["type"];
+				Type t = AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(typeName)).FirstOrDefault(x => x != null);
+				if (t == null) { Debug.LogError("prefab " + path + ": no type " + typeName); continue; }
+				Component comp = go.GetComponentOfType(t) ?? go.AddComponent(t);
+				if (c["fields"] is JObject fs) fields.Add((comp, fs));
+			}
+			foreach (JObject c in json["children"] ?? new JArray()) {
+				var child = new GameObject((string)c["name"] ?? "GameObject");
+				EngineLoop.objects.Remove(child);
+				child.transform.parentRef = go.transform;
+				go.transform.children.Add(child.transform);
+				Build(path, child, c, fields);
+			}
+		}
+
+		// The object at "./a/b" below root (by child names).
+		static GameObject Find(Transform root, string rel)
+		{
+			Transform t = root;
+			foreach (string n in rel.Substring(2).Split('/', StringSplitOptions.RemoveEmptyEntries)) {
+				t = t.children.FirstOrDefault(x => x.gameObject.name == n);
+				if (t == null) return null;
+			}
+			return t.gameObject;
+		}
+
+		static object FromJson(JToken v, Type t, Transform root)
 		{
 			if (v.Type == JTokenType.Null) return null;
+			if (typeof(Object).IsAssignableFrom(t) && ((string)v).StartsWith("./")) {
+				GameObject g = Find(root, (string)v);
+				return g == null || t == typeof(GameObject) || t == typeof(Object) ? g : g.GetComponentOfType(t);
+			}
 			if (typeof(Object).IsAssignableFrom(t)) return Load((string)v, t);
 			Type e = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
-			if (e != null && typeof(Object).IsAssignableFrom(e)) {
-				var items = v.Select(x => FromJson(x, e)).ToArray();
+			if (e != null && v is JArray) {
+				var items = v.Select(x => FromJson(x, e, root)).ToArray();
 				Array a = Array.CreateInstance(e, items.Length);
 				for (int i = 0; i < items.Length; i++) a.SetValue(items[i], i);
 				if (t.IsArray) return a;
 				IList l = (IList)Activator.CreateInstance(t);
 				foreach (object x in a) l.Add(x);
 				return l;
+			}
+			// A serializable struct or class: its fields one by one, so engine objects inside it are found too.
+			if (v is JObject o && !t.IsPrimitive && t != typeof(string)) {
+				object x = Object.CreateLike(t);
+				foreach (var kv in o) {
+					FieldInfo f = t.GetField(kv.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+					if (f == null) { Debug.LogError("prefab: no field " + kv.Key + " in " + t.Name); continue; }
+					f.SetValue(x, FromJson(kv.Value, f.FieldType, root));
+				}
+				return x;
 			}
 			return v.ToObject(t);
 		}
@@ -131,8 +172,14 @@ namespace UnityEngine
 		public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest { assetBundle = LoadFromFile(path), isDone = true, progress = 1f }; }
 		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return new AssetBundleCreateRequest { assetBundle = LoadFromMemory(binary), isDone = true, progress = 1f }; }
 
-		// A bundle only names its assets: what is asked of it is a blank prefab.
-		public Object LoadAsset(string name) { return Resources.Placeholder(name); }
+		// A data list's bundle holds the list itself: an asset named as data (.bytes, .txt…) is a TextAsset of
+		// the bundle's bytes; anything else (art) is a blank prefab.
+		static readonly string[] dataExtensions = { ".bytes", ".txt", ".json", ".csv", ".xml" };
+		public Object LoadAsset(string name)
+		{
+			if (dataExtensions.Contains(Path.GetExtension(name).ToLowerInvariant())) return new TextAsset { name = Path.GetFileNameWithoutExtension(name), data = data ?? new byte[0] };
+			return Resources.Placeholder(name);
+		}
 		public AssetBundleRequest LoadAssetAsync(string name) { return new AssetBundleRequest { asset = LoadAsset(name), isDone = true, progress = 1f }; }
 
 		public void Unload(bool unloadAllLoadedObjects) { data = null; destroyed = true; }

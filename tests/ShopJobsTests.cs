@@ -1,0 +1,263 @@
+using System.Linq;
+using elrinex.entity;
+using Xunit;
+
+// Gacha, shop and purchase, the home hub's present box and school work, and the login bonus,
+// through the game's own Cserver requests.
+[Collection("Network")]
+public class ShopJobsTests
+{
+	readonly ServerFixture f;
+	public ShopJobsTests(ServerFixture f)
+	{
+		this.f = f;
+	}
+
+	void Ok(string what)
+	{
+		f.Wait(what);
+		Assert.True(Cserver.IsSuccess, what + " failed: " + Cserver.ErrorCode + " " + Cserver.ErrorMsg);
+	}
+
+	void Refused(string what, string code)
+	{
+		f.Wait(what);
+		Assert.False(Cserver.IsSuccess, what + " went through");
+		Assert.Equal(code, Cserver.ErrorCode);
+		Assert.Equal(Cserver.GetMasterErrorCode(code).message, Cserver.ErrorMsg);
+	}
+
+	static CuserData User { get { return CuserStatus.GetUserData(); } }
+
+	// A new account as the game sees it after its first home screen (day 1 of the login bonus posted).
+	void NewPlayerAtHome()
+	{
+		f.NewSession();
+		Cserver.ReceiveGetPlayerInfo();
+		Ok("player info");
+		Cserver.RequestHomeInfo();
+		Ok("home info");
+	}
+
+	// Takes every unopened present (day 1 of the login bonus: 10 free gems).
+	void ReceiveAllPresents()
+	{
+		Cserver.ReceivePresentList(0, 100, false);
+		Ok("present list");
+		Cserver.ReceivePresentReceive(Cserver.presentResponse.data.Select(x => x.id).ToArray(), 0, 100, false);
+		Ok("present receive");
+	}
+
+	[Fact]
+	public void LoginBonus_FirstHomeShowsDayOneOfEveryDay()
+	{
+		NewPlayerAtHome();
+		LoginBonusData today = Assert.Single(Cserver.homeResponse.loginBonusData);
+		Assert.Equal(1, today.count);
+		Assert.Equal(Cserver.homeResponse.loginBonusData[0].loginBonusId, Cserver.homeResponse.allLoginBonusData[0].loginBonusId);
+		Assert.Equal(new[] { 1, 2, 3 }, Cserver.homeResponse.allLoginBonusData.Select(x => x.count));
+		Assert.Equal(10, today.rewardData.gold);
+	}
+
+	[Fact]
+	public void LoginBonus_SecondHomeOfTheDayGivesNothing()
+	{
+		NewPlayerAtHome();
+		Cserver.RequestHomeInfo();
+		Ok("home info again");
+		Assert.Empty(Cserver.homeResponse.loginBonusData);
+		Cserver.ReceivePresentList(0, 100, false);
+		Ok("present list");
+		Assert.Equal(1, Cserver.presentResponse.allPresentDataNum);
+	}
+
+	[Fact]
+	public void Presents_ReceiveAddsGemsAndMovesToHistory()
+	{
+		NewPlayerAtHome();
+		Assert.Equal(0, User.freeDia);
+		ReceiveAllPresents();
+		Assert.Equal(10, User.freeDia);
+		Assert.Equal(10, Assert.Single(Cserver.presentResponse.rewardData).gold);
+		Assert.Empty(Cserver.presentResponse.data);
+		Cserver.ReceivePresentList(0, 100, true);
+		Ok("present history");
+		Assert.NotNull(Assert.Single(Cserver.presentResponse.data).openDate);
+	}
+
+	// A present already received is not given twice: the answer says so (notOpenFlag).
+	[Fact]
+	public void Presents_SecondReceiveOfSamePresentGivesNothing()
+	{
+		NewPlayerAtHome();
+		Cserver.ReceivePresentList(0, 100, false);
+		Ok("present list");
+		long[] ids = Cserver.presentResponse.data.Select(x => x.id).ToArray();
+		Cserver.ReceivePresentReceive(ids, 0, 100, false);
+		Ok("present receive");
+		Cserver.ReceivePresentReceive(ids, 0, 100, false);
+		Ok("present receive again");
+		Assert.True(Cserver.presentResponse.notOpenFlag);
+		Assert.Empty(Cserver.presentResponse.rewardData);
+		Assert.Equal(10, User.freeDia);
+	}
+
+	[Fact]
+	public void Gacha_SingleDrawSpendsGemsAndAddsTheGod()
+	{
+		NewPlayerAtHome();
+		ReceiveAllPresents();
+		Cserver.RequestGachaList(false);
+		Ok("gacha list");
+		GachaRecieveData gem = Cserver.gachaResponse.data.First(x => x.gachaMasterData.boxRound == 0);
+		Cserver.RequestGachaBuy(gem.gachaData.gachaId, 0, 1, 1, false);
+		Ok("gacha buy");
+		GachaAppearData got = Assert.Single(Cserver.gachaResponse.gachaAppearData);
+		Assert.Contains(got.rewardData.godId, new long[] { 1, 2, 3 });
+		Assert.Equal(10 - gem.gachaMasterData.price, User.freeDia);
+		GodData added = Assert.Single(Cserver.gachaResponse.updateData.addGodData);
+		Assert.Equal(got.rewardData.godId, CgodBox.Instance.GetParam(added.id).godID);
+	}
+
+	// Ten draws at 5 gems each with 10 gems: refused with the "not enough" error, nothing spent.
+	[Fact]
+	public void Gacha_TooFewGemsIsRefused()
+	{
+		NewPlayerAtHome();
+		ReceiveAllPresents();
+		Cserver.RequestGachaBuy(1, 0, 1, 1, true);
+		Refused("gacha buy x10", "G0001-01");
+		Assert.Equal(10, User.freeDia);
+		Cserver.ReceiveGetPlayerInfo();
+		Ok("player info");
+		Assert.Equal(10, User.freeDia);
+	}
+
+	[Fact]
+	public void GachaList_DetailGivesRatesOfTheAppearTable()
+	{
+		NewPlayerAtHome();
+		Cserver.RequestGachaDetail(1);
+		Ok("gacha detail");
+		Assert.Equal(new[] { 50.0, 30.0, 20.0 }, Cserver.gachaResponse.detailData.Select(x => x.rate));
+		Assert.All(Cserver.gachaResponse.detailData, x => Assert.True(x.newFlag || x.rewardData.godId != 0));
+	}
+
+	// A box gacha loses what it gives; a reset refills it for the next round, as many rounds as the master allows.
+	[Fact]
+	public void GachaReset_RefillsTheBoxOnceThenRefuses()
+	{
+		NewPlayerAtHome();
+		ReceiveAllPresents();
+		Cserver.RequestGachaBuy(2, 0, 1, 1, false);
+		Ok("box gacha buy");
+		Assert.Equal(2, Cserver.gachaResponse.data[0].gachaData.boxRemainNum);
+		Cserver.RequestGachaReset(2);
+		Ok("gacha reset");
+		Assert.Equal(3, Cserver.gachaResponse.data[0].gachaData.boxRemainNum);
+		Assert.Equal(2, Cserver.gachaResponse.data[0].gachaData.boxRound);
+		Cserver.RequestGachaReset(2);
+		Refused("gacha reset past the last round", "S0001-03");
+	}
+
+	[Fact]
+	public void Shop_BuySpendsGemsAndAddsTheItem()
+	{
+		NewPlayerAtHome();
+		ReceiveAllPresents();
+		Cserver.RequestShopBannerList();
+		Ok("shop banners");
+		Assert.Single(Cserver.shopResponse.shopBannerData);
+		Cserver.RequestShopList();
+		Ok("shop list");
+		ShopData row = Cserver.shopResponse.shopData[0];
+		Assert.Equal(1, row.buyState);
+		Cserver.ReceiveItemList();
+		Ok("item list");
+		int before = CitemBox.Instance.GetItemNum(2);
+		Cserver.RequestShopBuy(row.shopId, 1);
+		Ok("shop buy");
+		Assert.Equal(7, User.freeDia);
+		Assert.Equal(before + 1, CitemBox.Instance.GetItemNum(2));
+		Assert.Equal(1, Cserver.shopResponse.shopData[0].count);
+	}
+
+	// The row may be bought twice: a buy of two after one is refused, and nothing is spent.
+	[Fact]
+	public void Shop_BuyPastTheLimitIsRefused()
+	{
+		NewPlayerAtHome();
+		ReceiveAllPresents();
+		Cserver.RequestShopBuy(1, 1);
+		Ok("shop buy");
+		Cserver.RequestShopBuy(1, 2);
+		Refused("shop buy past the limit", "G0002-01");
+		Assert.Equal(7, User.freeDia);
+	}
+
+	[Fact]
+	public void Purchase_ListAndHistoryOfGemMovements()
+	{
+		NewPlayerAtHome();
+		ReceiveAllPresents();
+		Cserver.RequestGachaBuy(1, 0, 1, 1, false);
+		Ok("gacha buy");
+		Cserver.RequestPurchaseList();
+		Ok("purchase list");
+		Assert.Equal("gems60", Assert.Single(Cserver.purchaseResponse.purchaseData).productId);
+		Assert.Equal(0, Cserver.purchaseResponse.monthlyCharge);
+		Cserver.RequestPurchaseHistoryList();
+		Ok("purchase history");
+		Assert.Equal(new[] { 5, 10 }, Cserver.purchaseResponse.historyPurchaseData.Select(x => x.freeGem));
+	}
+
+	// The billing stand-in never pays, and the server verifies no receipt: it is refused, no gems come.
+	[Fact]
+	public void Purchase_UnverifiableReceiptIsRefused()
+	{
+		NewPlayerAtHome();
+		Cserver.RequestPurchaseAndroid("{\"productId\":\"gems60\"}", "c2ln", 1);
+		Refused("android purchase", "P0046-01");
+		Cserver.RequestPurchaseIOS("cmVjZWlwdA==", "1000000001", 1);
+		Refused("ios purchase", "P0046-01");
+		Cserver.ReceiveGetPlayerInfo();
+		Ok("player info");
+		Assert.Equal(0, User.payDia);
+		Assert.Equal(0, User.freeDia);
+	}
+
+	[Fact]
+	public void Work_TrainingStartedThenReceivedPostsItsReward()
+	{
+		NewPlayerAtHome();
+		Cserver.RequestWorkList(2);
+		Ok("work list");
+		Assert.Equal(0, Cserver.workResponse.workData.Single(x => x.workId == 2).workState);
+		Cserver.RequestWorkStart(2, 2);
+		Ok("work start");
+		Assert.Equal(2, Cserver.workResponse.workData.Single(x => x.workId == 2).workState);
+		Cserver.RequestWorkReceive(2, 2);
+		Ok("work receive");
+		Assert.Equal(3, Cserver.workResponse.workData.Single(x => x.workId == 2).workState);
+		Cserver.ReceivePresentList(0, 100, false);
+		Ok("present list");
+		Assert.Contains(Cserver.presentResponse.data, x => x.title == "5 gems" && x.gold == 5);
+	}
+
+	// An achievement not yet reached can't be received; after a gacha draw it can.
+	[Fact]
+	public void Work_UnreachedAchievementIsRefused()
+	{
+		NewPlayerAtHome();
+		Cserver.RequestWorkReceive(1, 1);
+		Refused("work receive (not reached)", "S0001-03");
+		ReceiveAllPresents();
+		Cserver.RequestGachaBuy(1, 0, 1, 1, false);
+		Ok("gacha buy");
+		Cserver.RequestWorkList(1);
+		Ok("work list");
+		WorkData w = Cserver.workResponse.workData.Single(x => x.workId == 1);
+		Assert.Equal(2, w.workState);
+		Assert.Equal(1, w.achievementLevel);
+	}
+}
