@@ -11,7 +11,6 @@ public class CollectionJobsTests
 	readonly ServerFixture f;
 	public CollectionJobsTests(ServerFixture f) { this.f = f; }
 
-
 	// Sends a request and waits for it; refused names the error code expected instead of success.
 	void Run(string what, Action request, string refused = null)
 	{
@@ -30,13 +29,6 @@ public class CollectionJobsTests
 	void Start()
 	{
 		f.NewSession();
-		// The boxes the answers fill, as the splash makes them.
-		if (CcharaBox.Instance == null) CcharaBox.Initialize();
-		if (CgodBox.Instance == null) CgodBox.Initialize();
-		if (CitemBox.Instance == null) CitemBox.Initialize();
-		if (CgiftBox.Instance == null) CgiftBox.Initialize();
-		if (CcostumeBox.Instance == null) CcostumeBox.Initialize();
-		if (CorbBox.Instance == null) CorbBox.Initialize();
 		Run("player info", Cserver.ReceiveGetPlayerInfo);
 		Run("god list", Cserver.ReceiveGodList);
 		_gods = Cserver.godResponse.data;
@@ -163,8 +155,6 @@ public class CollectionJobsTests
 	public void Story_ReadPartsInOrderGivesExpAndTitle()
 	{
 		Start();
-		CbaseParam<TitleData>.Initialize();	// the title and story stores, as the splash makes them
-		CbaseParam<ScenarioDetailData>.Initialize();
 		long s1 = Cserver.studentResponse.data.First(s => s.studentId == 1).id;
 		Run("story list", () => Cserver.RequestScenarioList(2, 1));
 		ScenarioData story = Cserver.scenarioResponse.data.Single();

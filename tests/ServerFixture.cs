@@ -46,11 +46,13 @@ public sealed class ServerFixture : IDisposable
 
 	// Steps the engine until Cserver reports the request ended; fails after a bounded wait, or when
 	// the game's response handler threw (the loop logs it and goes on, leaving the answer undelivered).
+	// sameFrame is read each frame as CflowBase does: a DorlatraAuth reply that comes back within the
+	// request call leaves IsEnd false until it is read.
 	public void Wait(string what)
 	{
 		for (int i = 0; i < 2000; i++) {
 			EngineLoop.Step();
-			if (Cserver.IsEnd) {
+			if (Cserver.sameFrame || Cserver.IsEnd) {
 				if ((bool)Field(typeof(LorvariaWebManager), "mWaitResponse").GetValue(null)) {
 					Recover();
 					Assert.Fail(what + ": the response handler threw (see the log)");

@@ -559,8 +559,9 @@ public partial class GameServer
 			error = "A2404";
 		} else if (path == "/devicechange/password") {
 			string pass = (string)req["deviceChangePassword"];
-			// A transfer password is 4 to 16 characters; a new one replaces the old.
-			if (pass == null || pass.Length < 4 || pass.Length > 16) {
+			// A transfer password is 1 to 10 characters (the code screen cuts input to 10); a new one
+			// replaces the old.
+			if (string.IsNullOrEmpty(pass) || pass.Length > 10) {
 				error = "A0400";
 			} else {
 				Coll(p).devicePassword = pass;
