@@ -5,12 +5,11 @@ using prironor.ui;
 // GUIオブジェクト基底クラス
 //==============================
 /// <summary>
-/// Base of every GUI element. Init runs in Awake, Begin in Start, Run in Update, LateRun in
-/// LateUpdate and Term in OnDestroy. The state goes non → open (Open) → idle (IsOpenEnd) →
+/// Base of every GUI element; its position, scale and life cycle are those of Ctransform. The state goes non → open (Open) → idle (IsOpenEnd) →
 /// close (Close) → non (IsCloseEnd). Open, Close, pause, speed, colour, event system and layer
 /// enable are passed on to the child elements.
 /// </summary>
-public class CguiObject : MonoBehaviour
+public class CguiObject : Ctransform
 {
 	/// <summary>
 	/// A child element. Init replaces gui with an instance of it under parent, at local z posZ,
@@ -39,14 +38,6 @@ public class CguiObject : MonoBehaviour
 	private bool		_hideOnEnd;
 	private int			_playNo			= -1;
 	private bool		_childCreated;
-
-	// 座標 (UpdateTransform で反映)
-	private Vector3		_position;
-	private Vector3		_offset;
-	private Vector3		_pivot;
-	private Vector3		_scale			= Vector3.one;
-	private float		_rotationZ;
-	private bool		_transformDirty;
 
 	//--------------------------------------------------
 	// 状態
@@ -263,89 +254,11 @@ public class CguiObject : MonoBehaviour
 	}
 
 	//--------------------------------------------------
-	// 座標
-
-	public Vector3 GetPosition()
-	{
-		return _position;
-	}
-
-	public void SetPosition( Vector3 pos )
-	{
-		_position = pos;
-		_transformDirty = true;
-	}
-
-	// z は変えない
-	public void SetPositionXY( Vector3 pos )
-	{
-		_position.x = pos.x;
-		_position.y = pos.y;
-		_transformDirty = true;
-	}
-
-	public void SetOffsetXY( Vector3 offset )
-	{
-		_offset.x = offset.x;
-		_offset.y = offset.y;
-		_transformDirty = true;
-	}
-
-	/// <summary>
-	/// Pivot in units of the scale: (0, -0.5, 0) puts the origin on the bottom edge.
-	/// </summary>
-	public void SetPivot( Vector3 pivot, bool update )
-	{
-		_pivot = pivot;
-		_transformDirty = true;
-		if ( update ) UpdateTransform();
-	}
-
-	public Vector3 GetScale()
-	{
-		return _scale;
-	}
-
-	public void SetScale( Vector3 scale )
-	{
-		_scale = scale;
-		_transformDirty = true;
-	}
-
-	public void SetScaleXY( Vector3 scale )
-	{
-		_scale.x = scale.x;
-		_scale.y = scale.y;
-		_transformDirty = true;
-	}
-
-	public void SetRotationZ( float rotZ )
-	{
-		_rotationZ = rotZ;
-		_transformDirty = true;
-	}
-
-	// 反映 (変更があれば LateUpdate でも反映する)
-	public void UpdateTransform()
-	{
-		Vector3 pos = _position + _offset;
-		pos.x -= _pivot.x * _scale.x;
-		pos.y -= _pivot.y * _scale.y;
-		pos.z -= _pivot.z * _scale.z;
-		transform.localPosition = pos;
-		transform.localRotation = Quaternion.Euler( 0.0f, 0.0f, _rotationZ );
-		transform.localScale = _scale;
-		_transformDirty = false;
-	}
-
-	//--------------------------------------------------
 	// 処理
 
-	protected virtual void Init()
+	protected override void Init()
 	{
-		_position = transform.localPosition;
-		_scale = transform.localScale;
-		_rotationZ = transform.localEulerAngles.z;
+		base.Init();
 		if ( _menuCtrl == null ) _menuCtrl = GetComponent<CguiMenuCtrl>();
 		if ( _buttonCtrl == null ) _buttonCtrl = GetComponent<CbuttonCtrl>();
 		if ( _fontCtrl == null ) _fontCtrl = GetComponent<CfontCtrl>();
@@ -354,7 +267,7 @@ public class CguiObject : MonoBehaviour
 		CreateChild();
 	}
 
-	protected virtual void Begin()
+	protected override void Begin()
 	{
 		// ボタンの状態変化でアニメを切り替える
 		if ( _buttonCtrl != null ) {
@@ -365,7 +278,7 @@ public class CguiObject : MonoBehaviour
 		}
 	}
 
-	protected virtual void Run()
+	protected override void Run()
 	{
 		switch ( _guiState ) {
 		case eGuiState.open:
@@ -378,39 +291,5 @@ public class CguiObject : MonoBehaviour
 			}
 			break;
 		}
-	}
-
-	protected virtual void LateRun()
-	{
-	}
-
-	protected virtual void Term()
-	{
-	}
-
-	void Awake()
-	{
-		Init();
-	}
-
-	void Start()
-	{
-		Begin();
-	}
-
-	void Update()
-	{
-		Run();
-	}
-
-	void LateUpdate()
-	{
-		LateRun();
-		if ( _transformDirty ) UpdateTransform();
-	}
-
-	void OnDestroy()
-	{
-		Term();
 	}
 }

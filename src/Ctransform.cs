@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Base of the battle's scene objects: keeps position, offset, scale, rotation and pivot apart from
+/// Base of the battle's scene objects and of the GUI elements (CguiObject): keeps position, offset, scale, rotation and pivot apart from
 /// the engine transform and writes them out in UpdateTransform (or after LateRun when something
 /// changed). The display position is position + offset - pivot * scale. Init runs in Awake, Begin in Start, Run in Update, LateRun
 /// in LateUpdate and Term in OnDestroy.
@@ -55,6 +55,11 @@ public class Ctransform : MonoBehaviour
 	}
 
 	// スケール
+	public Vector3 GetScale()
+	{
+		return _scale;
+	}
+
 	public void SetScale(Vector3 scale)
 	{
 		_scale = scale;
