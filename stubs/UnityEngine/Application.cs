@@ -35,9 +35,9 @@ namespace UnityEngine
 		}
 
 		public static bool isPlaying { get { return true; } }
-		public static string version { get; set; } = "1.0";
-		public static string productName { get; set; } = "Game";
-		public static string identifier { get; set; } = "com.example.game";
+		public static string version { get; } = "1.0";
+		public static string productName { get; } = "Game";
+		public static string identifier { get; } = "com.example.game";
 		public static int targetFrameRate { get; set; } = 30;
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
@@ -63,7 +63,7 @@ namespace UnityEngine
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
 
-	public enum BlendWeights { OneBone = 1, TwoBones = 2, FourBones = 4 }
+	public enum BlendWeights { FourBones = 4 }
 
 	public static class QualitySettings
 	{

@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -31,20 +30,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		internal bool enabledFlag = true;
-
-		public bool enabled {
-			get { return enabledFlag; }
-			set {
-				if (value == enabledFlag) return;
-				bool active = gameObjectRef != null && gameObjectRef.activeInHierarchy;
-				if (active && !value) Deactivated();
-				enabledFlag = value;
-				if (active && value) Activated();
-			}
-		}
-
-		public bool isActiveAndEnabled { get { return enabledFlag && gameObjectRef != null && gameObjectRef.activeInHierarchy; } }
+		public bool isActiveAndEnabled { get { return gameObjectRef != null && gameObjectRef.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -62,7 +48,6 @@ namespace UnityEngine
 			}
 			var co = new Coroutine();
 			co.stack.Push(routine);
-			coroutines ??= new List<Coroutine>();
 			coroutines.Add(co);
 			co.Advance();
 			return co;
@@ -70,12 +55,11 @@ namespace UnityEngine
 
 		internal void StopAllCoroutinesInternal()
 		{
-			if (coroutines == null) return;
 			foreach (Coroutine c in coroutines) c.done = true;
 			coroutines.Clear();
 		}
 
-		// Awake the first time the object is active, then OnEnable while enabled.
+		// Awake the first time the object is active, then OnEnable.
 		internal override void Activated()
 		{
 			if (!awoken) {
@@ -84,7 +68,7 @@ namespace UnityEngine
 				EngineLoop.Call(this, "Awake");
 				if (destroyed || !gameObjectRef.activeInHierarchy) return;
 			}
-			if (enabledFlag && !onEnabled) {
+			if (!onEnabled) {
 				onEnabled = true;
 				EngineLoop.Call(this, "OnEnable");
 			}
@@ -96,7 +80,7 @@ namespace UnityEngine
 				onEnabled = false;
 				EngineLoop.Call(this, "OnDisable");
 			}
-			// Deactivating the object (not disabling the component) stops its coroutines.
+			// Deactivating the object stops its coroutines.
 			if (!gameObjectRef.activeInHierarchy) StopAllCoroutinesInternal();
 		}
 

@@ -5,14 +5,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		object wait;
-		float waitUntil;
 		int lastFrame = -1;
 
 		// Called once per frame by the loop: goes on when what it waits on is over.
@@ -20,7 +17,6 @@ namespace UnityEngine
 		{
 			if (done || lastFrame == Time.frameCount) return;
 			switch (wait) {
-				case WaitForSeconds _ when Time.time < waitUntil: return;
 				case AsyncOperation a when !a.isDone: return;
 				case Coroutine c when !c.done: return;
 			}
@@ -50,16 +46,9 @@ namespace UnityEngine
 				object cur = top.Current;
 				if (cur is IEnumerator nested) { stack.Push(nested); continue; }
 				wait = cur;
-				if (cur is WaitForSeconds w) waitUntil = Time.time + w.seconds;
 				return;
 			}
 		}
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal float seconds;
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
 	public abstract class CustomYieldInstruction : IEnumerator
@@ -70,7 +59,7 @@ namespace UnityEngine
 		public void Reset() { }
 	}
 
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }

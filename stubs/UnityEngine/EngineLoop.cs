@@ -30,7 +30,7 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour b in list) if (b.started && Live(b)) Call(b, "Update");
 			foreach (MonoBehaviour b in list) {
-				if (b.destroyed || b.coroutines == null) continue;
+				if (b.destroyed) continue;
 				foreach (Coroutine c in b.coroutines.ToArray()) c.Resume();
 				b.coroutines.RemoveAll(c => c.done);
 			}
@@ -59,7 +59,7 @@ namespace UnityEngine
 			Resources.ClearCache();
 		}
 
-		static bool Live(MonoBehaviour b) { return !b.destroyed && b.enabledFlag && b.gameObjectRef.activeInHierarchy; }
+		static bool Live(MonoBehaviour b) { return !b.destroyed && b.gameObjectRef.activeInHierarchy; }
 
 		// The player being paused/resumed or quitting: OnApplicationPause(bool) / OnApplicationQuit on every awake behaviour.
 		public static void Pause(bool paused) { foreach (MonoBehaviour b in behaviours.ToArray()) Call(b, "OnApplicationPause", paused); }

@@ -1,7 +1,6 @@
 // Stand-in for the engine's GameObject: a named, activatable holder of components in the transform hierarchy.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -33,7 +32,6 @@ namespace UnityEngine
 		public Transform transform { get { return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
 
-		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy {
 			get {
 				if (destroyed || asset || !activeSelfFlag) return false;
@@ -121,11 +119,8 @@ namespace UnityEngine
 				if (src != original) dt.parentRef = (Transform)map[st.parentRef];
 			}
 			root.name = original.name + "(Clone)";
-			if (root.activeInHierarchy) {
-				foreach (var (src, dst) in pairs) {
-					if (!dst.activeInHierarchy) continue;
-					foreach (Component c in dst.components.ToArray()) c.Activated();
-				}
+			foreach (var (src, dst) in pairs) {
+				if (dst.activeInHierarchy) foreach (Component c in dst.components.ToArray()) c.Activated();
 			}
 			return root;
 		}

@@ -5,8 +5,8 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		public int width { get; set; }
-		public int height { get; set; }
+		public int width { get; }
+		public int height { get; }
 	}
 
 	public class Texture2D : Texture { }
@@ -18,7 +18,7 @@ namespace UnityEngine
 		public Texture2D texture { get; internal set; }
 		public Rect rect { get; internal set; }
 		public float pixelsPerUnit { get; internal set; } = 100f;
-		public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f)); } }
+		public Bounds bounds { get { return new Bounds(new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f)); } }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType)
 		{
@@ -38,32 +38,30 @@ namespace UnityEngine
 		}
 	}
 
+	// Shader properties are set for drawing only, which the stand-in doesn't do.
 	public class Material : Object
 	{
-		readonly Dictionary<string, object> props = new Dictionary<string, object>();
 		public Color color = Color.white;
 		public Texture mainTexture;
 
-		public void SetInt(string name, int value) { props[name] = value; }
-		public void SetVector(string name, Vector4 value) { props[name] = value; }
-		public void SetVector(int nameID, Vector4 value) { props["#" + nameID] = value; }
-		public void SetTexture(string name, Texture value) { props[name] = value; }
-		public void SetTextureOffset(string name, Vector2 value) { props[name + "_ST.offset"] = value; }
-		public void SetTextureScale(string name, Vector2 value) { props[name + "_ST.scale"] = value; }
+		public void SetInt(string name, int value) { }
+		public void SetVector(string name, Vector4 value) { }
+		public void SetVector(int nameID, Vector4 value) { }
+		public void SetTexture(string name, Texture value) { }
+		public void SetTextureOffset(string name, Vector2 value) { }
+		public void SetTextureScale(string name, Vector2 value) { }
 	}
 
 	public class MaterialPropertyBlock
 	{
-		readonly Dictionary<string, object> props = new Dictionary<string, object>();
-		public void SetColor(string name, Color value) { props[name] = value; }
-		public void SetTexture(string name, Texture value) { props[name] = value; }
+		public void SetColor(string name, Color value) { }
+		public void SetTexture(string name, Texture value) { }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		public Material[] materials = new Material[0];
-		MaterialPropertyBlock block;
 
 		// A renderer without a material gets a blank one, so the settings made on it are kept.
 		public Material material {
@@ -74,7 +72,7 @@ namespace UnityEngine
 			set { materials = new[] { value }; }
 		}
 
-		public void SetPropertyBlock(MaterialPropertyBlock properties) { block = properties; }
+		public void SetPropertyBlock(MaterialPropertyBlock properties) { }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -94,18 +92,8 @@ namespace UnityEngine
 		public Vector2[] uv = new Vector2[0];
 		public Color[] colors = new Color[0];
 		public int[] triangles = new int[0];
-		public Bounds bounds { get; private set; }
 
-		public void RecalculateBounds()
-		{
-			if (vertices.Length == 0) { bounds = new Bounds(); return; }
-			Vector3 min = vertices[0], max = vertices[0];
-			foreach (Vector3 v in vertices) {
-				min = new Vector3(Mathf.Min(min.x, v.x), Mathf.Min(min.y, v.y), Mathf.Min(min.z, v.z));
-				max = new Vector3(Mathf.Max(max.x, v.x), Mathf.Max(max.y, v.y), Mathf.Max(max.z, v.z));
-			}
-			bounds = new Bounds((min + max) * 0.5f, max - min);
-		}
+		public void RecalculateBounds() { }
 	}
 
 	public class MeshFilter : Component
@@ -122,8 +110,7 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000f;
-		float? aspectSet;
-		public float aspect { get { return aspectSet ?? (float)Screen.width / Screen.height; } set { aspectSet = value; } }
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		// The first live camera tagged MainCamera.
 		public static Camera main {
@@ -131,7 +118,7 @@ namespace UnityEngine
 				foreach (GameObject go in EngineLoop.objects) {
 					if (go.tag != "MainCamera" || !go.activeInHierarchy) continue;
 					Camera c = go.GetComponent<Camera>();
-					if (c != null && c.enabled) return c;
+					if (c != null) return c;
 				}
 				return null;
 			}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
@@ -23,7 +23,7 @@ namespace UnityEngine
 		static readonly Dictionary<object, (bool held, int down, int up)> buttons = new Dictionary<object, (bool, int, int)>();
 
 		public static bool multiTouchEnabled { get; set; }
-		public static Vector3 mousePosition { get; set; }
+		public static Vector3 mousePosition { get; private set; }
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 

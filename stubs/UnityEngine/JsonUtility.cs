@@ -14,7 +14,7 @@ namespace UnityEngine
 		{
 			protected override List<MemberInfo> GetSerializableMembers(Type type)
 			{
-				return Fields(type).Cast<MemberInfo>().ToList();
+				return Object.SerializedFields(type).Cast<MemberInfo>().ToList();
 			}
 
 			protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
@@ -39,15 +39,6 @@ namespace UnityEngine
 			return obj;
 		}
 
-		static IEnumerable<FieldInfo> Fields(Type type)
-		{
-			for (Type t = type; t != null && t != typeof(object); t = t.BaseType) {
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (!f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) yield return f;
-				}
-			}
-		}
-
 		// As the engine reads, a field of a [Serializable] class, an array or a List is never left null
 		// (nested to the engine's depth of 10).
 		static void Fill(object obj, int depth)
@@ -58,7 +49,7 @@ namespace UnityEngine
 				return;
 			}
 			if (depth > 0 && !obj.GetType().IsDefined(typeof(SerializableAttribute), false)) return;
-			foreach (FieldInfo f in Fields(obj.GetType())) {
+			foreach (FieldInfo f in Object.SerializedFields(obj.GetType())) {
 				Type ft = f.FieldType;
 				object v = f.GetValue(obj);
 				if (v == null) {

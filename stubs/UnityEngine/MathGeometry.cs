@@ -9,8 +9,8 @@ namespace UnityEngine
 
 		public float x { get { return m_x; } set { m_x = value; } }
 		public float y { get { return m_y; } set { m_y = value; } }
-		public float width { get { return m_width; } set { m_width = value; } }
-		public float height { get { return m_height; } set { m_height = value; } }
+		public float width { get { return m_width; } }
+		public float height { get { return m_height; } }
 
 		// setting a min or max edge keeps the opposite edge where it is
 		public float xMin { get { return m_x; } set { float max = xMax; m_x = value; m_width = max - m_x; } }
@@ -33,22 +33,19 @@ namespace UnityEngine
 
 	public struct Bounds
 	{
-		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+		internal Bounds(Vector3 size) { this.size = size; }
 
-		public Vector3 center { get; set; }
-		public Vector3 size { get; set; }
+		public Vector3 size { get; }
 	}
 
 	public struct Ray
 	{
-		Vector3 m_direction;
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; m_direction = direction.normalized; }
+		public Vector3 origin { get; }
+		public Vector3 direction { get; }
 
-		public Vector3 origin { get; set; }
-		public Vector3 direction { get { return m_direction; } set { m_direction = value.normalized; } }
-
-		public Vector3 GetPoint(float distance) { return origin + m_direction * distance; }
+		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
 	}
 
 	public struct Plane

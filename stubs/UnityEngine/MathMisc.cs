@@ -1,5 +1,6 @@
 // Stand-in for the engine's math helpers (Mathf) and random numbers (UnityEngine.Random).
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -29,32 +30,8 @@ namespace UnityEngine
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		// the least / greatest of the values, 0 when there are none
-		public static int Min(params int[] values)
-		{
-			if (values.Length == 0) {
-				return 0;
-			}
-			int m = values[0];
-			foreach (int v in values) {
-				if (v < m) {
-					m = v;
-				}
-			}
-			return m;
-		}
-		public static int Max(params int[] values)
-		{
-			if (values.Length == 0) {
-				return 0;
-			}
-			int m = values[0];
-			foreach (int v in values) {
-				if (v > m) {
-					m = v;
-				}
-			}
-			return m;
-		}
+		public static int Min(params int[] values) { return values.Length == 0 ? 0 : values.Min(); }
+		public static int Max(params int[] values) { return values.Length == 0 ? 0 : values.Max(); }
 
 		public static float Clamp(float value, float min, float max) { return value < min ? min : (value > max ? max : value); }
 		public static int Clamp(int value, int min, int max) { return value < min ? min : (value > max ? max : value); }
@@ -77,7 +54,7 @@ namespace UnityEngine
 			return min <= max ? rnd.Next(min, max) : rnd.Next(max, min);
 		}
 
-		// both ends inclusive (in any order)
+		// min inclusive, max exclusive (in any order)
 		public static float Range(float min, float max)
 		{
 			return min + (float)rnd.NextDouble() * (max - min);

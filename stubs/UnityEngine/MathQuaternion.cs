@@ -106,10 +106,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Matrix4x4 identity {
-			get { return new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f }; }
-		}
-
 		// translation, rotation and scale (scale applied first)
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{

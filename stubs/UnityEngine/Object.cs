@@ -69,7 +69,7 @@ namespace UnityEngine
 			GameObject go = original as GameObject ?? (original as Component)?.gameObject;
 			if (go != null) {
 				var map = new Dictionary<object, object>();
-				GameObject clone = GameObject.CloneTree(go, map);
+				GameObject.CloneTree(go, map);
 				return (Object)map[original];
 			}
 			Object copy = (Object)CreateLike(original.GetType());

@@ -14,7 +14,7 @@ namespace UnityEngine
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
-		public Transform parent { get { return parentRef; } set { SetParent(value, true); } }
+		public Transform parent { get { return parentRef; } }
 
 		public Transform root {
 			get { Transform t = this; while (t.parentRef != null) t = t.parentRef; return t; }
@@ -62,7 +62,7 @@ namespace UnityEngine
 			set { localRotation = parentRef is null ? value : Quaternion.Inverse(parentRef.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
 		public Vector3 lossyScale {

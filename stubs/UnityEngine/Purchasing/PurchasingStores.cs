@@ -43,32 +43,26 @@ namespace UnityEngine.Purchasing
 		void ValidateReceipt(string transactionId, string receipt, Action<string, ValidateReceiptState, string> result);
 	}
 
-	// keeps what the game configures; nothing reads it
+	// takes what the game configures; no store reads it
 	class StoreConfiguration : IMicrosoftConfiguration, IGooglePlayConfiguration, IAmazonConfiguration,
 		ISamsungAppsConfiguration, ITizenStoreConfiguration, IMoolahConfiguration
 	{
-		string publicKey, groupId;
-		SamsungAppsMode samsungMode;
-		CloudMoolahMode moolahMode;
-
 		public bool useMockBillingSystem { get; set; }
 		public string appKey { get; set; }
 		public string hashKey { get; set; }
-		public void SetPublicKey(string key) { publicKey = key; }
+		public void SetPublicKey(string key) { }
 		public void WriteSandboxJSON(List<ProductDefinition> products) { }
-		public void SetMode(SamsungAppsMode mode) { samsungMode = mode; }
-		public void SetMode(CloudMoolahMode mode) { moolahMode = mode; }
-		public void SetGroupId(string group) { groupId = group; }
+		public void SetMode(SamsungAppsMode mode) { }
+		public void SetMode(CloudMoolahMode mode) { }
+		public void SetGroupId(string group) { }
 	}
 
-	// restoring reports success with nothing bought; the Cloud Moolah calls never answer
+	// restoring reports success with nothing bought; no purchase is deferred; the Cloud Moolah calls never answer
 	class StoreExtensions : IExtensionProvider, IAppleExtensions, ISamsungAppsExtensions, IMicrosoftExtensions, IMoolahExtension
 	{
-		Action<Product> deferredListener;
-
 		public T GetExtension<T>() { return (T)(object)this; }
 
-		public void RegisterPurchaseDeferredListener(Action<Product> callback) { deferredListener = callback; }
+		public void RegisterPurchaseDeferredListener(Action<Product> callback) { }
 		public void RestoreTransactions(Action<bool> callback) { callback(true); }
 		public void RestoreTransactions() { }
 		public void FastRegister(string password, Action<string> registerSucceed, Action<FastRegisterError, string> registerFailed) { }

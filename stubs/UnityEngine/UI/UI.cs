@@ -1,6 +1,5 @@
 // Stand-in for the engine's UnityEngine.UI components used here: they hold their values and draw nothing.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine.UI
 {
@@ -9,26 +8,21 @@ namespace UnityEngine.UI
 		public Color color = Color.white;
 	}
 
-	public class MaskableGraphic : Graphic { }
+	public class Image : Graphic { }
 
-	public class Image : MaskableGraphic { }
-
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		public string text = "";
 	}
 
-	public class Selectable : Behaviour { }
-
-	public class InputField : Selectable
+	public class InputField : Behaviour
 	{
 		public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
 
+		// Editing never ends here, so no listener is called.
 		public class SubmitEvent
 		{
-			readonly List<Action<string>> listeners = new List<Action<string>>();
-			public void AddListener(Action<string> call) { listeners.Add(call); }
-			public void Invoke(string value) { foreach (var l in listeners.ToArray()) l(value); }
+			public void AddListener(Action<string> call) { }
 		}
 
 		public string text = "";
