@@ -20,26 +20,16 @@ public partial class GameServer
 
 	class Play
 	{
-		public long areaId, gateId;
+		public long gateId;
 		public long[] items;
 		public int continueCount;
 	}
 
-	readonly Dictionary<Player, BattleState> _battle = new Dictionary<Player, BattleState>();
 	long _nextPlayId = 1;
-
-	BattleState Battle(Player p)
-	{
-		BattleState s;
-		if (!_battle.TryGetValue(p, out s)) {
-			_battle[p] = s = new BattleState();
-		}
-		return s;
-	}
 
 	object BattleApi(Player p, string path, JObject req)
 	{
-		BattleState s = Battle(p);
+		BattleState s = p.battle;
 		switch (path) {
 		case "/ikesu/get_info": {
 			// Type 0 lists every area; the page is offset/count over the areas in id order.
@@ -73,28 +63,15 @@ public partial class GameServer
 				.Where(b => p.items.Any(i => i.itemId == (long)b["itemId"] && i.quantity > 0)).Select(b => (long)b["id"]).ToArray() };
 		case "/deck/set_main": {
 			int main = (int)req["mainDeck"];
-			if (!p.decks.Any(d => d.number == main)) {
-				throw new ApiError("S0001-03");
-			}
+			Refuse(!p.decks.Any(d => d.number == main));
 			p.profile.mainDeck = main;
 			return new DeckResponse { data = p.decks, updateUserStatusData = StatusOf(p) };
 		}
 		case "/ikesu/get_help_player": {
-			if (!p.decks.Any(d => d.id == (long)req["userDeckId"])) {
-				throw new ApiError("S0001-03");
-			}
+			Refuse(!p.decks.Any(d => d.id == (long)req["userDeckId"]));
 			// Helpers are the other players whose main deck has a god and a student in its first slot, newest first, up to 10.
-			List<HelpUserData> help = new List<HelpUserData>();
-			foreach (Player o in _players.AsEnumerable().Reverse().Where(o => o != p)) {
-				DeckData d = o.decks.FirstOrDefault(x => x.number == o.profile.mainDeck);
-				GodData g = d == null ? null : o.gods.FirstOrDefault(x => x.id == d.userGodId1);
-				StudentData st = d == null ? null : o.students.FirstOrDefault(x => x.id == d.userStudentId1);
-				if (g != null && st != null && help.Count < 10) {
-					help.Add(new HelpUserData { id = (long)o.userId, name = o.profile.playerName, rank = o.profile.rank, titleId = o.profile.titleId,
-						studentId = st.studentId, studentLevel = st.level, costumeId = st.costumeId, abilityId = st.abilityId ?? new long[0],
-						godId = g.godId, godLevel = g.level, abilityFlag = g.abilityFlag, slotId = g.slotId });
-				}
-			}
+			List<HelpUserData> help = _players.AsEnumerable().Reverse().Where(o => o != p).Select(HelpUser)
+				.Where(h => h.godId != 0 && h.studentId != 0).Take(10).ToList();
 			return new AreaResponse { helpUserData = help, helpNpcData = new List<NpcMasterData>() };
 		}
 		case "/ikesu/set_gate_info":
@@ -103,9 +80,7 @@ public partial class GameServer
 			Play play = PlayOf(s, (long)req["userPlayId"]);
 			// A gate allows continueNum continues per play (-1 no limit, 0 none); each costs the profile's continueGemCount gems.
 			int max = (int)GateRow(play.gateId)["continueNum"];
-			if (max == 0 || (max > 0 && play.continueCount >= max)) {
-				throw new ApiError("S0001-03");
-			}
+			Refuse(max == 0 || (max > 0 && play.continueCount >= max));
 			Pay(p, 0, p.profile.continueGemCount, "continue");
 			play.continueCount++;
 			return new AreaResponse { userPlayId = (long)req["userPlayId"], continueCount = play.continueCount, updateUserStatusData = StatusOf(p) };
@@ -118,19 +93,15 @@ public partial class GameServer
 
 	JToken GateRow(long id)
 	{
-		JToken g = Master("gateData").FirstOrDefault(r => (long)r["id"] == id);
-		if (g == null) {
-			throw new ApiError("S0001-03");
-		}
+		JToken g = Row(Master("gateData"), id);
+		Refuse(g == null);
 		return g;
 	}
 
 	Play PlayOf(BattleState s, long id)
 	{
 		Play play;
-		if (!s.plays.TryGetValue(id, out play)) {
-			throw new ApiError("S0001-03");
-		}
+		Refuse(!s.plays.TryGetValue(id, out play));
 		return play;
 	}
 
@@ -158,35 +129,30 @@ public partial class GameServer
 	{
 		long id = (long)a["id"];
 		bool open = AreaOpen(s, a);
+		List<long> gates = OpenGates(s, a);
 		return new AreaData { id = id, areaId = id, playPossibleFlag = open, initPlayPossibleFlag = open && !s.seenOpen.Contains(id),
-			newFlag = OpenGates(s, a).Any(g => s.played.Contains(g)),
-			gateData = OpenGates(s, a).Select(g => new GateData { id = g, gateId = g, newFlag = !s.played.Contains(g), initFlag = s.cleared.ContainsKey(g),
+			newFlag = gates.Any(g => s.played.Contains(g)),
+			gateData = gates.Select(g => new GateData { id = g, gateId = g, newFlag = !s.played.Contains(g), initFlag = s.cleared.ContainsKey(g),
 				missionFlag = s.cleared.ContainsKey(g) ? s.cleared[g] : new bool[GateRow(g)["missonId"].Count()] }).ToList() };
 	}
 
 	AreaResponse AreaStart(Player p, BattleState s, JObject req)
 	{
 		long areaId = (long)req["areaId"], gateId = (long)req["gateId"];
-		JToken area = Master("areaData").FirstOrDefault(a => (long)a["id"] == areaId);
+		JToken area = Row(Master("areaData"), areaId);
 		DeckData deck = p.decks.FirstOrDefault(d => d.id == (long)req["userDeckId"]);
 		long helpUser = (long)req["helpUserId"];
 		// The gate must be open, the deck the player's own with a god in it, a helper another player (no NPC rows here).
-		if (area == null || !OpenGates(s, area).Contains(gateId) || deck == null
-				|| (deck.userGodId1 <= 0 && deck.userGodId2 <= 0 && deck.userGodId3 <= 0)
-				|| (helpUser != 0 && (helpUser == (long)p.userId || !_players.Any(o => (long)o.userId == helpUser))) || (long)req["helpNpcId"] != 0) {
-			throw new ApiError("S0001-03");
-		}
+		Refuse(area == null || !OpenGates(s, area).Contains(gateId) || deck == null
+			|| (deck.userGodId1 <= 0 && deck.userGodId2 <= 0 && deck.userGodId3 <= 0)
+			|| (helpUser != 0 && (helpUser == (long)p.userId || !_players.Any(o => (long)o.userId == helpUser))) || (long)req["helpNpcId"] != 0);
 		long[] items = req["itemId"]?.ToObject<long[]>() ?? new long[0];
 		int[] counts = req["itemQuantity"]?.ToObject<int[]>() ?? new int[0];
-		if (items.Length != counts.Length || items.Where((id, i) => !p.items.Any(x => x.itemId == id && counts[i] > 0 && x.quantity >= counts[i])).Any()) {
-			throw new ApiError("S0001-03");
-		}
+		Refuse(items.Length != counts.Length || items.Where((id, i) => !p.items.Any(x => x.itemId == id && counts[i] > 0 && x.quantity >= counts[i])).Any());
 		// The gate's apCost is spent from the stamina as it stands now (after recovery); too little is refused.
 		PlayerResponse pr = Profile(p);
 		int cost = (int)GateRow(gateId)["apCost"];
-		if (pr.currentAp < cost) {
-			throw new ApiError("S0001-03");
-		}
+		Refuse(pr.currentAp < cost);
 		pr.currentAp -= cost;
 		pr.lastConsumeAp = Now(DateTime.UtcNow);
 		List<ItemData> used = new List<ItemData>();
@@ -196,7 +162,7 @@ public partial class GameServer
 			used.Add(it);
 		}
 		long playId = _nextPlayId++;
-		s.plays[playId] = new Play { areaId = areaId, gateId = gateId, items = items };
+		s.plays[playId] = new Play { gateId = gateId, items = items };
 		s.played.Add(gateId);
 		return new AreaResponse { userPlayId = playId, updateItemData = used, itemId = items, continueCount = 0 };
 	}
@@ -219,7 +185,7 @@ public partial class GameServer
 				flags[i] |= reached.Contains(missions[i]);
 			}
 			s.cleared[play.gateId] = flags;
-			RewardData r = first ? Master("rewardData").FirstOrDefault(x => (long)x["id"] == (long)gate["initRewardId"])?.ToObject<RewardData>() : null;
+			RewardData r = first ? Rewards((long)gate["initRewardId"]).FirstOrDefault() : null;
 			if (r != null) {
 				Give(p, r, u, "first clear");
 				init.Add(new ResultRewardData { rewardData = r, getFlag = true, firstGetFlag = true });

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using elrinex.entity;
 using elrinex.response;
@@ -29,7 +28,6 @@ public partial class GameServer
 		public DateTime offerDate, confirmDate;
 	}
 
-	readonly Dictionary<Player, Collection> _collections = new Dictionary<Player, Collection>();
 	readonly List<Friendship> _friendships = new List<Friendship>();
 	long _nextFriendshipId = 1;
 
@@ -60,11 +58,11 @@ public partial class GameServer
 
 	Collection Coll(Player p)
 	{
-		Collection c;
-		if (_collections.TryGetValue(p, out c)) {
+		Collection c = p.collection;
+		if (c != null) {
 			return c;
 		}
-		// A player's collection starts, at its first collection request, with one of each gem,
+		// A player's collection starts, the first time a request reads it, with one of each gem,
 		// gift and item of the master data (as a new player gets one of each god and student).
 		c = new Collection();
 		foreach (JToken o in Master("orbData")) {
@@ -78,15 +76,8 @@ public partial class GameServer
 				p.items.Add(new ItemData { id = p.nextId++, itemId = (long)i["id"], quantity = 1 });
 			}
 		}
-		_collections[p] = c;
+		p.collection = c;
 		return c;
-	}
-
-	static void Refuse(bool refused)
-	{
-		if (refused) {
-			throw new ApiError("S0001-03");
-		}
 	}
 
 	UserStatusData StatusOf(Player p)
@@ -110,25 +101,13 @@ public partial class GameServer
 		return g;
 	}
 
-	static JToken Row(JArray table, long id)
-	{
-		return table.FirstOrDefault(r => (long)r["id"] == id);
-	}
-
 	// Spends currency and items (item id -> count) if the player has them all, else refuses with
 	// G0001-01 (the "not enough" dialog, as the shop does); returns the changed item rows.
 	List<ItemData> Spend(Player p, int yen, Dictionary<long, int> need)
 	{
 		Coll(p);
-		bool shortOf = yen < 0 || p.profile.ingameCurrency < yen;
-		foreach (KeyValuePair<long, int> n in need) {
-			ItemData have = p.items.FirstOrDefault(x => x.itemId == n.Key);
-			shortOf |= n.Value > 0 && (have == null || have.quantity < n.Value);
-		}
-		if (shortOf) {
-			throw new ApiError("G0001-01");
-		}
-		p.profile.ingameCurrency -= yen;
+		Refuse(need.Any(n => n.Value > 0 && (p.items.FirstOrDefault(x => x.itemId == n.Key)?.quantity ?? 0) < n.Value), "G0001-01");
+		Pay(p, 3, yen, null);
 		List<ItemData> changed = new List<ItemData>();
 		foreach (KeyValuePair<long, int> n in need.Where(x => x.Value > 0)) {
 			ItemData have = p.items.First(x => x.itemId == n.Key);
@@ -557,6 +536,8 @@ public partial class GameServer
 		string error = null;
 		if (p == null) {
 			error = "A2404";
+		} else if (path == "/devicechange/id") {
+			ans = new JObject { ["publicUserId"] = p.publicUserId };
 		} else if (path == "/devicechange/password") {
 			string pass = (string)req["deviceChangePassword"];
 			// A transfer password is 1 to 10 characters (the code screen cuts input to 10); a new one
@@ -569,7 +550,7 @@ public partial class GameServer
 			}
 		} else {
 			Player t = _players.FirstOrDefault(x => x.publicUserId == (string)req["publicUserId"]);
-			string pass = t != null && _collections.ContainsKey(t) ? _collections[t].devicePassword : null;
+			string pass = t != null && t.collection != null ? t.collection.devicePassword : null;
 			// An account moves to the asking device when its public id and transfer password match;
 			// the device's uuid then names that account, and the password is used up.
 			if (t == null || t == p || pass == null || pass != (string)req["deviceChangePassword"]) {
@@ -579,18 +560,10 @@ public partial class GameServer
 			} else {
 				t.uuid = p.uuid;
 				p.uuid = Guid.NewGuid().ToString();
-				_collections[t].devicePassword = null;
+				t.collection.devicePassword = null;
 				ans = new JObject { ["userId"] = t.userId, ["publicUserId"] = t.publicUserId, ["expireDatetime"] = Now(t.sessionExpire) };
 			}
 		}
-		int status = 200;
-		if (error != null) {
-			status = error == "A0400" ? 400 : 404;
-			ans = new JObject { ["status"] = status, ["code"] = error, ["message"] = error };
-		} else {
-			ans["statusCode"] = "A0200";
-		}
-		string json = ans.ToString(Formatting.None);
-		return encrypted ? Encrypted(json, status) : Json(json, status);
+		return AuthReply(ans, error, encrypted);
 	}
 }

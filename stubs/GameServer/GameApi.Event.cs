@@ -39,9 +39,7 @@ public partial class GameServer
 	JToken ShownEvent(long eventId)
 	{
 		JToken ev = ShownEvents().FirstOrDefault(e => (long)e["id"] == eventId);
-		if (ev == null) {
-			throw new ApiError("S0001-03");
-		}
+		Refuse(ev == null);
 		return ev;
 	}
 
@@ -72,6 +70,7 @@ public partial class GameServer
 		return p.decks.FirstOrDefault(d => d.number == p.profile.mainDeck);
 	}
 
+	// A player as others see them in a ranking or a helper list: the first god and student of the main deck.
 	HelpUserData HelpUser(Player p)
 	{
 		DeckData deck = MainDeck(p);
@@ -125,9 +124,7 @@ public partial class GameServer
 			int[] types = ev["rewardType"].ToObject<int[]>();
 			long[] groups = ev["eventRewardGroupId"].ToObject<long[]>();
 			// Only group type 0 (REWARD_POINT) exists; the tab (index) picks the group and its reward type.
-			if ((int)req["rewardGroupType"] != (int)Cdefine.EVENT_REWARD_GROUP_TYPE.REWARD_POINT || index < 0 || index >= groups.Length || index >= types.Length) {
-				throw new ApiError("S0001-03");
-			}
+			Refuse((int)req["rewardGroupType"] != (int)Cdefine.EVENT_REWARD_GROUP_TYPE.REWARD_POINT || index < 0 || index >= groups.Length || index >= types.Length);
 			string table = types[index] == (int)Cdefine.EVENT_REWARD_TYPE.RANK ? "evtRankingRewardData" : "evtPointRewardData";
 			return new EventResponse { eventRewardData = Master(table).Where(r => (long)r["groupId"] == groups[index])
 				.Select(r => new EventRewardData { eventRewardId = (long)r["id"], rewardData = Rewards((long)r["rewardDataId"]) }).ToList() };
@@ -136,9 +133,7 @@ public partial class GameServer
 			List<EventRankingData> rows = Ranking(ShownEvent((long)req["eventId"]));
 			int offset = (int)req["offset"];
 			int count = Math.Min((int)req["count"], RankingCountMax);
-			if (count < 0) {
-				throw new ApiError("S0001-03");
-			}
+			Refuse(count < 0);
 			// A negative offset asks for the page centred on the player (from the top when unranked).
 			if (offset < 0) {
 				int mine = rows.FindIndex(r => r.userData.id == (long)p.userId);
@@ -148,11 +143,9 @@ public partial class GameServer
 		}
 		case "/event/user_event_deck": {
 			ShownEvent((long)req["eventId"]);
-			Player target = _players.FirstOrDefault(x => (long)x.userId == (long)req["userId"]);
-			DeckData deck = target != null ? MainDeck(target) : null;
-			if (deck == null) {
-				throw new ApiError("S0001-03");
-			}
+			Player target = UserById(req["userId"]);
+			DeckData deck = MainDeck(target);
+			Refuse(deck == null);
 			// Three slots each; an empty slot comes back as a blank unit.
 			return new EventResponse { eventUserDetailData = new EventUserDetailData {
 				studentData = new[] { deck.userStudentId1, deck.userStudentId2, deck.userStudentId3 }
@@ -170,18 +163,14 @@ public partial class GameServer
 	Room RoomOf(JObject req)
 	{
 		Room room;
-		if (!_rooms.TryGetValue((long)req["userRoomId"], out room)) {
-			throw new ApiError("S0001-03");
-		}
+		Refuse(!_rooms.TryGetValue((long)req["userRoomId"], out room));
 		return room;
 	}
 
 	// Only the room's creator (Photon's master client) reports members, leavers and states.
 	static void HostOnly(Player p, Room room)
 	{
-		if (room.data.createUserId != (long)p.userId) {
-			throw new ApiError("S0001-03");
-		}
+		Refuse(room.data.createUserId != (long)p.userId);
 	}
 
 	object RoomApi(Player p, string path, JObject req)
@@ -200,9 +189,7 @@ public partial class GameServer
 			HostOnly(p, room);
 			// States: 0 waiting, 1 in battle (ROOMSTATUS.START), 2 continuing, 3 over; an ended room stays over.
 			int state = (int)req["state"];
-			if (state < 0 || state > 3 || room.data.state == 3) {
-				throw new ApiError("S0001-03");
-			}
+			Refuse(state < 0 || state > 3 || room.data.state == 3);
 			room.data.state = state;
 			return new RoomResponse { roomData = room.data };
 		}
@@ -212,9 +199,7 @@ public partial class GameServer
 			long[] users = req["userId"].ToObject<long[]>();
 			int[] deckNo = req["deckNo"].ToObject<int[]>();
 			// Members join while the room waits; each brings the first god and student of the deck it names.
-			if (room.data.state != 0 || users.Length > RoomMemberMax || deckNo.Length < users.Length || !users.Contains((long)p.userId)) {
-				throw new ApiError("S0001-03");
-			}
+			Refuse(room.data.state != 0 || users.Length > RoomMemberMax || deckNo.Length < users.Length || !users.Contains((long)p.userId));
 			List<RoomDeckData> decks = new List<RoomDeckData>();
 			for (int i = 0; i < users.Length; i++) {
 				if (users[i] == 0) {
@@ -224,9 +209,7 @@ public partial class GameServer
 				DeckData deck = m != null ? m.decks.FirstOrDefault(d => d.number == deckNo[i]) : null;
 				GodData g = deck != null ? m.gods.FirstOrDefault(x => x.id == deck.userGodId1) : null;
 				StudentData s = deck != null ? m.students.FirstOrDefault(x => x.id == deck.userStudentId1) : null;
-				if (g == null || s == null) {
-					throw new ApiError("S0001-03");
-				}
+				Refuse(g == null || s == null);
 				decks.Add(new RoomDeckData { userId = users[i], godData = g, studentData = s });
 			}
 			room.decks = decks;
@@ -242,9 +225,7 @@ public partial class GameServer
 			Room room = RoomOf(req);
 			HostOnly(p, room);
 			long user = (long)req["userId"];
-			if (!room.data.joinUserId.Contains(user)) {
-				throw new ApiError("S0001-03");
-			}
+			Refuse(!room.data.joinUserId.Contains(user));
 			room.data.joinUserId = room.data.joinUserId.Where(u => u != user).ToArray();
 			room.data.leaveUserId = room.data.leaveUserId.Concat(new[] { user }).ToArray();
 			return new RoomResponse { roomData = room.data };

@@ -20,8 +20,6 @@ public partial class GameServer
 		public readonly HashSet<long> workDone = new HashSet<long>();
 		public readonly Dictionary<long, int> loginCount = new Dictionary<long, int>();
 		public readonly Dictionary<long, DateTime> loginDay = new Dictionary<long, DateTime>();
-		public int draws;
-		public List<LoginBonusData> bonusToday = new List<LoginBonusData>();
 	}
 
 	class GachaState
@@ -29,17 +27,6 @@ public partial class GameServer
 		public int boxRound = 1;
 		public int draws;
 		public readonly Dictionary<long, int> drawn = new Dictionary<long, int>();	// appear row id -> drawn this box round
-	}
-
-	readonly Dictionary<Player, ShopState> _shop = new Dictionary<Player, ShopState>();
-
-	ShopState Shop(Player p)
-	{
-		ShopState s;
-		if (!_shop.TryGetValue(p, out s)) {
-			_shop[p] = s = new ShopState();
-		}
-		return s;
 	}
 
 	// A master row is on offer when enabled (or without the flag) and now lies within its dates (empty = open).
@@ -52,12 +39,11 @@ public partial class GameServer
 			&& !(DateTime.TryParse((string)row["endDate"], null, System.Globalization.DateTimeStyles.AdjustToUniversal, out t) && now >= t);
 	}
 
+	// The row of a table with this id while it is on offer; else the request is refused.
 	JToken Row(string table, long id)
 	{
-		JToken row = Master(table).FirstOrDefault(r => (long)r["id"] == id);
-		if (row == null || !Open(row)) {
-			throw new ApiError("S0001-03");
-		}
+		JToken row = Row(Master(table), id);
+		Refuse(row == null || !Open(row));
 		return row;
 	}
 
@@ -83,7 +69,7 @@ public partial class GameServer
 		PlayerResponse pr = p.profile;
 		if (r.gold > 0) {
 			pr.freeGem += r.gold;
-			Shop(p).history.Add(new HistoryPurchaseData { type = 1, content = what, freeGem = r.gold, historyDate = Now(DateTime.UtcNow) });
+			p.shop.history.Add(new HistoryPurchaseData { type = 1, content = what, freeGem = r.gold, historyDate = Now(DateTime.UtcNow) });
 		}
 		pr.ingameCurrency = Math.Min(pr.maxIngameCurrency, pr.ingameCurrency + r.yen);
 		pr.friendPoint += r.friendPoint;
@@ -100,7 +86,6 @@ public partial class GameServer
 			p.costumes.Add(c);
 			u.addCostumeData.Add(c);
 		}
-		u.updateUserStatusData = StatusOf(p);
 	}
 
 	// Gems by price type: 0 any (free first, then bonus, then paid), 1 paid only, 2 free and bonus.
@@ -108,21 +93,19 @@ public partial class GameServer
 	void Pay(Player p, int priceType, int cost, string what)
 	{
 		PlayerResponse pr = p.profile;
+		int have = priceType > 2 ? pr.ingameCurrency : priceType == 1 ? pr.chargedGem : priceType == 2 ? pr.freeGem + pr.bonusGem
+			: pr.freeGem + pr.bonusGem + pr.chargedGem;
+		Refuse(cost < 0 || have < cost, "G0001-01");
 		if (priceType > 2) {
-			if (pr.ingameCurrency < cost) throw new ApiError("G0001-01");
 			pr.ingameCurrency -= cost;
 			return;
-		}
-		int have = priceType == 1 ? pr.chargedGem : priceType == 2 ? pr.freeGem + pr.bonusGem : pr.freeGem + pr.bonusGem + pr.chargedGem;
-		if (cost < 0 || have < cost) {
-			throw new ApiError("G0001-01");
 		}
 		int free = priceType == 1 ? 0 : Math.Min(pr.freeGem, cost);
 		int bonus = priceType == 1 ? 0 : Math.Min(pr.bonusGem, cost - free);
 		int paid = cost - free - bonus;
 		pr.freeGem -= free; pr.bonusGem -= bonus; pr.chargedGem -= paid;
 		if (cost > 0) {
-			Shop(p).history.Add(new HistoryPurchaseData { type = 2, content = what, freeGem = free + bonus, chargedGem = paid, historyDate = Now(DateTime.UtcNow) });
+			p.shop.history.Add(new HistoryPurchaseData { type = 2, content = what, freeGem = free + bonus, chargedGem = paid, historyDate = Now(DateTime.UtcNow) });
 		}
 	}
 
@@ -142,6 +125,12 @@ public partial class GameServer
 		return (int)row["num"] - drawn;
 	}
 
+	// A row's weight in a draw: its rate, or in a box the copies left.
+	double Weight(GachaState st, bool box, JToken row)
+	{
+		return box ? Left(st, row) : (double)row["rate"];
+	}
+
 	GachaRecieveData GachaInfo(Player p, JToken m)
 	{
 		GachaState st = GachaOf(p, (long)m["id"]);
@@ -158,8 +147,8 @@ public partial class GameServer
 	GachaState GachaOf(Player p, long id)
 	{
 		GachaState st;
-		if (!Shop(p).gachas.TryGetValue(id, out st)) {
-			Shop(p).gachas[id] = st = new GachaState();
+		if (!p.shop.gachas.TryGetValue(id, out st)) {
+			p.shop.gachas[id] = st = new GachaState();
 		}
 		return st;
 	}
@@ -177,25 +166,19 @@ public partial class GameServer
 		GachaMasterData gm = m.ToObject<GachaMasterData>();
 		int buyCount = (int)req["buyCount"];
 		bool several = (bool)req["severalXFlag"];
-		if (buyCount < 1 || (several ? !gm.severalXFlag : !gm.allowOnceFlag)) {
-			throw new ApiError("S0001-03");
-		}
+		Refuse(buyCount < 1 || (several ? !gm.severalXFlag : !gm.allowOnceFlag));
 		// One buy is one draw, or severalNum + bonusNum draws at severalNum times the price.
 		int draws = buyCount * (several ? gm.severalNum + gm.bonusNum : 1);
 		int units = buyCount * (several ? gm.severalNum : 1);
 		GachaState st = GachaOf(p, gm.id);
 		bool box = gm.boxRound != 0;
-		if (box && Appear(gm.id).Sum(r => Left(st, r)) < draws) {
-			throw new ApiError("S0001-03");
-		}
+		Refuse(box && Appear(gm.id).Sum(r => Left(st, r)) < draws);
 		string what = "Gacha: " + gm.name;
 		UpdateData u = NewUpdate();
 		// A pay type the gacha sets no price for is refused, and so is a free draw (0): no gacha here has one.
 		int price = new[] { 0, gm.discountFlag ? gm.priceDiscount : gm.price, gm.discountFlag ? gm.yenDiscount : gm.yen, gm.friendPoint, 1 }
 			.ElementAtOrDefault((int)req["buyType"]);
-		if (price <= 0) {
-			throw new ApiError("S0001-03");
-		}
+		Refuse(price <= 0);
 		switch ((int)req["buyType"]) {
 		case 1:
 			Pay(p, gm.priceType, price * units, what);
@@ -204,16 +187,16 @@ public partial class GameServer
 			Pay(p, 3, price * units, what);
 			break;
 		case 3:
-			if (p.profile.friendPoint < price * units) throw new ApiError("G0001-01");
+			Refuse(p.profile.friendPoint < price * units, "G0001-01");
 			p.profile.friendPoint -= price * units;
 			break;
 		case 4:
 			// An item draw pays itemNum of that item per draw, times severalNum for a several draw that also allows single draws.
 			int idx = Array.IndexOf(gm.itemId ?? new long[0], (long)req["itemPriceId"]);
-			if (idx < 0 || (several && !gm.itemEnableFlag)) throw new ApiError("S0001-03");
+			Refuse(idx < 0 || (several && !gm.itemEnableFlag));
 			int cost = gm.itemNum[idx] * buyCount * (several && gm.allowOnceFlag ? gm.severalNum : 1);
 			ItemData item = p.items.FirstOrDefault(i => i.itemId == gm.itemId[idx]);
-			if (item == null || item.quantity < cost) throw new ApiError("G0001-01");
+			Refuse(item == null || item.quantity < cost, "G0001-01");
 			item.quantity -= cost;
 			u.addItemData.Add(item);
 			break;
@@ -222,10 +205,10 @@ public partial class GameServer
 		for (int i = 0; i < draws; i++) {
 			// Each draw picks a row with chance rate / sum of rates (in a box: remaining copies / copies left).
 			List<JToken> rows = Appear(gm.id).Where(r => !box || Left(st, r) > 0).ToList();
-			double roll = _random.NextDouble() * rows.Sum(r => box ? Left(st, r) : (double)r["rate"]);
+			double roll = _random.NextDouble() * rows.Sum(r => Weight(st, box, r));
 			JToken pick = rows.Last();
 			foreach (JToken r in rows) {
-				roll -= box ? Left(st, r) : (double)r["rate"];
+				roll -= Weight(st, box, r);
 				if (roll < 0) { pick = r; break; }
 			}
 			if (box) {
@@ -235,7 +218,6 @@ public partial class GameServer
 			got.Add(new GachaAppearData { rewardData = rw, firstGetFlag = rw.godId != 0 && !p.gods.Any(g => g.godId == rw.godId) });
 			Give(p, rw, u, what);
 		}
-		Shop(p).draws += draws;
 		st.draws += draws;
 		u.updateUserStatusData = StatusOf(p);
 		return new GachaResponse { gachaAppearData = got, updateData = u, data = new List<GachaRecieveData> { GachaInfo(p, m) } };
@@ -247,11 +229,11 @@ public partial class GameServer
 		GachaState st = GachaOf(p, gachaId);
 		bool box = (int)m["boxRound"] != 0;
 		List<JToken> rows = Appear(gachaId).ToList();
-		double sum = rows.Sum(r => box ? Left(st, r) : (double)r["rate"]);
+		double sum = rows.Sum(r => Weight(st, box, r));
 		// Rates are percentages of the whole; a god the player lacks is new.
 		return new GachaResponse { detailData = rows.Select(r => {
 			RewardData rw = Rewards((long)r["rewardId"]).FirstOrDefault();
-			double rate = sum > 0 ? (box ? Left(st, r) : (double)r["rate"]) * 100 / sum : 0;
+			double rate = sum > 0 ? Weight(st, box, r) * 100 / sum : 0;
 			return new GachaDetailData { orderNo = (int)r["orderNo"], rate = rate, severalRate = rate, rewardData = rw,
 				newFlag = rw.godId != 0 && !p.gods.Any(g => g.godId == rw.godId) };
 		}).ToList(), data = new List<GachaRecieveData> { GachaInfo(p, m) } };
@@ -263,9 +245,7 @@ public partial class GameServer
 		JToken m = Row("gachaMasterData", gachaId);
 		int rounds = (int)m["boxRound"];
 		GachaState st = GachaOf(p, gachaId);
-		if (rounds == 0 || (rounds > 0 && st.boxRound >= rounds)) {
-			throw new ApiError("S0001-03");
-		}
+		Refuse(rounds == 0 || (rounds > 0 && st.boxRound >= rounds));
 		st.boxRound++;
 		st.drawn.Clear();
 		return new GachaResponse { data = new List<GachaRecieveData> { GachaInfo(p, m) } };
@@ -279,7 +259,7 @@ public partial class GameServer
 		// buyState 1 can be bought, 2 has reached its times limit (times <= 0: no limit).
 		return new ShopResponse { shopData = Master("shopData").Where(Open).Select(r => {
 			int count;
-			Shop(p).shopBought.TryGetValue((long)r["id"], out count);
+			p.shop.shopBought.TryGetValue((long)r["id"], out count);
 			return new ShopData { id = (long)r["id"], shopId = (long)r["id"], count = count,
 				buyState = (int)r["times"] > 0 && count >= (int)r["times"] ? 2 : 1 };
 		}).ToList() };
@@ -289,15 +269,11 @@ public partial class GameServer
 	{
 		ShopMasterData m = Row("shopData", shopId).ToObject<ShopMasterData>();
 		int count;
-		Shop(p).shopBought.TryGetValue(shopId, out count);
-		if (buyCount < 1) {
-			throw new ApiError("S0001-03");
-		}
-		if (m.times > 0 && count + buyCount > m.times) {
-			throw new ApiError("G0002-01");
-		}
+		p.shop.shopBought.TryGetValue(shopId, out count);
+		Refuse(buyCount < 1);
+		Refuse(m.times > 0 && count + buyCount > m.times, "G0002-01");
 		Pay(p, m.priceType, m.price * buyCount, "Shop: " + m.name);
-		Shop(p).shopBought[shopId] = count + buyCount;
+		p.shop.shopBought[shopId] = count + buyCount;
 		// A row gives value2 of value1 per buy: a costume for costume stores (4, 104), else an item.
 		UpdateData u = NewUpdate();
 		RewardData r = m.storeType == 4 || m.storeType == 104 ? new RewardData { costumeId = m.value1 }
@@ -335,7 +311,7 @@ public partial class GameServer
 
 	PurchaseResponse PurchaseHistory(Player p)
 	{
-		return new PurchaseResponse { historyPurchaseData = Enumerable.Reverse(Shop(p).history).ToList() };
+		return new PurchaseResponse { historyPurchaseData = Enumerable.Reverse(p.shop.history).ToList() };
 	}
 
 	//--------------------------------------------------
@@ -348,13 +324,13 @@ public partial class GameServer
 		d.title = title;
 		d.message = string.Empty;
 		d.postDate = Now(DateTime.UtcNow);
-		Shop(p).presents.Add(d);
+		p.shop.presents.Add(d);
 	}
 
 	PresentResponse PresentList(Player p, int offset, int count, bool openFlag)
 	{
 		// openFlag lists the received presents (history), else the unopened ones; newest first.
-		List<PresentData> all = Shop(p).presents.Where(x => (x.openDate != null) == openFlag).Reverse().ToList();
+		List<PresentData> all = p.shop.presents.Where(x => (x.openDate != null) == openFlag).Reverse().ToList();
 		return new PresentResponse { data = all.Skip(Math.Max(0, offset)).Take(Math.Max(0, count)).ToList(), allPresentDataNum = all.Count };
 	}
 
@@ -362,7 +338,7 @@ public partial class GameServer
 	{
 		// Ids that are not unopened presents of this player (e.g. already received) are skipped and set notOpenFlag.
 		long[] ids = req["userPresentId"].ToObject<long[]>() ?? new long[0];
-		List<PresentData> open = Shop(p).presents.Where(x => x.openDate == null && ((bool)req["allFlag"] || ids.Contains(x.id))).ToList();
+		List<PresentData> open = p.shop.presents.Where(x => x.openDate == null && ((bool)req["allFlag"] || ids.Contains(x.id))).ToList();
 		UpdateData u = NewUpdate();
 		List<RewardData> got = new List<RewardData>();
 		foreach (PresentData d in open) {
@@ -388,7 +364,7 @@ public partial class GameServer
 	// list with type 1; type 5 is training, started by the player, lists with type 2 and takes value1 seconds.
 	WorkData Work(Player p, JToken m)
 	{
-		ShopState s = Shop(p);
+		ShopState s = p.shop;
 		long id = (long)m["id"];
 		int state = 0, level = 0;
 		if (s.workDone.Contains(id)) {
@@ -399,7 +375,7 @@ public partial class GameServer
 				state = (DateTime.UtcNow - start).TotalSeconds >= (long)m["value1"] ? 2 : 1;
 			}
 		} else {
-			level = (int)m["achievementType"] == 1 ? s.draws : 0;
+			level = (int)m["achievementType"] == 1 ? s.gachas.Values.Sum(g => g.draws) : 0;
 			state = level >= (int)m["thresholdCount"] ? 2 : 0;
 		}
 		return new WorkData { workId = id, workState = state, achievementLevel = level, rewardData = Rewards((long)m["rewardId"]) };
@@ -415,10 +391,8 @@ public partial class GameServer
 	{
 		// Training is started once, by a student the player has.
 		JToken m = Row("workData", workId);
-		if ((int)m["type"] != 5 || Work(p, m).workState != 0 || !p.students.Any(s => s.studentId == (long)m["studentId"])) {
-			throw new ApiError("S0001-03");
-		}
-		Shop(p).workStart[workId] = DateTime.UtcNow;
+		Refuse((int)m["type"] != 5 || Work(p, m).workState != 0 || !p.students.Any(s => s.studentId == (long)m["studentId"]));
+		p.shop.workStart[workId] = DateTime.UtcNow;
 		return WorkList(p, type);
 	}
 
@@ -428,12 +402,10 @@ public partial class GameServer
 		// ability to its student.
 		long[] ids = req["workId"].Type == JTokenType.Array ? req["workId"].ToObject<long[]>() : new[] { (long)req["workId"] };
 		List<JToken> rows = ids.Select(id => Row("workData", id)).ToList();
-		if (rows.Count == 0 || rows.Any(m => Work(p, m).workState != 2)) {
-			throw new ApiError("S0001-03");
-		}
+		Refuse(rows.Count == 0 || rows.Any(m => Work(p, m).workState != 2));
 		List<StudentData> students = new List<StudentData>();
 		foreach (JToken m in rows) {
-			Shop(p).workDone.Add((long)m["id"]);
+			p.shop.workDone.Add((long)m["id"]);
 			foreach (RewardData r in Rewards((long)m["rewardId"])) {
 				Post(p, r, (string)m["rewardName"]);
 			}
@@ -455,7 +427,7 @@ public partial class GameServer
 	// day 1, and that day's rewards go to the present box. Only a bonus that moved today is listed.
 	List<LoginBonusData> LoginBonus(Player p)
 	{
-		ShopState s = Shop(p);
+		ShopState s = p.shop;
 		List<LoginBonusData> today = new List<LoginBonusData>();
 		foreach (JToken m in Master("loginMainData").Where(Open)) {
 			long id = (long)m["id"];
@@ -476,10 +448,9 @@ public partial class GameServer
 				foreach (RewardData r in d["rewardId"].ToObject<long[]>().SelectMany(Rewards)) {
 					Post(p, r, (string)m["title"]);
 				}
-				today.Add(new LoginBonusData { loginBonusId = id, count = count, rewardData = Rewards(d["rewardId"].ToObject<long[]>().FirstOrDefault()).FirstOrDefault() });
+				today.Add(BonusDay(id, d));
 			}
 		}
-		s.bonusToday = today;
 		return today;
 	}
 
@@ -488,11 +459,15 @@ public partial class GameServer
 		return Master("loginDetailData").Where(d => (long)d["groupId"] == (long)main["groupId"]).OrderBy(d => (int)d["count"]).ToList();
 	}
 
-	// Every day of the bonuses listed today, each with its (first) reward.
-	List<LoginBonusData> AllLoginBonus(Player p)
+	// One day of a bonus, with its (first) reward.
+	LoginBonusData BonusDay(long id, JToken day)
 	{
-		return Shop(p).bonusToday.Select(t => t.loginBonusId).Distinct().SelectMany(id => Days(Master("loginMainData").First(m => (long)m["id"] == id))
-			.Select(d => new LoginBonusData { loginBonusId = id, count = (int)d["count"], rewardData = Rewards(d["rewardId"].ToObject<long[]>().FirstOrDefault()).FirstOrDefault() }))
-			.ToList();
+		return new LoginBonusData { loginBonusId = id, count = (int)day["count"], rewardData = Rewards(day["rewardId"].ToObject<long[]>().FirstOrDefault()).FirstOrDefault() };
+	}
+
+	// Every day of the bonuses listed today.
+	List<LoginBonusData> AllLoginBonus(List<LoginBonusData> today)
+	{
+		return today.Select(t => t.loginBonusId).Distinct().SelectMany(id => Days(Row(Master("loginMainData"), id)).Select(d => BonusDay(id, d))).ToList();
 	}
 }

@@ -37,7 +37,9 @@ public partial class GameServer
 		public List<ItemData> items = new List<ItemData>();
 		public List<TitleData> titles = new List<TitleData>();
 		public OptionData option;
-		public string endPointArn;
+		public readonly ShopState shop = new ShopState();
+		public readonly BattleState battle = new BattleState();
+		public Collection collection;	// made at the first Coll(p)
 	}
 
 	readonly List<Player> _players = new List<Player>();
@@ -48,6 +50,14 @@ public partial class GameServer
 		public readonly string code;
 		public readonly int status;
 		public ApiError(string code, int status = 400) : base(code) { this.code = code; this.status = status; }
+	}
+
+	// A request that breaks a rule is refused: by default as a bad request (S0001-03).
+	static void Refuse(bool refused, string code = "S0001-03")
+	{
+		if (refused) {
+			throw new ApiError(code);
+		}
 	}
 
 	static string Now(DateTime t)
@@ -65,8 +75,6 @@ public partial class GameServer
 		JObject req = Decrypt(body);
 		bool encrypted = req != null;
 		req = req ?? ParseObject(Encoding.UTF8.GetString(body)) ?? new JObject();
-		JObject ans;
-		int status = 200;
 		lock (_lock) {
 			Player p = null;
 			string error = null;
@@ -87,30 +95,28 @@ public partial class GameServer
 				}
 				NewSession(p);
 				break;
-			case "/devicechange/id":
-				p = Session((string)req["sessionId"], false);
-				if (p == null) {
-					error = "A2404";
-				}
-				break;
-			case "/devicechange/password": case "/devicechange/id/link": case "/devicechange/id/complete":
+			case "/devicechange/id": case "/devicechange/password": case "/devicechange/id/link": case "/devicechange/id/complete":
 				return DeviceChange(path, req, encrypted);
 			default:
 				error = "A0404";
 				break;
 			}
-			if (error != null) {
-				status = error == "A0400" ? 400 : 404;
-				ans = new JObject { ["status"] = status, ["code"] = error, ["message"] = error };
-			} else {
-				ans = new JObject { ["publicUserId"] = p.publicUserId, ["statusCode"] = "A0200" };
-				if (path != "/devicechange/id") {
-					ans["userUuid"] = p.uuid;
-					ans["userId"] = p.userId;
-					ans["sessionId"] = p.sessionKey;
-					ans["expireDatetime"] = Now(p.sessionExpire);
-				}
-			}
+			JObject ans = error != null ? null : new JObject { ["publicUserId"] = p.publicUserId, ["userUuid"] = p.uuid,
+				["userId"] = p.userId, ["sessionId"] = p.sessionKey, ["expireDatetime"] = Now(p.sessionExpire) };
+			return AuthReply(ans, error, encrypted);
+		}
+	}
+
+	// An auth service answer: on an error its status and code, else ans marked A0200; it goes back
+	// encrypted when the request came so.
+	static Reply AuthReply(JObject ans, string error, bool encrypted)
+	{
+		int status = 200;
+		if (error != null) {
+			status = error == "A0400" ? 400 : 404;
+			ans = new JObject { ["status"] = status, ["code"] = error, ["message"] = error };
+		} else {
+			ans["statusCode"] = "A0200";
 		}
 		string json = ans.ToString(Formatting.None);
 		return encrypted ? Encrypted(json, status) : Json(json, status);
@@ -165,7 +171,7 @@ public partial class GameServer
 
 	GodData NewGod(Player p, long godId)
 	{
-		JToken m = Master("godData").First(g => (long)g["id"] == godId);
+		JToken m = Row(Master("godData"), godId);
 		return new GodData {
 			id = p.nextId++, godId = godId, level = 1, levelMax = 1,
 			str = (int)m["strMin"], hp = (int)m["hpMin"], durable = (int)m["durableMin"], def = (int)m["defMin"],
@@ -248,7 +254,7 @@ public partial class GameServer
 		case "/auth/check_version":
 			return CheckVersion((string)req["appVer"], (string)req["devicePf"]);
 		case "/auth/sns_register":
-			p.endPointArn = (string)req["endPointArn"];
+			// No push notice is sent from here, so the device's endpoint is not kept.
 			return new AuthResponse();
 		case "/player/info":
 			p.profile.lastLoginDatetime = Now(DateTime.UtcNow);
@@ -291,12 +297,14 @@ public partial class GameServer
 		case "/telop/get":
 			// No telop in the master set; the list is at the master set's version.
 			return new HomeResponse { telopData = new List<TelopData>(), version = MasterVersion };
-		case "/player/main_info":
+		case "/player/main_info": {
+			List<LoginBonusData> today = LoginBonus(p);
 			return new HomeResponse {
 				mainData = new MainData { dispStudentId = p.students.Count > 0 ? p.students[0].studentId : 0,
 					spScenarioStudentId = new long[0], scenarioType = new int[0], campaignType = new int[0], shopType = new int[0] },
-				loginBonusData = LoginBonus(p), allLoginBonusData = AllLoginBonus(p),
+				loginBonusData = today, allLoginBonusData = AllLoginBonus(today),
 			};
+		}
 		case "/gacha/gacha_list": return GachaList(p, (bool)req["discountFlag"]);
 		case "/gacha/purchase_gacha": return GachaBuy(p, req);
 		case "/gacha/gacha_detail": return GachaDetail(p, (long)req["gachaId"]);
@@ -384,14 +392,11 @@ public partial class GameServer
 		long[] students = { (long)req["userStudentId1"], (long)req["userStudentId2"], (long)req["userStudentId3"] };
 		long[] gods = { (long)req["userGodId1"], (long)req["userGodId2"], (long)req["userGodId3"] };
 		// Each slot is empty (0 or -1) or holds a unit of this player, and no unit sits twice.
-		bool ok = deck != null
-			&& students.All(id => id <= 0 || p.students.Any(s => s.id == id))
-			&& gods.All(id => id <= 0 || p.gods.Any(g => g.id == id))
-			&& students.Where(id => id > 0).Distinct().Count() == students.Count(id => id > 0)
-			&& gods.Where(id => id > 0).Distinct().Count() == gods.Count(id => id > 0);
-		if (!ok) {
-			throw new ApiError("S0001-03");
-		}
+		Refuse(deck == null
+			|| !students.All(id => id <= 0 || p.students.Any(s => s.id == id))
+			|| !gods.All(id => id <= 0 || p.gods.Any(g => g.id == id))
+			|| students.Where(id => id > 0).Distinct().Count() != students.Count(id => id > 0)
+			|| gods.Where(id => id > 0).Distinct().Count() != gods.Count(id => id > 0));
 		deck.userStudentId1 = students[0]; deck.userStudentId2 = students[1]; deck.userStudentId3 = students[2];
 		deck.userGodId1 = gods[0]; deck.userGodId2 = gods[1]; deck.userGodId3 = gods[2];
 		return new DeckResponse { data = p.decks };

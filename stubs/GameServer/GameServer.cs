@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -172,9 +173,16 @@ public partial class GameServer
 		return _master.TryGetValue(name, out rows) ? rows : new JArray();
 	}
 
+	// The row of a table with this id, or null.
+	static JToken Row(JArray table, long id)
+	{
+		return table.FirstOrDefault(r => (long)r["id"] == id);
+	}
+
 	Reply Cdn(string path, string ifModifiedSince)
 	{
 		Reply reply = null;
+		JArray rows;
 		if (path.StartsWith("/fwskyseanetwork-connect/") && path.EndsWith(".ext")) {
 			// The per-version host file points every base address at this server.
 			JObject hosts = new JObject();
@@ -196,9 +204,9 @@ public partial class GameServer
 		} else if (path == "/master/sorry.json") {
 			// No maintenance: the notice is empty.
 			reply = Json("{\"message\":\"\"}");
-		} else if (path.StartsWith("/master/") && path.EndsWith(".json") && _master.ContainsKey(path.Substring(8, path.Length - 13))) {
+		} else if (path.StartsWith("/master/") && path.EndsWith(".json") && _master.TryGetValue(path.Substring(8, path.Length - 13), out rows)) {
 			// Tables go out encrypted, the rows under "data" (the client renames it to the table).
-			reply = Encrypted(new JObject { ["data"] = _master[path.Substring(8, path.Length - 13)] }.ToString(Formatting.None));
+			reply = Encrypted(new JObject { ["data"] = rows }.ToString(Formatting.None));
 		} else if (path.StartsWith("/asset/")) {
 			reply = new Reply { type = "application/octet-stream", body = Asset(path.Substring(path.LastIndexOf('/') + 1)) };
 		}

@@ -1,24 +1,19 @@
 // Stand-in for CRI ADX2 (CriAtom, CriAtomSource, CriAtomEx, CriAtomExPlayer, CriAtomExPlayback): keeps play state, outputs no sound.
-using System.Collections.Generic;
 using UnityEngine;
 
+// Cue sheets hold sounds, and no sound is output: nothing to load.
 public class CriAtom : MonoBehaviour
 {
-	static readonly HashSet<string> cueSheets = new HashSet<string>();
-
 	public static void AddCueSheet(string name, string acbFile, string awbFile, object binder = null)
 	{
-		cueSheets.Add(name);
 	}
 
 	public static void AddCueSheet(string name, byte[] acbData, string awbFile, object binder = null)
 	{
-		cueSheets.Add(name);
 	}
 
 	public static void RemoveCueSheet(string name)
 	{
-		cueSheets.Remove(name);
 	}
 }
 
@@ -50,42 +45,32 @@ public class CriAtomExPlayer : System.IDisposable
 	}
 
 	internal readonly CriPlayClock clock = new CriPlayClock();
-	string _path;
-	CriAtomEx.Format _format;
-	float _volume = 1.0f;
-	float _pitch;
-	int _voicePriority;
 
 	public CriAtomExPlayer(int maxPath, int maxPathStrings)
 	{
 	}
 
+	// The file and the output parameters shape a sound, and none is output: nothing to keep.
 	public void SetFile(object binder, string path)
 	{
-		_path = path;
 	}
 
 	public void SetFormat(CriAtomEx.Format format)
 	{
-		_format = format;
 	}
 
 	public void SetVolume(float volume)
 	{
-		_volume = volume;
 	}
 
 	public void SetPitch(float pitch)
 	{
-		_pitch = pitch;
 	}
 
 	public void SetVoicePriority(int priority)
 	{
-		_voicePriority = priority;
 	}
 
-	// Applies the parameters to what is playing: nothing is output, so nothing to do.
 	public void UpdateAll()
 	{
 	}

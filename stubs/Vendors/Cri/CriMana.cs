@@ -18,8 +18,6 @@ namespace CriMana
 		}
 
 		internal readonly CriPlayClock clock = new CriPlayClock();
-		string _path;
-		float _volume = 1.0f;
 
 		public Status status {
 			get {
@@ -29,9 +27,9 @@ namespace CriMana
 			}
 		}
 
+		// No movie is read or shown: any file is taken.
 		public bool SetFile(object binder, string moviePath, SetMode setMode = SetMode.New)
 		{
-			_path = moviePath;
 			return true;
 		}
 
@@ -42,7 +40,6 @@ namespace CriMana
 
 		public void SetVolume(float volume)
 		{
-			_volume = volume;
 		}
 	}
 }

@@ -5,16 +5,11 @@ using UnityEngine;
 
 namespace live2d
 {
+	// The colour only tints the drawing, and nothing is drawn.
 	public class DrawParam
 	{
-		float _a = 1.0f, _r = 1.0f, _g = 1.0f, _b = 1.0f;
-
 		public void setBaseColor(float alpha, float red, float green, float blue)
 		{
-			_a = alpha;
-			_r = red;
-			_g = green;
-			_b = blue;
 		}
 	}
 
@@ -24,10 +19,7 @@ namespace live2d
 		const float CanvasSize = 1024.0f;
 
 		readonly Dictionary<string, float> _params = new Dictionary<string, float>();
-		readonly Dictionary<string, float> _partsOpacity = new Dictionary<string, float>();
-		readonly Dictionary<int, Texture2D> _textures = new Dictionary<int, Texture2D>();
 		readonly DrawParam _drawParam = new DrawParam();
-		Matrix4x4 _matrix;
 
 		public static Live2DModelUnity loadModel(byte[] buf)
 		{
@@ -45,19 +37,17 @@ namespace live2d
 			return _params.TryGetValue(paramID, out v) ? v : 0.0f;
 		}
 
+		// Opacity, textures and matrix only shape the drawing, and nothing is drawn.
 		public void setPartsOpacity(string partsID, float opacity)
 		{
-			_partsOpacity[partsID] = opacity;
 		}
 
 		public void setTexture(int no, Texture2D texture)
 		{
-			_textures[no] = texture;
 		}
 
 		public void setMatrix(Matrix4x4 matrix)
 		{
-			_matrix = matrix;
 		}
 
 		public float getCanvasWidth()
@@ -103,16 +93,15 @@ namespace live2d
 	public class AMotion
 	{
 		int _fadeInMsec;
-		int _fadeOutMsec;
 
 		public void setFadeIn(int fadeInMsec)
 		{
 			_fadeInMsec = fadeInMsec;
 		}
 
+		// Nothing reads a fade-out back.
 		public void setFadeOut(int fadeOutMsec)
 		{
-			_fadeOutMsec = fadeOutMsec;
 		}
 
 		public int getFadeIn()
