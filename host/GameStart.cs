@@ -19,22 +19,22 @@ public class GameStart
 	// Creates the first scene's flow and points the game at the server (after Cserver.Initialize has set MAIN).
 	public GameStart(string serverUrl)
 	{
-		// One start per process at a time: a later one takes over the log and the scene loads.
-		TextWriter log = Console.Out is LogWatch w ? w.inner : Console.Out;
-		Console.SetOut(new LogWatch(log, exceptions));
-		if (sceneLoaded != null) SceneManager.sceneLoaded -= sceneLoaded;
+		Console.SetOut(new LogWatch(Console.Out, exceptions));
 		// A scene is named after the flow class that it holds (flow table, ZDS_TFlowList.scene).
-		sceneLoaded = (scene, mode) => CreateFlow(scene.name);
-		SceneManager.sceneLoaded += sceneLoaded;
+		SceneManager.sceneLoaded += (scene, mode) => CreateFlow(scene.name);
 		CreateFlow("CinitLoad");
-		LorvariaHttp.SetHostUrl(serverUrl);
-		LorvariaHttp.SetTaiokoAuthUrl(serverUrl);
-		LorvariaHttp.SetAWSUrl(serverUrl);
-		LorvariaHttp.SetWebViewUrl(serverUrl);
-		LorvariaHttp.SetNoticeUrl(serverUrl);
+		PointAt(serverUrl);
 	}
 
-	static Action<Scene, LoadSceneMode> sceneLoaded;
+	// Points every address the game reads (game, account, CDN, web view, notices) at the server.
+	public static void PointAt(string url)
+	{
+		LorvariaHttp.SetHostUrl(url);
+		LorvariaHttp.SetTaiokoAuthUrl(url);
+		LorvariaHttp.SetAWSUrl(url);
+		LorvariaHttp.SetWebViewUrl(url);
+		LorvariaHttp.SetNoticeUrl(url);
+	}
 
 	// The flow object of the scene loaded last.
 	public CflowBase flowObject { get; private set; }
@@ -104,7 +104,7 @@ public class GameStart
 	// Passes the game's log through and keeps each exception that the engine logs ("Exception: …").
 	sealed class LogWatch : TextWriter
 	{
-		internal readonly TextWriter inner;
+		readonly TextWriter inner;
 		readonly System.Collections.Generic.List<string> exceptions;
 		public LogWatch(TextWriter inner, System.Collections.Generic.List<string> exceptions) { this.inner = inner; this.exceptions = exceptions; }
 		public override Encoding Encoding { get { return inner.Encoding; } }

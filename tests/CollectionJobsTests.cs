@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using elrinex.entity;
 using Xunit;
@@ -11,31 +10,22 @@ public class CollectionJobsTests
 	readonly ServerFixture f;
 	public CollectionJobsTests(ServerFixture f) { this.f = f; }
 
-	// Sends a request and waits for it; refused names the error code expected instead of success.
-	void Run(string what, Action request, string refused = null)
-	{
-		request();
-		f.Wait(what);
-		if (refused == null) {
-			Assert.True(Cserver.IsSuccess, what + " failed: " + Cserver.ErrorCode + " " + Cserver.ErrorMsg);
-		} else {
-			Assert.False(Cserver.IsSuccess, what + " went through");
-			Assert.Equal(refused, Cserver.ErrorCode);
-		}
-	}
-	const string Refused = "S0001-03";
-
 	// A fresh account with its gods, students, gems and items loaded.
 	void Start()
 	{
 		f.NewSession();
-		Run("player info", Cserver.ReceiveGetPlayerInfo);
-		Run("god list", Cserver.ReceiveGodList);
+		Cserver.ReceiveGetPlayerInfo();
+		f.Ok("player info");
+		Cserver.ReceiveGodList();
+		f.Ok("god list");
 		_gods = Cserver.godResponse.data;
-		Run("student list", Cserver.ReceiveCharaList);
-		Run("orb list", Cserver.RequestGodOrbList);
+		Cserver.ReceiveCharaList();
+		f.Ok("student list");
+		Cserver.RequestGodOrbList();
+		f.Ok("orb list");
 		_orbs = Cserver.godResponse.orbData;
-		Run("item list", Cserver.ReceiveItemList);
+		Cserver.ReceiveItemList();
+		f.Ok("item list");
 	}
 
 	System.Collections.Generic.List<GodData> _gods;
@@ -48,13 +38,16 @@ public class CollectionJobsTests
 	{
 		Start();
 		long god = God(1);
-		Run("comp top", Cserver.RequestGodCompTop);
+		Cserver.RequestGodCompTop();
+		f.Ok("comp top");
 		Assert.Equal(1.0, Cserver.godResponse.compTopData.campaignOverCostRate);
 
 		// The red gem sells for 100; the first limit break costs 100 and one spirit stone.
-		Run("sell gem", () => Cserver.RequestGodOrbSell(new[] { Orb(1) }));
+		Cserver.RequestGodOrbSell(new[] { Orb(1) });
+		f.Ok("sell gem");
 		Assert.Equal(100u, CuserStatus.GetUserData().money);
-		Run("limit break", () => Cserver.RequestGodCompOver(god, 1, 1));
+		Cserver.RequestGodCompOver(god, 1, 1);
+		f.Ok("limit break");
 		Assert.Equal(1, CgodBox.Instance.GetParam(god).over);
 		Assert.Equal(0u, CuserStatus.GetUserData().money);
 		Assert.Equal(0, CitemBox.Instance.GetItemNum(1));
@@ -65,15 +58,19 @@ public class CollectionJobsTests
 	{
 		Start();
 		long god = God(1);
-		Run("sell gem", () => Cserver.RequestGodOrbSell(new[] { Orb(1) }));
-		Run("set gem", () => Cserver.RequestGodSetOrb(god, new[] { Orb(2) }, new[] { 0 }));
+		Cserver.RequestGodOrbSell(new[] { Orb(1) });
+		f.Ok("sell gem");
+		Cserver.RequestGodSetOrb(god, new[] { Orb(2) }, new[] { 0 });
+		f.Ok("set gem");
 		Assert.Equal(2, CgodBox.Instance.GetParam(god).gemID[0]);
 		Assert.Equal(90u, CuserStatus.GetUserData().money);
-		Run("virtue", () => Cserver.RequestGodCompVirtue(god, 1));
+		Cserver.RequestGodCompVirtue(god, 1);
+		f.Ok("virtue");
 		Assert.Equal(1, CgodBox.Instance.GetParam(god).virtue);
 		Assert.Equal(40u, CuserStatus.GetUserData().money);
 		// The next point needs 50 and another spirit stone: refused with the "not enough" error.
-		Run("virtue without means", () => Cserver.RequestGodCompVirtue(god, 1), "G0001-01");
+		Cserver.RequestGodCompVirtue(god, 1);
+		f.Refused("virtue without means", "G0001-01");
 		Assert.Equal(1, CgodBox.Instance.GetParam(god).virtue);
 	}
 
@@ -83,7 +80,8 @@ public class CollectionJobsTests
 	{
 		Start();
 		long god = God(1);
-		Run("evolve", () => Cserver.RequestGodCompEvolve(god), Refused);
+		Cserver.RequestGodCompEvolve(god);
+		f.Refused("evolve");
 		Assert.Equal(1, CgodBox.Instance.GetParam(god).godID);
 		Assert.Equal(1, CitemBox.Instance.GetItemNum(1));
 	}
@@ -100,20 +98,28 @@ public class CollectionJobsTests
 		Start();
 		long idB = CuserStatus.GetUserData().userID;
 
-		Run("search", () => Cserver.ReceiveFriendSearch(codeA));
+		Cserver.ReceiveFriendSearch(codeA);
+		f.Ok("search");
 		Assert.Equal(idA, Cserver.friendResponse.detailFriendData.id);
-		Run("offer", () => Cserver.SendFriendOffer(idA));
-		Run("offer again", () => Cserver.SendFriendOffer(idA), Refused);
+		Cserver.SendFriendOffer(idA);
+		f.Ok("offer");
+		Cserver.SendFriendOffer(idA);
+		f.Refused("offer again");
 
 		LorvariaWebManager.Instance.SessionKey = keyA;
-		Run("offer list", Cserver.ReceiveFriendOfferList);
+		Cserver.ReceiveFriendOfferList();
+		f.Ok("offer list");
 		Assert.Equal(idB, Cserver.friendResponse.offerFriendData.Single().detailFriendData.id);
-		Run("accept", () => Cserver.SendFriendAccept(idB, true));
+		Cserver.SendFriendAccept(idB, true);
+		f.Ok("accept");
 		Assert.Equal(1, CuserStatus.GetUserData().friendCount);
-		Run("favourite", () => Cserver.SendFriendFavorite(idB, true));
+		Cserver.SendFriendFavorite(idB, true);
+		f.Ok("favourite");
 		Assert.True(Cserver.friendResponse.friendData.Single().favoriteFlag);
-		Run("delete", () => Cserver.SendFriendDelete(idB));
-		Run("friend list", Cserver.ReceiveFriendList);
+		Cserver.SendFriendDelete(idB);
+		f.Ok("delete");
+		Cserver.ReceiveFriendList();
+		f.Ok("friend list");
 		Assert.Empty(Cserver.friendResponse.friendData);
 		Assert.Equal(0, CuserStatus.GetUserData().friendCount);
 	}
@@ -122,11 +128,14 @@ public class CollectionJobsTests
 	public void Profile_MessagesSetAndUnheldTitleRefused()
 	{
 		Start();
-		Run("message", () => Cserver.RequestSetPlayerMessage("Hello"));
+		Cserver.RequestSetPlayerMessage("Hello");
+		f.Ok("message");
 		Assert.Equal("Hello", CuserStatus.GetUserData().message);
-		Run("multi message", () => Cserver.RequestSetPlayerMultiMessage("Let's go"));
+		Cserver.RequestSetPlayerMultiMessage("Let's go");
+		f.Ok("multi message");
 		Assert.Equal("Let's go", CuserStatus.GetUserData().multiMessage);
-		Run("title not held", () => Cserver.RequestSetTitle(1), Refused);
+		Cserver.RequestSetTitle(1);
+		f.Refused("title not held");
 		Assert.Equal(0, CuserStatus.GetUserData().titleId);
 	}
 
@@ -135,19 +144,25 @@ public class CollectionJobsTests
 	{
 		Start();
 		long s1 = Cserver.studentResponse.data.First(s => s.studentId == 1).id;
-		Run("costume list", Cserver.ReceiveCostumeList);
-		Run("gift list", Cserver.RequestGiftList);
+		Cserver.ReceiveCostumeList();
+		f.Ok("costume list");
+		Cserver.RequestGiftList();
+		f.Ok("gift list");
 		long flowers = Cserver.studentResponse.giftData.Single().id;
-		Run("give gift", () => Cserver.RequestGiftCostume(s1, 0, flowers, 1));
+		Cserver.RequestGiftCostume(s1, 0, flowers, 1);
+		f.Ok("give gift");
 		Assert.Equal(5, CcharaBox.Instance.GetParam(s1).trust);
 		Assert.Equal(0, CgiftBox.Instance.GetParam(1L).count);	// the gift box is keyed by gift id
 
 		long own = Cserver.costumeResponse.costumeData.First(c => c.costumeId == 101).id;
 		long other = Cserver.costumeResponse.costumeData.First(c => c.costumeId == 102).id;
-		Run("give costume", () => Cserver.RequestGiftCostume(s1, own, 0, 1));
+		Cserver.RequestGiftCostume(s1, own, 0, 1);
+		f.Ok("give costume");
 		Assert.Equal(2, CcostumeBox.Instance.GetParam(own).haveType);
-		Run("wear own costume", () => Cserver.RequestSetCostume(s1, own));
-		Run("wear another student's costume", () => Cserver.RequestSetCostume(s1, other), Refused);
+		Cserver.RequestSetCostume(s1, own);
+		f.Ok("wear own costume");
+		Cserver.RequestSetCostume(s1, other);
+		f.Refused("wear another student's costume");
 	}
 
 	// Part 1 of a student's story gives exp and a title; part 2 opens only after part 1 is read.
@@ -156,18 +171,23 @@ public class CollectionJobsTests
 	{
 		Start();
 		long s1 = Cserver.studentResponse.data.First(s => s.studentId == 1).id;
-		Run("story list", () => Cserver.RequestScenarioList(2, 1));
+		Cserver.RequestScenarioList(2, 1);
+		f.Ok("story list");
 		ScenarioData story = Cserver.scenarioResponse.data.Single();
 		long part1 = story.detailData[0].id, part2 = story.detailData[1].id;
 		Assert.False(story.detailData[1].playPossibleFlag);
-		Run("read part 2 first", () => Cserver.RequestScenarioRead(part2, 1, new long[0], new int[0]), Refused);
+		Cserver.RequestScenarioRead(part2, 1, new long[0], new int[0]);
+		f.Refused("read part 2 first");
 
-		Run("read part 1", () => Cserver.RequestScenarioRead(part1, 1, new long[0], new int[0]));
+		Cserver.RequestScenarioRead(part1, 1, new long[0], new int[0]);
+		f.Ok("read part 1");
 		Assert.Equal(20u, CcharaBox.Instance.GetParam(s1).exp);
 		Assert.True(CbaseParam<TitleData>.IsParam(1));
-		Run("set title", () => Cserver.RequestSetTitle(1));
+		Cserver.RequestSetTitle(1);
+		f.Ok("set title");
 		Assert.Equal(1, CuserStatus.GetUserData().titleId);
-		Run("story list again", () => Cserver.RequestScenarioList(2, 1));
+		Cserver.RequestScenarioList(2, 1);
+		f.Ok("story list again");
 		Assert.True(CscenarioParam.GetParam(2).playPossibleFlag);
 	}
 
@@ -176,15 +196,22 @@ public class CollectionJobsTests
 	{
 		Start();
 		long god = God(3);
-		Run("favourite", () => Cserver.RequestGodFavorite(god, true));
+		Cserver.RequestGodFavorite(god, true);
+		f.Ok("favourite");
 		Assert.True(CgodBox.Instance.GetParam(god).favo);
 
-		Run("use drink", () => Cserver.SendUseItem(2, 1));
+		// Using more than held is refused.
+		Cserver.SendUseItem(2, 2);
+		f.Refused("use 2 of 1 drink");
+		Cserver.SendUseItem(2, 1);
+		f.Ok("use drink");
 		Assert.Equal(0, CitemBox.Instance.GetItemNum(2));
-		Run("stamina", Cserver.RequestGetPlayerStamina);
+		Cserver.RequestGetPlayerStamina();
+		f.Ok("stamina");
 		Assert.Equal(60, CuserStatus.GetUserData().currentAp);
 		// The spirit stone is a material: the game can't use it.
-		Run("use stone", () => Cserver.SendUseItem(1, 1), Refused);
+		Cserver.SendUseItem(1, 1);
+		f.Refused("use stone");
 		Assert.Equal(1, CitemBox.Instance.GetItemNum(1));
 	}
 
@@ -195,20 +222,25 @@ public class CollectionJobsTests
 	{
 		Start();
 		long idA = CuserStatus.GetUserData().userID;
-		Run("public id", Cserver.RequestPublicUserId);
+		Cserver.RequestPublicUserId();
+		f.Ok("public id");
 		string publicA = Cserver.authResponse.publicUserId;
 		Assert.False(string.IsNullOrEmpty(publicA));
-		Run("password", () => Cserver.RequestUpdateDeviceChangePassword("pass1234"));
+		Cserver.RequestUpdateDeviceChangePassword("pass1234");
+		f.Ok("password");
 
 		f.NewSession();
 		string device = LorvariaWebManager.Instance.SessionKey;
 		Cserver.RequestConfirmDeviceChange(publicA, "wrong");
 		f.Wait("confirm (wrong password)");
 		Assert.False(Cserver.IsSuccess);
-		Run("confirm", () => Cserver.RequestConfirmDeviceChange(publicA, "pass1234"));
-		Run("execute", () => Cserver.RequestExecuteDeviceChange(publicA, "pass1234"));
+		Cserver.RequestConfirmDeviceChange(publicA, "pass1234");
+		f.Ok("confirm");
+		Cserver.RequestExecuteDeviceChange(publicA, "pass1234");
+		f.Ok("execute");
 		Assert.NotEqual(device, LorvariaWebManager.Instance.SessionKey);
-		Run("player info", Cserver.ReceiveGetPlayerInfo);
+		Cserver.ReceiveGetPlayerInfo();
+		f.Ok("player info");
 		Assert.Equal(idA, CuserStatus.GetUserData().userID);
 	}
 
@@ -216,10 +248,12 @@ public class CollectionJobsTests
 	public void Settings_SetOptionComesBackFromOptionInfo()
 	{
 		Start();
-		Run("set option", () => Cserver.RequestSetOption(true, false, true, false, true, false, true, new[] { 22, 0 }, new[] { 7, 30 }));
+		Cserver.RequestSetOption(true, false, true, false, true, false, true, new[] { 22, 0 }, new[] { 7, 30 });
+		f.Ok("set option");
 		CmenuStatus.option.vibration = false;
 		CmenuStatus.option.rejectEnd = null;
-		Run("option info", Cserver.RequestOptionInfo);
+		Cserver.RequestOptionInfo();
+		f.Ok("option info");
 		Assert.True(CmenuStatus.option.vibration);
 		Assert.False(CmenuStatus.option.pushAp);
 		Assert.Equal(new[] { 7, 30 }, CmenuStatus.option.rejectEnd);

@@ -9,11 +9,6 @@ public class NetworkJobsTests
 	readonly ServerFixture f;
 	public NetworkJobsTests(ServerFixture f) { this.f = f; }
 
-	static void Ok(string what)
-	{
-		Assert.True(Cserver.IsSuccess, what + " failed: " + Cserver.ErrorCode + " " + Cserver.ErrorMsg);
-	}
-
 	// Register (no stored uuid) then, on the next start, auth with the stored uuid: same user, new session.
 	[Fact]
 	public void CreateAccount_RegisterThenAuthGivesSessionForSameUser()
@@ -27,8 +22,7 @@ public class NetworkJobsTests
 		Assert.False(string.IsNullOrEmpty(first));
 
 		Cserver.RequestInitialize();
-		f.Wait("initialize (auth)");
-		Ok("initialize (auth)");
+		f.Ok("initialize (auth)");
 		Assert.Equal(uuid, Dorlatra.DorlatraAuth.GetUuid());
 		Assert.Equal(userId, Dorlatra.DorlatraAuth.GetUserId());
 		Assert.False(string.IsNullOrEmpty(LorvariaWebManager.Instance.SessionKey));
@@ -39,8 +33,7 @@ public class NetworkJobsTests
 	public void VersionCheck_CurrentAppVersionIsAccepted()
 	{
 		Cserver.RequestCheckVersion();
-		f.Wait("check version");
-		Ok("check version");
+		f.Ok("check version");
 		Assert.True(Cserver.IsReqSuccess(Cserver.eRequestType.checkVersion));
 		Assert.NotNull(Cserver.authResponse);
 	}
@@ -55,54 +48,41 @@ public class NetworkJobsTests
 
 		// A master-checked request: the index answers 304 to the stored Last-Modified, then the call goes out.
 		Cserver.RequestCheckMasterData();
-		f.Wait("check master data");
-		Ok("check master data");
+		f.Ok("check master data");
 		Assert.NotNull(Cserver.homeResponse.bgData);
 	}
 
+	// A new account's player info and stamina (full) fill the user data; the name and birthday entered
+	// then come back in the player info.
 	[Fact]
-	public void PlayerInfo_FillsUserDataOfNewAccount()
+	public void PlayerInfo_NewAccountThenNameAndBirthdayComeBack()
 	{
 		f.NewSession();
 		Cserver.ReceiveGetPlayerInfo();
-		f.Wait("player info");
-		Ok("player info");
+		f.Ok("player info");
 		CuserData ud = CuserStatus.GetUserData();
 		Assert.Equal(1, ud.rank);
 		Assert.Equal(50, ud.maxAp);
 		Assert.True(ud.userID > 1000);
 		Assert.NotEqual(DateTime.MinValue, ud.registDatetime);
-	}
 
-	[Fact]
-	public void SetPlayerInfo_NameAndBirthdayComeBackInPlayerInfo()
-	{
-		f.NewSession();
+		Cserver.RequestGetPlayerStamina();
+		f.Ok("stamina");
+		ud = CuserStatus.GetUserData();
+		Assert.Equal(50, ud.maxAp);
+		Assert.Equal(50, ud.currentAp);
+		Assert.Equal(0, ud.allRecoverApSec);
+
 		Cserver.SendSetPlayerInfo("Aki", new DateTime(2000, 1, 2));
-		f.Wait("set player info");
-		Ok("set player info");
+		f.Ok("set player info");
 		Assert.False(Cserver.playerResponse.ngWord);
 
 		CuserStatus.GetUserData().name = null;
 		Cserver.ReceiveGetPlayerInfo();
-		f.Wait("player info");
-		Ok("player info");
-		CuserData ud = CuserStatus.GetUserData();
+		f.Ok("player info again");
+		ud = CuserStatus.GetUserData();
 		Assert.Equal("Aki", ud.name);
 		Assert.Equal(new DateTime(2000, 1, 2), ud.birth);
-	}
-
-	[Fact]
-	public void Stamina_FullForNewAccount()
-	{
-		f.NewSession();
-		Cserver.RequestGetPlayerStamina();
-		f.Wait("stamina");
-		Ok("stamina");
-		CuserData ud = CuserStatus.GetUserData();
-		Assert.Equal(50, ud.maxAp);
-		Assert.Equal(50, ud.currentAp);
-		Assert.Equal(0, ud.allRecoverApSec);
 	}
 
 	// A deck with a god the player doesn't own is refused (message from the errorCode master) and
@@ -113,22 +93,18 @@ public class NetworkJobsTests
 	{
 		f.NewSession();
 		Cserver.ReceiveGodList();
-		f.Wait("god list");
+		f.Ok("god list");
 		long[] g = Cserver.godResponse.data.Select(x => x.id).ToArray();
 		Cdeck deck = CdeckStatus.GetDeck(1);
 		deck.units[0].godNo = -1;
 
 		Cserver.SendSetDeck(1, -1, -1, -1, 999999, -1, -1);
-		f.Wait("set deck (unowned god)");
-		Assert.False(Cserver.IsSuccess);
+		f.Refused("set deck (unowned god)");
 		Assert.False(Cserver.IsReqSuccess(Cserver.eRequestType.setDeck));
-		Assert.Equal("S0001-03", Cserver.ErrorCode);
-		Assert.Equal(Cserver.GetMasterErrorCode("S0001-03").message, Cserver.ErrorMsg);
 		Assert.Equal(-1, deck.units[0].godNo);
 
 		Cserver.SendSetDeck(1, -1, -1, -1, g[0], -1, -1);
-		f.Wait("set deck");
-		Ok("set deck after refusal");
+		f.Ok("set deck after refusal");
 		Assert.Equal(g[0], deck.units[0].godNo);
 	}
 
@@ -141,10 +117,8 @@ public class NetworkJobsTests
 		LorvariaWebManager.Instance.SessionKey = "0000stale0000";
 		CuserStatus.GetUserData().name = "kept";
 		Cserver.ReceiveGetPlayerInfo();
-		f.Wait("player info (stale session)");
-		Assert.False(Cserver.IsSuccess);
+		f.Refused("player info (stale session)", "S0001-01");
 		Assert.False(Cserver.IsReqSuccess(Cserver.eRequestType.getPlayerInfo));
-		Assert.Equal("S0001-01", Cserver.ErrorCode);
 		Assert.Equal("The session has ended. Please return to the title.", Cserver.ErrorMsg);
 		Assert.Equal("kept", CuserStatus.GetUserData().name);
 	}

@@ -9,23 +9,15 @@ using elrinex.entity;
 using UnityEngine;
 using Xunit;
 
-// The game keeps its state in statics: these tests run alone, never beside another test.
-[CollectionDefinition("Game statics", DisableParallelization = true)]
-public class GameStaticsCollection { }
-
 static class RulesGame
 {
-	static readonly object gate = new object();
-
 	// Boots the flow manager as the first scene does (CflowBase.Awake → CflowManager.Initialize): crypto,
 	// data tables, status and save singletons, server.
 	public static void Boot()
 	{
-		lock (gate) {
-			if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_DATA_DIR")))
-				Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rules_" + Guid.NewGuid().ToString("N")));
-			CflowManager.Initialize();
-		}
+		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_DATA_DIR")))
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rules_" + Guid.NewGuid().ToString("N")));
+		CflowManager.Initialize();
 	}
 
 	// Solo play as Cgame starts it (Cgame.cs:515): offline mode, a one-player room named "offline".
@@ -123,7 +115,6 @@ public class RulesSaveData : IDisposable
 	[Fact]
 	public void SavedOptionsComeBackOnLoad()
 	{
-		RulesGame.Boot();
 		CmenuStatus.option.gameSeVolume = 0.25f;
 		CmenuStatus.option.vibration = false;
 		CmenuStatus.option.rejectStart = new[] { 22, 30 };
@@ -150,7 +141,6 @@ public class RulesSaveData : IDisposable
 	[Fact]
 	public void OtherSaveFormatVersionIsNotLoaded()
 	{
-		RulesGame.Boot();
 		CsaveData.AgreementVer = 5;
 		CsaveData.Save();
 		CsaveData.SaveVer(ePath.save, "SAVEDATA.DATV", 2);
@@ -163,7 +153,6 @@ public class RulesSaveData : IDisposable
 	[Fact]
 	public void DamagedSaveIsReportedBroken()
 	{
-		RulesGame.Boot();
 		CsaveData.Save();
 		File.WriteAllBytes(SavePath("SAVEDATA.DAT"), new byte[] { 1, 2, 3, 4, 5 });
 		CsaveData.Initialize();
@@ -188,24 +177,16 @@ public class RulesPurchase
 	// The dialogue the player agrees to (CpurchaseView.cs:11): "16歳未満・・・１カ月5,000円まで",
 	// "２０歳未満・・・１カ月20,000円まで" (up to and including the amount), "２０歳以上・・・上限なし".
 	[Fact]
-	public void Under16MaySpendUpTo5000AMonth()
+	public void MonthlySpendLimitFollowsAge()
 	{
 		Assert.True(IsPurchase(15, 3999, 1000));
 		Assert.False(IsPurchase(15, 4001, 1000));
 		Assert.True(IsPurchase(15, 4000, 1000), "a month total of exactly 5,000 yen is within the agreed limit");
-	}
 
-	[Fact]
-	public void From16To19MaySpendUpTo20000AMonth()
-	{
 		Assert.True(IsPurchase(16, 10000, 9999));
 		Assert.False(IsPurchase(19, 19001, 1000));
 		Assert.True(IsPurchase(19, 19000, 1000), "a month total of exactly 20,000 yen is within the agreed limit");
-	}
 
-	[Fact]
-	public void From20NoLimit()
-	{
 		Assert.True(IsPurchase(20, 1000000, 10000));
 	}
 }
@@ -217,47 +198,32 @@ public class RulesTimeWindows
 
 	// 0 outside, 1 on a bound, 2 inside; a window whose start is after its end wraps round the loop.
 	[Fact]
-	public void LoopValueWindowWrapsRound()
+	public void LoopValueWindowWrapsRoundWhenItsStartIsAfterItsEnd()
 	{
 		Assert.Equal(2, CmenuUtility.IsOutOfRangeLoopVal(1, 22, 3, 24));
 		Assert.Equal(2, CmenuUtility.IsOutOfRangeLoopVal(23, 22, 3, 24));
 		Assert.Equal(0, CmenuUtility.IsOutOfRangeLoopVal(12, 22, 3, 24));
 		Assert.Equal(1, CmenuUtility.IsOutOfRangeLoopVal(3, 22, 3, 24));
-	}
 
-	[Fact]
-	public void NonWrappingWindowHoldsOnlyValuesBetween()
-	{
 		Assert.Equal(2, CmenuUtility.IsOutOfRangeLoopVal(10, 9, 18, 24));
 		Assert.Equal(0, CmenuUtility.IsOutOfRangeLoopVal(20, 9, 18, 24));
 	}
 
-	// Quiet hours across midnight (23:00 to 07:00) as the option screen sets them.
+	// Quiet hours across midnight (23:00 to 07:00) as the option screen sets them; the start hour counts
+	// from the start minute, the end hour runs to the end minute; start and end in the same hour go by
+	// minutes, then seconds.
 	[Fact]
-	public void HourInsideOrOutsideAWindowAcrossMidnight()
+	public void TimeWindowGoesByHourThenMinuteThenSecond()
 	{
 		Assert.False(CmenuUtility.IsOutOfRangeTime(T(2, 15), T(23, 0), T(7, 0)));
 		Assert.True(CmenuUtility.IsOutOfRangeTime(T(12, 0), T(23, 0), T(7, 0)));
-	}
 
-	[Fact]
-	public void StartHourCountsFromTheStartMinute()
-	{
 		Assert.True(CmenuUtility.IsOutOfRangeTime(T(10, 29, 59), T(10, 30), T(18, 0)));
 		Assert.False(CmenuUtility.IsOutOfRangeTime(T(10, 30), T(10, 30), T(18, 0)));
-	}
 
-	[Fact]
-	public void EndHourRunsToTheEndMinute()
-	{
 		Assert.False(CmenuUtility.IsOutOfRangeTime(T(18, 30, 59), T(10, 0), T(18, 30)));
 		Assert.True(CmenuUtility.IsOutOfRangeTime(T(18, 31), T(10, 0), T(18, 30)));
-	}
 
-	// Start and end in the same hour: minutes, then seconds decide.
-	[Fact]
-	public void WindowWithinOneHourGoesByMinutesAndSeconds()
-	{
 		Assert.False(CmenuUtility.IsOutOfRangeTime(T(10, 30), T(10, 15), T(10, 45)));
 		Assert.True(CmenuUtility.IsOutOfRangeTime(T(10, 50), T(10, 15), T(10, 45)));
 		Assert.True(CmenuUtility.IsOutOfRangeTime(T(10, 15, 9), T(10, 15, 10), T(10, 45)));
@@ -313,19 +279,14 @@ public class RulesStamina : IDisposable
 		RulesGame.SetMaster("_areaDic", new AreaMasterData { id = 3, campaignTypeId = areaCampaignTypes });
 	}
 
-	// A running AP campaign (type 0, value1 in thousandths) changes the gate's cost in an area that takes it.
+	// A running AP campaign (type 0, value1 in thousandths) changes the gate's cost in an area that takes it,
+	// and only there.
 	[Fact]
-	public void ApCampaignAppliesInAnAreaThatTakesIt()
+	public void ApCampaignAppliesOnlyInAnAreaThatTakesIt()
 	{
 		RulesGame.Boot();
 		Masters(new long[] { 0 });
 		Assert.Equal(5, CmenuUtility.CalcAP(new long[] { 5 }, 3, 11));
-	}
-
-	[Fact]
-	public void ApCampaignSkipsAnAreaWithoutIt()
-	{
-		RulesGame.Boot();
 		Masters(new long[] { 2 });
 		Assert.Equal(10, CmenuUtility.CalcAP(new long[] { 5 }, 3, 11));
 	}
@@ -354,21 +315,16 @@ public class RulesBackground : IDisposable
 		CmenuStatus.bgData = list;
 	}
 
-	// Of the player's backgrounds for a screen, the smallest priority number wins.
+	// Of the player's backgrounds for a screen, the smallest priority number wins; room backgrounds belong
+	// to one student.
 	[Fact]
-	public void SmallestPriorityOfTheScreensTypeWins()
+	public void ScreenTakesSmallestPriorityAndRoomTakesItsStudents()
 	{
 		RulesGame.Boot();
 		RulesGame.SetMaster("_bgDic", Bg(1, CflowManager.eBgType.home, 2), Bg(2, CflowManager.eBgType.home, 1), Bg(3, CflowManager.eBgType.title, 0));
 		Owned(1, 2, 3);
 		Assert.Equal(2, CflowManager.Instance.GetDispBgMasterID((int)CflowManager.eBgType.home));
-	}
 
-	// Room backgrounds belong to one student.
-	[Fact]
-	public void RoomBackgroundOnlyForItsStudent()
-	{
-		RulesGame.Boot();
 		RulesGame.SetMaster("_bgDic", Bg(1, CflowManager.eBgType.room, 0, 7), Bg(2, CflowManager.eBgType.room, 5, 8));
 		Owned(1, 2);
 		Assert.Equal(2, CflowManager.Instance.GetDispBgMasterID((int)CflowManager.eBgType.room, 8));
@@ -404,27 +360,20 @@ public class RulesRequestValues
 public class RulesSessionCookie
 {
 	// The JSESSIONID segment is what the next requests send (LorvariaWebRequest sets cookie["COOKIE"]).
+	// With a route (sid~session) or without; a header without the session is kept whole.
 	[Fact]
-	public void SessionSegmentWithRouteGivesSidAndSession()
+	public void SessionSegmentGivesSidAndSession()
 	{
 		var cookie = util.HttpJson.getCookieString("JSESSIONID=s1~abc; Path=/; HttpOnly");
 		Assert.Equal("JSESSIONID=s1~abc", cookie["COOKIE"]);
 		Assert.Equal("s1", util.HttpJson.sid);
 		Assert.Equal("abc", util.HttpJson.sessionId);
-	}
 
-	[Fact]
-	public void SessionSegmentWithoutRouteGivesSession()
-	{
-		var cookie = util.HttpJson.getCookieString("Path=/;JSESSIONID=xyz");
+		cookie = util.HttpJson.getCookieString("Path=/;JSESSIONID=xyz");
 		Assert.Equal("JSESSIONID=xyz", cookie["COOKIE"]);
 		Assert.Equal("xyz", util.HttpJson.sessionId);
-	}
 
-	[Fact]
-	public void HeaderWithoutSessionIsKeptWhole()
-	{
-		var cookie = util.HttpJson.getCookieString("a=1; Path=/");
+		cookie = util.HttpJson.getCookieString("a=1; Path=/");
 		Assert.Equal("a=1; Path=/", cookie["COOKIE"]);
 	}
 }
@@ -468,16 +417,12 @@ public class RulesBattleValues : IDisposable
 {
 	public void Dispose() { RulesGame.RestoreMasters(); }
 
-	// The strongest element the target is weak to counts, plus the element buff; -1 is no weakness.
+	// The strongest element the target is weak to counts, plus the element buff; -1 is no weakness; with no
+	// weakness hit the buff is not added.
 	[Fact]
 	public void WeakElementTakesTheHighestValuePlusBuff()
 	{
 		Assert.Equal(40, CelementCtrl.GetWeakElementValue(new[] { 5, 30, 20 }, new[] { 2, -1, 1 }, 10));
-	}
-
-	[Fact]
-	public void NoWeaknessHitGetsNoBuff()
-	{
 		Assert.Equal(0, CelementCtrl.GetWeakElementValue(new[] { 5, 0, 20 }, new[] { 1 }, 10));
 	}
 
@@ -561,7 +506,6 @@ public class RulesPhotonOffline
 [Collection("Game statics")]
 public class RulesAreaStart : IDisposable
 {
-	const BindingFlags PrivateStatic = BindingFlags.NonPublic | BindingFlags.Static;
 	readonly string host, cdn;
 
 	// Requests go where nothing listens: they fail at once.
@@ -578,12 +522,7 @@ public class RulesAreaStart : IDisposable
 	public void Dispose()
 	{
 		Settle();
-		if (!Cserver.IsEnd) {
-			typeof(Cserver).GetField("_isEnd", PrivateStatic).SetValue(null, true);
-			object web = typeof(Cserver).GetField("_mWebManager", PrivateStatic).GetValue(null);
-			typeof(LorvariaWebManager).GetField("mWaitResponse", PrivateStatic).SetValue(null, false);
-			typeof(LorvariaWebManager).GetField("mWaitRequest", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(web, false);
-		}
+		if (!Cserver.IsEnd) ServerFixture.Recover();
 		LorvariaHttp.SetHostUrl(host);
 		LorvariaHttp.SetAWSUrl(cdn);
 		RulesGame.RestoreMasters();
@@ -618,7 +557,7 @@ public class RulesAreaStart : IDisposable
 
 		CikesuConfirm.SendAreaStart(true, true);
 
-		var sent = (object[])typeof(Cserver).GetField("_prevReqParam", PrivateStatic).GetValue(null);
+		var sent = (object[])typeof(Cserver).GetField("_prevReqParam", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 		Assert.Equal(new object[] { 1L, 21L, 10, 5L }, sent);
 	}
 
@@ -693,49 +632,24 @@ public class RulesBattleDamage
 		return Assert.Single(RulesAttackProbe.damage);
 	}
 
+	// A weak element and a critical add before defence; an element the target is not weak to adds nothing;
+	// defence above the hit leaves 1, unless the hit ignores defence.
 	[Fact]
-	public void WeakElementAndCriticalAddBeforeDefence()
+	public void DamageIsStrengthPlusWeaknessTimesCriticalLessDefence()
 	{
 		CphotonManager photon = RulesGame.SoloRoom();
 		try {
 			int enemy = Battle(20, new[] { false, true, false, false, false, false });
 			Assert.Equal((int)((100 + 30) * 1.5f) - 20, Hit(enemy, 100, new[] { 5, 30, 0, 0, 0, 0 }, true));
 			Assert.True(RulesAttackProbe.critical[0]);
-		} finally {
-			RulesGame.Leave(photon);
-		}
-	}
 
-	[Fact]
-	public void ElementTheTargetIsNotWeakToAddsNothing()
-	{
-		CphotonManager photon = RulesGame.SoloRoom();
-		try {
-			int enemy = Battle(20, new[] { true, false, false, false, false, false });
+			enemy = Battle(20, new[] { true, false, false, false, false, false });
 			Assert.Equal(100 - 20, Hit(enemy, 100, new[] { 0, 30, 0, 0, 0, 0 }, false));
-		} finally {
-			RulesGame.Leave(photon);
-		}
-	}
 
-	[Fact]
-	public void DefenceAboveTheHitLeavesOne()
-	{
-		CphotonManager photon = RulesGame.SoloRoom();
-		try {
-			int enemy = Battle(500, new bool[6]);
+			enemy = Battle(500, new bool[6]);
 			Assert.Equal(1, Hit(enemy, 100, new int[6], false));
-		} finally {
-			RulesGame.Leave(photon);
-		}
-	}
 
-	[Fact]
-	public void DefenceIgnoringHitKeepsItsStrength()
-	{
-		CphotonManager photon = RulesGame.SoloRoom();
-		try {
-			int enemy = Battle(500, new bool[6]);
+			enemy = Battle(500, new bool[6]);
 			Assert.Equal(100, Hit(enemy, 100, new int[6], false, true));
 		} finally {
 			RulesGame.Leave(photon);

@@ -8,8 +8,8 @@ using elrinex.entity;
 // Boots the game's managers once (CflowManager.Awake) against one GameServer and a fresh data folder.
 public sealed class ServerFixture : IDisposable
 {
-	public readonly GameServer Server = new GameServer();
-	public readonly string DataDir = Path.Combine(Path.GetTempPath(), "netjobs_" + Guid.NewGuid().ToString("N"));
+	readonly GameServer Server = new GameServer();
+	readonly string DataDir = Path.Combine(Path.GetTempPath(), "netjobs_" + Guid.NewGuid().ToString("N"));
 	bool _master;
 
 	public ServerFixture()
@@ -31,17 +31,8 @@ public sealed class ServerFixture : IDisposable
 		CbaseParam<TitleData>.Initialize();
 		CbaseParam<ScenarioDetailData>.Initialize();
 		CdeckStatus.Initialize(Cconstant.deckMax);
-		PointAt(Server.BaseUrl);
+		GameStart.PointAt(Server.BaseUrl);
 		EngineLoop.Step();
-	}
-
-	public static void PointAt(string url)
-	{
-		LorvariaHttp.SetHostUrl(url);
-		LorvariaHttp.SetTaiokoAuthUrl(url);
-		LorvariaHttp.SetAWSUrl(url);
-		LorvariaHttp.SetWebViewUrl(url);
-		LorvariaHttp.SetNoticeUrl(url);
 	}
 
 	// Steps the engine until Cserver reports the request ended; fails after a bounded wait, or when
@@ -65,8 +56,24 @@ public sealed class ServerFixture : IDisposable
 		Assert.Fail(what + ": no answer after 2000 frames");
 	}
 
-	// Clears a request left hanging by a failed test, so the next test starts with the line free.
-	static void Recover()
+	// Waits for the request sent; it must succeed.
+	public void Ok(string what)
+	{
+		Wait(what);
+		Assert.True(Cserver.IsSuccess, what + " failed: " + Cserver.ErrorCode + " " + Cserver.ErrorMsg);
+	}
+
+	// Waits for the request sent; it must be refused with the code, shown with its errorCode-master message.
+	public void Refused(string what, string code = "S0001-03")
+	{
+		Wait(what);
+		Assert.False(Cserver.IsSuccess, what + " went through");
+		Assert.Equal(code, Cserver.ErrorCode);
+		Assert.Equal(Cserver.GetMasterErrorCode(code).message, Cserver.ErrorMsg);
+	}
+
+	// Clears a request left hanging, so the next test starts with the line free.
+	public static void Recover()
 	{
 		Field(typeof(LorvariaWebManager), "mWaitResponse").SetValue(null, false);
 		Field(typeof(LorvariaWebManager), "mWaitRequest").SetValue(LorvariaWebManager.Instance, false);
@@ -87,8 +94,7 @@ public sealed class ServerFixture : IDisposable
 		Wait("master index");
 		for (Cserver.eMasterDataType t = 0; t < Cserver.eMasterDataType.num; t++) {
 			Cserver.ReceiveMasterData(t);
-			Wait("master " + t);
-			Assert.True(Cserver.IsSuccess, t + ": " + Cserver.ErrorMsg);
+			Ok("master " + t);
 		}
 		_master = true;
 	}
@@ -100,8 +106,7 @@ public sealed class ServerFixture : IDisposable
 		EnsureMaster();
 		Dorlatra.DorlatraAuth.RemoveUuid();
 		Cserver.RequestInitialize();
-		Wait("initialize (register)");
-		Assert.True(Cserver.IsSuccess, "register failed: " + Cserver.ErrorCode + " " + Cserver.ErrorMsg);
+		Ok("initialize (register)");
 	}
 
 	public void Dispose()
@@ -114,3 +119,7 @@ public sealed class ServerFixture : IDisposable
 
 [CollectionDefinition("Network", DisableParallelization = true)]
 public class NetworkCollection : ICollectionFixture<ServerFixture> { }
+
+// The game keeps its state in statics: these tests run alone, never beside another test.
+[CollectionDefinition("Game statics", DisableParallelization = true)]
+public class GameStaticsCollection { }

@@ -13,20 +13,6 @@ public class ShopJobsTests
 		this.f = f;
 	}
 
-	void Ok(string what)
-	{
-		f.Wait(what);
-		Assert.True(Cserver.IsSuccess, what + " failed: " + Cserver.ErrorCode + " " + Cserver.ErrorMsg);
-	}
-
-	void Refused(string what, string code)
-	{
-		f.Wait(what);
-		Assert.False(Cserver.IsSuccess, what + " went through");
-		Assert.Equal(code, Cserver.ErrorCode);
-		Assert.Equal(Cserver.GetMasterErrorCode(code).message, Cserver.ErrorMsg);
-	}
-
 	static CuserData User { get { return CuserStatus.GetUserData(); } }
 
 	// A new account as the game sees it after its first home screen (day 1 of the login bonus posted).
@@ -34,18 +20,18 @@ public class ShopJobsTests
 	{
 		f.NewSession();
 		Cserver.ReceiveGetPlayerInfo();
-		Ok("player info");
+		f.Ok("player info");
 		Cserver.RequestHomeInfo();
-		Ok("home info");
+		f.Ok("home info");
 	}
 
 	// Takes every unopened present (day 1 of the login bonus: 10 free gems).
 	void ReceiveAllPresents()
 	{
 		Cserver.ReceivePresentList(0, 100, false);
-		Ok("present list");
+		f.Ok("present list");
 		Cserver.ReceivePresentReceive(Cserver.presentResponse.data.Select(x => x.id).ToArray(), 0, 100, false);
-		Ok("present receive");
+		f.Ok("present receive");
 	}
 
 	[Fact]
@@ -64,10 +50,10 @@ public class ShopJobsTests
 	{
 		NewPlayerAtHome();
 		Cserver.RequestHomeInfo();
-		Ok("home info again");
+		f.Ok("home info again");
 		Assert.Empty(Cserver.homeResponse.loginBonusData);
 		Cserver.ReceivePresentList(0, 100, false);
-		Ok("present list");
+		f.Ok("present list");
 		Assert.Equal(1, Cserver.presentResponse.allPresentDataNum);
 	}
 
@@ -81,7 +67,7 @@ public class ShopJobsTests
 		Assert.Equal(10, Assert.Single(Cserver.presentResponse.rewardData).gold);
 		Assert.Empty(Cserver.presentResponse.data);
 		Cserver.ReceivePresentList(0, 100, true);
-		Ok("present history");
+		f.Ok("present history");
 		Assert.NotNull(Assert.Single(Cserver.presentResponse.data).openDate);
 	}
 
@@ -91,12 +77,12 @@ public class ShopJobsTests
 	{
 		NewPlayerAtHome();
 		Cserver.ReceivePresentList(0, 100, false);
-		Ok("present list");
+		f.Ok("present list");
 		long[] ids = Cserver.presentResponse.data.Select(x => x.id).ToArray();
 		Cserver.ReceivePresentReceive(ids, 0, 100, false);
-		Ok("present receive");
+		f.Ok("present receive");
 		Cserver.ReceivePresentReceive(ids, 0, 100, false);
-		Ok("present receive again");
+		f.Ok("present receive again");
 		Assert.True(Cserver.presentResponse.notOpenFlag);
 		Assert.Empty(Cserver.presentResponse.rewardData);
 		Assert.Equal(10, User.freeDia);
@@ -108,10 +94,10 @@ public class ShopJobsTests
 		NewPlayerAtHome();
 		ReceiveAllPresents();
 		Cserver.RequestGachaList(false);
-		Ok("gacha list");
+		f.Ok("gacha list");
 		GachaRecieveData gem = Cserver.gachaResponse.data.First(x => x.gachaMasterData.boxRound == 0);
 		Cserver.RequestGachaBuy(gem.gachaData.gachaId, 0, 1, 1, false);
-		Ok("gacha buy");
+		f.Ok("gacha buy");
 		GachaAppearData got = Assert.Single(Cserver.gachaResponse.gachaAppearData);
 		Assert.Contains(got.rewardData.godId, new long[] { 1, 2, 3 });
 		Assert.Equal(10 - gem.gachaMasterData.price, User.freeDia);
@@ -126,10 +112,10 @@ public class ShopJobsTests
 		NewPlayerAtHome();
 		ReceiveAllPresents();
 		Cserver.RequestGachaBuy(1, 0, 1, 1, true);
-		Refused("gacha buy x10", "G0001-01");
+		f.Refused("gacha buy x10", "G0001-01");
 		Assert.Equal(10, User.freeDia);
 		Cserver.ReceiveGetPlayerInfo();
-		Ok("player info");
+		f.Ok("player info");
 		Assert.Equal(10, User.freeDia);
 	}
 
@@ -138,7 +124,7 @@ public class ShopJobsTests
 	{
 		NewPlayerAtHome();
 		Cserver.RequestGachaDetail(1);
-		Ok("gacha detail");
+		f.Ok("gacha detail");
 		Assert.Equal(new[] { 50.0, 30.0, 20.0 }, Cserver.gachaResponse.detailData.Select(x => x.rate));
 		Assert.All(Cserver.gachaResponse.detailData, x => Assert.True(x.newFlag || x.rewardData.godId != 0));
 	}
@@ -150,14 +136,14 @@ public class ShopJobsTests
 		NewPlayerAtHome();
 		ReceiveAllPresents();
 		Cserver.RequestGachaBuy(2, 0, 1, 1, false);
-		Ok("box gacha buy");
+		f.Ok("box gacha buy");
 		Assert.Equal(2, Cserver.gachaResponse.data[0].gachaData.boxRemainNum);
 		Cserver.RequestGachaReset(2);
-		Ok("gacha reset");
+		f.Ok("gacha reset");
 		Assert.Equal(3, Cserver.gachaResponse.data[0].gachaData.boxRemainNum);
 		Assert.Equal(2, Cserver.gachaResponse.data[0].gachaData.boxRound);
 		Cserver.RequestGachaReset(2);
-		Refused("gacha reset past the last round", "S0001-03");
+		f.Refused("gacha reset past the last round", "S0001-03");
 	}
 
 	[Fact]
@@ -166,17 +152,17 @@ public class ShopJobsTests
 		NewPlayerAtHome();
 		ReceiveAllPresents();
 		Cserver.RequestShopBannerList();
-		Ok("shop banners");
+		f.Ok("shop banners");
 		Assert.Single(Cserver.shopResponse.shopBannerData);
 		Cserver.RequestShopList();
-		Ok("shop list");
+		f.Ok("shop list");
 		ShopData row = Cserver.shopResponse.shopData[0];
 		Assert.Equal(1, row.buyState);
 		Cserver.ReceiveItemList();
-		Ok("item list");
+		f.Ok("item list");
 		int before = CitemBox.Instance.GetItemNum(2);
 		Cserver.RequestShopBuy(row.shopId, 1);
-		Ok("shop buy");
+		f.Ok("shop buy");
 		Assert.Equal(7, User.freeDia);
 		Assert.Equal(before + 1, CitemBox.Instance.GetItemNum(2));
 		Assert.Equal(1, Cserver.shopResponse.shopData[0].count);
@@ -189,9 +175,9 @@ public class ShopJobsTests
 		NewPlayerAtHome();
 		ReceiveAllPresents();
 		Cserver.RequestShopBuy(1, 1);
-		Ok("shop buy");
+		f.Ok("shop buy");
 		Cserver.RequestShopBuy(1, 2);
-		Refused("shop buy past the limit", "G0002-01");
+		f.Refused("shop buy past the limit", "G0002-01");
 		Assert.Equal(7, User.freeDia);
 	}
 
@@ -201,13 +187,13 @@ public class ShopJobsTests
 		NewPlayerAtHome();
 		ReceiveAllPresents();
 		Cserver.RequestGachaBuy(1, 0, 1, 1, false);
-		Ok("gacha buy");
+		f.Ok("gacha buy");
 		Cserver.RequestPurchaseList();
-		Ok("purchase list");
+		f.Ok("purchase list");
 		Assert.Equal("gems60", Assert.Single(Cserver.purchaseResponse.purchaseData).productId);
 		Assert.Equal(0, Cserver.purchaseResponse.monthlyCharge);
 		Cserver.RequestPurchaseHistoryList();
-		Ok("purchase history");
+		f.Ok("purchase history");
 		Assert.Equal(new[] { 5, 10 }, Cserver.purchaseResponse.historyPurchaseData.Select(x => x.freeGem));
 	}
 
@@ -217,11 +203,11 @@ public class ShopJobsTests
 	{
 		NewPlayerAtHome();
 		Cserver.RequestPurchaseAndroid("{\"productId\":\"gems60\"}", "c2ln", 1);
-		Refused("android purchase", "P0046-01");
+		f.Refused("android purchase", "P0046-01");
 		Cserver.RequestPurchaseIOS("cmVjZWlwdA==", "1000000001", 1);
-		Refused("ios purchase", "P0046-01");
+		f.Refused("ios purchase", "P0046-01");
 		Cserver.ReceiveGetPlayerInfo();
-		Ok("player info");
+		f.Ok("player info");
 		Assert.Equal(0, User.payDia);
 		Assert.Equal(0, User.freeDia);
 	}
@@ -231,16 +217,16 @@ public class ShopJobsTests
 	{
 		NewPlayerAtHome();
 		Cserver.RequestWorkList(2);
-		Ok("work list");
+		f.Ok("work list");
 		Assert.Equal(0, Cserver.workResponse.workData.Single(x => x.workId == 2).workState);
 		Cserver.RequestWorkStart(2, 2);
-		Ok("work start");
+		f.Ok("work start");
 		Assert.Equal(2, Cserver.workResponse.workData.Single(x => x.workId == 2).workState);
 		Cserver.RequestWorkReceive(2, 2);
-		Ok("work receive");
+		f.Ok("work receive");
 		Assert.Equal(3, Cserver.workResponse.workData.Single(x => x.workId == 2).workState);
 		Cserver.ReceivePresentList(0, 100, false);
-		Ok("present list");
+		f.Ok("present list");
 		Assert.Contains(Cserver.presentResponse.data, x => x.title == "5 gems" && x.gold == 5);
 	}
 
@@ -250,12 +236,12 @@ public class ShopJobsTests
 	{
 		NewPlayerAtHome();
 		Cserver.RequestWorkReceive(1, 1);
-		Refused("work receive (not reached)", "S0001-03");
+		f.Refused("work receive (not reached)", "S0001-03");
 		ReceiveAllPresents();
 		Cserver.RequestGachaBuy(1, 0, 1, 1, false);
-		Ok("gacha buy");
+		f.Ok("gacha buy");
 		Cserver.RequestWorkList(1);
-		Ok("work list");
+		f.Ok("work list");
 		WorkData w = Cserver.workResponse.workData.Single(x => x.workId == 1);
 		Assert.Equal(2, w.workState);
 		Assert.Equal(1, w.achievementLevel);

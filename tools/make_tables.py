@@ -9,26 +9,22 @@ import os, struct
 OUT = os.path.join(os.path.dirname(__file__), "..", "src", "Resources", "system", "dataTable")
 
 def table(size, fields, rows):
-	"""fields: name -> (offset, kind) with kind i (int32), f (float), b (byte), s (string offset),
-	or a list kind like ("i", n) for n consecutive values."""
+	"""fields: name -> (offset, kind) with kind i (int32) or s (string offset)."""
 	head, data, strs = 32, bytearray(), bytearray()
 	for row in rows:
 		rec = bytearray(size)
 		for name, value in row.items():
 			off, kind = fields[name]
-			kinds, values = (kind[0] * kind[1], value) if isinstance(kind, tuple) else (kind, [value])
-			for k, v in zip(kinds, values):
-				if k == "s":
-					struct.pack_into("<i", rec, off, head + size * len(rows) + len(strs))
-					strs += v.encode("utf-8") + b"\0"
-				else:
-					struct.pack_into({"i": "<i", "f": "<f", "b": "<B"}[k], rec, off, v)
-				off += 1 if k == "b" else 4
+			if kind == "s":
+				struct.pack_into("<i", rec, off, head + size * len(rows) + len(strs))
+				strs += value.encode("utf-8") + b"\0"
+			else:
+				struct.pack_into("<i", rec, off, value)
 		data += rec
 	header = struct.pack("<8sfBBBBIHHII", b"struct", 1.0, 0, 4, 0, 0, len(rows), size, 0, head, head)
 	return header + data + strs
 
-FLOW = {"scene": (40, "s"), "beginBGM": (56, "i"), "flowID": (64, "i"), "prevFlow": (76, "i"), "menu": (85, "b")}
+FLOW = {"scene": (40, "s"), "flowID": (64, "i"), "prevFlow": (76, "i")}
 # eFlowList value -> (the flow class that its scene holds, prevFlow)
 FLOWS = {
 	1: ("Ctitle", 0), 2: ("Cdebug", 1), 3: ("Cselect", 5), 4: ("Cresult", 6), 5: ("Cgate", 27), 6: ("Chome", 0),
