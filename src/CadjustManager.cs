@@ -61,10 +61,7 @@ public class CadjustManager : MonoBehaviour
 	/// </summary>
 	public void SetProgress(string progress)
 	{
-		if( string.IsNullOrEmpty( _appToken ) || string.IsNullOrEmpty( _progressToken ) ) return;
-		AdjustEvent ev = new AdjustEvent( _progressToken );
-		ev.addCallbackParameter( "progress", progress );
-		Adjust.trackEvent( ev );
+		Track( _progressToken, ev => ev.addCallbackParameter( "progress", progress ) );
 	}
 
 	/// <summary>
@@ -77,15 +74,15 @@ public class CadjustManager : MonoBehaviour
 
 	public void SendToken(string token, double yen)
 	{
-		if( string.IsNullOrEmpty( _appToken ) || string.IsNullOrEmpty( token ) ) return;
-		AdjustEvent ev = new AdjustEvent( token );
-		ev.setRevenue( yen, "JPY" );
-		Adjust.trackEvent( ev );
+		Track( token, ev => ev.setRevenue( yen, "JPY" ) );
 	}
 
-	private void Track(string token)
+	// fill adds the event's parameters
+	private void Track(string token, System.Action<AdjustEvent> fill = null)
 	{
 		if( string.IsNullOrEmpty( _appToken ) || string.IsNullOrEmpty( token ) ) return;
-		Adjust.trackEvent( new AdjustEvent( token ) );
+		AdjustEvent ev = new AdjustEvent( token );
+		if( fill != null ) fill( ev );
+		Adjust.trackEvent( ev );
 	}
 }

@@ -12,7 +12,6 @@ public class Canimator : MonoBehaviour
 {
 	[SerializeField] private float	_stateTime = 1.0f;		// 1ステートの長さ(秒)
 
-	private RuntimeAnimatorController	_controller;
 	private string[]			_state;
 	private string[]			_param;
 	private CanimatorMotion		_motion = new CanimatorMotion();
@@ -20,9 +19,9 @@ public class Canimator : MonoBehaviour
 	private bool				_pause;
 	private float				_speed = 1.0f;
 
+	// The states come from InitAnimation, not from the controller asset.
 	public void SetAnimController(RuntimeAnimatorController controller)
 	{
-		_controller = controller;
 	}
 
 	public void InitAnimation(string[] state, string[] param = null)

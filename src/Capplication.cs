@@ -17,13 +17,9 @@ public class Capplication
 		}
 	}
 
-	// Text copied for the player (friend code, transfer id and password). The engine stand-in has
-	// no system clipboard, so it is kept here.
-	private static string _clipboard = string.Empty;
-
+	// Copies text for the player (friend code, transfer id and password).
 	public static string clipboard
 	{
-		get { return _clipboard; }
-		set { _clipboard = value; }
+		set { CclipBoard.SetClipBoard( value ); }
 	}
 }

@@ -3,8 +3,9 @@ using UnityEngine;
 /// <summary>
 /// Plays effect prefabs out of a dynamic object pool and keeps the state of each one. The play ID
 /// is the pool slot. An effect waits out its delay hidden, then plays for _playTime seconds and
-/// ends, unless it was marked to end only on Stop. Stop and Kill end it at once. Layers follow
-/// the sound layers' use: 0 battle, 1 skill, 2 menu; a paused layer's effects do not advance.
+/// ends, unless it was marked to end only on Stop. Stop ends it on its next update, Kill at
+/// once. Layers follow the sound layers' use: 0 battle, 1 skill, 2 menu; a paused layer's
+/// effects do not advance.
 /// </summary>
 public class CeffectManager : CobjectPool
 {
@@ -17,7 +18,6 @@ public class CeffectManager : CobjectPool
 		public int		layerNo;		// レイヤー
 		public bool		stop;			// 停止要求
 		public bool		destAtStopOnly;	// 停止要求でのみ終了
-		public float	startRot;		// 初期回転(ラジアン)
 	}
 
 	private static CeffectManager	_effectMgr = null;
@@ -134,11 +134,9 @@ public class CeffectManager : CobjectPool
 		}
 	}
 
+	// Start rotation of the effect's particles (radians); no particles are drawn.
 	public void SetStartRot(int id, float rad)
 	{
-		if(IsValid(id)) {
-			_effect[id].startRot = rad;
-		}
 	}
 
 	// 全体スケール: multiplies every effect's own scale

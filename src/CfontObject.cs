@@ -4,25 +4,13 @@ using UnityEngine;
 // テキストオブジェクト
 //==============================
 /// <summary>
-/// One text of a GUI element: the text and how it is to look (size, colour, anchor, line
-/// spacing, outline, shadow). The values are kept; nothing is drawn.
+/// One text of a GUI element: the text, its size and colour. Nothing is drawn.
 /// </summary>
 public class CfontObject : MonoBehaviour
 {
 	[SerializeField] private string		_text			= string.Empty;
 	[SerializeField] private float		_fontSize		= 32.0f;
 	[SerializeField] private Color		_color			= Color.white;
-	[SerializeField] private eFontAnchor	_anchor		= eFontAnchor.mc;
-	[SerializeField] private float		_lineSpacing	= 1.0f;
-	private bool		_alignByGeometry;
-	private bool		_alphaReflection;
-	private bool		_rich;
-	private bool		_outline;
-	private Color		_outlineColor	= Color.black;
-	private Vector2		_outlineOffset	= Vector2.one;
-	private bool		_shadow;
-	private Color		_shadowColor	= Color.black;
-	private Vector2		_shadowOffset	= Vector2.one;
 
 	public void SetText( string text )
 	{
@@ -49,61 +37,18 @@ public class CfontObject : MonoBehaviour
 		return _color;
 	}
 
-	public void SetAnchor( eFontAnchor anchor )
-	{
-		_anchor = anchor;
-	}
-
-	public void SetLineSpacing( float spacing )
-	{
-		_lineSpacing = spacing;
-	}
-
-	public void SetAlignByGeometry( bool enable )
-	{
-		_alignByGeometry = enable;
-	}
-
-	// 親の透明度を反映するか
-	public void SetAlphaReflection( bool enable )
-	{
-		_alphaReflection = enable;
-	}
-
-	public void SetRich( bool rich )
-	{
-		_rich = rich;
-	}
-
-	public void SetOutline( bool enable )
-	{
-		_outline = enable;
-	}
-
-	public void SetOutlineColor( Color color )
-	{
-		_outlineColor = color;
-	}
-
-	public void SetOutlineOffset( Vector2 offset )
-	{
-		_outlineOffset = offset;
-	}
-
-	public void SetShadow( bool enable )
-	{
-		_shadow = enable;
-	}
-
-	public void SetShadowColor( Color color )
-	{
-		_shadowColor = color;
-	}
-
-	public void SetShadowOffset( Vector2 offset )
-	{
-		_shadowOffset = offset;
-	}
+	// How the text is laid out and drawn: nothing is drawn, so these have no effect.
+	public void SetAnchor( eFontAnchor anchor ) { }
+	public void SetLineSpacing( float spacing ) { }
+	public void SetAlignByGeometry( bool enable ) { }
+	public void SetAlphaReflection( bool enable ) { }
+	public void SetRich( bool rich ) { }
+	public void SetOutline( bool enable ) { }
+	public void SetOutlineColor( Color color ) { }
+	public void SetOutlineOffset( Vector2 offset ) { }
+	public void SetShadow( bool enable ) { }
+	public void SetShadowColor( Color color ) { }
+	public void SetShadowOffset( Vector2 offset ) { }
 
 	public void Hide( bool hide )
 	{

@@ -1010,7 +1010,6 @@ public partial class Cgame : CflowBase
 		{
 			GameObject	obj	= res.GetAsset( enemy.resID ) as GameObject;
 			if ( obj != null ) enemy.res = obj.GetComponent<CgameObjectRes>();
-			foreach ( CiconLoad icon in enemy.elementDic.Values ) icon.icon = res.GetAsset( icon.resID ) as Sprite;
 			enemy.elementIcon	= GetIcons( enemy.elementDic );
 			if ( enemy.kindIcon != null ) enemy.kindIcon.icon = res.GetAsset( enemy.kindIcon.resID ) as Sprite;
 		}

@@ -21,30 +21,25 @@ public class CgameGateRes : MonoBehaviour
   public GameObject[] objects
   {
     get { return this._objects; }
-    set { this._objects = value; }
   }
 
   public Vector3[] fixedBgPos
   {
     get { return this._fixedBgPos; }
-    set { this._fixedBgPos = value; }
   }
 
   public float[] bgScale
   {
     get { return this._bgScale; }
-    set { this._bgScale = value; }
   }
 
   public Color bgColor
   {
     get { return this._bgColor; }
-    set { this._bgColor = value; }
   }
 
   public Material[] materials
   {
     get { return this._materials; }
-    set { this._materials = value; }
   }
 }

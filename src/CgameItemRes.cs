@@ -22,12 +22,10 @@ public class CgameItemRes : MonoBehaviour
   public int effType
   {
     get { return this._effType; }
-    set { this._effType = value; }
   }
 
   public Sprite[] sprite
   {
     get { return this._sprite; }
-    set { this._sprite = value; }
   }
 }

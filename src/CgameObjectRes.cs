@@ -61,84 +61,70 @@ public class CgameObjectRes : MonoBehaviour
   public CguiObject ae
   {
     get { return this._ae; }
-    set { this._ae = value; }
   }
 
   public CmodelCtrl model
   {
     get { return this._model; }
-    set { this._model = value; }
   }
 
   public RuntimeAnimatorController motion
   {
     get { return this._motion; }
-    set { this._motion = value; }
   }
 
   public Material material
   {
     get { return this._material; }
-    set { this._material = value; }
   }
 
   public Cattack[] attack
   {
     get { return this._attack; }
-    set { this._attack = value; }
   }
 
   public Cseq seq
   {
     get { return this._seq; }
-    set { this._seq = value; }
   }
 
   public ChitRes hitRes
   {
     get { return this._hitRes; }
-    set { this._hitRes = value; }
   }
 
   public GameObject[] effect
   {
     get { return this._effect; }
-    set { this._effect = value; }
   }
 
   public CshotEmitter[] emitter
   {
     get { return this._emitter; }
-    set { this._emitter = value; }
   }
 
   public Cbezier[] routes
   {
     get { return this._routes; }
-    set { this._routes = value; }
   }
 
   public CsoundResourcesCri sound
   {
     get { return this._sound; }
-    set { this._sound = value; }
   }
 
   public Sprite[] sprite
   {
     get { return this._sprite; }
-    set { this._sprite = value; }
   }
 
   public CgimmickParam gimmickParam
   {
     get { return this._gimmickParam; }
-    set { this._gimmickParam = value; }
   }
 
   public CtalkResources[] talkRes
   {
     get { return this._talkRes; }
-    set { this._talkRes = value; }
   }
 }

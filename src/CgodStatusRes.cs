@@ -13,12 +13,10 @@ public class CgodStatusRes : MonoBehaviour
   public CsoundResourcesCri sound
   {
     get { return this._sound; }
-    set { this._sound = value; }
   }
 
   public Sprite[] sprite
   {
     get { return this._sprite; }
-    set { this._sprite = value; }
   }
 }

@@ -141,9 +141,9 @@ public class CguiLbAll : CguiAe
 		_childInfo[ (int)eChild.comp ].gui.Hide( false );
 		_childInfo[ (int)eChild.comp ].gui.Play();
 
-		// Sound id 1036 with the same offset and priority arguments that the item stamp uses with
+		// Sound id 1036 with the same layer and priority arguments that the item stamp uses with
 		// 1048.
-		CsoundManagerCri.Instance.Play( 1036, false, 0.0f, 8, 0, 5 );
+		CsoundManagerCri.Instance.Play( 1036, false, layerNo: 8, priority : 5 );
 
 
 	}

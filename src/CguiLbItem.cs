@@ -86,7 +86,7 @@ public class CguiLbItem : CguiAe
 	{
 		_childInfo[ (int)eChild.stamp ].gui.Hide( false );
 		_childInfo[ (int)eChild.stamp ].gui.Play();
-		CsoundManagerCri.Instance.Play( 1048, false, 0.0f, 8, 0, 5 );
+		CsoundManagerCri.Instance.Play( 1048, false, layerNo: 8, priority: 5 );
 	}
 
 	/// <summary> アイテムを指定する

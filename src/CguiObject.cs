@@ -51,9 +51,7 @@ public class CguiObject : Ctransform
 	{
 		Hide( false );
 		_guiState = eGuiState.open;
-		for ( int i = 0; i < _childInfo.Length; i++ ) {
-			if ( _childInfo[i].gui != null ) _childInfo[i].gui.Open( time );
-		}
+		ForEachChild( c => c.Open( time ) );
 	}
 
 	public virtual void Close()
@@ -69,9 +67,7 @@ public class CguiObject : Ctransform
 	protected virtual void CheckState()
 	{
 		if ( _guiState != eGuiState.close ) return;
-		for ( int i = 0; i < _childInfo.Length; i++ ) {
-			if ( _childInfo[i].gui != null ) _childInfo[i].gui.Close();
-		}
+		ForEachChild( c => c.Close() );
 		if ( !gameObject.activeInHierarchy ) _guiState = eGuiState.non;
 	}
 
@@ -157,9 +153,7 @@ public class CguiObject : Ctransform
 	{
 		_animSpeed = speed;
 		if ( _animator != null ) _animator.SetAnimSpeed( speed );
-		for ( int i = 0; i < _childInfo.Length; i++ ) {
-			if ( _childInfo[i].gui != null ) _childInfo[i].gui.SetAnimSpeed( speed );
-		}
+		ForEachChild( c => c.SetAnimSpeed( speed ) );
 	}
 
 	public virtual void SetPause( bool pause )
@@ -167,16 +161,12 @@ public class CguiObject : Ctransform
 		_pause = pause;
 		if ( _animator != null ) _animator.SetPause( pause );
 		if ( _buttonCtrl != null ) _buttonCtrl.SetPause( pause );
-		for ( int i = 0; i < _childInfo.Length; i++ ) {
-			if ( _childInfo[i].gui != null ) _childInfo[i].gui.SetPause( pause );
-		}
+		ForEachChild( c => c.SetPause( pause ) );
 	}
 
 	public virtual void SetMasterColor( Color color )
 	{
-		for ( int i = 0; i < _childInfo.Length; i++ ) {
-			if ( _childInfo[i].gui != null ) _childInfo[i].gui.SetMasterColor( color );
-		}
+		ForEachChild( c => c.SetMasterColor( color ) );
 	}
 
 	//--------------------------------------------------
@@ -186,9 +176,7 @@ public class CguiObject : Ctransform
 	{
 		_eventSystem = eventSystem;
 		if ( _buttonCtrl != null ) _buttonCtrl.SetEventSystem( eventSystem );
-		for ( int i = 0; i < _childInfo.Length; i++ ) {
-			if ( _childInfo[i].gui != null ) _childInfo[i].gui.SetEventSystem( eventSystem );
-		}
+		ForEachChild( c => c.SetEventSystem( eventSystem ) );
 	}
 
 	// 上のレイヤーが開いている間は押せなくする
@@ -196,9 +184,7 @@ public class CguiObject : Ctransform
 	{
 		_layerEnabled = enabled;
 		if ( _buttonCtrl != null ) _buttonCtrl.SetLayerEnable( enabled );
-		for ( int i = 0; i < _childInfo.Length; i++ ) {
-			if ( _childInfo[i].gui != null ) _childInfo[i].gui.SetLayerEnabled( enabled );
-		}
+		ForEachChild( c => c.SetLayerEnabled( enabled ) );
 	}
 
 	public CguiMenuCtrl GetMenuCtrl()
@@ -228,13 +214,22 @@ public class CguiObject : Ctransform
 	protected void SetChildPosZ( int idx, float posZ )
 	{
 		_childInfo[idx].posZ = posZ;
-		if ( _childCreated && _childInfo[idx].gui != null ) {
-			CguiObject gui = _childInfo[idx].gui;
-			Vector3 pos = gui.GetPosition();
-			pos.z = posZ;
-			gui.SetPosition( pos );
-			gui.UpdateTransform();
+		if ( _childCreated && _childInfo[idx].gui != null ) SetPosZ( _childInfo[idx].gui, posZ );
+	}
+
+	private void ForEachChild( System.Action<CguiObject> act )
+	{
+		for ( int i = 0; i < _childInfo.Length; i++ ) {
+			if ( _childInfo[i].gui != null ) act( _childInfo[i].gui );
 		}
+	}
+
+	private static void SetPosZ( CguiObject gui, float posZ )
+	{
+		Vector3 pos = gui.GetPosition();
+		pos.z = posZ;
+		gui.SetPosition( pos );
+		gui.UpdateTransform();
 	}
 
 	private void CreateChild()
@@ -244,10 +239,7 @@ public class CguiObject : Ctransform
 			CguiObject gui = Instantiate( _childInfo[i].gui );
 			gui.name = _childInfo[i].gui.name;
 			gui.transform.SetParent( _childInfo[i].parent != null ? _childInfo[i].parent : transform, false );
-			Vector3 pos = gui.GetPosition();
-			pos.z = _childInfo[i].posZ;
-			gui.SetPosition( pos );
-			gui.UpdateTransform();
+			SetPosZ( gui, _childInfo[i].posZ );
 			_childInfo[i].gui = gui;
 		}
 		_childCreated = true;

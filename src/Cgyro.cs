@@ -1,13 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Device motion sensor. While enabled it reports the acceleration sampled every interval
-/// seconds; with no sensor the device reads as held still and upright (gravity only).
+/// Device motion sensor. While enabled it reports the acceleration; with no sensor the device
+/// reads as held still and upright (gravity only), whatever the sampling interval.
 /// </summary>
 public static class Cgyro
 {
 	private static bool		_enabled;
-	private static float	_interval = 0.1f;
 
 	public static void SetEnabled(bool enabled)
 	{
@@ -16,7 +15,6 @@ public static class Cgyro
 
 	public static void SetInterval(float interval)
 	{
-		_interval = interval;
 	}
 
 	public static Vector3 GetAcceleration()

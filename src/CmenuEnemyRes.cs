@@ -17,19 +17,16 @@ public class CmenuEnemyRes : MonoBehaviour
   public CmodelCtrl model
   {
     get { return this._model; }
-    set { this._model = value; }
   }
 
   public RuntimeAnimatorController motion
   {
     get { return this._motion; }
-    set { this._motion = value; }
   }
 
   public Material material
   {
     get { return this._material; }
-    set { this._material = value; }
   }
 
   /// <summary>
@@ -38,6 +35,5 @@ public class CmenuEnemyRes : MonoBehaviour
   public new Sprite name
   {
     get { return this._name; }
-    set { this._name = value; }
   }
 }

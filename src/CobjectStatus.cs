@@ -284,8 +284,8 @@ public class CobjectStatus : CguiPool
 		}
 		Cobject obj = CobjectManager.Instance.GetObject(_status[guiNo].objectID);
 		if(obj == null || obj.IsEnd() == true){
-			// When the object is gone, the slot stays in use until its close animation reaches
-			// Close, and is released only then.
+			// When the object is gone, the slot stays in use until its close animation ends,
+			// and is released only then.
 			Close(guiNo, false);
 			if(_gui[guiNo].GetState() == eGuiState.non){
 				InactiveObject(guiNo);

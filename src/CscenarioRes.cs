@@ -30,12 +30,10 @@ public class CscenarioRes : MonoBehaviour
   public Sprite[] sprite
   {
     get { return this._sprite; }
-    set { this._sprite = value; }
   }
 
   public Color textCol
   {
     get { return this._textCol; }
-    set { this._textCol = value; }
   }
 }

@@ -41,18 +41,15 @@ public class Cseq : MonoBehaviour
   public Caction[] action
   {
     get { return this._action; }
-    set { this._action = value; }
   }
 
   public GameObject[] effect
   {
     get { return this._effect; }
-    set { this._effect = value; }
   }
 
   public CsoundResourcesCri sound
   {
     get { return this._sound; }
-    set { this._sound = value; }
   }
 }

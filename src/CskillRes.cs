@@ -25,42 +25,35 @@ public class CskillRes : MonoBehaviour
   public GameObject skill
   {
     get { return this._skill; }
-    set { this._skill = value; }
   }
 
   public GameObject[] effect
   {
     get { return this._effect; }
-    set { this._effect = value; }
   }
 
   public float effFrame
   {
     get { return this._effFrame; }
-    set { this._effFrame = value; }
   }
 
   public float fadeTime
   {
     get { return this._fadeTime; }
-    set { this._fadeTime = value; }
   }
 
   public float zOffs
   {
     get { return this._zOffs; }
-    set { this._zOffs = value; }
   }
 
   public CsoundResourcesCri sound
   {
     get { return this._sound; }
-    set { this._sound = value; }
   }
 
   public Sprite[] sprite
   {
     get { return this._sprite; }
-    set { this._sprite = value; }
   }
 }

@@ -12,6 +12,5 @@ public class CtalkResources : MonoBehaviour
   public string[] talk
   {
     get { return this._talk; }
-    set { this._talk = value; }
   }
 }

@@ -8,7 +8,6 @@ namespace CyneLix { internal static class NamespaceMarker { } }
 namespace Galvitia { internal static class NamespaceMarker { } }
 namespace Tween { internal static class NamespaceMarker { } }
 namespace _TIT02 { internal static class NamespaceMarker { } }
-namespace common { internal static class NamespaceMarker { } }
 namespace elrinex.address { internal static class NamespaceMarker { } }
 namespace elrinex.entity.common { internal static class NamespaceMarker { } }
 namespace elrinex.gui { internal static class NamespaceMarker { } }

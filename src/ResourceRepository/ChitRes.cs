@@ -4,13 +4,12 @@ namespace ResourceRepository
 {
 	/// <summary>
 	/// The hit outlines of an object, made at size scale (the object scales it by its own base
-	/// scale over this one). always keeps the outlines shown.
+	/// scale over this one). The outlines are never drawn, so SetAlways has no effect.
 	/// </summary>
 	public class ChitRes : MonoBehaviour
 	{
 		[SerializeField] private Chit[]	_hit;
 		[SerializeField] private float	_scale = 1.0f;
-		private bool					_always;
 
 		public float scale {
 			get { return _scale; }
@@ -28,7 +27,6 @@ namespace ResourceRepository
 
 		public void SetAlways(bool always)
 		{
-			_always = always;
 		}
 	}
 }

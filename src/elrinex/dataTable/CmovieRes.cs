@@ -20,7 +20,6 @@ namespace elrinex.dataTable
     public Cres[] res
     {
       get { return this._res; }
-      set { this._res = value; }
     }
   }
 }
