@@ -13,9 +13,6 @@ public class GameStart
 	// The exceptions the game has logged so far (the engine logs them and goes on), each as its first lines.
 	public readonly System.Collections.Generic.List<string> exceptions = new System.Collections.Generic.List<string>();
 
-	// While this flow is shown, the player taps the middle of the screen once a second (the title's "touch to start").
-	public eFlowList tapFlow = eFlowList.title;
-
 	// Creates the first scene's flow and points the game at the server (after Cserver.Initialize has set MAIN).
 	public GameStart(string serverUrl)
 	{
@@ -72,23 +69,12 @@ public class GameStart
 	// logs an exception; true when the flow was reached.
 	public bool Run(int frames, eFlowList until = eFlowList.non, bool stopOnException = false)
 	{
-		int tapFrame = 0;
 		for (int i = 0; i < frames && !EngineLoop.quitRequested; i++) {
 			Step();
 			if (until != eFlowList.non && flow == until) return true;
 			if (stopOnException && exceptions.Count > 0) return false;
-			if (flow == tapFlow && ++tapFrame % Application.targetFrameRate == 0) Touch(new Vector2(Screen.width / 2, Screen.height / 2));
 		}
 		return false;
-	}
-
-	// The player's tap at a screen position: the finger (the mouse on this platform) goes down for a frame and up.
-	public void Touch(Vector2 position)
-	{
-		Input.SetMouse(position, true);
-		Step();
-		Input.SetMouse(position, false);
-		Step();
 	}
 
 	void Step()

@@ -23,15 +23,13 @@ public partial class GameServer
 	/// <summary>Root address, e.g. http://127.0.0.1:5123, with no trailing slash.</summary>
 	public string BaseUrl { get; private set; }
 
-	/// <summary>Starts listening on 127.0.0.1; port 0 takes a free port.</summary>
-	public void Start(int port = 0)
+	/// <summary>Starts listening on a free port of 127.0.0.1.</summary>
+	public void Start()
 	{
-		if (port == 0) {
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-		}
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
 		LoadMaster();
 		BaseUrl = "http://127.0.0.1:" + port;
 		_listener = new HttpListener();

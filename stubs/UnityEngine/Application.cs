@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WSAPlayerX86 = 18, WSAPlayerX64 = 19, WSAPlayerARM = 20 }
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
 
 	public static class Application
 	{
@@ -51,7 +51,7 @@ namespace UnityEngine
 		public static string deviceModel { get { return Environment.MachineName; } }
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+	public enum ScreenOrientation { Portrait = 1 }
 
 	public static class Screen
 	{

@@ -44,7 +44,7 @@ namespace UnityEngine
 			SceneManagement.SceneManager.RunPendingLoad();
 		}
 
-		// Destroys every object and clears the loop's, input's and resource cache's state (for tests).
+		// Destroys every object and clears the loop's and resource cache's state (for tests).
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) if (go.transform.parentRef == null) go.DestroyNow();
@@ -55,15 +55,13 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			quitRequested = false;
 			SceneManagement.SceneManager.ResetState();
-			Input.ResetState();
 			Resources.ClearCache();
 		}
 
 		static bool Live(MonoBehaviour b) { return !b.destroyed && b.gameObjectRef.activeInHierarchy; }
 
-		// The player being paused/resumed or quitting: OnApplicationPause(bool) / OnApplicationQuit on every awake behaviour.
+		// The player being paused/resumed: OnApplicationPause(bool) on every awake behaviour.
 		public static void Pause(bool paused) { foreach (MonoBehaviour b in behaviours.ToArray()) Call(b, "OnApplicationPause", paused); }
-		public static void Quit() { foreach (MonoBehaviour b in behaviours.ToArray()) Call(b, "OnApplicationQuit"); }
 
 		// Calls a message method (any visibility, found up the class chain) with no argument or one bool; an
 		// exception is logged and the loop goes on.

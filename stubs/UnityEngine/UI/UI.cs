@@ -17,7 +17,7 @@ namespace UnityEngine.UI
 
 	public class InputField : Behaviour
 	{
-		public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
+		public enum ContentType { Standard, IntegerNumber = 2, DecimalNumber, Alphanumeric, EmailAddress = 6, Password, Pin }
 
 		// Editing never ends here, so no listener is called.
 		public class SubmitEvent
