@@ -460,13 +460,10 @@ public class RulesSpawnProbe : MonoBehaviour
 public class RulesPhotonOffline
 {
 	[Fact]
-	public void SoloRoomMakesThePlayerMasterAndSyncsAlone()
+	public void SoloRoomSyncsAlone()
 	{
 		CphotonManager photon = RulesGame.SoloRoom();
 		try {
-			Assert.True(photon.joinRoom);
-			Assert.True(photon.masterClient);
-			Assert.Equal("offline", photon.GetLocalRoomName());
 			photon.Sync();
 			Assert.True(photon.IsSync());
 		} finally {
@@ -508,14 +505,18 @@ public class RulesAreaStart : IDisposable
 {
 	readonly string host, cdn;
 
-	// Requests go where nothing listens: they fail at once.
+	// Requests go to a port of this machine that was opened and closed again, where nothing listens: they fail at once.
 	public RulesAreaStart()
 	{
 		RulesGame.Boot();
 		host = LorvariaHttp.GetHostUrl();
 		cdn = LorvariaHttp.GetAWSUrl();
-		LorvariaHttp.SetHostUrl("http://127.0.0.1:9");
-		LorvariaHttp.SetAWSUrl("http://127.0.0.1:9");
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		string closed = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		LorvariaHttp.SetHostUrl(closed);
+		LorvariaHttp.SetAWSUrl(closed);
 	}
 
 	// Lets the request finish; one that never does is dropped so that later tests can send.

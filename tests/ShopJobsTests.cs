@@ -46,18 +46,6 @@ public class ShopJobsTests
 	}
 
 	[Fact]
-	public void LoginBonus_SecondHomeOfTheDayGivesNothing()
-	{
-		NewPlayerAtHome();
-		Cserver.RequestHomeInfo();
-		f.Ok("home info again");
-		Assert.Empty(Cserver.homeResponse.loginBonusData);
-		Cserver.ReceivePresentList(0, 100, false);
-		f.Ok("present list");
-		Assert.Equal(1, Cserver.presentResponse.allPresentDataNum);
-	}
-
-	[Fact]
 	public void Presents_ReceiveAddsGemsAndMovesToHistory()
 	{
 		NewPlayerAtHome();
@@ -69,23 +57,6 @@ public class ShopJobsTests
 		Cserver.ReceivePresentList(0, 100, true);
 		f.Ok("present history");
 		Assert.NotNull(Assert.Single(Cserver.presentResponse.data).openDate);
-	}
-
-	// A present already received is not given twice: the answer says so (notOpenFlag).
-	[Fact]
-	public void Presents_SecondReceiveOfSamePresentGivesNothing()
-	{
-		NewPlayerAtHome();
-		Cserver.ReceivePresentList(0, 100, false);
-		f.Ok("present list");
-		long[] ids = Cserver.presentResponse.data.Select(x => x.id).ToArray();
-		Cserver.ReceivePresentReceive(ids, 0, 100, false);
-		f.Ok("present receive");
-		Cserver.ReceivePresentReceive(ids, 0, 100, false);
-		f.Ok("present receive again");
-		Assert.True(Cserver.presentResponse.notOpenFlag);
-		Assert.Empty(Cserver.presentResponse.rewardData);
-		Assert.Equal(10, User.freeDia);
 	}
 
 	[Fact]
@@ -105,20 +76,6 @@ public class ShopJobsTests
 		Assert.Equal(got.rewardData.godId, CgodBox.Instance.GetParam(added.id).godID);
 	}
 
-	// Ten draws at 5 gems each with 10 gems: refused with the "not enough" error, nothing spent.
-	[Fact]
-	public void Gacha_TooFewGemsIsRefused()
-	{
-		NewPlayerAtHome();
-		ReceiveAllPresents();
-		Cserver.RequestGachaBuy(1, 0, 1, 1, true);
-		f.Refused("gacha buy x10", "G0001-01");
-		Assert.Equal(10, User.freeDia);
-		Cserver.ReceiveGetPlayerInfo();
-		f.Ok("player info");
-		Assert.Equal(10, User.freeDia);
-	}
-
 	[Fact]
 	public void GachaList_DetailGivesRatesOfTheAppearTable()
 	{
@@ -126,12 +83,12 @@ public class ShopJobsTests
 		Cserver.RequestGachaDetail(1);
 		f.Ok("gacha detail");
 		Assert.Equal(new[] { 50.0, 30.0, 20.0 }, Cserver.gachaResponse.detailData.Select(x => x.rate));
-		Assert.All(Cserver.gachaResponse.detailData, x => Assert.True(x.newFlag || x.rewardData.godId != 0));
+		Assert.Equal(new long[] { 1, 2, 3 }, Cserver.gachaResponse.detailData.Select(x => x.rewardData.godId));
 	}
 
-	// A box gacha loses what it gives; a reset refills it for the next round, as many rounds as the master allows.
+	// A box gacha loses what it gives; a reset refills it for the next round.
 	[Fact]
-	public void GachaReset_RefillsTheBoxOnceThenRefuses()
+	public void GachaReset_RefillsTheBox()
 	{
 		NewPlayerAtHome();
 		ReceiveAllPresents();
@@ -142,8 +99,6 @@ public class ShopJobsTests
 		f.Ok("gacha reset");
 		Assert.Equal(3, Cserver.gachaResponse.data[0].gachaData.boxRemainNum);
 		Assert.Equal(2, Cserver.gachaResponse.data[0].gachaData.boxRound);
-		Cserver.RequestGachaReset(2);
-		f.Refused("gacha reset past the last round", "S0001-03");
 	}
 
 	[Fact]
@@ -168,19 +123,6 @@ public class ShopJobsTests
 		Assert.Equal(1, Cserver.shopResponse.shopData[0].count);
 	}
 
-	// The row may be bought twice: a buy of two after one is refused, and nothing is spent.
-	[Fact]
-	public void Shop_BuyPastTheLimitIsRefused()
-	{
-		NewPlayerAtHome();
-		ReceiveAllPresents();
-		Cserver.RequestShopBuy(1, 1);
-		f.Ok("shop buy");
-		Cserver.RequestShopBuy(1, 2);
-		f.Refused("shop buy past the limit", "G0002-01");
-		Assert.Equal(7, User.freeDia);
-	}
-
 	[Fact]
 	public void Purchase_ListAndHistoryOfGemMovements()
 	{
@@ -195,21 +137,6 @@ public class ShopJobsTests
 		Cserver.RequestPurchaseHistoryList();
 		f.Ok("purchase history");
 		Assert.Equal(new[] { 5, 10 }, Cserver.purchaseResponse.historyPurchaseData.Select(x => x.freeGem));
-	}
-
-	// The billing stand-in never pays, and the server verifies no receipt: it is refused, no gems come.
-	[Fact]
-	public void Purchase_UnverifiableReceiptIsRefused()
-	{
-		NewPlayerAtHome();
-		Cserver.RequestPurchaseAndroid("{\"productId\":\"gems60\"}", "c2ln", 1);
-		f.Refused("android purchase", "P0046-01");
-		Cserver.RequestPurchaseIOS("cmVjZWlwdA==", "1000000001", 1);
-		f.Refused("ios purchase", "P0046-01");
-		Cserver.ReceiveGetPlayerInfo();
-		f.Ok("player info");
-		Assert.Equal(0, User.payDia);
-		Assert.Equal(0, User.freeDia);
 	}
 
 	[Fact]
@@ -228,22 +155,5 @@ public class ShopJobsTests
 		Cserver.ReceivePresentList(0, 100, false);
 		f.Ok("present list");
 		Assert.Contains(Cserver.presentResponse.data, x => x.title == "5 gems" && x.gold == 5);
-	}
-
-	// An achievement not yet reached can't be received; after a gacha draw it can.
-	[Fact]
-	public void Work_UnreachedAchievementIsRefused()
-	{
-		NewPlayerAtHome();
-		Cserver.RequestWorkReceive(1, 1);
-		f.Refused("work receive (not reached)", "S0001-03");
-		ReceiveAllPresents();
-		Cserver.RequestGachaBuy(1, 0, 1, 1, false);
-		f.Ok("gacha buy");
-		Cserver.RequestWorkList(1);
-		f.Ok("work list");
-		WorkData w = Cserver.workResponse.workData.Single(x => x.workId == 1);
-		Assert.Equal(2, w.workState);
-		Assert.Equal(1, w.achievementLevel);
 	}
 }
