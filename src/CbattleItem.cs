@@ -133,10 +133,10 @@ public class CbattleItem : Cobject {
 		}
 
 		if(replay) {
-			((CsoundManager)CsoundManagerCri.Instance).Play((int)CsoundManager.eSE.SDL_SE_05, false, 0.0f, 0, 1, 5);
+			((CsoundManager)CsoundManagerCri.Instance).Play(CsoundManager.eSE.SDL_SE_05, false, 0.0f, 0, 1, 5);
 		}
 		else {
-			((CsoundManager)CsoundManagerCri.Instance).Play((int)CsoundManager.eSE.SDL_SE_04, false, 0.0f, 0, 1, 5);
+			((CsoundManager)CsoundManagerCri.Instance).Play(CsoundManager.eSE.SDL_SE_04, false, 0.0f, 0, 1, 5);
 		}
 
 		Cgame.AddAchievementCount(CgameStatus.eAchievement.item, 1, _param.masterID);

@@ -81,8 +81,7 @@ public class CcodePublish : CflowBase
 		// The password begins empty each time the screen opens, so it must be entered before it
 		// can be sent.
 		_pass = string.Empty;
-		// Hours named in the caution text (master text 404); src states no number, 24 is assumed.
-		guiSetCode.GetTfPub().SetCautionText( 24 );
+		guiSetCode.GetTfPub().SetCautionText( (int)CguiTfPub.eFont.caution );
 
 		guiSetCode.GetTfPub().SetID( LorvariaWebManager.Instance.GetPublicUserId() );
 		guiSetCode.GetTfPub().SetPW( _pass );

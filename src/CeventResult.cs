@@ -485,7 +485,7 @@ public class CeventResult : CflowBase {
 				{
 					SetState( eState.end );
 					CsoundManager sound = CsoundManagerCri.Instance;
-					sound.Play( /* ok_thank you*/97, false, 0.0f, (int)eSoundLayer.menuVoice, 0, 5 );
+					sound.Play( /* ok_thank you*/97, false, 0.0f, CsoundManager.eParam.SeVoice, 0, 5 );
 				}
 			}
 			break;

@@ -2009,7 +2009,7 @@ public class CflowBase : MonoBehaviour
 							_dlgInfo[ i ].playSoundID = CsoundManagerCri.Instance.Play(
 									_tutorial.GetTutorialCri( _dlgInfo[ i ].dispIdx ),
 									false, 0.0f,
-									(int)eSoundLayer.menuVoice, 0, 5 );
+									(int)CsoundManagerCri.eCategory.voice, 0, (int)CsoundManagerCri.eCue.mstr_stop );
 						}
 						else
 						{

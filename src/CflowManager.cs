@@ -766,7 +766,7 @@ public class CflowManager : MonoBehaviour
                 }
 
                 _bgm.playNo = CsoundManagerCri.Instance.Play(_bgm.criArray[index].res[0],
-                    true, 0.0f, (int)layer, 0, 5);
+                    true, 0.0f, (int)layer, (int)CsoundManagerCri.ePlayerNo.music, (int)CsoundManagerCri.ePriority.m0);
 
                 if (_bgm.playNo != -1)
                 {

@@ -213,7 +213,6 @@ public partial class Cgame : CflowBase {
 		clapCutin,
 		clapDaikichi,
 		item,
-		// used by Run (Cgame.4.cs); slots after the ones above
 		menu,
 		waveName,
 		startCt,

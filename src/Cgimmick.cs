@@ -245,7 +245,7 @@ public class Cgimmick : Cobject
 		// ダメージエリアのときはサウンド鳴らす。
 		if(_objType == eObjType.area){
 			if(_se.res[(int)eSe.hitWall] != null){
-				CsoundManagerCri.Instance.Play(_se.res[(int)eSe.hitWall], false, 0f, 0, 1, 5);
+				CsoundManagerCri.Instance.Play(_se.res[(int)eSe.hitWall], false, 0f, 0, 1, (int)CsoundManagerCri.eCue.SE);
 			}
 		}
 
@@ -273,7 +273,7 @@ public class Cgimmick : Cobject
 
 		// サウンド再生
 		if(_se.res[(int)eSe.damage] != null){
-			CsoundManagerCri.Instance.Play(_se.res[(int)eSe.damage], false, 0f, 0, 1, 5);
+			CsoundManagerCri.Instance.Play(_se.res[(int)eSe.damage], false, 0f, 0, 1, (int)CsoundManagerCri.eCue.SE);
 		}
 
 		return damage;
@@ -408,7 +408,7 @@ public class Cgimmick : Cobject
 		}
 
 		if(_se.res[idxSe] != null){
-			CsoundManagerCri.Instance.Play(_se.res[idxSe], false, 0f, 0, 1, 5);
+			CsoundManagerCri.Instance.Play(_se.res[idxSe], false, 0f, 0, 1, (int)CsoundManagerCri.eCue.SE);
 		}
 
 		// ミッション用のカウント。
@@ -638,7 +638,7 @@ public class Cgimmick : Cobject
 								_wall.state = 2;
 
 								if(_se.res[(int)eSe.fireWall] != null){
-									CsoundManagerCri.Instance.Play(_se.res[(int)eSe.fireWall], false, 0f, 0, 1, 5);
+									CsoundManagerCri.Instance.Play(_se.res[(int)eSe.fireWall], false, 0f, 0, 1, (int)CsoundManagerCri.eCue.SE);
 								}
 							}
 							break;
@@ -652,7 +652,7 @@ public class Cgimmick : Cobject
 								if(_effect[(int)eEffect.gimmick] != null){
 									_effectID[(int)eEffect.gimmick] = CeffectManager.Instance.Play(_effect[(int)eEffect.gimmick]);
 									if(_se.res[(int)eSe.fireAreaStart] != null){
-										CsoundManagerCri.Instance.Play(_se.res[(int)eSe.fireAreaStart], false, 0f, 0, 1, 5);
+										CsoundManagerCri.Instance.Play(_se.res[(int)eSe.fireAreaStart], false, 0f, 0, 1, (int)CsoundManagerCri.eCue.SE);
 									}
 								}
 							}

@@ -627,7 +627,7 @@ public class CgodStatus : CcoverBase
 						if( _playId != -1 && CsoundManagerCri.Instance.IsPlay( _playId ) ){
 							CsoundManagerCri.Instance.Stop( _playId );
 						}
-						_playId = CsoundManagerCri.Instance.Play( status.sound.res[ _voiceIdx ], false, 0.0f, (int)eSoundLayer.menuVoice, 1, 5 );
+						_playId = CsoundManagerCri.Instance.Play( status.sound.res[ _voiceIdx ], false, 0.0f, (int)CsoundManagerCri.eCategory.GODVOICE, (int)CsoundManagerCri.eCue.GODVOICE_1, 5 );
 					}
 				}
 			}

@@ -71,7 +71,7 @@ public class CguiGaTurn_ : CguiAe
 			base.Open (time);
 
 			// sound
-			((CsoundManager)CsoundManagerCri.Instance).Play((int)eSE_BTL.turn, false, 0.1f, 0, 0, 5);
+			((CsoundManager)CsoundManagerCri.Instance).Play((int)eSE_BTL.turn, false, 0.1f, 0, 0, CsoundManager.eCueSheet.system);
 		}
 		//
 		// 自クラスのプロテクテッド/プライベートメソッド

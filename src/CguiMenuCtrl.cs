@@ -7,8 +7,7 @@
 public class CguiMenuCtrl : CmenuCtrl
 {
 	/// <summary>
-	/// Button values the deck select flow reads; they are those CguiDsDspAll registers
-	/// (eDsBtnIdx fishery, edit and password).
+	/// Button values of CguiDsDspAll (eDsBtnIdx fishery, edit and password).
 	/// </summary>
 	public enum eMenu
 	{

@@ -128,7 +128,7 @@ public class CguiReChPtTxtEtc : CguiAe
             // silently.
             if(_expGauge.Progress != 1f)
             {
-                _soundID = CsoundManagerCri.Instance.Play((int)CsoundManagerCri.cueSheet_eSE.se_touch_1, true, 0f, (int)eSoundLayer.menuSe, 0, 5);
+                _soundID = CsoundManagerCri.Instance.Play((int)CsoundManagerCri.cueSheet_eSE.se_touch_1, true, 0f, (int)CsoundManagerCri.eCategory.system, (int)CsoundManagerCri.eSeVoiceBus.SE, (int)CsoundManagerCri.eSePlayingTimes.Single);
             }
 			_expGauge.GaugeReStart ();
 		}
@@ -155,7 +155,7 @@ public class CguiReChPtTxtEtc : CguiAe
 		// The loop sound plays only when there is exp to count, so a zero gain stays silent.
 		if(_getExpNum > 0)
         {
-            _soundID = CsoundManagerCri.Instance.Play((int)CsoundManagerCri.cueSheet_eSE.se_touch_1, true, 0f, (int)eSoundLayer.menuSe, 0, 5);
+            _soundID = CsoundManagerCri.Instance.Play((int)CsoundManagerCri.cueSheet_eSE.se_touch_1, true, 0f, (int)CsoundManagerCri.eCategory.system, (int)CsoundManagerCri.eSeVoiceBus.SE, (int)CsoundManagerCri.eSePlayingTimes.Single);
         }
 	}
 

@@ -7,7 +7,7 @@ public class CguiTfPub : CguiCoMnButton {
 		btn1,
 		btn2,
 	};
-	enum eFont{
+	public enum eFont{
 		explain,
 		caution,
 	};

@@ -9,7 +9,7 @@ public class Cobject : Ctransform
     // 共通フラグ
     public enum eCmnFlg
     {
-        born                    = (1<<9),   // 出現中 (Cgimmick sets it on Born)
+        born                    = (1<<9),   // 出現中
         invincible              = (1<<10),  // 無敵
         noAttack                = (1<<11),  // 攻撃しない
         noLock                  = (1<<12),  // ロックオン対象にしない

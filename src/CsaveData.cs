@@ -20,7 +20,7 @@ public class CsaveData
 		regster		= 1 << 4,
 	};
 
-	/// Item select sort flags (CitemSelect keeps bool[2]); only have, index 0, is used.
+	/// Indices of the item select sort flags; num is their count.
 	public enum eItemSort
 	{
 		have	= 0,

@@ -206,7 +206,7 @@ public class Cshot : Ctransform {
 
 			if(_param.emitter.seNo[2] != -1 &&
 				_param.sound.res[_param.emitter.seNo[2]] != null)
-				_seID[2] = CsoundManagerCri.Instance.Play(_param.sound.res[_param.emitter.seNo[2]], false, 0.0f,0,0, 5);
+				_seID[2] = CsoundManagerCri.Instance.Play(_param.sound.res[_param.emitter.seNo[2]], false, 0.0f,0,0, CsoundManagerCri.eCategory.SHOT);
 		} else {
 			// 弾
 			_ammoID = eAmmo.shot;
@@ -265,7 +265,7 @@ public class Cshot : Ctransform {
 			//
 			if(_param.emitter.seNo[0] != -1 &&
 				_param.sound.res[_param.emitter.seNo[0]] != null)
-				_seID[0] = CsoundManagerCri.Instance.Play(_param.sound.res[_param.emitter.seNo[0]], false, 0.0f,0,0, 5);
+				_seID[0] = CsoundManagerCri.Instance.Play(_param.sound.res[_param.emitter.seNo[0]], false, 0.0f,0,0, CsoundManagerCri.eCategory.SHOT);
 
 			// 蛇行パラメータ初期化
 			_wave.time = 0.0f;
@@ -343,7 +343,7 @@ public class Cshot : Ctransform {
 			// 爆発のサウンド
 			if(_param.emitter.seNo[1] != -1 &&
 				_param.sound.res[_param.emitter.seNo[1]] != null)
-				_seID[1] = CsoundManagerCri.Instance.Play(_param.sound.res[_param.emitter.seNo[1]], false, 0.0f,0,0, 5);
+				_seID[1] = CsoundManagerCri.Instance.Play(_param.sound.res[_param.emitter.seNo[1]], false, 0.0f,0,0, CsoundManagerCri.eCategory.SHOT);
 		}
 	}
 

@@ -143,9 +143,9 @@ public class CskillManager : CguiPool {
 			Open( objNo, false );
 
 			// サウンド再生
-			((CsoundManager)CsoundManagerCri.Instance).Play( eSE.skill, false, 0, (int)eSoundLayer.skillSe, 1, 5 );
+			((CsoundManager)CsoundManagerCri.Instance).Play( eSE.skill, false, 0, CsoundManagerCri.Category.SE_GIMMICK_HIGH, 1, 5 );
 			if( _skillRes[objNo].sound.res[ (int)(eSound.voice) ] != null ){
-				CsoundManagerCri.Instance.Play(_skillRes[objNo].sound.res[(int)(eSound.voice)], false, 0, (int)eSoundLayer.skillVoice, 1, 5);
+				CsoundManagerCri.Instance.Play(_skillRes[objNo].sound.res[(int)(eSound.voice)], false, 0, CsoundManagerCri.Category.VOICE_SKILL_HIGH, 1, 5);
 			}
 
 			// スキル情報初期化
@@ -339,7 +339,7 @@ public class CskillManager : CguiPool {
 
 				// サウンド再生
 				if( _skillRes[guiNo].sound.res[ (int)(eSound.gimmick) ] != null ){
-					CsoundManagerCri.Instance.Play(_skillRes[guiNo].sound.res[(int)(eSound.gimmick)], false, 0, (int)eSoundLayer.skillSe, 1, 5);
+					CsoundManagerCri.Instance.Play(_skillRes[guiNo].sound.res[(int)(eSound.gimmick)], false, 0, CsoundManagerCri.Category.SE_GIMMICK_HIGH, 1, 5);
 				}
 
 				// フェードデリゲート

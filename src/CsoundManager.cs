@@ -7,12 +7,18 @@ using UnityEngine.Serialization;
 ---------------------------------------------------------------------------------------------*/
 public class CsoundManager : MonoBehaviour
 {
-	// Sound numbers (resNo) that callers name; src states no numbers: each takes the one in its name.
-	public enum eId { se_game_9 = 9, }
+	// Sound numbers (resNo): each is the number in its name.
+	public static class eId { public const int se_game_9 = 9; }
 	public enum eCueTypeCri { SE_5_INTERFACE = 5, SE_6_COUNT = 6, }
-	public enum eSE { SDL_SE_04 = 4, SDL_SE_05 = 5, }
+	public static class eSE { public const int SDL_SE_04 = 4, SDL_SE_05 = 5; }
 	/// Resource offset (AddResources offs) of the SE sheet.
 	public enum eResSheet { SE = 0, }
+	// Play's layerNo (eSoundLayer), priority and checkFrame.
+	public enum eVolType { se = (int)eSoundLayer.menuSe, }
+	public static class eParam { public const int SeVoice = (int)eSoundLayer.menuVoice; }
+	public enum ePlayType { seProc = 0, }
+	public enum eStopType { seProc = 5, }
+	public static class eCueSheet { public const int system = 5; }
 
 	private Dictionary<int,AudioClip>	_dic;
 	private CsoundObject[]				_sounds;

@@ -7,8 +7,16 @@ using System.Collections.Generic;
 
 public class CsoundManagerCri : CsoundManager
 {
-	/// Sound number (resNo) that callers name; src states none: it takes the one in its name.
+	/// Sound number (resNo): the number in its name.
 	public enum cueSheet_eSE { se_touch_1 = 1, }
+	// Play's layerNo (eSoundLayer), priority and checkFrame.
+	public static class eCategory { public const int voice = (int)eSoundLayer.menuVoice, GODVOICE = (int)eSoundLayer.menuVoice, system = (int)eSoundLayer.menuSe, SHOT = 5; }
+	public static class Category { public const int SE_GIMMICK_HIGH = (int)eSoundLayer.skillSe, VOICE_SKILL_HIGH = (int)eSoundLayer.skillVoice; }
+	public enum ePlayerNo { music = 0, }
+	public enum ePriority { m0 = 5, }
+	public enum eCue { GODVOICE_1 = 1, mstr_stop = 5, SE = 5, }
+	public enum eSeVoiceBus { SE = 0, }
+	public enum eSePlayingTimes { Single = 5, }
 
 	protected Dictionary<int, CsoundResourcesCri.Cres>
 						_dicCri;				///< Sound Resources (CRI)

@@ -20,7 +20,7 @@ public class CstateManager : MonoBehaviour
 		fit
 	};
 
-	/// The main menu's GUI slots (CmainMenu.eGui) under the names CflowBase uses.
+	/// The main menu's GUI slots, numbered as CmainMenu.eGui.
 	public enum eMainGui
 	{
 		parameter				= (int)CmainMenu.eGui.parameter,

@@ -10,7 +10,7 @@ using elrinex.entity;
 public class CtrainingOffering : CflowBase {
 	public CtrainingOffering() : base() { }
 
-	private const float kTIME_FADE = 0.25f;	// CflowBase.FadeIn's default
+	private const float kTIME_FADE = 0.25f;	// フェード時間(秒)
 
 	enum eState {
 		non = -1,	// 無し
@@ -664,7 +664,7 @@ public class CtrainingOffering : CflowBase {
 							// The item box reads this slot number to know which slot the chosen
 							// gem goes into.
 							CmenuStatus.SelectSlotNo = btn_sel;
-							CitemBoxFlow.SetCategory( 4 );	// the item box's orb list
+							CitemBoxFlow.SetCategory( (int)eItemCategory.gem );
 							_nextFlow = eFlowList.item_box;
 						}
 

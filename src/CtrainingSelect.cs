@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class CtrainingSelect : CflowBase
 {
-	private const float kTIME_FADE = 0.25f;	// CflowBase.FadeIn's default
+	private const float kTIME_FADE = 0.25f;	// フェード時間(秒)
 
 	enum eState
 	{
@@ -167,11 +167,11 @@ public class CtrainingSelect : CflowBase
 				switch( gui_trainselect.GetPushBtn() )
 				{
 					case 1:	// 進化
-						CsoundManagerCri.Instance.Play( (int)CsoundManager.eId.se_game_9, false, 0.0f, (int)eSoundLayer.menuSe, 0, 5 );
+						CsoundManagerCri.Instance.Play( CsoundManager.eId.se_game_9, false, 0.0f, (int)CsoundManager.eVolType.se, (int)CsoundManager.ePlayType.seProc, (int)CsoundManager.eStopType.seProc );
 						_nextFlow = eFlowList.mix;
 					break;
 					case 0:	// 育成
-						CsoundManagerCri.Instance.Play( (int)CsoundManager.eId.se_game_9, false, 0.0f, (int)eSoundLayer.menuSe, 0, 5 );
+						CsoundManagerCri.Instance.Play( CsoundManager.eId.se_game_9, false, 0.0f, (int)CsoundManager.eVolType.se, (int)CsoundManager.ePlayType.seProc, (int)CsoundManager.eStopType.seProc );
 						_nextFlow = eFlowList.deck_edit;
 						break;
 				}

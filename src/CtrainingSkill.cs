@@ -10,7 +10,7 @@ using UnityEngine;
 /// </summary>
 public class CtrainingSkill : CflowBase
 {
-	private const float kTIME_FADE = 0.25f;	// CflowBase.FadeIn's default
+	private const float kTIME_FADE = 0.25f;	// フェード時間(秒)
 
 	enum eState
 	{

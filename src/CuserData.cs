@@ -11,8 +11,8 @@ public class CuserData
 	/// </summary>
 	public enum eFinishTutorial
 	{
-		// Flag 0: the main tutorial (ids 101 to 10001), which ends on the home screen; CflowBase
-		// sets it. The first gacha step lies inside it.
+		// Flag 0: the main tutorial (ids 101 to 10001), which ends on the home screen. The first
+		// gacha step lies inside it.
 		HOME		= 0,
 		gacha1Step	= 0,
 	}

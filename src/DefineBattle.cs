@@ -2,8 +2,7 @@
 
 /// <summary>
 /// Enemy kind. zako..boss index the first dimension (4) of the can counts; zako, target and boss
-/// match the parts master's enemy types 0, 1 and 3 (CikesuConfirm compares them). A rare boss
-/// is counted as rare.
+/// match the parts master's enemy types 0, 1 and 3. A rare boss is counted as rare.
 /// </summary>
 public enum eEnemyType
 {

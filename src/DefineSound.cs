@@ -1,10 +1,9 @@
 // Sound numbers (resource numbers of CsoundManager.Play), sound-set indices and layers.
 // Menu sounds 94..101 are the boot sheet's (97 decide, 98 cancel); event voices are registered at
-// CeventCtrl.cSoundResourceOffset. Numbers no call site or table pins down are marked "assumed".
+// CeventCtrl.cSoundResourceOffset.
 
 /// <summary>
-/// Gimmick sounds, as indices into a gimmick's own sound set, and the catapult gauge's SE numbers
-/// (assumed).
+/// Gimmick sounds, as indices into a gimmick's own sound set, and the catapult gauge's SE numbers.
 /// </summary>
 public enum eSe
 {
@@ -21,7 +20,7 @@ public enum eSe
 	bounce			= 33,
 }
 
-// Skill SE number (assumed); passed to Play as an int.
+// Skill SE number.
 public static class eSE
 {
 	public const int skill = 39;
@@ -29,7 +28,7 @@ public static class eSE
 
 public enum eSE_BTL
 {
-	turn = 43,	// assumed
+	turn = 43,
 }
 
 /// <summary>
@@ -61,7 +60,7 @@ public enum eSoundSeList
 }
 
 /// <summary>
-/// The last Play argument that every SE call passes as 5.
+/// The checkFrame argument of Play for SEs.
 /// </summary>
 public enum eCueSheet
 {
@@ -69,7 +68,7 @@ public enum eCueSheet
 }
 
 /// <summary>
-/// Boot sheet SEs used by the scenario player (the time limit pair is assumed).
+/// Boot sheet SEs of the scenario player.
 /// </summary>
 public static class CsoundBootSheet
 {
@@ -83,8 +82,7 @@ public static class CsoundBootSheet
 }
 
 /// <summary>
-/// Scenario sound layers (eSoundLayer numbers). EV_SE is also the usual 5 of the last Play
-/// argument. The log voice replays on the event voice layer.
+/// Scenario sound layers (eSoundLayer numbers). The log voice replays on the event voice layer.
 /// </summary>
 public static class CsoundLayer
 {

@@ -1,6 +1,6 @@
 /// <summary>
-/// Outcome of a LorvariaWebRequest / DorlatraAuth request. The success value goes by several names
-/// in the callers.
+/// Outcome of a LorvariaWebRequest / DorlatraAuth request. SUCCESS, OK and kCKYWEB_SUCCESS are
+/// Success.
 /// </summary>
 public enum LorvariaWebResultCodeType
 {

@@ -1,8 +1,8 @@
 /// <summary>
-/// Sound numbers for CsoundManager.Play; constants, since Play takes an int.
+/// Sound numbers for CsoundManager.Play.
 /// </summary>
 public static class eCategory
 {
-	// The scroll sound that the other scrolling menus play (CguiEvsMainMenu, CguiGacMenu).
+	// Scroll sound.
 	public const int SE_V_VoiceManage = 94;
 }

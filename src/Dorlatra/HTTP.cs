@@ -105,8 +105,7 @@ namespace Dorlatra
 				try {
 					body = _decoder(body);
 				} catch (Exception e) {
-					// A body that does not decode is passed on as it came; the callers then fail to
-					// parse it.
+					// A body that does not decode is passed on as it came.
 					Debug.Log("HTTP decode: " + e.Message);
 				}
 			}

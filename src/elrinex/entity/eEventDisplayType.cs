@@ -2,7 +2,6 @@ namespace elrinex.entity
 {
 	/// <summary>
 	/// EventDisplayDetailMasterData.type: how the event ranks players (as CguiIeAll.eType).
-	/// Constants, because the field is an int switched on directly.
 	/// </summary>
 	public static class eEventDisplayType
 	{
