@@ -17,14 +17,14 @@ public class CregisterNotification : MonoBehaviour
 		endpointAr	= string.Empty;
 	}
 
-	/// <summary>
-	/// This build has no push service to get a device token from, so registration always ends
-	/// with an error and callers turn push info off.
-	/// </summary>
+	// The device's push service registers this device and answers its endpoint; none is an error.
 	public void RegisterDevice()
 	{
-		endpointAr	= string.Empty;
-		error		= true;
-		end			= true;
+		end = false;
+		PushNotification.RegisterDevice( endpoint => {
+			endpointAr	= ( endpoint != null ) ? endpoint : string.Empty;
+			error		= string.IsNullOrEmpty( endpoint );
+			end			= true;
+		} );
 	}
 }

@@ -244,17 +244,28 @@ public class CollectionJobsTests
 		Assert.Equal(idA, CuserStatus.GetUserData().userID);
 	}
 
+	// The option screen's save with push info on (Coption saveWait): the device registers for push,
+	// its endpoint goes to the server, then the options, which come back from option info.
 	[Fact]
-	public void Settings_SetOptionComesBackFromOptionInfo()
+	public void Settings_PushRegistersThenOptionsComeBackFromOptionInfo()
 	{
 		Start();
-		Cserver.RequestSetOption(true, false, true, false, true, false, true, new[] { 22, 0 }, new[] { 7, 30 });
+		CregisterNotification reg = new UnityEngine.GameObject("awsObj").AddComponent<CregisterNotification>();
+		reg.Initialize();
+		reg.RegisterDevice();
+		for (int i = 0; i < 100 && !reg.end; i++) UnityEngine.EngineLoop.Step();
+		Assert.True(reg.end && !reg.error, "push registration failed");
+		Cserver.RequestSnsRegister(reg.endpointAr);
+		f.Ok("sns register");
+		Cserver.RequestSetOption(true, false, true, false, true, true, true, new[] { 22, 0 }, new[] { 7, 30 });
 		f.Ok("set option");
 		CmenuStatus.option.vibration = false;
+		CmenuStatus.option.pushInfo = false;
 		CmenuStatus.option.rejectEnd = null;
 		Cserver.RequestOptionInfo();
 		f.Ok("option info");
 		Assert.True(CmenuStatus.option.vibration);
+		Assert.True(CmenuStatus.option.pushInfo);
 		Assert.False(CmenuStatus.option.pushAp);
 		Assert.Equal(new[] { 7, 30 }, CmenuStatus.option.rejectEnd);
 	}

@@ -37,6 +37,7 @@ public partial class GameServer
 		public List<ItemData> items = new List<ItemData>();
 		public List<TitleData> titles = new List<TitleData>();
 		public OptionData option;
+		public string pushEndpoint;		// where push notices for this player go (/auth/sns_register)
 		public readonly ShopState shop = new ShopState();
 		public readonly BattleState battle = new BattleState();
 		public Collection collection;	// made at the first Coll(p)
@@ -254,7 +255,9 @@ public partial class GameServer
 		case "/auth/check_version":
 			return CheckVersion((string)req["appVer"], (string)req["devicePf"]);
 		case "/auth/sns_register":
-			// No push notice is sent from here, so the device's endpoint is not kept.
+			// The device's push endpoint is kept with the player (none is a bad request); no notice is sent from here.
+			Refuse(string.IsNullOrEmpty((string)req["endPointArn"]));
+			p.pushEndpoint = (string)req["endPointArn"];
 			return new AuthResponse();
 		case "/player/info":
 			p.profile.lastLoginDatetime = Now(DateTime.UtcNow);
