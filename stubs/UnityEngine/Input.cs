@@ -53,7 +53,16 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return Up(button); }
 		public static bool GetKeyDown(KeyCode key) { return Down(key); }
 		public static bool GetKeyUp(KeyCode key) { return Up(key); }
+		public static Gyroscope gyro { get; } = new Gyroscope();
 
 		internal static void ResetState() { touches = new Touch[0]; buttons.Clear(); mousePosition = Vector3.zero; }
+	}
+
+	// The device's gyroscope, held still: it keeps its settings and reads no acceleration from the user.
+	public class Gyroscope
+	{
+		public bool enabled { get; set; }
+		public float updateInterval { get; set; }
+		public Vector3 userAcceleration { get { return Vector3.zero; } }
 	}
 }
