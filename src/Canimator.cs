@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A state machine over named animation states ("Layer.name") and trigger parameters. Play
+/// A state machine over named animation states ("Layer.name") and trigger parameters, from
+/// InitAnimation or the animator controller. Play
 /// enters a state by number and Play3 by name; Play2 sets a trigger that is taken on the next update: it goes to the state of the same short name,
 /// or back to state 0 when there is none (e.g. "revert"). States whose names end in the same
 /// number form a chain ("prepare01" then "attack01"): a trigger enters the chain at its first
@@ -19,9 +20,18 @@ public class Canimator : MonoBehaviour
 	private bool				_pause;
 	private float				_speed = 1.0f;
 
-	// The states come from InitAnimation, not from the controller asset.
+	// The controller's animation clips are its states, in order, and each trigger is named after the
+	// state that it goes to. A controller without clips leaves the states as they are.
 	public void SetAnimController(RuntimeAnimatorController controller)
 	{
+		if(controller == null || controller.animationClips.Length == 0) {
+			return;
+		}
+		string[] state = new string[controller.animationClips.Length];
+		for(int i = 0; i < state.Length; i++) {
+			state[i] = controller.animationClips[i].name;
+		}
+		InitAnimation(state, state);
 	}
 
 	public void InitAnimation(string[] state, string[] param = null)

@@ -134,9 +134,14 @@ public class CeffectManager : CobjectPool
 		}
 	}
 
-	// Start rotation of the effect's particles (radians); no particles are drawn.
+	// Start rotation (radians) of the particles of every particle system in the effect, hidden or not.
 	public void SetStartRot(int id, float rad)
 	{
+		if(IsValid(id)) {
+			foreach(ParticleSystem ps in _obj[id].obj.GetComponentsInChildren<ParticleSystem>(true)) {
+				ps.startRotation = rad;
+			}
+		}
 	}
 
 	// 全体スケール: multiplies every effect's own scale

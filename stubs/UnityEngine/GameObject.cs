@@ -83,11 +83,11 @@ namespace UnityEngine
 			return placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract ? AddComponent(type) : null;
 		}
 
-		public T[] GetComponentsInChildren<T>()
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			var list = new List<T>();
 			foreach (Transform t in transform.SelfAndDescendants()) {
-				if (!t.gameObject.activeInHierarchy) continue;
+				if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
 				foreach (Component c in t.gameObject.components) if (c is T x && !c.destroyed) list.Add(x);
 			}
 			return list.ToArray();

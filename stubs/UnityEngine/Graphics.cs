@@ -78,7 +78,10 @@ namespace UnityEngine
 	public class MeshRenderer : Renderer { }
 	public class LineRenderer : Renderer { }
 	public class ParticleSystemRenderer : Renderer { }
-	public class ParticleSystem : Component { }
+	public class ParticleSystem : Component
+	{
+		public float startRotation;		// radians
+	}
 
 	public class SpriteRenderer : Renderer
 	{
@@ -102,7 +105,12 @@ namespace UnityEngine
 		public Mesh mesh { get { return sharedMesh ??= new Mesh(); } set { sharedMesh = value; } }
 	}
 
-	public class RuntimeAnimatorController : Object { }
+	public class AnimationClip : Object { }
+
+	public class RuntimeAnimatorController : Object
+	{
+		public AnimationClip[] animationClips = new AnimationClip[0];
+	}
 
 	// An orthographic camera: the game draws in 2D.
 	public class Camera : Behaviour
@@ -146,6 +154,9 @@ namespace UnityEngine
 
 	public static class Gizmos
 	{
+		public static Color color { get; set; } = Color.white;
+		public static void DrawLine(Vector3 from, Vector3 to) { }
+		public static void DrawRay(Vector3 from, Vector3 direction) { }
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 	}
 

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace prironor.cs
 {
 	/// <summary>
-	/// Editor gizmo drawing (debug lines in the scene view); the colour is kept, nothing is drawn.
+	/// Editor gizmo drawing through the engine's Gizmos: debug rays in the scene view, in DefaultColor.
 	/// </summary>
 	public static class CmtGizmos
 	{
@@ -11,6 +11,8 @@ namespace prironor.cs
 
 		public static void DrawRay( Ray ray, float length )
 		{
+			Gizmos.color = DefaultColor;
+			Gizmos.DrawRay( ray.origin, ray.direction * length );
 		}
 	}
 }

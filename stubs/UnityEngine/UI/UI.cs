@@ -1,6 +1,17 @@
 // Stand-in for the engine's UnityEngine.UI components used here: they hold their values and draw nothing.
 using System;
 
+namespace UnityEngine
+{
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+
+	// Whether a UI element takes the alpha of the groups above it.
+	public class CanvasGroup : Behaviour
+	{
+		public bool ignoreParentGroups;
+	}
+}
+
 namespace UnityEngine.UI
 {
 	public class Graphic : Behaviour
@@ -13,7 +24,22 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text = "";
+		public int fontSize = 14;
+		public TextAnchor alignment;
+		public float lineSpacing = 1f;
+		public bool supportRichText = true;
+		public bool alignByGeometry;
 	}
+
+	// A text's shadow and outline effects.
+	public class Shadow : Behaviour
+	{
+		public bool enabled = true;
+		public Color effectColor = new Color(0f, 0f, 0f, 0.5f);
+		public Vector2 effectDistance = new Vector2(1f, -1f);
+	}
+
+	public class Outline : Shadow { }
 
 	public class InputField : Behaviour
 	{
