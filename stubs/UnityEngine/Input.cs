@@ -1,4 +1,4 @@
-// Stand-in for the engine's Input: no touch, mouse button or key is ever down.
+// Stand-in for the engine's Input: no touch, mouse button or key is ever down; the gyroscope is a device held still.
 namespace UnityEngine
 {
 	public enum KeyCode { Escape = 27 }
@@ -26,5 +26,14 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
+		public static Gyroscope gyro { get; } = new Gyroscope();
+	}
+
+	// The device's gyroscope, held still: it keeps its settings and reads no acceleration from the user.
+	public class Gyroscope
+	{
+		public bool enabled { get; set; }
+		public float updateInterval { get; set; }
+		public Vector3 userAcceleration { get { return Vector3.zero; } }
 	}
 }
