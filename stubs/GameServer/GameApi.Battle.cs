@@ -1,4 +1,4 @@
-// Stand-in for the game's server: stages (/ikesu*), battle start, continue and result, helpers, battle items and the main deck.
+// Stand-in for the game's server: stages (/ikesu*), battle start, restart, continue and result (solo and in a room), helpers, battle items and the main deck.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,6 +23,8 @@ public partial class GameServer
 		public long gateId;
 		public long[] items;
 		public int continueCount;
+		public long roomId;		// 0 for a solo play
+		public long eventId;	// the running event whose gate it is, or 0
 	}
 
 	long _nextPlayId = 1;
@@ -76,16 +78,25 @@ public partial class GameServer
 		}
 		case "/ikesu/set_gate_info":
 			return AreaStart(p, s, req);
-		case "/ikesu/continue": {
+		case "/ikesu_mh/set_gate_info": case "/ikesu_mg/set_gate_info":
+			return RoomStart(p, s, req, path == "/ikesu_mh/set_gate_info");
+		case "/ikesu/restart": case "/ikesu_m/restart": {
+			// A play cut off before its result resumes as it stood (the multi call for a room's play, the solo call for another).
+			Play play = PlayOf(s, (long)req["userPlayId"]);
+			Refuse((play.roomId != 0) != (path == "/ikesu_m/restart"));
+			return new AreaResponse { userPlayId = (long)req["userPlayId"], updateItemData = new List<ItemData>(), itemId = play.items,
+				continueCount = play.continueCount, eventId = play.eventId };
+		}
+		case "/ikesu/continue": case "/ikesu_m/continue": {
 			Play play = PlayOf(s, (long)req["userPlayId"]);
 			// A gate allows continueNum continues per play (-1 no limit, 0 none); each costs the profile's continueGemCount gems.
 			int max = (int)GateRow(play.gateId)["continueNum"];
-			Refuse(max == 0 || (max > 0 && play.continueCount >= max));
+			Refuse(max == 0 || (max > 0 && play.continueCount >= max) || (play.roomId != 0) != (path == "/ikesu_m/continue"));
 			Pay(p, 0, p.profile.continueGemCount, "continue");
 			play.continueCount++;
 			return new AreaResponse { userPlayId = (long)req["userPlayId"], continueCount = play.continueCount, updateUserStatusData = StatusOf(p) };
 		}
-		case "/ikesu/set_result":
+		case "/ikesu/set_result": case "/ikesu_mh/set_result": case "/ikesu_mg/set_result":
 			return AreaResult(p, s, req);
 		}
 		throw new ApiError("S0001-02", 404);
@@ -149,6 +160,26 @@ public partial class GameServer
 		long[] items = req["itemId"]?.ToObject<long[]>() ?? new long[0];
 		int[] counts = req["itemQuantity"]?.ToObject<int[]>() ?? new int[0];
 		Refuse(items.Length != counts.Length || items.Where((id, i) => !p.items.Any(x => x.itemId == id && counts[i] > 0 && x.quantity >= counts[i])).Any());
+		return NewPlay(p, s, area, gateId, items, counts, 0);
+	}
+
+	// A room's battle starts once its host has set the room in battle (state 1): the host starts the room's gate
+	// (open to the host), each member joins with the room's id; the members' decks were checked at /room/join.
+	AreaResponse RoomStart(Player p, BattleState s, JObject req, bool host)
+	{
+		Room room = RoomOf(req);
+		JToken area = Row(Master("areaData"), room.data.areaId);
+		Refuse(room.data.state != 1 || area == null || !room.data.joinUserId.Contains((long)p.userId) || (host && (room.data.createUserId != (long)p.userId
+			|| (long)req["areaId"] != room.data.areaId || (long)req["gateId"] != room.data.gateId || !OpenGates(s, area).Contains(room.data.gateId))));
+		AreaResponse res = NewPlay(p, s, area, room.data.gateId, new long[0], new int[0], room.data.id);
+		if (host) {
+			room.data.userPlayId = res.userPlayId;
+		}
+		return res;
+	}
+
+	AreaResponse NewPlay(Player p, BattleState s, JToken area, long gateId, long[] items, int[] counts, long roomId)
+	{
 		// The gate's apCost is spent from the stamina as it stands now (after recovery); too little is refused.
 		PlayerResponse pr = Profile(p);
 		int cost = (int)GateRow(gateId)["apCost"];
@@ -162,9 +193,11 @@ public partial class GameServer
 			used.Add(it);
 		}
 		long playId = _nextPlayId++;
-		s.plays[playId] = new Play { gateId = gateId, items = items };
+		JToken ev = EventOfArea(area);
+		long eventId = ev != null ? (long)ev["id"] : 0;
+		s.plays[playId] = new Play { gateId = gateId, items = items, roomId = roomId, eventId = eventId };
 		s.played.Add(gateId);
-		return new AreaResponse { userPlayId = playId, updateItemData = used, itemId = items, continueCount = 0 };
+		return new AreaResponse { userPlayId = playId, updateItemData = used, itemId = items, continueCount = 0, eventId = eventId };
 	}
 
 	AreaResponse AreaResult(Player p, BattleState s, JObject req)
@@ -175,7 +208,9 @@ public partial class GameServer
 		JToken gate = GateRow(play.gateId);
 		UpdateData u = NewUpdate();
 		List<ResultRewardData> init = new List<ResultRewardData>();
-		// finishType 1 is a clear: the gate's exp and yen, its missions reached, and its initRewardId on the first clear; a loss gives nothing.
+		List<EventResultRewardData> eventRewards = new List<EventResultRewardData>();
+		// finishType 1 is a clear: the gate's exp and yen, its missions reached, its initRewardId on the first clear
+		// and an event gate's points; a loss gives nothing.
 		if ((int)req["finishType"] == 1) {
 			long[] missions = gate["missonId"].ToObject<long[]>();
 			long[] reached = req["missionId"]?.ToObject<long[]>() ?? new long[0];
@@ -192,13 +227,16 @@ public partial class GameServer
 			}
 			Give(p, new RewardData { yen = (int)gate["yen"] }, u, "clear");
 			GainExp(p, (int)gate["exp"]);
+			if (play.eventId != 0) {
+				eventRewards = EventPoints(p, Row(Master("eventData"), play.eventId), gate, u);
+			}
 		}
 		u.updateUserStatusData = StatusOf(p);
 		List<ResultRewardData> none = new List<ResultRewardData>();
 		return new AreaResponse { userPlayId = playId, updateData = u, initClearRewardData = init, mission1ClearRewardData = none, mission2ClearRewardData = none,
 			mission3ClearRewardData = none, missionAllClearRewardData = none, silverCanRewardData = none, goldCanRewardData = none, rainbowCanRewardData = none,
 			partsCrashCanRewardData = none, spRewardData = none, getaAllClearRewardData = none, keyData = new List<KeyData>(),
-			eventResultRewardData = new List<EventResultRewardData>(), itemId = play.items };
+			eventResultRewardData = eventRewards, itemId = play.items };
 	}
 
 	// Exp adds up; each time it reaches the rank's nextExp the rank goes up (while the master has the next rank) with that rank's maxAp.

@@ -6,6 +6,7 @@ using System.Linq;
 using Newtonsoft.Json.Linq;
 using elrinex.entity;
 using elrinex.response;
+using elrinex.response.common;
 
 public partial class GameServer
 {
@@ -64,6 +65,45 @@ public partial class GameServer
 		return rows;
 	}
 
+	// The event that an area's gates belong to: the first enabled event running now (startDate..endDate) whose areaTypeId holds the area's type.
+	JToken EventOfArea(JToken area)
+	{
+		DateTime now = DateTime.UtcNow;
+		return Master("eventData").FirstOrDefault(e => (bool)e["enableFlag"] && MasterTime(e["startDate"]) <= now && now < MasterTime(e["endDate"])
+			&& e["areaTypeId"].ToObject<long[]>().Contains((long)area["type"]));
+	}
+
+	// The point rewards of an event: the evtPointRewardData rows of its reward groups.
+	IEnumerable<JToken> PointRewardRows(JToken ev)
+	{
+		long[] groups = ev["eventRewardGroupId"].ToObject<long[]>();
+		return Master("evtPointRewardData").Where(r => groups.Contains((long)r["groupId"]));
+	}
+
+	// A clear of an event's gate gives its first point item, as many as its pointItemCalcId row gives (type 1 the gate's
+	// apCost x difficulty x value1, type 2 value1 + the gate's calcParam); each point reward passed goes to the present box.
+	List<EventResultRewardData> EventPoints(Player p, JToken ev, JToken gate, UpdateData u)
+	{
+		JToken calc = Row(Master("evtCalcPointData"), (long)ev["pointItemCalcId"]);
+		long[] ids = ev["pointItemId"].ToObject<long[]>();
+		List<EventResultRewardData> got = new List<EventResultRewardData>();
+		if (calc == null || ids.Length == 0) {
+			return got;
+		}
+		double point = (int)calc["type"] == 1 ? (int)gate["apCost"] * (int)gate["difficulty"] * (double)calc["value1"] : (double)calc["value1"] + (int)gate["calcParam"];
+		int before = EventPoint(p, ev);
+		AddItem(p, ids[0], (int)point, u);
+		int after = EventPoint(p, ev);
+		foreach (JToken r in PointRewardRows(ev).Where(r => before < (int)r["point"] && (int)r["point"] <= after).OrderBy(r => (int)r["point"])) {
+			List<RewardData> rewards = Rewards((long)r["rewardDataId"]);
+			foreach (RewardData rw in rewards) {
+				Post(p, rw, (string)ev["title"]);
+			}
+			got.Add(new EventResultRewardData { rewardData = rewards.FirstOrDefault(), eventId = (long)ev["id"], eventPointRewardId = (long)r["id"], firstGetFlag = true });
+		}
+		return got;
+	}
+
 	// A player's event deck is the main deck (the event has no deck of its own here).
 	DeckData MainDeck(Player p)
 	{
@@ -108,9 +148,7 @@ public partial class GameServer
 			int point = EventPoint(p, ev);
 			EventRankingData mine = Ranking(ev).FirstOrDefault(r => r.userData.id == (long)p.userId);
 			// The next point reward: the lowest threshold above the points, over the event's point-reward groups.
-			long[] groups = ev["eventRewardGroupId"].ToObject<long[]>();
-			JToken next = Master("evtPointRewardData").Where(r => groups.Contains((long)r["groupId"]) && (int)r["point"] > point)
-				.OrderBy(r => (int)r["point"]).FirstOrDefault();
+			JToken next = PointRewardRows(ev).Where(r => (int)r["point"] > point).OrderBy(r => (int)r["point"]).FirstOrDefault();
 			List<EventRewardData> nextData = new List<EventRewardData>();
 			if (next != null) {
 				nextData.Add(new EventRewardData { eventRewardId = (long)next["id"], rewardData = Rewards((long)next["rewardDataId"]) });

@@ -49,7 +49,8 @@ public partial class GameServer
 
 	static UpdateData NewUpdate()
 	{
-		return new UpdateData { addGodData = new List<GodData>(), addItemData = new List<ItemData>(), addCostumeData = new List<CostumeData>() };
+		return new UpdateData { addGodData = new List<GodData>(), addItemData = new List<ItemData>(), addCostumeData = new List<CostumeData>(),
+			addGiftData = new List<GiftData>() };
 	}
 
 	void AddItem(Player p, long itemId, int quantity, UpdateData u)
@@ -80,6 +81,14 @@ public partial class GameServer
 			GodData g = NewGod(p, r.godId);
 			p.gods.Add(g);
 			u.addGodData.Add(g);
+		}
+		if (r.giftId != 0) {
+			GiftData g = Coll(p).gifts.FirstOrDefault(x => x.giftId == r.giftId);
+			if (g == null) {
+				Coll(p).gifts.Add(g = new GiftData { id = p.nextId++, giftId = r.giftId });
+			}
+			g.quantity += r.giftQuantity;
+			u.addGiftData.Add(g);
 		}
 		if (r.costumeId != 0 && !p.costumes.Any(c => c.costumeId == r.costumeId)) {
 			CostumeData c = new CostumeData { id = p.nextId++, costumeId = r.costumeId, haveType = 1 };
@@ -272,11 +281,13 @@ public partial class GameServer
 		p.shop.shopBought.TryGetValue(shopId, out count);
 		Refuse(buyCount < 1);
 		Refuse(m.times > 0 && count + buyCount > m.times, "G0002-01");
-		Pay(p, m.priceType, m.price * buyCount, "Shop: " + m.name);
+		// A row with price 0 sells for its yen (in-game currency).
+		Pay(p, m.price > 0 ? m.priceType : 3, (m.price > 0 ? m.price : m.yen) * buyCount, "Shop: " + m.name);
 		p.shop.shopBought[shopId] = count + buyCount;
-		// A row gives value2 of value1 per buy: a costume for costume stores (4, 104), else an item.
+		// A row gives value2 of value1 per buy: a costume for costume stores (4, 104), a gift for gift stores (3, 103), else an item.
 		UpdateData u = NewUpdate();
 		RewardData r = m.storeType == 4 || m.storeType == 104 ? new RewardData { costumeId = m.value1 }
+			: m.storeType == 3 || m.storeType == 103 ? new RewardData { giftId = m.value1, giftQuantity = (int)m.value2 * buyCount }
 			: new RewardData { itemId = m.value1, itemQuantity = (int)m.value2 * buyCount };
 		Give(p, r, u, "Shop: " + m.name);
 		u.updateUserStatusData = StatusOf(p);

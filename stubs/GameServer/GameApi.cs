@@ -274,6 +274,12 @@ public partial class GameServer
 			return new StudentResponse { data = p.students };
 		case "/student/set_reaction":
 			return new StudentResponse();
+		case "/student/set_favorite": {
+			StudentData sd = p.students.FirstOrDefault(x => x.id == (long)req["userStudentId"]);
+			Refuse(sd == null);
+			sd.favoriteFlag = (bool)req["favoriteFlag"];
+			return new StudentResponse { updateStudentData = new List<StudentData> { sd } };
+		}
 		case "/student/costume_list":
 			return new CostumeResponse { costumeData = p.costumes };
 		case "/enemy/get":
@@ -282,6 +288,14 @@ public partial class GameServer
 			return new DeckResponse { data = p.decks };
 		case "/deck/set_deck":
 			return SetDeck(p, req);
+		case "/deck/set_name": {
+			DeckData deck = p.decks.FirstOrDefault(d => d.number == (int)req["number"]);
+			string name = (string)req["name"];
+			// A deck name is at most 10 characters (the deck screen cuts input to 10).
+			Refuse(deck == null || name == null || name.Length > 10);
+			deck.name = name;
+			return new DeckResponse { data = p.decks };
+		}
 		case "/title/title_list":
 			return new TitleResponse { titleData = p.titles };
 		case "/option/get":
@@ -293,15 +307,22 @@ public partial class GameServer
 		case "/bg_secure/get":
 			return new HomeResponse { bgData = Master("bgData").Select(r => new BgData { bgId = (long)r["id"] }).ToList() };
 		case "/banner/get":
-			return new HomeResponse { bannerData = Master("bannerData").Select(r => new BannerData { bannerId = (long)r["id"] }).ToList() };
-		case "/telop/get":
-			// No telop in the master set; the list is at the master set's version.
-			return new HomeResponse { telopData = new List<TelopData>(), version = MasterVersion };
+			return new HomeResponse { bannerData = Master("bannerData").Where(Open).OrderBy(r => (int)r["orderNo"])
+				.Select(r => new BannerData { bannerId = (long)r["id"] }).ToList() };
+		case "/telop/get": {
+			// updateType 0 lists every open telop, another only the telops of that updateType; the list is at the master set's version.
+			int type = (int)req["updateType"];
+			return new HomeResponse { telopData = Master("telopContentData").Where(r => Open(r) && (type == 0 || (int)r["updateType"] == type))
+				.OrderBy(r => (int)r["orderNo"]).Select(r => new TelopData { telopId = (long)r["id"], message = string.Empty }).ToList(),
+				version = MasterVersion };
+		}
 		case "/player/main_info": {
 			List<LoginBonusData> today = LoginBonus(p);
 			return new HomeResponse {
 				mainData = new MainData { dispStudentId = p.students.Count > 0 ? p.students[0].studentId : 0,
-					spScenarioStudentId = new long[0], scenarioType = new int[0], campaignType = new int[0], shopType = new int[0] },
+					spScenarioStudentId = new long[0], scenarioType = new int[0], campaignType = new int[0], shopType = new int[0],
+					presentNum = p.shop.presents.Count(x => x.openDate == null),
+					workRewardNum = Master("workData").Where(Open).Count(m => Work(p, m).workState == 2) },
 				loginBonusData = today, allLoginBonusData = AllLoginBonus(today),
 			};
 		}
@@ -333,7 +354,8 @@ public partial class GameServer
 			return CollectionApi(p, path, req);
 		case "/ikesu/get_info": case "/ikesu_top/get": case "/banner/ikesu_get": case "/ikesu_schedule/get": case "/ikesu/set_checked_id":
 		case "/item/get_buff_item_info": case "/deck/set_main": case "/ikesu/get_help_player": case "/ikesu/set_gate_info":
-		case "/ikesu/continue": case "/ikesu/set_result":
+		case "/ikesu/continue": case "/ikesu/set_result": case "/ikesu/restart": case "/ikesu_m/restart": case "/ikesu_mh/set_gate_info":
+		case "/ikesu_mg/set_gate_info": case "/ikesu_mh/set_result": case "/ikesu_mg/set_result": case "/ikesu_m/continue":
 			return BattleApi(p, path, req);
 		}
 		throw new ApiError("S0001-02", 404);
