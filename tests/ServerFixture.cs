@@ -31,6 +31,7 @@ public sealed class ServerFixture : IDisposable
 		CbaseParam<TitleData>.Initialize();
 		CbaseParam<ScenarioDetailData>.Initialize();
 		CdeckStatus.Initialize(Cconstant.deckMax);
+		CiapManager.Initialize("system/iapMgr");
 		GameStart.PointAt(Server.BaseUrl);
 		EngineLoop.Step();
 	}

@@ -1,8 +1,6 @@
 // Stand-in for the engine's in-app purchasing core (UnityEngine.Purchasing): a store that answers unpaid.
-using System;
 using System.Collections;
 using System.Collections.Generic;
-using Newtonsoft.Json;
 
 namespace UnityEngine.Purchasing
 {
@@ -36,10 +34,6 @@ namespace UnityEngine.Purchasing
 
 	public class StandardPurchasingModule
 	{
-		// Stand-in only: false unless a test's own call sets it; then a purchase is approved with a receipt
-		// that still goes to the game's server for validation. Nothing else (start, setting, env) sets it.
-		public static bool TestApprovePurchases;
-
 		public static StandardPurchasingModule Instance() { return new StandardPurchasingModule(); }
 
 		public FakeStoreUIMode useFakeStoreUIMode { get; set; }
@@ -113,9 +107,9 @@ namespace UnityEngine.Purchasing
 		public ProductDefinition definition { get; }
 		public ProductMetadata metadata { get; }
 		public bool availableToPurchase { get { return true; } }
-		public string transactionID { get; internal set; }
-		// JSON {Store, TransactionID, Payload} while a purchase waits for confirmation, else null
-		public string receipt { get; internal set; }
+		// no purchase is paid, so no product has a transaction or a receipt
+		public string transactionID { get { return null; } }
+		public string receipt { get { return null; } }
 		public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
 	}
 
@@ -128,8 +122,6 @@ namespace UnityEngine.Purchasing
 
 	public class PurchaseEventArgs
 	{
-		internal PurchaseEventArgs(Product purchasedProduct) { this.purchasedProduct = purchasedProduct; }
-
 		public Product purchasedProduct { get; }
 	}
 
@@ -161,17 +153,12 @@ namespace UnityEngine.Purchasing
 
 		public void InitiatePurchase(Product product) { InitiatePurchase(product, null); }
 
+		// every purchase is declined: nothing is paid
 		public void InitiatePurchase(Product product, string payload)
 		{
-			if (!StandardPurchasingModule.TestApprovePurchases) {
-				listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-				return;
-			}
-			product.transactionID = Guid.NewGuid().ToString("N");
-			product.receipt = JsonConvert.SerializeObject(new { Store = "StandIn", TransactionID = product.transactionID, Payload = product.definition.id });
-			listener.ProcessPurchase(new PurchaseEventArgs(product));
+			listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
 		}
 
-		public void ConfirmPendingPurchase(Product product) { product.receipt = null; }
+		public void ConfirmPendingPurchase(Product product) { }
 	}
 }
