@@ -18,7 +18,7 @@ public sealed class ServerFixture : IDisposable
 		EngineLoop.Reset();
 		Server.Start();
 		CflowManager.Initialize();
-		// What the splash sets up before any request (Csplash.cs initialize02-09).
+		// What the splash sets up before any request (Csplash.cs initialize02-10).
 		CmissionManager.Initialize();
 		CcharaBox.Initialize();
 		CgodBox.Initialize();
@@ -32,6 +32,7 @@ public sealed class ServerFixture : IDisposable
 		CbaseParam<ScenarioDetailData>.Initialize();
 		CdeckStatus.Initialize(Cconstant.deckMax);
 		CiapManager.Initialize("system/iapMgr");
+		CpurchaseView.Initialize("system/PurchaseView");
 		GameStart.PointAt(Server.BaseUrl);
 		EngineLoop.Step();
 	}
