@@ -70,6 +70,20 @@ public class CollectionJobsTests
 		Assert.Equal(40u, CuserStatus.GetUserData().money);
 	}
 
+	[Fact]
+	public void TrainGods_EvolveSpendsCurrencyAndMaterialAndTurnsTheGodIntoItsNext()
+	{
+		Start();
+		long god = God(3);
+		Cserver.RequestGodOrbSell(new[] { Orb(1) });
+		f.Ok("sell gem");
+		Cserver.RequestGodCompEvolve(god);
+		f.Ok("evolve");
+		Assert.Equal(4, CgodBox.Instance.GetParam(god).godID);
+		Assert.Equal(0u, CuserStatus.GetUserData().money);
+		Assert.Equal(0, CitemBox.Instance.GetItemNum(1));
+	}
+
 	// Two players made through the server's register path: B offers to A by A's friend code, A
 	// accepts, marks B a favourite and removes B again.
 	[Fact]
