@@ -1,4 +1,6 @@
-// Stand-in for Photon PUN classic's PhotonNetwork: offline mode works for real; with no Photon server, connecting fails.
+// Stand-in for Photon PUN classic's PhotonNetwork: offline mode works for real; online, connecting succeeds on one
+// machine with no other player reachable: the lobby lists no room, a created room holds this player alone and a
+// room that isn't there can't be joined.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -16,6 +18,8 @@ public static class PhotonNetwork
 	public static bool autoCleanUpPlayerObjects = true;
 
 	static bool _offlineMode;
+	static bool _online;
+	static bool _insideLobby;
 	static Room _room;
 	static readonly PhotonPlayer _player = new PhotonPlayer();
 	static readonly HashSet<int> _allocatedViewIDs = new HashSet<int>();
@@ -37,17 +41,16 @@ public static class PhotonNetwork
 		}
 	}
 
-	// Only offline mode connects: there is no Photon server.
 	public static bool connected {
-		get { return _offlineMode; }
+		get { return _offlineMode || _online; }
 	}
 
 	public static bool connectedAndReady {
-		get { return _offlineMode; }
+		get { return _offlineMode || _online; }
 	}
 
 	public static bool insideLobby {
-		get { return false; }
+		get { return _insideLobby; }
 	}
 
 	public static bool inRoom {
@@ -76,40 +79,64 @@ public static class PhotonNetwork
 		get { return _room != null ? new PhotonPlayer[] { _player } : new PhotonPlayer[0]; }
 	}
 
-	// Starts connecting; without Photon's servers it fails on a later frame through OnFailedToConnectToPhoton.
+	// Starts connecting; it connects on a later frame (OnConnectedToPhoton, then OnConnectedToMaster).
 	public static bool ConnectUsingSettings(string gameVersion)
 	{
 		if (_offlineMode) {
 			offlineMode = false;
 			Debug.LogWarning("ConnectUsingSettings() disabled the offline mode. No longer offline.");
 		}
-		PhotonHandler.Later(() => SendMonoMessage(b => b.OnFailedToConnectToPhoton(DisconnectCause.ExceptionOnConnect)));
+		PhotonHandler.Later(() => {
+			_online = true;
+			SendMonoMessage(b => b.OnConnectedToPhoton());
+			SendMonoMessage(b => b.OnConnectedToMaster());
+		});
 		return true;
 	}
 
 	public static void Disconnect()
 	{
-		if (!_offlineMode)
+		if (!connected)
 			return;
 		if (_room != null) {
 			_room = null;
+			_player.ID = -1;
 			SendMonoMessage(b => b.OnLeftRoom());
 		}
-		offlineMode = false;
+		if (_offlineMode) {
+			offlineMode = false;
+			return;
+		}
+		_online = false;
+		_insideLobby = false;
+		SendMonoMessage(b => b.OnDisconnectedFromPhoton());
 	}
 
-	// No lobby: offline mode has none and there is no server.
+	// Joins the lobby on a later frame; offline mode has none.
 	public static bool JoinLobby()
 	{
-		Debug.LogError("JoinLobby failed. Client is not on Master Server or not yet ready to call operations.");
-		return false;
+		if (!_online || _room != null) {
+			Debug.LogError("JoinLobby failed. Client is not on Master Server or not yet ready to call operations.");
+			return false;
+		}
+		PhotonHandler.Later(() => {
+			_insideLobby = true;
+			SendMonoMessage(b => b.OnJoinedLobby());
+			SendMonoMessage(b => b.OnReceivedRoomListUpdate());
+		});
+		return true;
 	}
 
 	public static bool LeaveLobby()
 	{
-		return false;
+		if (!_insideLobby)
+			return false;
+		_insideLobby = false;
+		SendMonoMessage(b => b.OnLeftLobby());
+		return true;
 	}
 
+	// No other player is reachable, so no room is listed.
 	public static RoomInfo[] GetRoomList()
 	{
 		return new RoomInfo[0];
@@ -117,27 +144,38 @@ public static class PhotonNetwork
 
 	public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
 	{
-		if (!CanEnterOfflineRoom("CreateRoom"))
+		if (!CanEnterRoom("CreateRoom"))
 			return false;
-		EnterOfflineRoom(roomName, roomOptions, true);
+		EnterRoom(roomName, roomOptions, true);
 		return true;
 	}
 
+	// Online no other player's room is reachable and a room this player left is gone: the join fails on a later
+	// frame with Photon's GameDoesNotExist code (NoRandomMatchFound for a random join).
 	public static bool JoinRoom(string roomName)
 	{
-		if (!CanEnterOfflineRoom("JoinRoom"))
+		if (!CanEnterRoom("JoinRoom"))
 			return false;
-		EnterOfflineRoom(roomName, null, false);
+		if (_offlineMode)
+			EnterRoom(roomName, null, false);
+		else
+			PhotonHandler.Later(() => SendMonoMessage(b => b.OnPhotonJoinRoomFailed(new object[] { ErrorCodeGameDoesNotExist, "Game does not exist" })));
 		return true;
 	}
 
 	public static bool JoinRandomRoom()
 	{
-		if (!CanEnterOfflineRoom("JoinRandomRoom"))
+		if (!CanEnterRoom("JoinRandomRoom"))
 			return false;
-		EnterOfflineRoom("offline room", null, false);
+		if (_offlineMode)
+			EnterRoom("offline room", null, false);
+		else
+			PhotonHandler.Later(() => SendMonoMessage(b => b.OnPhotonRandomJoinFailed(new object[] { ErrorCodeNoRandomMatchFound, "No match found" })));
 		return true;
 	}
+
+	const short ErrorCodeGameDoesNotExist = 32758;
+	const short ErrorCodeNoRandomMatchFound = 32760;
 
 	public static bool LeaveRoom()
 	{
@@ -151,22 +189,23 @@ public static class PhotonNetwork
 		return true;
 	}
 
-	static bool CanEnterOfflineRoom(string op)
+	static bool CanEnterRoom(string op)
 	{
-		if (!_offlineMode) {
+		if (!connected) {
 			Debug.LogError(op + " failed. Client is not on Master Server or not yet ready to call operations.");
 			return false;
 		}
 		if (_room != null) {
-			Debug.LogError(op + " failed. In offline mode you still have to leave a room to enter another.");
+			Debug.LogError(op + " failed. You still have to leave a room to enter another.");
 			return false;
 		}
 		return true;
 	}
 
-	// The local room: the local player (ID 1) is its only member and its master client.
-	static void EnterOfflineRoom(string roomName, RoomOptions options, bool created)
+	// The local room: the local player (ID 1) is its only member and its master client. Entering it leaves the lobby.
+	static void EnterRoom(string roomName, RoomOptions options, bool created)
 	{
+		_insideLobby = false;
 		options = options ?? new RoomOptions();
 		_room = new Room {
 			Name = roomName ?? Guid.NewGuid().ToString(),

@@ -26,7 +26,6 @@ public enum PhotonTargets
 
 public enum DisconnectCause
 {
-	ExceptionOnConnect,
 }
 
 public enum PhotonLogLevel
