@@ -46,7 +46,7 @@ public static class PhotonNetwork
 	}
 
 	public static bool connectedAndReady {
-		get { return _offlineMode || _online; }
+		get { return connected; }
 	}
 
 	public static bool insideLobby {
@@ -98,11 +98,8 @@ public static class PhotonNetwork
 	{
 		if (!connected)
 			return;
-		if (_room != null) {
-			_room = null;
-			_player.ID = -1;
-			SendMonoMessage(b => b.OnLeftRoom());
-		}
+		if (_room != null)
+			LeaveRoom();
 		if (_offlineMode) {
 			offlineMode = false;
 			return;
