@@ -160,10 +160,11 @@ public class CassetBundle
         _process = eProcess.load;
         _filename= filename;
         _url = Cpath.GetPath(path);
-        // For ePath.data the path from Cpath is replaced with one built from Application.dataPath.
+        // For ePath.data the path from Cpath is replaced with one built from Application.dataPath:
+        // "/Raw" on iOS, else "!assets", the in-archive asset folder on Android builds.
         if( path==ePath.data )
         {
-            _url = Application.dataPath + "!assets";
+            _url = Application.dataPath + (Application.platform == RuntimePlatform.IPhonePlayer ? "/Raw" : "!assets");
         }
 
         if( !async )
