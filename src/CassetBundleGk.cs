@@ -110,6 +110,7 @@ public class CassetBundleGk : CassetBundle
 		_state = eAssetState.load;
 
 		// データ読み込み.
+		MemoryStream ms = _ms;
 		FileInfo fi = new FileInfo(_url + "/" + _filename); 
 		_size = fi.Length;
 		_data = new byte[_size];
@@ -128,9 +129,8 @@ public class CassetBundleGk : CassetBundle
 
 		// 復号化.
 		time = StartTime(4);
-		// Decoding uses _data, the read buffer; it holds the whole file because the single read
-		// usually fills it.
-		_data = GKCrypto.Decode(_data);
+		// Decoding uses the bytes accumulated in the memory stream, which hold the whole file.
+		_data = GKCrypto.Decode(ms.ToArray());
 		EndTime(4, time);
 
 		// データから読み込みを開始.
