@@ -288,8 +288,8 @@ public class CbattleItemManager : CguiPool
 			{
 				_itemUse[ i ].count--;
 
-				// Needs _itemRes to be set by SetUseItem before this runs.
-				if(_itemRes[_itemUse[i].iconNo].effType == 5)
+				// Effects play only when SetUseItem was given icon resources.
+				if(_itemRes != null && _itemRes[_itemUse[i].iconNo].effType == 5)
 				{
 					UseItemEff(_itemUse[ i ].type, delay);
 					// Each effect starts 0.5 seconds after the previous one, so they play in
@@ -639,7 +639,7 @@ public class CbattleItemManager : CguiPool
 
 			// Casts to the int effType stored in the resource; AdvanceItemCount compares that same
 			// field with 5.
-			if(_itemRes[_itemUse[i].iconNo].effType == (int)type)
+			if(_itemRes != null && _itemRes[_itemUse[i].iconNo].effType == (int)type)
 			{
 				UseItemEff(_itemUse[ i ].type, delay);
 				delay += 0.5f;
