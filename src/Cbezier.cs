@@ -171,7 +171,7 @@ public class Cbezier : MonoBehaviour
             sample[3] = next.GetPosition();
             // The start point is added once; each segment then adds only points after its own
             // start.
-            if( i==0 )
+            if( _count==0 )
             {
                 _point[_count].pos = _list[i].GetPosition();
                 _count++;
