@@ -473,7 +473,7 @@ public class CbuttonCtrl : MonoBehaviour, ImtUIInteractable
 		{
 			_touchPosition = vecPosRel;
 		}
-		else if (_buttonState[0] == eButtonState.non && _startOutSide)
+		else if ((_buttonState[0] == eButtonState.wait || _buttonState[0] == eButtonState.non) && _startOutSide)
 		{
 			OnTouchDown(touch,vecPosRel);
 			ret = true;
@@ -620,8 +620,9 @@ public class CbuttonCtrl : MonoBehaviour, ImtUIInteractable
 		
 		if(!Enabled)
 		{
-			// Touches are dropped while disabled, so a press queued before disabling never lands.
-			_buttonState [2] = eButtonState.non;
+			// Touches are dropped while disabled, so a press queued before disabling never lands;
+			// a release of a held press still ends it as wait.
+			_buttonState [2] = (_buttonState [0] == eButtonState.select && _buttonState [2] != eButtonState.non) ? eButtonState.wait : eButtonState.non;
 		}
 		
 		// 最新情報あり
