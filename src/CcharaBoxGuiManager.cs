@@ -57,8 +57,8 @@ public class CcharaBoxGuiManager : MonoBehaviour
 
 	public void Initialize()
 	{
-		// Setting runs only once per manager, so coming back to this screen keeps the list that
-		// was built first.
+		// Setting runs once per load, so coming back to this screen after an unload rebuilds the
+		// list.
 		if(!_initialize)
 		{
 			_initialize = true;
@@ -121,6 +121,7 @@ public class CcharaBoxGuiManager : MonoBehaviour
 	public void UnloadFile()
 	{
 		CloadManager.Instance.Unload();
+		_initialize = false;
 	}
 
 	/// <summary>
