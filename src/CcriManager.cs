@@ -392,8 +392,8 @@ public class CcriManager : MonoBehaviour {
 			return;
 		}
 
-		// Global and layer pitch multiply; e.g. 0.8 × 0.5 gives 0.4.
-		_atomPlayer[layerNo].SetPitch(_atomPitch * _atomLayers[layerNo].pitch);
+		// Global and layer pitch multiply; e.g. 0.8 × 0.5 gives 0.4, then the ratio is set as cents.
+		_atomPlayer[layerNo].SetPitch(1200.0f * Mathf.Log(_atomPitch * _atomLayers[layerNo].pitch, 2.0f));
 		// UpdateAll applies the new setting to sounds already playing, not only to later ones.
 		_atomPlayer[layerNo].UpdateAll();
 	}
