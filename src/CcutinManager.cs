@@ -52,7 +52,7 @@ public class CcutinManager : CguiPool {
 	/// CtalkResources uses the same layout.
 	/// </summary>
 	private static CvoiceManager.eVoice[] _voice = new CvoiceManager.eVoice[] {
-		CvoiceManager.eVoice.talkEnd,	// throww
+		CvoiceManager.eVoice.throww01,	// throww
 		CvoiceManager.eVoice.throww02,	// throww
 		CvoiceManager.eVoice.wave01,	// wave
 		CvoiceManager.eVoice.wave02,	// wave
