@@ -994,7 +994,9 @@ public class CdebuffManager : MonoBehaviour {
     // 破棄.
     //--------------------
     void OnDestroy () {
-        _debuffMgr = null;
+        if (_debuffMgr == this) {
+            _debuffMgr = null;
+        }
         _obj = null;
     }
 	
