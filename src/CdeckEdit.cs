@@ -148,8 +148,9 @@ public class CdeckEdit : CflowBase
 					}
 					CgodParam[] entrust = CsearchEntrust.GetEntrustGod(CsortState.eSortMenu.sum, nos);
 					// Anything other than exactly three recommendations leaves the deck unchanged
-					// and the state stays at entrustDlgWait.
+					// and the state returns to start.
 					if (entrust == null || entrust.Length != 3) {
+						SetState(eState.start);
 						return;
 					}
 					for (i=0; i<entrust.Length; ++i) {
