@@ -1075,7 +1075,7 @@ public class Cevent : CflowBase
 	}
 
 	/// <summary>
-	/// Resets the per-run input and skip state. _allSkip is not reset here.
+	/// Resets the per-run input and skip state, including _allSkip.
 	/// </summary>
 	public void Play()
 	{
@@ -1090,6 +1090,7 @@ public class Cevent : CflowBase
 			_msgNextState = eMsgNextState.None;
 			_selectTimeSoundPlayId = -1;
 			_skipUsed = false;
+			_allSkip = false;
 			_guiHide = false;
 		}
 	}
