@@ -1168,6 +1168,12 @@ public class CeventCtrl : MonoBehaviour
 				case eEventCommand.CharaFace:
 				case eEventCommand.CharaMouth:
 				case eEventCommand.CharaDirection:
+				case eEventCommand.ObjectShow:
+				case eEventCommand.ObjectHide:
+				case eEventCommand.ObjectMoveTo:
+				case eEventCommand.ObjectMotion:
+				case eEventCommand.ObjectMoveToAdd:
+				case eEventCommand.ObjectMoveToSub:
 					if (!string.IsNullOrEmpty(data.who) && int.TryParse(data.who, out charaId))
 					{
 						index = _charaIdList.IndexOf(charaId);
@@ -1181,6 +1187,22 @@ public class CeventCtrl : MonoBehaviour
 						{
 							_costumeIdList[index].Add((int)data.costume);
 						}
+					}
+					break;
+				}
+				switch ((eEventCommand)data.command)
+				{
+				case eEventCommand.CharaMoveTo:
+				case eEventCommand.CharaMoveToAdd:
+				case eEventCommand.CharaMoveToSub:
+				case eEventCommand.ObjectMoveToAdd:
+				case eEventCommand.ObjectMoveToSub:
+				case eEventCommand.Talk:
+				case eEventCommand.ObjectMoveTo:
+					if (!string.IsNullOrEmpty(data.target) && int.TryParse(data.target, out charaId) && _charaIdList.IndexOf(charaId) < 0)
+					{
+						_charaIdList.Add(charaId);
+						_costumeIdList.Add(new List<int>());
 					}
 					break;
 				}
@@ -1366,8 +1388,6 @@ public class CeventCtrl : MonoBehaviour
 
 	public void Term()
 	{
-		UnloadResource();
-
 		// サウンド削除
 		if (_eventSoundRes != null)
 		{
@@ -1398,6 +1418,7 @@ public class CeventCtrl : MonoBehaviour
 			}
 			_chara = null;
 		}
+		UnloadResource();
 
 		if (_object != null)
 		{
@@ -1803,7 +1824,7 @@ public class CeventCtrl : MonoBehaviour
 								isHide = true;
 								break;
 							}
-							if (_eventCommand[i]._command == eEventCommand.Jump)
+							if (_eventCommand[i]._command == eEventCommand.Jump && _eventCommand[i]._targetObjIdx >= 0)
 							{
 								somePointIndex = _eventCommand[i]._type;
 								if (somePointIndex == 0)
@@ -1816,7 +1837,7 @@ public class CeventCtrl : MonoBehaviour
 								}
 							}
 							// ハートの数でジャンプ
-							else if (_eventCommand[i]._command == eEventCommand.JumpDearGeq)
+							else if (_eventCommand[i]._command == eEventCommand.JumpDearGeq && _eventCommand[i]._targetObjIdx >= 0)
 							{
 								targetEventNo = _eventCommand[i]._type;
 								if (_dear >= targetEventNo)
@@ -1824,7 +1845,7 @@ public class CeventCtrl : MonoBehaviour
 									i = _eventCommand[i]._targetObjIdx;
 								}
 							}
-							else if (_eventCommand[i]._command == eEventCommand.JumpDearLss)
+							else if (_eventCommand[i]._command == eEventCommand.JumpDearLss && _eventCommand[i]._targetObjIdx >= 0)
 							{
 								targetEventNo = _eventCommand[i]._type;
 								if (_dear < targetEventNo)
@@ -1833,7 +1854,7 @@ public class CeventCtrl : MonoBehaviour
 								}
 							}
 							// アイテムの数でジャンプ
-							else if (_eventCommand[i]._command == eEventCommand.JumpItemGeq)
+							else if (_eventCommand[i]._command == eEventCommand.JumpItemGeq && _eventCommand[i]._targetObjIdx >= 0)
 							{
 								somePointIndex = _eventCommand[i]._idx;
 								targetEventNo = _eventCommand[i]._type;
@@ -1842,7 +1863,7 @@ public class CeventCtrl : MonoBehaviour
 									i = _eventCommand[i]._targetObjIdx;
 								}
 							}
-							else if (_eventCommand[i]._command == eEventCommand.JumpItemLss)
+							else if (_eventCommand[i]._command == eEventCommand.JumpItemLss && _eventCommand[i]._targetObjIdx >= 0)
 							{
 								somePointIndex = _eventCommand[i]._idx;
 								targetEventNo = _eventCommand[i]._type;
@@ -1872,7 +1893,7 @@ public class CeventCtrl : MonoBehaviour
 								break;
 							}
 							// ジャンプ
-							else if (_eventCommand[_calcCommandNo]._command == eEventCommand.Jump)
+							else if (_eventCommand[_calcCommandNo]._command == eEventCommand.Jump && _eventCommand[_calcCommandNo]._targetObjIdx >= 0)
 							{
 								somePointIndex = _eventCommand[_calcCommandNo]._type;
 								if (somePointIndex == 0)
@@ -1887,7 +1908,7 @@ public class CeventCtrl : MonoBehaviour
 								}
 							}
 							// ハートの数でジャンプ
-							else if (_eventCommand[_calcCommandNo]._command == eEventCommand.JumpDearGeq)
+							else if (_eventCommand[_calcCommandNo]._command == eEventCommand.JumpDearGeq && _eventCommand[_calcCommandNo]._targetObjIdx >= 0)
 							{
 								targetEventNo = _eventCommand[_calcCommandNo]._type;
 								if (_dear >= targetEventNo)
@@ -1895,7 +1916,7 @@ public class CeventCtrl : MonoBehaviour
 									_calcCommandNo = _eventCommand[_calcCommandNo]._targetObjIdx;
 								}
 							}
-							else if (_eventCommand[_calcCommandNo]._command == eEventCommand.JumpDearLss)
+							else if (_eventCommand[_calcCommandNo]._command == eEventCommand.JumpDearLss && _eventCommand[_calcCommandNo]._targetObjIdx >= 0)
 							{
 								targetEventNo = _eventCommand[_calcCommandNo]._type;
 								if (_dear < targetEventNo)
@@ -1904,7 +1925,7 @@ public class CeventCtrl : MonoBehaviour
 								}
 							}
 							// アイテムの数でジャンプ
-							else if (_eventCommand[_calcCommandNo]._command == eEventCommand.JumpItemGeq)
+							else if (_eventCommand[_calcCommandNo]._command == eEventCommand.JumpItemGeq && _eventCommand[_calcCommandNo]._targetObjIdx >= 0)
 							{
 								somePointIndex = _eventCommand[_calcCommandNo]._idx;
 								targetEventNo = _eventCommand[_calcCommandNo]._type;
@@ -1913,7 +1934,7 @@ public class CeventCtrl : MonoBehaviour
 									_calcCommandNo = _eventCommand[_calcCommandNo]._targetObjIdx;
 								}
 							}
-							else if (_eventCommand[_calcCommandNo]._command == eEventCommand.JumpItemLss)
+							else if (_eventCommand[_calcCommandNo]._command == eEventCommand.JumpItemLss && _eventCommand[_calcCommandNo]._targetObjIdx >= 0)
 							{
 								somePointIndex = _eventCommand[_calcCommandNo]._idx;
 								targetEventNo = _eventCommand[_calcCommandNo]._type;
@@ -3905,7 +3926,7 @@ public class CeventCtrl : MonoBehaviour
 			break;
 
 		case eEventCommand.CharaMotion:
-			if (skip)
+			if (skip || com._motionIdx < 0)
 			{
 				done = true;
 			}
