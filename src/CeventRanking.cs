@@ -492,7 +492,8 @@ public class CeventRanking : CcoverBase
 		int myIdx = -1;
 		int sameRankIdx = -1;
 		// プレイヤー情報
-		for ( int i = 0; i < Cserver.eventResponse.eventRankingData.Count; i++ )
+		for ( int i = 0; Cserver.eventResponse != null && Cserver.eventResponse.eventRankingData != null
+		&& i < Cserver.eventResponse.eventRankingData.Count; i++ )
 		{
 			// _readCount（一ページ分＋上下ページのアイテム数）座を超えたら終了
 			if(i <_readCount)
