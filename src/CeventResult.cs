@@ -195,7 +195,7 @@ public class CeventResult : CflowBase {
 		// 報酬経験値
 		foreach( RewardData x in Cserver.scenarioResponse.reward){
 			if( x.studentExp > 0 ){
-				getLv += x.exp;
+				getLv += (int)x.studentExp;
 			}
 		}
 		#endregion
