@@ -204,8 +204,8 @@ public class CeventReward : CcoverBase
 		int ii;
 		if( notUnload == false )
 		{
-			// Releases the previous tab's icons before its list is replaced. Each entry must hold
-			// at least one rewardData.
+			// Releases the icons of the current list. Each entry must hold at least one
+			// rewardData.
 			for( ii=0; ii<_EventRewardData.Count; ii++ )
 			{
 				CmenuUtility.UnloadRewardDataIcon( _EventRewardData[ ii ].rewardData[ 0 ] );
@@ -520,11 +520,12 @@ public class CeventReward : CcoverBase
 		case eState.tab_wait:
 			if( IsEndServer() == true )
 			{
-				// The old icons are still unloaded from the previous list inside RewardSetting.
-				// The list is replaced first, though, so the release iterates the new one.
+				// The old icons are unloaded from the previous list before it is replaced.
+				UnloadFile();
+
 				_EventRewardData = new List<EventRewardData>( Cserver.eventResponse.eventRewardData );
 
-				RewardSetting( false );
+				RewardSetting( true );
 
 				SetState( eState.select );
 			}
