@@ -545,10 +545,10 @@ public class CeventSelect : CflowBase
 				_wait = (byte)eTypeSelect.eveReqWait;
 			}else if( _wait == (byte)eTypeSelect.eveReqWait ){
 				if( IsEndServer()){
+					_wait = (byte)eTypeSelect.fade_in;
 					if(IsSuccessServer()){
-						_wait = (byte)eTypeSelect.fade_in;
 						// An empty or missing event list, or a failed request, marks events as
-						// unavailable; the screen then fades in on success only.
+						// unavailable; the screen then fades in either way.
 						if( Cserver.scenarioResponse != null && Cserver.scenarioResponse.data != null && Cserver.scenarioResponse.data.Count > 0 ){
 							gui.SetEvent( true );
 						}else{
@@ -1271,9 +1271,7 @@ public class CeventSelect : CflowBase
 			{
 			case 1:	masterBg = Cserver.GetMasterBg( _flowMgr.GetDispBgMasterID( 7, 0 ) );		break;
 			case 2:	masterBg = Cserver.GetMasterBg( _flowMgr.GetDispBgMasterID( 8, (int)_sceList[0].studentId ) ); 	break;
-			// Event lists display the background for id 7, which differs from the one loaded and
-			// unloaded for type 6.
-			case 6:	masterBg = Cserver.GetMasterBg( _flowMgr.GetDispBgMasterID( 7, 0 ) );		break;
+			case 6:	masterBg = Cserver.GetMasterBg( _flowMgr.GetDispBgMasterID( 12, 0 ) );		break;
 			}
 			if( masterBg != null ){
 				if( masterBg.resourceId != null && masterBg.resourceId.Length > 0 ){
@@ -1315,7 +1313,7 @@ public class CeventSelect : CflowBase
 			{
 			case 1:	masterBg = Cserver.GetMasterBg( _flowMgr.GetDispBgMasterID( 7, 0 ) );		break;
 			case 2:	masterBg = Cserver.GetMasterBg( _flowMgr.GetDispBgMasterID( 8, (int)_sceList[0].studentId ) ); 	break;
-			case 6:	masterBg = Cserver.GetMasterBg( _flowMgr.GetDispBgMasterID( 7, 0 ) );		break;
+			case 6:	masterBg = Cserver.GetMasterBg( _flowMgr.GetDispBgMasterID( 12, 0 ) );		break;
 			}
 			if( masterBg != null ){
 				if( masterBg.resourceId != null && masterBg.resourceId.Length > 0 ){
