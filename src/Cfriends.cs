@@ -1519,7 +1519,8 @@ public class Cfriends : CflowBase
 		_searchUser.gp = Cserver.CreateGodParam(	_searchUser.data.detailFriendData.godId,
 													_searchUser.data.detailFriendData.godLevel,
 													_searchUser.data.detailFriendData.getOver,
-													_searchUser.data.detailFriendData.abilityFlag);
+													_searchUser.data.detailFriendData.abilityFlag,
+													_searchUser.data.detailFriendData.slotId);
 
 		_searchUser.rui = _searchUser.gp.ruiList;
 
