@@ -413,8 +413,8 @@ public class CgachaAnim : CflowBase
 				if (_wait == 0)
 				{
 					// While waiting for the start input, flick and shake only play their own
-					// effects. A tap restarts the touch effect and returns early, so this frame's
-					// animation step is skipped.
+					// effects. A tap restarts the touch effect and, unless a tap is the start input,
+					// returns early, so this frame's animation step is skipped.
 					int act = GetBtnAction((int)eTrigger.main_frame, true);
 					if (act == (int)eBtnAct.flick)
 					{
@@ -425,7 +425,10 @@ public class CgachaAnim : CflowBase
 					{
 						EndReset((int)eTrigger.touch);
 						AnimPlay((int)eTrigger.touch);
-						return;
+						if (_startAction != eBtnAct.fix)
+						{
+							return;
+						}
 					}
 					if (act == (int)eBtnAct.shake)
 					{
@@ -440,7 +443,7 @@ public class CgachaAnim : CflowBase
 						_stateMgr[0].GetGui(0).GetChildInfo(0).gui.SetMasterColor(color);
 					}
 				}
-				if (_wait == 1 && GetBtnAction((int)eTrigger.main_frame) == (int)eBtnAct.fix)
+				else if (_wait == 1 && GetBtnAction((int)eTrigger.main_frame) == (int)eBtnAct.fix)	// not on the frame whose tap started it
 				{
 					Skip((int)eTrigger.flic);
 					Skip((int)eTrigger.main_frame);
@@ -737,9 +740,14 @@ public class CgachaAnim : CflowBase
 					if (!string.IsNullOrEmpty(animList[i].cmd))
 					{
 						// The moveType command picks its sound and layer from the move type of the
-						// highest-rarity god instead of from the drawn index.
+						// highest-rarity god instead of from the drawn index; without such a god it
+						// plays nothing.
 						if(animList[i].cmd == cCmdList[(int)eCommand.moveType])
 						{
+							if (_moveType == -1)
+							{
+								continue;
+							}
 							CgachaSoundData data = new CgachaSoundData();
 							data.soundIdx = animList[i].soundIdx[_moveType];
 							data.layer = GetSoundLayer(animList[i].play_state, _moveType);
