@@ -473,7 +473,7 @@ public class CgachaBtn {
                 // アイテムを取得
                 CitemParam item = CitemBox.Instance.GetParam(gacha.gachaMasterData.itemId[i]);
                 // アイテム数が足りていたら判定完了
-                if (item != null && item.count >= gacha.gachaMasterData.itemNum[i]) {
+                if (item != null && item.count >= gacha.gachaMasterData.itemNum[i] * _remainNum) {
                     _data.type = Cgacha.ePayType.item;
                     // アイテムを割って切り捨て除算で計算を行う
                     _calcNum = item.count / gacha.gachaMasterData.itemNum[i];
