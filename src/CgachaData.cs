@@ -294,7 +294,7 @@ public class CgachaData {
         // ここの判定は遷移側と共有しているので変更時は遷移側CLoginMainRareSelect.csの方も忘れずに変更する
 
         // 指定したアイテムが持ってるかと、必要数を満たしているかを確認するループ
-        for (int i = 0; i < gacha.gachaMasterData.itemId.Length; ++i) {
+        for (int i = 0; gacha.gachaMasterData.itemId != null && i < gacha.gachaMasterData.itemId.Length; ++i) {
             // アイテム指定がない項目はスキップ
             if (gacha.gachaMasterData.itemId[i] == 0) continue;
 
