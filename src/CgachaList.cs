@@ -425,13 +425,13 @@ public class CgachaList : CflowBase
 					gla.SetIcon(i + curIdx, spIcon);
 					gla.SetElement(i + curIdx, spElm);
 
-					long[] rui = gla.GetRuiId(i);
+					long[] rui = gla.GetRuiId(i + curIdx);
 					for (int j = 0; j < rui.Length; j++)
 					{
 						KindMasterData kind = Cserver.GetMasterKind(rui[j]);
 						if ((kind != null) && (kind.iconFileId.Length >= 2))
 						{
-							gla.SetRuiIcon(i, j, CresourceManager.Instance.GetAsset((int)kind.iconFileId[1]) as Sprite);
+							gla.SetRuiIcon(i + curIdx, j, CresourceManager.Instance.GetAsset((int)kind.iconFileId[1]) as Sprite);
 						}
 					}
 				}
