@@ -592,7 +592,7 @@ public class CgachaResult : CflowBase
 				{
 					type = 0;
 				}
-				else if (this._payType == Cgacha.ePayType.dia || this._payType == Cgacha.ePayType.free)
+				else if (this._payType == Cgacha.ePayType.dia || this._payType == Cgacha.ePayType.free || this._payType == Cgacha.ePayType.freedia)
 				{
 					type = 1;
 				}
@@ -784,6 +784,10 @@ public class CgachaResult : CflowBase
 				{
 					(int)masterOrb.iconFileId[0]
 				});
+			}
+			else
+			{
+				CloadManager.Instance.AddFileID(0);	// file id 0 loads nothing; an empty list would break CloadManager, which reads fileID[0]
 			}
 		}
 	}
