@@ -278,12 +278,21 @@ public class CgameSaveData
 		CmenuStatus.SelectHelperGp = _data.helper.gp;
 		CmenuStatus.SelectHelperFriend = _data.helper.friendd;
 		CmenuStatus.SelectHelperNpc = _data.helper.npc;
-		// The deck is cleared first so stale units above the saved count do not remain.
-		CgameStatus.ClearDeck();
+		// The saved units are read before the deck is cleared, since Save keeps the live deck
+		// itself; clearing drops stale units above the saved count.
+		List<Action> restore = new List<Action>();
 		for (int i = 0; i < _data.deck.units.Length; i++)
 		{
 			Cunit cunit = _data.deck.units[i];
-			CgameStatus.SetDeck(i, cunit.cp, cunit.gp);
+			int n = i;
+			var cp = cunit.cp;
+			var gp = cunit.gp;
+			restore.Add(() => CgameStatus.SetDeck(n, cp, gp));
+		}
+		CgameStatus.ClearDeck();
+		foreach (Action a in restore)
+		{
+			a();
 		}
 	}
 
