@@ -192,9 +192,9 @@ public class Cgate : CflowBase
 			_hideSchedule = true;
 		}
 
-		// _hideSchedule is set on every path, so the schedule is always hidden whenever SetState
-		// runs.
-		_hideSchedule = true;
+		// _hideSchedule is set only when just the first gate is open, so the schedule is hidden
+		// only then whenever SetState runs.
+		_hideSchedule = IsOnlyFirstGate();
 
 		_coverBase[(int)eCover.boss].transform.localPosition = new Vector3(0.0f, 0.0f, -100.0f);
 		FadeIn(0.25f);
@@ -969,17 +969,16 @@ public class Cgate : CflowBase
 					}
 
 					int			ap = CmenuUtility.CalcAP(_enableCampaign, _areaData[_areaIdx].id, data.gateId);
-					// There is enough stamina, so go straight on; both branches go to helper
-					// select as solo.
+					// There is enough stamina, so go straight on; only the first gate goes to
+					// helper select as solo, otherwise solo/multi is chosen.
 					if (ap <= CuserStatus.Ap) {
 						if (IsOnlyFirstGate() == true) {
 							CmenuStatus.multi = false;
 							_nextFlow = eFlowList.helper_select;
 							SetState(eState.start);
 						} else {
-							CmenuStatus.multi = false;
-							_nextFlow = eFlowList.helper_select;
-							SetState(eState.start);
+							_stateMgr[(int)eStateType.main].SetState((int)eState.sms, false);
+							SetState(eState.sms);
 						}
 
 					} else if (ap > CuserStatus.GetUserData().maxAp) {	// ゲームスタート直後に飛べない
@@ -1043,7 +1042,7 @@ public class Cgate : CflowBase
 										needed1 = consume * (int)item.value1;
 									}
 								}
-								else {
+								else if(amount1 < 0 || consume < amount1) {
 									findInx1 = i;
 									amount1 = consume;
 									needed1 = consume * (int)item.value1;
