@@ -113,7 +113,9 @@ public class CgimmickManager : MonoBehaviour
 
 	void OnDestroy()
 	{
-		_gimmickMgr = null;
+		if(_gimmickMgr == this){
+			_gimmickMgr = null;
+		}
 	}
 
 	void Update()
