@@ -197,7 +197,9 @@ public class CgimmickWall : MonoBehaviour
 
 	void OnDestroy()
 	{
-		_gimmickWall = null;
+		if(_gimmickWall == this){
+			_gimmickWall = null;
+		}
 
 		_res = null;
 		_effect = null;
@@ -205,6 +207,9 @@ public class CgimmickWall : MonoBehaviour
 
 	void Update()
 	{
+		if(_effect == null){
+			return;
+		}
 		int i;
 		for(i=0; i<_effect.Length; i++){
 
