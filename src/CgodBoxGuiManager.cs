@@ -138,10 +138,14 @@ public class CgodBoxGuiManager : MonoBehaviour
 
       ElementMasterData elemD = Cserver.GetMasterElement(param.elementID);
 
-      // When the element has no resource, no file is added for this row.
+      // When the element has no resource, an empty entry keeps the row's slot layout.
       if (elemD != null && elemD.resourceId != null && elemD.resourceId.Length > 0)
       {
         CloadManager.Instance.AddFileID((int)elemD.resourceId[0]);
+      }
+      else
+      {
+        CloadManager.Instance.AddFileID(new int[1]);
       }
 
       KindMasterData kindD;
