@@ -582,9 +582,12 @@ public class CgodStatusMini : CcoverBase
 			_guiAll.SetGodData(param);		//ゴッドのデータを入れておく
 
 			_loadEnd = false;
-			// Fresh ids so slots from an earlier character are not reused; the arrays stay null
-			// when abilityID or gemID is null.
+			// Fresh ids so slots from an earlier character are not reused; ability and gem stay
+			// empty and the three kind slots stay 0 when abilityID or gemID is null.
 			_loadId = new sLoad();
+			_loadId.ability = new int[0];
+			_loadId.vaild = new int[3];
+			_loadId.gem = new int[0];
 			_moveType = godData.moveType;
 			_strId = (int)strData.id;
 			_coopStrId = (int)coopData.id;
@@ -640,7 +643,7 @@ public class CgodStatusMini : CcoverBase
 				{
 					_loadId.nameEle = (int)eleData.resourceId[4];
 				}
-				else
+				else if (eleData.resourceId.Length > 5)
 				{
 					_loadId.nameEle = (int)eleData.resourceId[5];
 				}
@@ -815,7 +818,7 @@ public class CgodStatusMini : CcoverBase
 				temp = false;
 			}
 		}
-		// ability, vaild and gem must be non-null here; SetGodParam leaves them null when its id
+		// ability, vaild and gem are never null here; SetGodParam sets them even when its id
 		// arrays are null.
 		for (int i = 0; i < _loadId.ability.Length; ++i)
 		{
