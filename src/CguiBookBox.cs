@@ -86,7 +86,11 @@ public class CguiBookBox : CguiScrollBase
         int idx = _menuCtrl.GetPushBtn();
         // Button indices are relative to the visible slots; adding the scroll offset turns them
         // into list indices. -1 means none.
-        if (idx != -1) idx += GetOfsBtnIdx(Offset);
+        if (idx != -1)
+        {
+            idx += GetOfsBtnIdx(Offset);
+            if (ObjNum > 0) idx = ((idx % ObjNum) + ObjNum) % ObjNum;
+        }
         return idx;
     }
     public int GetPressBoxIdx()
@@ -459,12 +463,12 @@ public class CguiBookBox : CguiScrollBase
             _updateFlg &= ~(int)eFlg.btnEnable;
             for( int i=0; i<_dispItemNum; i++ )
             {
-                CguiCoIcnGod icon = _childInfo[(int)eChild.beginItem + i].gui as CguiCoIcnGod;
+                CguiCoIcnAll icon = _childInfo[(int)eChild.beginItem + i].gui as CguiCoIcnAll;
                 if (icon != null)
                 {
                     // A button is live only when not scrolling, enabled overall, fully opaque and
                     // visible.
-                    icon.SetBtnEnable(!_preIsScroll && _enableBtn && _alphaEnableBtn[i] && icon.GetAe().Visible);
+                    icon.SetBtnUse(!_preIsScroll && _enableBtn && _alphaEnableBtn[i] && icon.GetAe().Visible);
                 }
             }
         }
