@@ -230,6 +230,7 @@ public class CguiBsPanel : CguiAe
 					// Below phase 2 the ability text is masked while the number and colon stay
 					// empty.
 					text3 = "？？？";
+					fontSize = 18f;
 				}
 				else
 				{
