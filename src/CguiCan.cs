@@ -193,6 +193,7 @@ public class CguiCan : CguiSprite
 			case eState.fall:
 			{
 				// 投げられるまでは演出なし
+				pos = _start;
 				break;
 			}
 
