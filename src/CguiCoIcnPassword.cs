@@ -54,7 +54,9 @@ public class CguiCoIcnPassword : CguiAe
 		_ae.SetLayerSprite( ConvLayerIdx((int)eLayer.lockIcn), _changeSprite[setSprite] );
 		_ae.SetLayerColor(ConvLayerIdx((int)eLayer.back), color);
 		CfontObject fontObj = _fontCtrl.GetFontObject(0);
-		fontObj.SetColor(color);
+		if(fontObj != null){
+			fontObj.SetColor(color);
+		}
 	}
 
 	/// <summary>
