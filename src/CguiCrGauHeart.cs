@@ -37,6 +37,8 @@ public class CguiCrGauHeart : CguiAe
 	protected float		_gaugeY;			//ゲージの最大値
 	protected float		_initY;				//ゲージの初期値
 	private float		_gaugeTime;			//ゲージ移動時間
+	private float		_gaugeRate;			//目標ゲージ量
+	private float		_curRate;			//現在ゲージ量
 
 
 	//============================================================
@@ -68,6 +70,7 @@ public class CguiCrGauHeart : CguiAe
 	{
 		//指定時間を付けてゲージ量を更新
 		_gaugeTime = time;
+		_gaugeRate = rate;
 		// Only a zero time applies the rate immediately.
 		if( time == 0f )
 		{
@@ -80,6 +83,7 @@ public class CguiCrGauHeart : CguiAe
 	private void SetRate( float rate )
 	{
 		//ゲージの量に対して、レイヤーのY軸位置を変更する
+		_curRate = rate;
 		float gaugeY = (_gaugeY * rate) + _initY;
 
 		Vector3 lay  = _ae.GetLayerPosition( ConvLayerIdx( (int)eLayer.gauMask ) );
@@ -110,8 +114,10 @@ public class CguiCrGauHeart : CguiAe
 		//指定時間からゲージの量変化
 		if( _gaugeTime > 0f )
 		{
-			// The timer counts down while not paused; the rate itself is not applied here.
+			// The timer counts down while not paused, moving the rate toward the target.
+			float step = Mathf.Min( delta / _gaugeTime, 1f );
 			_gaugeTime -= delta;
+			SetRate( _curRate + (_gaugeRate - _curRate) * step );
 		}
 	}
 }
