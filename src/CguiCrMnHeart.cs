@@ -277,9 +277,12 @@ public class CguiCrMnHeart : CguiAe
 		case eAnimState.middleUp:
 			{
 				//! アニメーション
-				if( _count.IsCount() == true )
+				if( _count.IsCount() == true || _count.GetNow() != _trust )
 				{
-					_count.Calc( upTime );
+					if( _count.IsCount() == true )
+					{
+						_count.Calc( upTime );
+					}
 					SetTrust( _count.GetNow() );
 
 					// ハートがMaxになったらMAXになるアニメーションへ
