@@ -153,6 +153,7 @@ public class CguiCrTrustHeart : CguiAe
 			break;
 
 		case eState.fall:		// 停止
+			pos = _start;
 			break;
 
 		case eState.throww:		// 投げ込み
@@ -187,8 +188,7 @@ public class CguiCrTrustHeart : CguiAe
 			break;
 		}
 
-		// In fall this sets the scale to 1 and the position goes back to zero, because pos is not
-		// set in that state.
+		// In fall this sets the scale to 1 and the position stays at the start point.
 		scale *= _scale;
 		SetScale( new Vector3( scale,scale, 1.0f ) );
 		SetPositionXY( pos );
