@@ -85,7 +85,7 @@ public class CguiDsPrmAttackAll : CguiAe
 
         // Reads child 0 to 2, the attack group, as a different status type than SetAttackInfo uses
         // for the same slots.
-        CguiCoPrmStatusDeck _gui = (CguiCoPrmStatusDeck)(_childInfo[index].gui);
+        CguiCoPrmStatusDeck _gui = _childInfo[index].gui as CguiCoPrmStatusDeck;
         if (_gui != null)
         {
             _gui.SetAtkInfo(shotAtk, shotElem, rotAtk, rotElem, throwAtk, throwElem, element);
@@ -100,7 +100,7 @@ public class CguiDsPrmAttackAll : CguiAe
     public void SetElementSpr(int index, Sprite element)
     {
         // This method does not check the index range, unlike the other setters here.
-        CguiCoPrmStatusDeck _gui = (CguiCoPrmStatusDeck)(_childInfo[index].gui);
+        CguiCoPrmStatusDeck _gui = _childInfo[index].gui as CguiCoPrmStatusDeck;
         if (_gui != null)
         {
             _gui.SetElementSpr(element);
