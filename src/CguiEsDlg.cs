@@ -199,6 +199,7 @@ public class CguiEsDlg : CguiAe
 	{ // SetGodNum
 		CguiEsDetail esDetail = _childInfo[(int)eChild.god].gui as CguiEsDetail;
 		esDetail.SetNum(num);
+		_godNum = num;
 	}	// SetGodNum
 
 	/// <summary>
@@ -208,6 +209,7 @@ public class CguiEsDlg : CguiAe
 	{ // SetDropNum
 		CguiEsDetail esDetail = _childInfo[(int)eChild.drop].gui as CguiEsDetail;
 		esDetail.SetNum(num);
+		_dropNum = num;
 	}	// SetDropNum
 
 	/// <summary>
