@@ -329,7 +329,8 @@ public class CguiEvLog : CguiScrollBase
         base.Open(time);
 
         // Opens scrolled to the bottom, where the newest entries are; UpdateSetInfo recomputes the
-        // range and clamps it.
+        // range before the offset is taken from it.
+        UpdateSetInfo();
         Offset = m_scrollMax;
         UpdateSetInfo();
     }
