@@ -22,8 +22,18 @@ public class CguiEvTime : CguiAe
 
     private bool _danger;
 
+    private bool _waiting;
+
     public CguiEvTime()
     {
+    }
+
+    public override void Open(float time = 0)
+    {
+        base.Open(time);
+        // Opening plays the children's open animation, so the wait animation starts again on the
+        // next call at or above the threshold.
+        _waiting = false;
     }
 
     /// <summary>
@@ -41,15 +51,20 @@ public class CguiEvTime : CguiAe
                 _childInfo[(int)eChild.watch].gui.Play((int)eAnim.loop);
                 _childInfo[(int)eChild.gau_sub].gui.Play((int)eAnim.loop);
                 _danger = true;
+                _waiting = false;
             }
         }
         else
         {
-            // At or above the threshold, every child is reset to the wait animation on each call.
-            for (int i = 0; i < _childInfo.Length; i++)
+            // At or above the threshold, every child is reset to the wait animation once, on entering this state.
+            if (!_waiting)
             {
-                _childInfo[i].gui.Stop();
-                _childInfo[i].gui.Play((int)eAnim.wait, 0.0f);
+                for (int i = 0; i < _childInfo.Length; i++)
+                {
+                    _childInfo[i].gui.Stop();
+                    _childInfo[i].gui.Play((int)eAnim.wait, 0.0f);
+                }
+                _waiting = true;
             }
             _danger = false;
         }
