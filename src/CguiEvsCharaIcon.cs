@@ -55,10 +55,9 @@ public class CguiEvsCharaIcon : CguiAe {
 	/// </summary>
 	/// <param name="flg">フラグ</param>
 	public void SetActive(bool flg) {
-		// Uses raw layer indexes here, unlike the other setters, which convert through
-		// ConvLayerIdx.
+		// Converts layer indexes through ConvLayerIdx, like the other setters.
 		for(int i = 0; i < (int)eLayer.num; i++) {
-			_ae.SetLayerActive(i, flg);
+			_ae.SetLayerActive(ConvLayerIdx(i), flg);
 		}
 	}
 }
