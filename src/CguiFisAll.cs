@@ -337,7 +337,7 @@ public class CguiFisAll : CguiScrollBase
             {
                 idx = 0;
             }
-            if (idx< _charaList.Count)
+            if (idx >= 0 && idx < _charaList.Count)
             {
                 CguiFisChara chara = _childInfo[i + (int)eChild.chara0].gui as CguiFisChara;
                 chara.SetChara(_charaList[idx].chara);
