@@ -196,9 +196,15 @@ public class CguiFriPtFriendList : CguiAe
 	{
 		for(int i = 0;i < (int)eBtn.num;i++)
 		{
-			// Loop reaches index 5 of _childInfo, past the four buttons, which assumes a sixth
-			// child is present.
-			_childInfo[i].gui.GetButtonCtrl().Clear();
+			// The last slot has no child entry and takes this object's own button.
+			if(i != (int)eBtn.num-1)
+			{
+				_childInfo[i].gui.GetButtonCtrl().Clear();
+			}
+			else
+			{
+				GetButtonCtrl().Clear();
+			}
 		}
 	}
 	
