@@ -138,7 +138,7 @@ public class CguiGaAnchor : CguiAe
 			_ae.SetLayerActive( ConvLayerIdx((int)eLayer.chain+i), false );
 			_ae.SetLayerActive( ConvLayerIdx((int)eLayer.chain+i+cChainNum), false );
 		}
-		_ae.SetLayerActive( ConvLayerIdx((int)eLayer.tail), false );
+		_ae.SetLayerActive( ConvLayerIdx((int)eLayer.tail), true );
 	}
 
 	protected override void Run()
