@@ -74,6 +74,7 @@ public class CguiGaClapStep : CguiAe
 
 		// Opening hides every panel because -1 matches no child.
 		SetEnableStepNum( -1 );
+		_step = -1;
 	}
 
 	/**
