@@ -108,7 +108,7 @@ public class CguiGaHarpoon : CguiScaling
 	{
 		_rotate = rotate;
 
-		_ae.SetLayerRot( (int)eLayer.top, _rotate );
+		_ae.SetLayerRot( ConvLayerIdx( (int)eLayer.top ), _rotate );
 	}
 
 	public override void Open( float time=0.0f )
