@@ -75,9 +75,12 @@ public class CguiGaTimer : CguiAe{
         if( value != _value ){
             _value = value;
             string str = value.ToString();
-            // Pads with zeros to the layer count. Values with more digits than layers write past
-            // the last layer.
+            // Pads with zeros to the layer count. Values with more digits than layers are clamped
+            // to all nines for the layer count.
             str = str.PadLeft( _layerIdx.Length, '0' );
+            if( str.Length > _layerIdx.Length ){
+                str = new string( '9', _layerIdx.Length );
+            }
 
             for( int i=0; i<str.Length; i++ ){
                 // '0'õ®ÉÇéÌÅ'0'òÁÄ¢½HHH
