@@ -11,9 +11,9 @@ public class CguiGacBtnList : CguiAe
     /// </summary>
     public enum eBtn
     {
-        btnCenter = eChild.btnCenter,
-        btnRight = eChild.btnRight,
-        btnLeft = eChild.btnLeft,
+        btnCenter = (int)eChild.btnCenter,
+        btnRight = (int)eChild.btnRight,
+        btnLeft = (int)eChild.btnLeft,
         num,
     }
 
