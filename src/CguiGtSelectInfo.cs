@@ -259,8 +259,8 @@ public class CguiGtSelectInfo : CguiAe
         }
     }
     /// <summary>
-    /// Shows the first val stars; val 2 shows star1 and star2. Only hidden stars are recorded in
-    /// _hideStar, so a star hidden earlier stays flagged for Open.
+    /// Shows the first val stars; val 2 shows star1 and star2. Each star's shown or hidden state is
+    /// recorded in _hideStar for Open.
     /// </summary>
     public void SetStar(int val)
     {
@@ -269,6 +269,7 @@ public class CguiGtSelectInfo : CguiAe
             CguiAe child = _childInfo[(int)eChild.star_begin + i].gui as CguiAe;
             if (val > i)
             {
+                _hideStar[i] = false;
                 child.Hide(false);
                 child.Play(0, 0);
             }
@@ -410,6 +411,7 @@ public class CguiGtSelectInfo : CguiAe
             SetStamp(-1);
             if (_childInfo.Length >= (int)eChild.num)
             {
+                _hideKey = false;
                 _childInfo[(int)eChild.key].gui.Hide(false);
                 _childInfo[(int)eChild.key].gui.Play(0, 0);
             }
