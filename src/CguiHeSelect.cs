@@ -193,14 +193,10 @@ public class CguiHeSelect : CguiScrollBase
 				if( idx < ObjNum )
 				{
 					_childInfo[(int)eChild.statusItem + i].gui.GetButtonCtrl().SetBtnEnable(!scrFlg);
-                    // Icons on the first two cards are not re-enabled here, unlike the status
-                    // buttons.
-                    if (i > 1)
-                    {
-                        CguiHePramBtn btn = _childInfo[i + (int)eChild.statusItem].gui as CguiHePramBtn;
-                        btn.GetGodIconCtrl().SetBtnEnable(!scrFlg);
-                        btn.GetCharaIconCtrl().SetBtnEnable(!scrFlg);
-                    }
+                    // Icons on every card follow the status buttons.
+                    CguiHePramBtn btn = _childInfo[i + (int)eChild.statusItem].gui as CguiHePramBtn;
+                    btn.GetGodIconCtrl().SetBtnEnable(!scrFlg);
+                    btn.GetCharaIconCtrl().SetBtnEnable(!scrFlg);
 				}
 			}
 		}
@@ -211,13 +207,10 @@ public class CguiHeSelect : CguiScrollBase
 		for( int i = 0; i < cITEM_MAX; i++ )
 		{
 			_childInfo[(int)eChild.statusItem + i].gui.GetButtonCtrl().Clear();
-            // Icon state on the first card is not cleared here.
-            if (i > 0)
-            {
-                CguiHePramBtn btn = _childInfo[i + (int)eChild.statusItem].gui as CguiHePramBtn;
-                btn.GetGodIconCtrl().Clear();
-                btn.GetCharaIconCtrl().Clear();
-            }
+            // Icon state on every card is cleared here.
+            CguiHePramBtn btn = _childInfo[i + (int)eChild.statusItem].gui as CguiHePramBtn;
+            btn.GetGodIconCtrl().Clear();
+            btn.GetCharaIconCtrl().Clear();
 		}
 	}
 
