@@ -343,8 +343,11 @@ public class CguiHoIcnBanner : CguiAe {
             _bannerInfo.moveRight = true;
           } else {
             mvTm = c_bannerWidth - Mathf.Abs(_bannerInfo.offset);
+            _bannerInfo.moveRight = false;
           }
         } else {
+          _bannerInfo.moveOrigin = false;
+          _bannerInfo.moveRight = false;
           if (_bannerInfo.offset > 0.0f) {
             _bannerInfo.moveRight = true;
           }
