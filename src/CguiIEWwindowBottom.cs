@@ -116,11 +116,11 @@ public class CguiIEWwindowBottom : CguiAe
 		CguiIEWarrow arrow = _childInfo[(int)(eChild.arrowL)].gui as CguiIEWarrow;	// 左矢印
 		if (left) { arrow.SetTexture(CguiIEWarrow.eTexture.mae_on); }
 		else { arrow.SetTexture(CguiIEWarrow.eTexture.mae_off); }
-		arrow.GetButtonCtrl().SetBtnEnable(left);
+		arrow.GetButtonCtrl().SetBtnEnable(left && _type == eType.ranking);
 		arrow = _childInfo[(int)(eChild.arrowR)].gui as CguiIEWarrow;	// 右矢印
 		if (right) { arrow.SetTexture(CguiIEWarrow.eTexture.tugi_on); }
 		else { arrow.SetTexture(CguiIEWarrow.eTexture.tugi_off); }
-		arrow.GetButtonCtrl().SetBtnEnable(right);
+		arrow.GetButtonCtrl().SetBtnEnable(right && _type == eType.ranking);
 	}	// SetArrow()
 	
 }	// class CguiIEWwindowBottom
