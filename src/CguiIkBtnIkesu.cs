@@ -262,6 +262,7 @@ public class CguiIkBtnIkesu : CguiCoMnButton {
 			fontObj.SetText(string.Empty);
 		} else {
 			_ae.SetLayerSprite(ConvLayerIdx((int)eLayer.frame), _normal);
+			_hideBoss = false;
 			CguiIkIcnBoss boss_loop = (CguiIkIcnBoss)_childInfo[(int)eChild.boss_loop].gui;
 			boss_loop.GetButtonCtrl().SetBtnEnable(true);
 			CguiIkIcnBoss boss_wait = (CguiIkIcnBoss)_childInfo[(int)eChild.boss_wait].gui;
