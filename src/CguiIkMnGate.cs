@@ -456,8 +456,12 @@ public class CguiIkMnGate : CguiScrollBase
 				childGate2.SetIsMission(_gateInfo[obj_idx].missionFlg);
 				childGate2.SetMission(_gateInfo[obj_idx].mission);
 
-				// A null item list leaves the item slots unchanged. Only as many slots are filled
+				// All item slots are cleared first. Only as many slots are then filled
 				// as there are items.
+				for (int j = 0; j < 4; j++)
+				{
+					childGate3.SetItem(j, null, 0);
+				}
 				if(_gateInfo[obj_idx].item != null)
 				{
 					for(int j = 0; j < _gateInfo[obj_idx].item.Length; j++)
