@@ -289,14 +289,14 @@ public class CguiImDlg : CguiScrollBase
 		int	current	= _current;
 		int	max		= _infoMax;
 		
-		// Moves an exact multiple of 10 up by one so the ceiling gives the right page. Example:
-		// current 10 and max 25 give "2 / 3"; an empty list gives "1 / 1".
+		// Moves a page start (a multiple of 10) up by one so the ceiling gives the right page, and an
+		// empty count up to one. Example: current 10 and max 25 give "2 / 3"; an empty list gives "1 / 1".
 		if( current % 10 == 0 )
 		{
 			current ++;
 		}
 		
-		if( max % 10 == 0 )
+		if( max == 0 )
 		{
 			max ++;
 		}
@@ -439,10 +439,10 @@ public class CguiImDlg : CguiScrollBase
 					}
 					break;
 				case 0:
-					// Button 0 steps forward and wraps to 0 once it passes the count, e.g. 20 + 10
-					// = 30 > 25.
+					// Button 0 steps forward and wraps to 0 once it reaches the count, e.g. 20 + 10
+					// = 30 >= 25.
 					_current += 10;
-					if( _current > _infoMax )
+					if( _current >= _infoMax )
 					{
 						_current = 0;
 					}
