@@ -598,7 +598,7 @@ public class CguiItemBox : CguiScrollBase
 
             for (int i = 0; i < _dispItemNum; ++i)
             {
-                var ico = _childInfo[(int)eChild.beginItem + i].gui as CguiCoItemSet;
+                var ico = ((_childInfo[(int)eChild.beginItem + i]).gui as CguiTrCmnItem).GetChild(0) as CguiCoItemSet;
                 if (ico != null)
                 {
                     ico.SetBtnUse(_preIsScroll == false && _enableBtn && _alphaEnableBtn[i] && ico.GetAe().Visible);
