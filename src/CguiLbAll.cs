@@ -230,8 +230,8 @@ public class CguiLbAll : CguiAe
 	{
 		base.Begin();
 
-		// z of -10 keeps the completion effect in front of every grid slot, whose z runs from 0
+		// z of -cItemMax keeps the completion effect in front of every grid slot, whose z runs from 0
 		// down to -24.
-		_childInfo[ (int)eChild.comp ].gui.SetPosition( new Vector3 ( 0.0f, 0.0f, -10.0f ) );
+		_childInfo[ (int)eChild.comp ].gui.SetPosition( new Vector3 ( 0.0f, 0.0f, -(float)cItemMax ) );
 	}
 }
