@@ -47,7 +47,7 @@ public class CguiLbItem : CguiAe
 	/// <param name="type"></param>
 	public void SetType( eType type )
 	{
-		// Only ukiwa swaps the frame sprite; ikari keeps whatever frame was set before.
+		// Each type sets its own frame sprite.
 		switch( type ) {
 		case eType.ukiwa:
 			_ae.SetLayerActive( ConvLayerIdx( (int)eLayer.ukiwa ), true );
@@ -58,6 +58,8 @@ public class CguiLbItem : CguiAe
 		case eType.ikari:
 			_ae.SetLayerActive( ConvLayerIdx( (int)eLayer.ukiwa ), false );
 			_ae.SetLayerActive( ConvLayerIdx( (int)eLayer.ikari ), true );
+
+			_ae.SetLayerSprite( ConvLayerIdx( (int)eLayer.waku ), _changeSprite[ 0 ] );
 		break;
 		}
 	}
