@@ -140,6 +140,7 @@ public class CguiNumber : CguiSprite
 		if (time == 0.0f)
 		{
 			_count.Stop();
+			_count.SetNow(value);
 			UpdateValue(value);
 
 			return;
