@@ -130,6 +130,7 @@ public class CguiNumberBase : CguiAe
 		if (time <= 0.0f)
 		{
 			_count.Stop();
+			_count.SetNow(val);
 			UpdateNumber(val);
 		}
 		else
