@@ -43,7 +43,7 @@ public class CguiOpDspOption : CguiScrollBase
         endTime,
         timeNum = endTime,
 
-        beginToggle,
+        beginToggle = endTime,
         vibration = beginToggle,
         ap,
         bp,
@@ -54,12 +54,12 @@ public class CguiOpDspOption : CguiScrollBase
         endToggle,
         toggleNum = (endToggle - beginToggle),
 
-        beginHit,
+        beginHit = endToggle,
         severity = beginHit,
         endHit,
         hitNum = (endHit - beginHit),
 
-        beginBar,
+        beginBar = endHit,
         gameSound = beginBar,
         menuSound,
         eventSound,
