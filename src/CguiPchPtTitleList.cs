@@ -148,9 +148,9 @@ public class CguiPchPtTitleList : CguiScrollBase
 			
 			CguiChangeSprite gui = _childInfo[ (int)eChild.item + i].gui as CguiChangeSprite;
 			
-			// The list is read from one entry before the scroll index. Rows outside the list are
+			// The list is read from the scroll index. Rows outside the list are
 			// cleared to an empty string rather than left with stale text.
-			int idx = GetScrIdx() + i - 1;
+			int idx = GetScrIdx() + i;
 
 			if( idx > -1 && idx < _textList.Length){
 				gui.SetText((int)eFont.nonItem , _textList[ idx] );
