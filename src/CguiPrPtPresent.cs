@@ -274,9 +274,8 @@ public class CguiPrPtPresent : CguiScrollBase
 		_itemInfo = new sItemInfo[ num ];
 
 		CfontObject font = _fontCtrl.GetFontObject( (int)eFont.nonItem );
-		// Unlike in SetHistory and Open, the empty-list text also stays hidden here while in
-		// history mode.
-		font.Hide( ObjNum!=0 || _history );
+		// As in SetHistory and Open, the empty-list text is shown only when there are no items.
+		font.Hide( ObjNum!=0 );
 
 		_updateFlg |= (int)eUpdateFlg.setting;
 	}
