@@ -263,7 +263,8 @@ public class CguiReChPtTxtEtc : CguiAe
 				// At the end, the final rank and remaining exp are worked out again from the
 				// totals, so the display settles on exact values even if the per-frame float steps
 				// or a skip lost some precision.
-				int nowRank = _prevRankNum;
+				int nowRank = _prevRankNum + _nextExpTable.Length - 1;
+				_nextExpNum = 0;
 				// For example, prevExp 50 plus 500 gained gives 550; with a table of 100, 400, 300
 				// the running sums are 100, 500, 800, so the rank is prevRank + 2 and 250 remains.
 				uint nowExp = _prevExp + _getExpNum;
