@@ -83,7 +83,7 @@ public class CguiReRewPtDspItemSet: CguiScrollBase
 				continue;
 			}
 
-			if ( i >= (int)eChild.item && i < (int)eChild.endItem && ( itemIdx < 0 || itemIdx >= _itemInfo.Length ) )
+			if ( i >= (int)eChild.item && i < (int)eChild.endItem && ( _itemInfo == null || itemIdx < 0 || itemIdx >= _itemInfo.Length ) )
 			{
 				continue;
 			}
