@@ -257,7 +257,7 @@ public class CguiRewMnReward : CguiAe {
       if (_dispInfo.spInfo != null) {
         const float x = 143;
         const float o = x;
-        // Centers the special items 143 apart around x = 143, e.g. 4 items start at x = 0 and 1
+        // Centers the special items 143 apart around x = 214.5, e.g. 4 items start at x = 0 and 1
         // item sits at 214.5.
         float ofs = o + x / 2 - (_dispInfo.spInfo.Length - 1) * x / 2;
         for (i = 0; i < _dispInfo.spInfo.Length; ++i) {
@@ -266,6 +266,7 @@ public class CguiRewMnReward : CguiAe {
 
           _ae.SetLayerPosition(ConvLayerIdx((int)eLayer.beginSpDummy + i), new Vector3(ofs, 0, 0));
           _ae.SetLayerPosition(ConvLayerIdx((int)eLayer.beginSpFontDummy + i), new Vector3(ofs, 0, 0));
+          ofs += x;
         }
       }
     }
