@@ -190,7 +190,7 @@ public class CguiScrollBarBase : CguiAe
 
 		// Background layers 3 to 5 exist only with more than three sprites; a handle-only bar
 		// skips them.
-		if (2 < _ae.GetSpriteCount())
+		if (3 < _ae.GetSpriteCount())
 		{
 			_ae.SetLayerScale(ConvLayerIdx((int)eSRIdx.bac_center), localScale);
 			_ae.SetLayerPosition(ConvLayerIdx((int)eSRIdx.bac_LeftOrLow), -localPos);
@@ -333,7 +333,7 @@ public class CguiScrollBarBase : CguiAe
 			m_scrTexScrCenterSize = (int)_ae.GetSpriteSize(ConvLayerIdx((int)eSRIdx.scr_center)).x;
 			m_scrTexScrSideSize = (int)_ae.GetSpriteSize(ConvLayerIdx((int)eSRIdx.scr_RightOrUp)).x;
 
-			if (2 < _ae.GetSpriteCount())
+			if (3 < _ae.GetSpriteCount())
 			{
 				m_scrTexBacCenterSize = (int)_ae.GetSpriteSize(ConvLayerIdx((int)eSRIdx.bac_center)).x;
 				m_scrTexBacSideSize = (int)_ae.GetSpriteSize(ConvLayerIdx((int)eSRIdx.bac_RightOrUp)).x;
@@ -344,7 +344,7 @@ public class CguiScrollBarBase : CguiAe
 			m_scrTexScrCenterSize = (int)_ae.GetSpriteSize(ConvLayerIdx((int)eSRIdx.scr_center)).y;
 			m_scrTexScrSideSize = (int)_ae.GetSpriteSize(ConvLayerIdx((int)eSRIdx.scr_RightOrUp)).y;
 
-			if (2 < _ae.GetSpriteCount())
+			if (3 < _ae.GetSpriteCount())
 			{
 				m_scrTexBacCenterSize = (int)_ae.GetSpriteSize(ConvLayerIdx((int)eSRIdx.bac_center)).y;
 				m_scrTexBacSideSize = (int)_ae.GetSpriteSize(ConvLayerIdx((int)eSRIdx.bac_RightOrUp)).y;
@@ -421,7 +421,7 @@ public class CguiScrollBarBase : CguiAe
 		scrollNum       = 3,
 
 		/// <summary>
-		/// Background layers follow the three handle layers; 2 &lt; GetSpriteCount() is used as the
+		/// Background layers follow the three handle layers; 3 &lt; GetSpriteCount() is used as the
 		/// check for them.
 		/// </summary>
 		bac_LeftOrLow   = 3,
