@@ -355,7 +355,7 @@ public class CguiScrollBase : CguiAe {
 		Vector3 retVec = vecWork;
 		float objLength = 0;
 		btnIdx = idx - leftEndIdx;
-		float btnLeftEndPos = GetHeightToIndexInfo( btnIdx );
+		float btnLeftEndPos = GetHeightToIndexInfo( idx );
 		objLength = btnLeftEndPos - viewLeftEndPos;
 		if( m_objScrType == eScrollType.horizontal ) {
 			retVec.x += objLength;
