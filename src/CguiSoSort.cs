@@ -109,7 +109,7 @@ public class CguiSoSort : CguiScrollBase
 		int push = GetPushBtn();
 
 		if(push!=-1){
-			_sortNo = push;
+			_sortNo = push + GetScrIdx();
 			UpdateBtn();
 		}
 	}
