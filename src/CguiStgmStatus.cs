@@ -156,12 +156,9 @@ public class CguiStgmStatus : CguiAe
 		// Elementを前へ
 		for( idx=0; idx<_childInfo.Length; ++idx)
 		{
-			// Keeps the one element child from the scene (index 0) and every child from the HP
-			// gauge on.
-			if( (idx==0) || (idx>=(int)eChild.gauge_hp))
-			{
-				chiInfoList.Add( _childInfo[idx]);
-			}
+			// Keeps every child of the scene: the one element child (index 0), then the gauges
+			// and buttons.
+			chiInfoList.Add( _childInfo[idx]);
 		}
 		for( idx=0; idx<(int)eChild.elementCnt-1; ++idx)
 		{
