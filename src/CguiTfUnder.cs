@@ -69,6 +69,8 @@ public class CguiTfUnder : CguiCoMnButton
                 // In the SNS type only the close button is shown, at the centre; the other two are
                 // hidden and disabled.
                 _childInfo[(int)eChild.close].gui.SetPosition(Vector3.zero);
+                _childInfo[(int)eChild.close].gui.Hide(false);
+                _childInfo[(int)eChild.close].gui.GetButtonCtrl().SetBtnEnable(true);
                 _childInfo[(int)eChild.transfer].gui.Hide(true);
                 _childInfo[(int)eChild.transfer].gui.GetButtonCtrl().SetBtnEnable(false);
                 _childInfo[(int)eChild.pub].gui.Hide(true);
@@ -76,8 +78,10 @@ public class CguiTfUnder : CguiCoMnButton
                 break;
             //継承・最終確認
             case eType.pub:
-                // Only visibility of close and transfer is changed here; the pub button keeps its
-                // layout state.
+                // Close and transfer are hidden and the pub button is shown; the pub button keeps
+                // its layout position.
+                _childInfo[(int)eChild.pub].gui.Hide(false);
+                _childInfo[(int)eChild.pub].gui.GetButtonCtrl().SetBtnEnable(true);
                 _childInfo[(int)eChild.close].gui.Hide(true);
                 _childInfo[(int)eChild.close].gui.GetButtonCtrl().SetBtnEnable(false);
                 _childInfo[(int)eChild.transfer].gui.Hide(true);
@@ -88,6 +92,8 @@ public class CguiTfUnder : CguiCoMnButton
                 // Close and transfer are placed 150 to each side of the centre, 300 apart.
                 Vector3 pos = new Vector3(150f, 0, 0);
                 _childInfo[(int)eChild.close].gui.SetPosition(pos);
+                _childInfo[(int)eChild.close].gui.Hide(false);
+                _childInfo[(int)eChild.close].gui.GetButtonCtrl().SetBtnEnable(true);
                 _childInfo[(int)eChild.transfer].gui.SetPosition(-pos);
                 _childInfo[(int)eChild.transfer].gui.Hide(false);
                 _childInfo[(int)eChild.transfer].gui.GetButtonCtrl().SetBtnEnable(true);
