@@ -149,8 +149,10 @@ public class CguiTrToDspTop : CguiScrollBase {
 		_godInfo[index].element = spr;
 		
 		CguiTrToDspName	part = _childInfo[(int)eChild.godName].gui as CguiTrToDspName;
-		// The name panel is updated whatever index is being shown, not only the displayed one.
-		part.SetElementSpr( spr );
+		// The name panel is updated only when this index is the one being shown.
+		if( index == _dispInfoIdx ) {
+			part.SetElementSpr( spr );
+		}
 	}
 	
 	public void SetFrameSpr( int index, Sprite spr )
@@ -162,7 +164,9 @@ public class CguiTrToDspTop : CguiScrollBase {
 		_godInfo[index].frame = spr;
 		
 		CguiTrToDspName	part = _childInfo[(int)eChild.godName].gui as CguiTrToDspName;
-		part.SetFrameSpr( spr );
+		if( index == _dispInfoIdx ) {
+			part.SetFrameSpr( spr );
+		}
 	}
 	
 	private	void	UpdateGodInfo( int index )
