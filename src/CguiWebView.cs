@@ -20,9 +20,11 @@ public class CguiWebView : CguiAe
 	private const int cBTN_NUM = 2;
 
 	private int _type;
+
+	private bool _btnReady;
 	
 	/// <summary>
-	/// Safe to call before Init, since the buttons are only laid out once the child array exists;
+	/// Safe to call before Init, since the buttons are only laid out once Init has built both buttons;
 	/// Open applies the stored type again.
 	/// </summary>
 	public void SetType(int type)
@@ -30,7 +32,7 @@ public class CguiWebView : CguiAe
 		_type = type;
 		
 		if( _childInfo != null
-			&& _childInfo.Length > 0 )
+			&& _btnReady )
 		{
 			SetBtnType(_type);
 		}
@@ -129,6 +131,8 @@ public class CguiWebView : CguiAe
 		SetChildInfoArray(newChildInfo.ToArray());
 		
 		base.Init();
+
+		_btnReady = true;
 	}
 	
 	protected override void Begin()
