@@ -588,7 +588,7 @@ public class Chome : CflowBase
 				{
 					// A login bonus arriving later is shown only once the home tutorial is
 					// finished and no tutorial step is active.
-					if ( CuserStatus.GetUserData().tutorialFinishFlag != null && CuserStatus.GetUserData().tutorialFinishFlag[(int)CuserData.eFinishTutorial.HOME] && GetTutorialID() == 0 )
+					if ( CuserStatus.GetUserData().tutorialFinishFlag != null && CuserStatus.GetUserData().tutorialFinishFlag.Length > 0 && CuserStatus.GetUserData().tutorialFinishFlag[(int)CuserData.eFinishTutorial.HOME] && GetTutorialID() == 0 )
 					{
 						EndProc( eFlowList.login_bonus, 0.55f, 0.25f, true );
 						SetState( eState.non );
