@@ -121,7 +121,7 @@ public class CikesuConfirm : CflowBase
         CgameStatus.itemQuantity = quantity;
 
         // Runs once per flow instance, so the button path and EndFlowProc do not rebuild the list
-        // twice. Init resets the flag.
+        // twice. Init or a mark toggle resets the flag.
         _settingUseItem = true;
     }
 
@@ -517,6 +517,7 @@ public class CikesuConfirm : CflowBase
                                 // Toggling a mark rebuilds the item arrays and refreshes the deck
                                 // panel, so the shown info matches the selection.
                                 _itemInfo[pushBtn].use = !_itemInfo[pushBtn].use;
+                                _settingUseItem = false;
 
                                 gui.SetMark(pushBtn, _itemInfo[pushBtn].use);
 
