@@ -104,8 +104,8 @@ public class CikesuTop : CflowBase
 
         _stateMgr[(int)eStateType.main].SetState((int)eGui.top, false);
 
-        // In the first-gate-only case the schedule buttons are also disabled. Otherwise the flag
-        // alone keeps the schedule GUI hidden.
+        // In the first-gate-only case the schedule buttons are also disabled, and the flag keeps
+        // the schedule GUI hidden.
         if (IsOnlyFirstGate())
         {
             CguiAe ae = _stateMgr[(int)eStateType.main].GetGui((int)eGui.schedule) as CguiAe;
@@ -113,9 +113,6 @@ public class CikesuTop : CflowBase
 
             _hideSchedule = true;
         }
-
-        // This forces the schedule GUI hidden on every path, not just the first-gate one.
-        _hideSchedule = true;
 
         FadeIn();
         SetState(eState.select);
