@@ -246,11 +246,11 @@ public class CinputPlayer : CflowBase
 						}
 
 						_menuName.SetName(_name);
-						_menuName.GetMenuCtrl().SetBtnEnableAll(true);
 
 					}
 
 					// Returns to button polling whether the keyboard was confirmed or cancelled.
+					_menuName.GetMenuCtrl().SetBtnEnableAll(true);
 					_wait=1;
 				}
 			}
@@ -367,7 +367,7 @@ public class CinputPlayer : CflowBase
 						_menuBirth.GetMenuCtrl().SetBtnEnableAll(false);
 						break;
 					case 0:	//	初期化
-						_wait=4;
+						_wait=0;
 						_time = 0f;
 						
 						_year	= cINIT_YEAR;
