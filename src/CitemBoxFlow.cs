@@ -249,7 +249,7 @@ public class CitemBoxFlow : CflowBase
 			CguiTrCmnBtnSet btn2 = this._stateMgr[0].GetGui(1) as CguiTrCmnBtnSet;
 
 			// Shows the owned count against the cap, for example 12 of 50.
-			btn2.SetBoxNum(orb_list.Count, CuserStatus.GetUserData().maxOrbCount);
+			btn2.SetBoxNum(orb_list != null ? orb_list.Count : 0, CuserStatus.GetUserData().maxOrbCount);
 			
 			break;
 		}
@@ -370,7 +370,7 @@ public class CitemBoxFlow : CflowBase
 			{
 				elrinex.entity.OrbMasterData orbmaster = Cserver.GetMasterOrb(gui.GetId(j));
 				
-				if(orbmaster.iconFileId.Length > 0)
+				if(orbmaster != null && orbmaster.iconFileId.Length > 0)
 				{
 					CloadManager.Instance.AddFileID((int)orbmaster.iconFileId[0]);
 				}
