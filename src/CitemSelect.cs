@@ -198,12 +198,14 @@ public class CitemSelect : CflowBase
               this.ClearDialogInfo();
               this.RequestDialog(CguiCoDlgConv.eTitle.confirm, Cserver.GetMasterTextText(452L), this.cDlg1);
               this.StartDialog();
+              this.SetState(CitemSelect.eState.warning);
             }
             else if (num2 == 1)
             {
               this.ClearDialogInfo();
               this.RequestDialog(CguiCoDlgConv.eTitle.confirm, Cserver.GetMasterTextText(449L), this.cDlg1);
               this.StartDialog();
+              this.SetState(CitemSelect.eState.warning);
             }
           }
         }
