@@ -706,8 +706,6 @@ public class Clive2DModel : MonoBehaviour {
 			}
 		}
 
-		//口の開きをモーションシーケンス
-		CalcMouthSequence();
 		//口
 		if (_mouthEnable) {
 			for (int i = 0; i < _modelInfo.Length; i++)
@@ -716,6 +714,8 @@ public class Clive2DModel : MonoBehaviour {
 				_modelInfo[i].live2DModel.setParamFloat("PARAM_MOUTH_FORM", _mouthForm);
 			}
 		}
+		//口の開きをモーションシーケンス
+		CalcMouthSequence();
 
 		//目
 		if (_eyeOpenEnable) {//目の開閉
@@ -1197,10 +1197,10 @@ public class Clive2DModel : MonoBehaviour {
 				string lineStr = lineArray[i].Substring("LAYOUT:X=".Length);
 				paramArray = lineStr.Split( paramSplit, System.StringSplitOptions.RemoveEmptyEntries );
 				for (int j = 0; j < paramArray.Length; j++) {
-					// float.Parse throws on text that is not a number and uses the current
+					// float.Parse throws on text that is not a number and uses the invariant
 					// culture. LAYOUT lines must therefore hold plain numbers, while the eye lines
 					// below use TryParse and read bad entries as 0.
-					float fValue = float.Parse(paramArray[j]);
+					float fValue = float.Parse(paramArray[j], System.Globalization.CultureInfo.InvariantCulture);
 					//0.0〜1.0⇒-1.0〜1.0に変換
 					fValue = fValue - (1.0f/_live2DCanvasPos.m00);
 					// X and Y lines fill the same list by frame index. Whichever comes first
@@ -1219,7 +1219,7 @@ public class Clive2DModel : MonoBehaviour {
 				string lineStr = lineArray[i].Substring("LAYOUT:Y=".Length);
 				paramArray = lineStr.Split( paramSplit, System.StringSplitOptions.RemoveEmptyEntries );
 				for (int j = 0; j < paramArray.Length; j++) {
-					float fValue = float.Parse(paramArray[j]);
+					float fValue = float.Parse(paramArray[j], System.Globalization.CultureInfo.InvariantCulture);
 					//0.0〜1.0⇒-1.0〜1.0|上下反転に変換
 					fValue = -fValue - (1.0f/_live2DCanvasPos.m11);
 					if (j < motInfo.layoutPos.Count) {
@@ -1236,7 +1236,7 @@ public class Clive2DModel : MonoBehaviour {
 				string lineStr = lineArray[i].Substring("LAYOUT:SCALE_X=".Length);
 				paramArray = lineStr.Split( paramSplit, System.StringSplitOptions.RemoveEmptyEntries );
 				for (int j = 0; j < paramArray.Length; j++) {
-					float fValue = float.Parse(paramArray[j]);
+					float fValue = float.Parse(paramArray[j], System.Globalization.CultureInfo.InvariantCulture);
 					if (j < motInfo.layoutScale.Count) {
 						Vector3 layoutS = motInfo.layoutScale[j];
 						layoutS.x = fValue;
@@ -1253,7 +1253,7 @@ public class Clive2DModel : MonoBehaviour {
 				string lineStr = lineArray[i].Substring("LAYOUT:SCALE_Y=".Length);
 				paramArray = lineStr.Split( paramSplit, System.StringSplitOptions.RemoveEmptyEntries );
 				for (int j = 0; j < paramArray.Length; j++) {
-					float fValue = float.Parse(paramArray[j]);
+					float fValue = float.Parse(paramArray[j], System.Globalization.CultureInfo.InvariantCulture);
 					if (j < motInfo.layoutScale.Count) {
 						Vector3 layoutS = motInfo.layoutScale[j];
 						layoutS.y = fValue;
@@ -1285,7 +1285,7 @@ public class Clive2DModel : MonoBehaviour {
 					float oldValue = 0;
 					for (int j = 0; j < paramArray.Length; j++) {
 						float fValue = 0;
-						float.TryParse(paramArray[j], out fValue);
+						float.TryParse(paramArray[j], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out fValue);
 						// A value of exactly 0 counts as closed eyes, so the motion owns eye
 						// closing and auto-blink must not run over it.
 						if (fValue == 0.0f) {
@@ -1310,7 +1310,7 @@ public class Clive2DModel : MonoBehaviour {
 					float oldValue = 0;
 					for (int j = 0; j < paramArray.Length; j++) {
 						float fValue = 0;
-						float.TryParse(paramArray[j], out fValue);
+						float.TryParse(paramArray[j], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out fValue);
 						// For smile, a value of exactly 1 counts as closed, which is the opposite
 						// of eye open, where 0 is closed.
 						if (fValue == 1.0f) {
@@ -1336,7 +1336,7 @@ public class Clive2DModel : MonoBehaviour {
 					paramArray = lineStr.Split( paramSplit, System.StringSplitOptions.RemoveEmptyEntries );
 					for (int j = 0; j < paramArray.Length; j++) {
 						float fValue = 0;
-						float.TryParse(paramArray[j], out fValue);
+						float.TryParse(paramArray[j], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out fValue);
 						if (fValue != 0) {
 							motInfo.eyeBallMoveExist = true;
 							break;
@@ -1428,6 +1428,7 @@ public class Clive2DModel : MonoBehaviour {
 	}
 	public void ClearMotion(int motNo) {
 			_motionInfo[motNo].motionData = null;
+			_motionInfo[motNo].motionMgr = new live2d.MotionQueueManager();
 			_motionInfo[motNo].state = eMotionState.Unload;
 			if (_layoutPosMotionNo == motNo) {
 				_layoutPosMotionNo = -1;
