@@ -82,10 +82,10 @@ public class CloadDeckIcon
 		AttackMasterData atk01 = Cserver.GetMasterAttack( gp.strID );
 		AttackMasterData atk02 = Cserver.GetMasterAttack( gp.coopStrID );
 		// A gameResourceId of 0 means there is no attack icon to load.
-		if ( atk01.gameResourceId != 0 ) {
+		if ( atk01 != null && atk01.gameResourceId != 0 ) {
 			CresourceManager.Instance.Load( (int)atk01.gameResourceId, async );
 		}
-		if ( atk02.gameResourceId != 0 ) {
+		if ( atk02 != null && atk02.gameResourceId != 0 ) {
 			CresourceManager.Instance.Load( (int)atk02.gameResourceId, async );
 		}
 		long[] ruiList = gp.ruiList;
@@ -155,10 +155,10 @@ public class CloadDeckIcon
 					}
 					AttackMasterData atk01 = Cserver.GetMasterAttack( unit.gp.strID );
 					AttackMasterData atk02 = Cserver.GetMasterAttack( unit.gp.coopStrID );
-					if ( atk01.gameResourceId != 0 ) {
+					if ( atk01 != null && atk01.gameResourceId != 0 ) {
 						CresourceManager.Instance.Unload( (int)atk01.gameResourceId, true );
 					}
-					if ( atk02.gameResourceId != 0 ) {
+					if ( atk02 != null && atk02.gameResourceId != 0 ) {
 						CresourceManager.Instance.Unload( (int)atk02.gameResourceId, true );
 					}
 					long[] ruiList = unit.gp.ruiList;
@@ -191,10 +191,10 @@ public class CloadDeckIcon
 		
 		AttackMasterData atk01 = Cserver.GetMasterAttack( gp.strID );
 		AttackMasterData atk02 = Cserver.GetMasterAttack( gp.coopStrID );
-		if ( atk01.gameResourceId != 0 ) {
+		if ( atk01 != null && atk01.gameResourceId != 0 ) {
 			CresourceManager.Instance.Unload( (int)atk01.gameResourceId, true );
 		}
-		if ( atk02.gameResourceId != 0 ) {
+		if ( atk02 != null && atk02.gameResourceId != 0 ) {
 			CresourceManager.Instance.Unload( (int)atk02.gameResourceId, true );
 		}
 		long[] ruiList = gp.ruiList;
