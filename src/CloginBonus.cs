@@ -180,7 +180,7 @@ public class CloginBonus : CflowBase
 
             if( mainMaster != null )
             {
-                if( id == mainMaster.id ){
+                if( id == mainMaster.id || _bonus.Exists( a => a.id == _loginBonusData[ i ].loginBonusId ) ){
                     continue;
                 }
         
@@ -230,7 +230,7 @@ public class CloginBonus : CflowBase
             }
 
             // 読みこむ
-            for( int k=0; k<mainMaster.resourceId.Length; k++ ){
+            for( int k=0; mainMaster != null && k<mainMaster.resourceId.Length; k++ ){
                 CresourceManager.Instance.Load( (int)mainMaster.resourceId[ k ] );
                 _fileID.Add( (int)mainMaster.resourceId[ k ] );
             }
