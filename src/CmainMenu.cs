@@ -294,7 +294,9 @@ public class CmainMenu : MonoBehaviour
     private void OnDestroy()
     {
         // Clears the static reference so Initialize can create the menu again.
-        _mainMenu   = null;
+        if( _mainMenu == this ){
+            _mainMenu   = null;
+        }
     }
 
     //============================================================
