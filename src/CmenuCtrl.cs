@@ -64,7 +64,10 @@ public class CmenuCtrl : MonoBehaviour
         if(_btnInfo == null || index < 0 || index >= _btnInfo.Length) {
             return;
         }
-        // The ctrl is not checked for null here, unlike SetBtnEnable.
+        // Empty slots are skipped, as in SetBtnEnable.
+        if(_btnInfo[index].ctrl == null) {
+            return;
+        }
         _btnInfo[index].ctrl.Clear();
     }
 
