@@ -952,7 +952,8 @@ public class CmenuUtility
             case (int)eRewardDlgType.god:
                 {
                     CgodParam equipGodParam = Cserver.CreateGodParam(data.godId);
-                    // The result of CreateGodParam is used here without a null check.
+                    // A missing god param leaves the star count at 0.
+                    if (equipGodParam == null) break;
                     RarityMasterData rarityData = Cserver.GetMasterRarity(equipGodParam.godRarityID);
                     if (rarityData != null)
                     {
@@ -1140,29 +1141,36 @@ public class CmenuUtility
         int type = GetRewardDataType(data);
         switch (type)
         {
-            // All three character reward types share the character's element icon. The param and
-            // master lookups here are not null-checked.
+            // All three character reward types share the character's element icon. A missing
+            // param, costume or element master in any branch leaves the ID at 0.
             case (int)eRewardDlgType.chara:
             case (int)eRewardDlgType.charaTrust:
             case (int)eRewardDlgType.charaExp:
                 {
                     CcharaParam charaParam = Cserver.CreateCharaParam(data.studentId);
+                    if (charaParam == null) break;
                     elementMaster = Cserver.GetMasterElement((long)charaParam.elementID);
+                    if (elementMaster == null) break;
                     retID = elementMaster.resourceId[0];
                 }
                 break;
             case (int)eRewardDlgType.god:
                 {
                     CgodParam godParam = Cserver.CreateGodParam(data.godId);
+                    if (godParam == null) break;
                     elementMaster = Cserver.GetMasterElement((long)godParam.elementID);
+                    if (elementMaster == null) break;
                     retID = elementMaster.resourceId[0];
                 }
                 break;
             case (int)eRewardDlgType.costume:
                 {
                     CostumeMasterData costumeMaster = Cserver.GetMasterCostume(data.costumeId);
+                    if (costumeMaster == null) break;
                     CcharaParam charaParam = Cserver.CreateCharaParam(costumeMaster.studentId);
+                    if (charaParam == null) break;
                     elementMaster = Cserver.GetMasterElement((long)charaParam.elementID);
+                    if (elementMaster == null) break;
                     retID = elementMaster.resourceId[0];
                 }
                 break;
