@@ -171,7 +171,7 @@ public class CmissionManager
 				break;
 		}
 
-		// Conditions two and three only AND in true, so they can never change the result. The
+		// Conditions two and three must also hold, and a failed comparison clears the result. The
 		// mission2Type and mission3Type indexes are still read, so they must be valid.
 		switch( (eComp)missionList.mission2CompType )
 		{
@@ -180,30 +180,35 @@ public class CmissionManager
 				{
 					ret &= and;
 				}
+				else { ret = false; }
 				break;
 			case eComp.lequal:
 				if( _value[missionList.mission2Type] <= missionList.mission2CompValue )
 				{
 					ret &= and;
 				}
+				else { ret = false; }
 				break;
 			case eComp.equal:
 				if( _value[missionList.mission2Type] == missionList.mission2CompValue )
 				{
 					ret &= and;
 				}
+				else { ret = false; }
 				break;
 			case eComp.gequal:
 				if( _value[missionList.mission2Type] >= missionList.mission2CompValue )
 				{
 					ret &= and;
 				}
+				else { ret = false; }
 				break;
 			case eComp.greater:
 				if( _value[missionList.mission2Type] > missionList.mission2CompValue )
 				{
 					ret &= and;
 				}
+				else { ret = false; }
 				break;
 			default:
 				break;
@@ -216,30 +221,35 @@ public class CmissionManager
 				{
 					ret &= and;
 				}
+				else { ret = false; }
 				break;
 			case eComp.lequal:
 				if( _value[missionList.mission3Type] <= missionList.mission3CompValue )
 				{
 					ret &= and;
 				}
+				else { ret = false; }
 				break;
 			case eComp.equal:
 				if( _value[missionList.mission3Type] == missionList.mission3CompValue )
 				{
 					ret &= and;
 				}
+				else { ret = false; }
 				break;
 			case eComp.gequal:
 				if( _value[missionList.mission3Type] >= missionList.mission3CompValue )
 				{
 					ret &= and;
 				}
+				else { ret = false; }
 				break;
 			case eComp.greater:
 				if( _value[missionList.mission3Type] > missionList.mission3CompValue )
 				{
 					ret &= and;
 				}
+				else { ret = false; }
 				break;
 			default:
 				break;
