@@ -646,9 +646,9 @@ public class CmodelCtrl : Ctransform
 		}
 
 		// A renderer hides if its own hide flag is set, or if any region listing it has broken
-		// equal to that entry's hide flag. This loop has no null check on _renderers, unlike the
+		// equal to that entry's hide flag. This loop also skips a null _renderers, like the
 		// loop above it.
-		for(a=0;a<_renderers.Length;a++) {
+		for(a=0;_renderers != null && a<_renderers.Length;a++) {
 			bool	hide = _renderers[a].hide;
 			for(b=0;b<_region.Length;b++) {
 				for(c=0;c<_region[b].region.Length;c++) {
