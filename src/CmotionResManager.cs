@@ -706,7 +706,7 @@ public class CmotionResManager : MonoBehaviour
 				// state is written between the face and body calls so that it describes the motion
 				// that is just starting.
 				_charaInfo[index].state			= state;
-				_charaInfo[index].playResNo		= nextPlayRes;
+				_charaInfo[index].playResNo		= _charaInfo[index].warikomi ? -1 : nextPlayRes;
 				_charaInfo[index].playMotionNo	= nextPlayMotion;
 				_charaInfo[index].blendTime		= 0.0f;
 				PlayMotion( index, (int)eMotionPlayNo.body, motionInfo.bodyMot, loopFlag );
@@ -857,8 +857,10 @@ public class CmotionResManager : MonoBehaviour
 
 		string		mouthStr = string.Empty;
 
-		// test
-		text = "aeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaon";
+		// A motion without mouth shapes uses this default sequence.
+		if ( string.IsNullOrEmpty( text ) ) {
+			text = "aeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaonaeniuneonaon";
+		}
 
 
 		int length;
