@@ -171,7 +171,7 @@ public class CmovieDownloader : MonoBehaviour
 		{
 			// A cached file is fetched again when it has no recorded version or the recorded one
 			// is older than the table's version.
-			if( (ver.ContainsKey(movieID) == false)||(ver[movieID] < movielist.ver) )
+			if( (ver.ContainsKey(movielist.fileID) == false)||(ver[movielist.fileID] < movielist.ver) )
 			{
 				result = false;
 			}
@@ -281,7 +281,7 @@ public class CmovieDownloader : MonoBehaviour
 		}
 		else
 		{
-			// Finished movies are removed from the dictionary, so an ID that is no longer present
+			// Succeeded movies are removed from the dictionary, so an ID that is no longer present
 			// counts as succeeded.
 			result = true;
 		}
@@ -469,6 +469,7 @@ public class CmovieDownloader : MonoBehaviour
 		{
 			CmovieInfo	info = _movieDic[key];
 			ZDS_TMovieList	movielist = CdataTable.Instance.GetMovieList( key );
+			eState	prevState = info.state;
 			// ファイル振り分け
 			Run(info, movielist);
 			if(info.state == eState.success)
@@ -480,12 +481,10 @@ public class CmovieDownloader : MonoBehaviour
 				_downloadedCount++;
 				break;
 			}
-			else if(info.state == eState.failure)
+			else if((info.state == eState.failure)&&(prevState != eState.failure))
 			{
-				_movieDic.Remove(key);
 				_downloadedCount++;
 				error = true;
-				break;
 			}
 			else if((info.state == eState.download)&&(info.assetBundle != null))
 			{
