@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -83,10 +84,10 @@ public class CmtColor
 		
 		if( vals.Length == 4 )
 		{
-			a = float.Parse(vals[3]);	
+			a = float.Parse(vals[3], CultureInfo.InvariantCulture);	
 		}
 		
-		return new Color(float.Parse(vals[0])/maxVal,float.Parse(vals[1])/maxVal,float.Parse(vals[2])/maxVal,a/maxVal);
+		return new Color(float.Parse(vals[0], CultureInfo.InvariantCulture)/maxVal,float.Parse(vals[1], CultureInfo.InvariantCulture)/maxVal,float.Parse(vals[2], CultureInfo.InvariantCulture)/maxVal,a/maxVal);
 	}
 	
 	// Default color, which fortunately is a constant white unless
