@@ -18,7 +18,7 @@ public class CmtDataUtils
 		int size = Marshal.SizeOf(typeof(T));
 		byte[] data = new byte[size];
 		IntPtr buffer = Marshal.AllocHGlobal(size);
-		Marshal.StructureToPtr(msg, buffer, true);
+		Marshal.StructureToPtr(msg, buffer, false);
 		Marshal.Copy(buffer, data, 0, size);
 		Marshal.FreeHGlobal(buffer);
 		return data;
