@@ -741,6 +741,7 @@ public class CmultiRoom : CflowBase
 						// On failure the load icon and dialog are closed and the flow returns to
 						// the previous screen.
 						this.EndProc(_flowMgr.GetPrev(), 0.5f);
+						this.SetState(CmultiRoom.eState.end);
 					}
 				}
 				break;
