@@ -357,11 +357,12 @@ public class CobjectManager : MonoBehaviour
 		bool					trueBoss
 	)
 	{
-		// A caller-supplied ID is used even when it is already registered. Only a warning is
-		// logged here, and the later Dictionary.Add in CreateObject will then throw.
+		// A caller-supplied ID that is already registered is rejected with a warning, and -1 is
+		// returned without creating anything.
 		if( objectID != -1 ){
 			if( _object.ContainsKey( objectID ) == true ){
 				Debug.LogWarning("既に登録されているオブジェクト番号です");
+				return( -1 );
 			}
 		}else{
 			objectID = -1;
@@ -449,6 +450,7 @@ public class CobjectManager : MonoBehaviour
 		if( objectID != -1 ){
 			if( _object.ContainsKey( objectID ) == true ){
 				Debug.LogWarning("既に登録されているオブジェクト番号です");
+				return( -1 );
 			}
 		}else{
 			objectID = -1;
@@ -508,6 +510,7 @@ public class CobjectManager : MonoBehaviour
 		if( objectID != -1 ){
 			if( _object.ContainsKey( objectID ) == true ){
 				Debug.LogWarning("既に登録されているオブジェクト番号です");
+				return( -1 );
 			}
 		}else{
 			objectID = -1;
@@ -1165,7 +1168,9 @@ public class CobjectManager : MonoBehaviour
 	///////////////////////////////////////////////////////////////////////////////
 	private void OnDestroy()
 	{
-		_objectMgr = null;
+		if( _objectMgr == this ){
+			_objectMgr = null;
+		}
 
 		_object = null;
 		_v2o = null;
