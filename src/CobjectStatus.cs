@@ -369,7 +369,9 @@ public class CobjectStatus : CguiPool
 	/*<summary>処理終了時の処理</summary>*/
 	protected override void Term()
 	{
-		CobjStatus = null;
+		if(CobjStatus == this){
+			CobjStatus = null;
+		}
 		_status = null;
 		base.Term();
 	}
