@@ -388,7 +388,7 @@ public class Coption : CflowBase
         // Outside saveWait the flow can end at once; inside it, the flow waits for the server and
         // for any device registration, unless a forced move to the next flow is set.
         return ((_state != eState.saveWait) || 
-            (IsEndServer() && ((_reg == null) || _reg.end) ) || _forcinFlowNext);
+            ((_wait == 3) && IsEndServer() && ((_reg == null) || _reg.end) ) || _forcinFlowNext);
     }
 
     /// <summary>
