@@ -249,7 +249,7 @@ public class CplayerProfile : CflowBase
 				{
 					// Kept true until the resource manager reports loading finished, so the title
 					// name and sprites are set again each frame until the new assets exist.
-					_titleLoad=CresourceManager.Instance.IsEnd(false);
+					_titleLoad=!CresourceManager.Instance.IsEnd(false);
 
 					TitleMasterData titleMaster= Cserver.GetMasterTitle(_titleID);
 
@@ -730,6 +730,7 @@ public class CplayerProfile : CflowBase
 							// input returns to the picker so the player can try again.
 							_inputName = _dispUserData.name;
 							_inputBirth	= _dispUserData.birth;
+							_menuBirth.GetMenuCtrl().SetBtnEnableAll(true);
 							_wait = 1;
 						}
 					}
