@@ -115,7 +115,7 @@ public class CreactionGet
 							// Only a last greeting from the same start date limits the choice.
 							// After a second greeting none is added; after a first greeting only
 							// the second one can follow.
-							if ( lastGreet.startDate.Equals( reaction[loop].startDate ) )
+							if ( string.Equals( lastGreet.startDate, reaction[loop].startDate ) )
 							{
 								if ( lastGreet.type == (int)eReactionType.greetSecond )							break;
 								if ( lastGreet.type == (int)eReactionType.greetFirst && 
