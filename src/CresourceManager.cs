@@ -684,6 +684,7 @@ public class CresourceManager : MonoBehaviour
 				{
 					file.state = eState.assetBundle;
 					file.wait = 0;
+					file.assetBundle.Unload(false);
 					// Version is recorded only after a successful download, and never lowered.
 					if(_ver.ContainsKey(fileID))
 					{
