@@ -761,6 +761,10 @@ public partial class Cserver : MonoBehaviour
     {
         // 元となるパラメータを作る
         CcharaParam param = CreateCharaParam(charaId, lv, exp);
+        if (param == null)
+        {
+            return null;
+        }
 
         // A costume id of 0 keeps the initial costume set by the base overload.
         if ( costumeID != 0 )
@@ -809,8 +813,8 @@ public partial class Cserver : MonoBehaviour
         elrinex.entity.StudentMasterData master = GetMasterChara(charaId);
         if (master == null)
         {
-            // Returns null for an unknown character id. The overload above dereferences this
-            // result without a check.
+            // Returns null for an unknown character id. The overload above passes this null
+            // result on to its caller.
             return null;
         }
         param.charaID = (int)charaId;
