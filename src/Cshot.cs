@@ -292,6 +292,7 @@ public class Cshot : Ctransform {
 		}
 
 		_stop = false;
+		_onScreen = false;
 		SetState(eState.shot);
 	}
 
@@ -657,7 +658,7 @@ public class Cshot : Ctransform {
 									if(Vector3.Cross(Vector3.right, vec.normalized).z < 0.0f) {
 										rad = -rad;
 									}
-									_degree = degree+rad*Mathf.Rad2Deg;
+									_degree = rad*Mathf.Rad2Deg;
 								}
 							}
 						}
@@ -732,9 +733,10 @@ public class Cshot : Ctransform {
 					_onScreen = true;
 				}
 				if(!_param.emitter.homing || _homing.end) {
-					if(closeOnScreen) {
+					if(closeOnScreen && _wait == 0) {
+						_wait = 1;
+						_time = 0.0f;
 						ShotEnd();
-						SetState(eState.non);
 					}
 				}
 
