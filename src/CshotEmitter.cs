@@ -417,7 +417,8 @@ public class CshotEmitter : Ctransform
 			nowT = newT + update - _interval * (int)( (newT+update) / _interval );
 
 			// nowT below newT means the frame crossed an interval boundary; shifting newT back
-			// keeps one continuous window so a fire time just before the wrap is not missed.
+			// covers the next cycle's start, and the fire check below also tests the fire time one
+			// interval earlier so a fire time just before the wrap is not missed.
 			if( nowT < newT ){
 				if( loop <= _loopCount ){
 					newT -= _interval;
@@ -431,7 +432,8 @@ public class CshotEmitter : Ctransform
 		}
 
 		// 発射タイミング経過
-		if( update > 0.0f  &&  newT <= emitter.time  &&  nowT > emitter.time ){
+		if( update > 0.0f  &&  ( ( newT <= emitter.time  &&  nowT > emitter.time )  ||
+			( newT <= emitter.time - _interval  &&  nowT > emitter.time - _interval ) ) ){
 
 			// 発射位置回転はオフセットより先にやらないとだめ
 			// 　offsの位置移動後に回転させると、弾の種類によって角度がずれて見えてしまう
