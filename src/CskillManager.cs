@@ -228,7 +228,7 @@ public class CskillManager : CguiPool {
 			}
 
 			// 回復
-			int		value = Clerp.LerpInt( skillMa.value, skillMa.value2, god.GetDebuffGrowth() );
+			int		value = ( god != null ) ? Clerp.LerpInt( skillMa.value, skillMa.value2, god.GetDebuffGrowth() ) : 0;
 			if( value > 0 ){
 				CgameSync.Instance.RecoveryHp( (float)value / 1000.0f, false );
 			}
@@ -251,7 +251,7 @@ public class CskillManager : CguiPool {
                             for (int j = 4; j < 68; j++)
                             {
                                 Cobject obj = CobjectManager.Instance.GetObject(j);
-                                if (obj != null && obj.IsTarget())
+                                if (god != null && obj != null && obj.IsTarget())
                                 {
                                     CgameSync.Instance.Debuff(obj.GetObjectID(), (int)skillMa.stateChangeId[i], -1, god.GetDebuffGrowth());
                                 }
@@ -265,7 +265,7 @@ public class CskillManager : CguiPool {
                             for (int j = 0; j < 4; j++)
                             {
                                 Cobject obj = CobjectManager.Instance.GetObject(j);
-                                if (obj != null && obj.IsTarget())
+                                if (god != null && obj != null && obj.IsTarget())
                                 {
                                     CgameSync.Instance.Debuff(obj.GetObjectID(), (int)skillMa.stateChangeId[i], -1, god.GetDebuffGrowth());
                                 }
