@@ -267,6 +267,9 @@ public class Csort : CcoverBase {
 			// to false.
 			_elementEnd = true;
 			for (int i = 0; i < _eleList.Count; i++) {
+				if (_eleList [i].resourceId == null || _eleList [i].resourceId.Length == 0) {
+					continue;
+				}
 				if (CresourceManager.Instance.IsEnd ((int)_eleList [i].resourceId [0], false)) {
 					Sprite tex = CresourceManager.Instance.GetAsset ((int)_eleList [i].resourceId [0]) as Sprite;
 					_guiAll.SetElementIcon (i, tex);
@@ -303,9 +306,11 @@ public class Csort : CcoverBase {
 			}
 			break;
 		case eState.close:
-			// Close is deferred until the back button's press animation ends.
+			// Close is deferred until the back button's press animation ends (IsEndBtnFix is true
+			// while the button is still in its fix state).
 			if( !_guiAll.IsEndBtnFix() ){
 				Close();
+				SetState( eState.non );
 			}
 			break;
 		case eState.non:
