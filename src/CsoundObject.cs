@@ -263,6 +263,7 @@ public class CsoundObject {
         if(!IsPlay()) {
             if(_stop) {
                 _stop = false;
+                _lf.mode = eLerpMode.non;
                 StopDirect();
             }
             Clear();
