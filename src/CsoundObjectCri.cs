@@ -174,6 +174,9 @@ public class CsoundObjectCri : CsoundObject
 		{
 			base.Stop(time);
 		}
+
+		_delayTime		= 0.0f;
+		_delayMax		= 0.0f;
 	}
 	//! @~Japanese
 	//! @brief  即時停止
