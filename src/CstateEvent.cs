@@ -109,8 +109,7 @@ public class CstateEvent : MonoBehaviour
 
 	/// <summary>
 	/// For each event, this looks through every GUI. A later GUI that matches overwrites an earlier
-	/// match. The name array is null here, so SearchObject would throw on name.Length as soon as a
-	/// GUI is non-null.
+	/// match. The name array is the event path split on '/', one name per depth.
 	/// </summary>
 	private void Start()
 	{
@@ -120,7 +119,7 @@ public class CstateEvent : MonoBehaviour
 				int			i;
 				int			length  = m_screenMgr.GetGuiCount();
 				GameObject	gameobj = null;
-				string[]	name	= null;
+				string[]	name	= m_eventList[j].path.Split('/');
 				for(i=0; i<length; ++i){
 					CguiObject	gui	= m_screenMgr.GetGui(i);
 					if(gui == null)continue;
