@@ -368,8 +368,8 @@ public class CstateManager : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
-		if(_gui != null){
-			for(int i=0; i<_gui.Length; ++i){
+		if(_gui != null && _guiTable != null){
+			for(int i=0; i<_gui.Length && i<_guiTable.Length; ++i){
 				if(_gui[i] != null){
 					var pos = _gui[i].GetPosition();
 					_gui[i].SetPosition(pos + _guiTable[i].position);
