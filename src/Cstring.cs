@@ -11,7 +11,7 @@ public class Cstring
 
 		if(splitStr.IndexOf("\r\n")>=0 || splitStr.IndexOf("\n")>=0){
 			string[] split = {"\r\n", "\n"};
-			buffer = splitStr.Split(split, StringSplitOptions.RemoveEmptyEntries);
+			buffer = splitStr.Split(split, options);
 		}else{
 			buffer = new string[1];
 			buffer[0] = splitStr;
