@@ -962,7 +962,7 @@ public class CtrCharaGuiManager : CcoverBase
 		}
 
         // 限界突破エフェクト生成
-        if (_effectStateMgr == null && IsEndLoadEffect(_nowFlow))
+        if (_effectStateMgr == null && GetEffectID(_nowFlow) != 0 && IsEndLoadEffect(_nowFlow))
         {
             GameObject effectObj = Object.Instantiate(CresourceManager.Instance.GetAsset(GetEffectID(_nowFlow))) as GameObject;
             if (effectObj != null)
