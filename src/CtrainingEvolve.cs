@@ -131,13 +131,13 @@ public class CtrainingEvolve : CflowBase
 					// state.
 					for( int i = 0; i < gm.evolMaterialId.Length; i++ ) {
 						ItemMasterData	item	= Cserver.GetMasterItem( gm.evolMaterialId[i] );
-						int haveCnt				= CitemBox.Instance.GetItemNum( (int)item.id );
+						int haveCnt				= item != null ? CitemBox.Instance.GetItemNum( (int)item.id ) : 0;
 						
 						if( item != null ) {
 							mat.SetText( j, item.name, haveCnt, gm.evolMaterialNum[i] );
 						}
 
-						if( item.iconFileId != 0 ) {
+						if( item != null && item.iconFileId != 0 ) {
 							mat.SetItem( j, CresourceManager.Instance.GetAsset( (int)item.iconFileId ) as Sprite, (int)item.id );
 							// Only materials with an icon are recorded, which keeps _useItem and
 							// _useNum the same length for the effect in eff_start.
@@ -158,7 +158,7 @@ public class CtrainingEvolve : CflowBase
 
 			// An evolAfterId of 0 marks the last form: the status button then shows the current
 			// character, and the cost and required level are both zeroed below.
-			if( gm.evolAfterId == 0 ) {
+			if( gm == null || gm.evolAfterId == 0 ) {
 				_godParam = CgodBox.Instance.GetParam( CmenuStatus.SelectGodBoxUniqueID );
 			} else {
 				// Builds a preview of the evolved form that keeps the current level, the over
@@ -168,13 +168,13 @@ public class CtrainingEvolve : CflowBase
 
 			// Also acts as the "can evolve" flag: conv opens the confirm dialog only when this is
 			// non-zero, and the load state leaves the screen when it is 0.
-			_evolveID	= gm.evolAfterId;
+			_evolveID	= gm != null ? gm.evolAfterId : 0;
 			_beforeName	= godParam.name;
 
 			gui.SetButtonType( eFlowList.training_evolve );
 			
-			RarityMasterData	rm	= Cserver.GetMasterRarity( gm.rarityId );
-			int					evolveYen	= rm.evolYen;
+			RarityMasterData	rm	= gm != null ? Cserver.GetMasterRarity( gm.rarityId ) : null;
+			int					evolveYen	= rm != null ? rm.evolYen : 0;
 			if( _evolveID == 0 ) {
 				evolveYen	= 0;
 			}
@@ -219,7 +219,7 @@ public class CtrainingEvolve : CflowBase
 				int					j		= 0;
 				for( int i = 0; i < gm.evolMaterialId.Length; i++ ) {
 					ItemMasterData	item	= Cserver.GetMasterItem( gm.evolMaterialId[i] );
-					if( item.iconFileId != 0 ) {
+					if( item != null && item.iconFileId != 0 ) {
 						CresourceManager.Instance.Load( (int)item.iconFileId, true, true );
 						// Each ID is recorded so UnloadFile can release exactly what was loaded.
 						_fileID.Add( (int)item.iconFileId );
