@@ -614,16 +614,6 @@ public class CtrainingOffering : CflowBase {
 										// 200.
 										cost = cost * _orbArray.Length;
 
-										// Icons from an earlier auto-fill are released before a
-										// new one, so only the latest set stays loaded.
-										if( _loadAutoGemResID != null ) {
-											for( int i=0; i<_loadAutoGemResID.Length; i++ ) {
-												CresourceManager.Instance.Unload( _loadAutoGemResID[i], true );
-											}
-											_loadAutoGemResID = null;
-											_setOrbSpr = false;
-										}
-
 										string msg = Cserver.GetMasterTextText( 358 );
 
 										msg = string.Format( msg, cost );
@@ -709,6 +699,7 @@ public class CtrainingOffering : CflowBase {
 						case (int)CguiCoDlgConv.eResult.btn0:	// post
 							if( (_orbArray != null)&&(_orbArray.Length > 0) ) {
 
+								int[] prevResID = _loadAutoGemResID;
 								_loadAutoGemResID = GetOrbResID( _orbArray );
 
 								// Pairs each chosen gem with an empty slot, in order: gem i goes
@@ -725,6 +716,14 @@ public class CtrainingOffering : CflowBase {
 									// Load follows the request so the new icons are ready by the
 									// time the display is refreshed.
 									CresourceManager.Instance.Load( _loadAutoGemResID[i], true );
+								}
+
+								// Icons from earlier auto-fills stay loaded while their gems are
+								// equipped; all are released in UnloadFile.
+								if( prevResID != null ) {
+									List<int> allResID = new List<int>( prevResID );
+									allResID.AddRange( _loadAutoGemResID );
+									_loadAutoGemResID = allResID.ToArray();
 								}
 
 								SetState( eState.orbWait );
@@ -749,9 +748,10 @@ public class CtrainingOffering : CflowBase {
 
 			case eState.orbWait:
 			{
-				// Returns to start when the server answers. _setOrbSpr was cleared earlier, so the
-				// slots are redrawn then.
+				// Returns to start when the server answers. _setOrbSpr is cleared then, so the
+				// slots are redrawn.
 				if( IsEndServer() ) {
+					_setOrbSpr = false;
 					SetState( eState.start );
 				}
 			}
