@@ -99,6 +99,7 @@ public class Cvalue
         if (time <= 0.0f)
         {	//一瞬セット
             _now = next;
+            _lv.mode = eLerpMode.non;	//演出とめる
         }
         else
         {	//イージングセット
