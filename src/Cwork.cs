@@ -417,11 +417,10 @@ public class Cwork : CcoverBase{
                         state = 2;
                     }
 
-                    // This branch writes row i of work_tmp, not the character row idx, and uses
-                    // text 444.
+                    // This branch writes the character row idx and uses text 444.
                     if( work_tmp[i].workState == 4 ){
                         work_set.SetWorkInfo( 
-                            i,
+                            idx,
                             0,
                             string.Empty,
                             string.Empty,
@@ -1154,7 +1153,7 @@ public class Cwork : CcoverBase{
                     work_set.SetIcon( i, CresourceManager.Instance.GetAsset( _chara[i].GetParam().res_icon ) as Sprite );
                 }else{
                     if( work != null ){
-                        if( work.studentId != 0 ){
+                        if( work.studentId != 0 && null != _chara ){
                             int idx2 = _chara.FindIndex( (CstudentInfo a) => { return (a.GetParam().charaID == work.studentId); } );
                             if( idx2 >= 0 ){
                                 work_set.SetIcon( i, CresourceManager.Instance.GetAsset( _chara[idx2].GetParam().res_icon ) as Sprite );
