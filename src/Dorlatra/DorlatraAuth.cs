@@ -744,7 +744,7 @@ namespace Dorlatra
                                return;
                            }
 
-                           callback(true, responseData1.statusCode, www1.responseCode, ObteVik.MESSAGE.GetMessage(responseData1.statusCode), responseData1.sessionId, responseData.expireDatetime);
+                           callback(true, responseData1.statusCode, www1.responseCode, ObteVik.MESSAGE.GetMessage(responseData1.statusCode), responseData1.sessionId, responseData1.expireDatetime);
                        },
                                (HTTP.Request www1) =>
                                {
@@ -1009,7 +1009,7 @@ namespace Dorlatra
                                return;
                            }
 
-                           callback(true, responseData1.statusCode, www1.responseCode, ObteVik.MESSAGE.GetMessage(responseData1.statusCode), responseData1.sessionId, responseData.expireDatetime, 0, string.Empty);
+                           callback(true, responseData1.statusCode, www1.responseCode, ObteVik.MESSAGE.GetMessage(responseData1.statusCode), responseData1.sessionId, responseData1.expireDatetime, 0, string.Empty);
                            return;
                        },
                                (HTTP.Request www1) =>
