@@ -51,7 +51,7 @@ public class CguiGaCutin : CguiAe
 	{
 		_rand = rand;
 		CguiChangeSprite bg = _childInfo[(int)eChild.bg].gui as CguiChangeSprite;
-		CguiChangeSprite charaSp = _childInfo[(int)eChild.popup].gui as CguiChangeSprite;
+		CguiChangeSprite charaSp = _childInfo[(int)eChild.chara].gui as CguiChangeSprite;
 
 		switch ( type )
 		{
