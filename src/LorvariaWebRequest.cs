@@ -75,8 +75,7 @@ public class LorvariaWebRequest
 
 		// 30 * 1000 = 30000 milliseconds, passed to RegisterWaitForSingleObject as the wait limit.
 		mTimeout = 30 * 1000;
-        // Constructing any instance clears the shared running flag.
-        mRunning = false;
+        // The shared running flag is left as it is, so a request in flight still refuses others.
         mEnryption = false;
 
         // Initialized here so Encode and Decode are ready before an encrypted request is sent.
@@ -476,6 +475,12 @@ public class LorvariaWebRequest
             {
                 Debug.Log("webException.Response is NULL ");
 
+                // An abort from TimeoutCallback is reported there.
+                if (webException.Status == WebExceptionStatus.RequestCanceled)
+                {
+                    return;
+                }
+
                 mRunning = false;
 
                 // 終了コールバック
@@ -489,9 +494,9 @@ public class LorvariaWebRequest
                     mOnDone(mWebResult);
                 }
 
-                // Rethrown on the thread-pool thread after the callback has already reported
+                // Returns on the thread-pool thread after the callback has already reported
                 // NetworkError.
-                throw webException;
+                return;
             }
         }
 
