@@ -121,7 +121,7 @@ namespace prironor.ae {
 		
 		/// <summary>
 		/// The fixed header is 16+4+50+50+4+12 = 136 bytes as read by Deserialize. Serialize writes
-		/// neither the source nor the label bytes.
+		/// zero-filled source and label bytes.
 		/// </summary>
 		public const int DATA_SIZE = 64;
 		
@@ -146,6 +146,8 @@ namespace prironor.ae {
 			serialized.AddRange(BitConverter.GetBytes(parentData));
 			serialized.AddRange(BitConverter.GetBytes(width));
 			serialized.AddRange(BitConverter.GetBytes(height));
+			serialized.AddRange(new byte[SOURCE_BYTE_SIZE]);
+			serialized.AddRange(new byte[LABEL_BYTE_SIZE]);
 			serialized.AddRange(BitConverter.GetBytes(maxIndex));
 			serialized.AddRange(CmtBitConverter.GetBytes(anchor));
 
