@@ -295,6 +295,16 @@ namespace prironor.ui
 				m_uvs[1] = temp;
 			}
 			
+			if(InvertVertical)
+			{
+				Vector2 temp = m_uvs[0];
+				m_uvs[0] = m_uvs[2];
+				m_uvs[2] = temp;
+				temp = m_uvs[3];
+				m_uvs[3] = m_uvs[1];
+				m_uvs[1] = temp;
+			}
+			
 			m_colors = m_colorBase;
 			
 			m_triangles = m_triangleBase;
