@@ -316,6 +316,7 @@ namespace prironor.ui
 						else
 						{
 							// 何かを押した状態だった
+							hit = new UIHit();
 							if ( RayTest( m_touch[id].element, m_touch[id].position, ref hit ) )
 							{
 								// Rayが当たっていた
