@@ -33,9 +33,9 @@ public class CassetBundleGk : CassetBundle
 		_url		= Cpath.GetPath(path);
 		if (path == ePath.data)
 		{
-			// For ePath.data the folder is replaced by the app data path plus "!assets", the
-			// in-archive asset folder on Android builds.
-			_url = Application.dataPath + "!assets";
+			// For ePath.data the folder is replaced by the app data path plus "/Raw" on iOS, else
+			// "!assets", the in-archive asset folder on Android builds.
+			_url = Application.dataPath + (Application.platform == RuntimePlatform.IPhonePlayer ? "/Raw" : "!assets");
 		}
 
 		if (async == false)
