@@ -800,7 +800,7 @@ public class CbattleItemManager : CguiPool
 	protected override void	Term()
 	{
 		// インスタンスを解放
-		_itemMgr = null;
+		if(_itemMgr == this) _itemMgr = null;
 
 		_box		= null;
 		_itemUse	= null;
