@@ -237,7 +237,7 @@ public class CbgManager : CguiPool
 	protected override void	Term()
 	{
 		// インスタンスを解放
-		_bgMgr = null;
+		if(_bgMgr == this) _bgMgr = null;
 
 		// 親クラス
 		base.Term();
