@@ -147,7 +147,7 @@ public class CcameraManager : MonoBehaviour
 	void OnDestroy ()
 	{
 		// インスタンスを解放
-		_cameraMgr		= null;
+		if(_cameraMgr == this) _cameraMgr = null;
 	}
 
 	/// <summary>
