@@ -134,7 +134,7 @@ public class CcostManager : CguiPool {
 	}
 
 	protected override void Term () {
-		_costMgr = null;
+		if( _costMgr == this ) _costMgr = null;
 		_cost = null;
 
 		base.Term();
