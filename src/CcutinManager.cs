@@ -153,7 +153,7 @@ public class CcutinManager : CguiPool {
 	}
 
 	protected override void Term () {
-		_cutinMgr = null;
+		if( _cutinMgr == this ) _cutinMgr = null;
 		_cutin = null;
 
 		base.Term();
