@@ -201,7 +201,7 @@ public class CdamageManager : CguiPool {
 	}
 
 	protected override void Term () {
-		_damageMgr = null;
+		if( _damageMgr == this ) _damageMgr = null;
 		_damage = null;
 
 		base.Term();
