@@ -80,7 +80,7 @@ public class CexpectManager : CguiPool
 
 	protected override void Term()
 	{
-		_expectMgr = null;
+		if (_expectMgr == this) _expectMgr = null;
 		base.Term();
 	}
 
