@@ -73,7 +73,7 @@ public class CexplosionManager : CguiPool
 
 	protected override void Term()
 	{
-		_explosionMgr = null;
+		if (_explosionMgr == this) _explosionMgr = null;
 		base.Term();
 	}
 }
