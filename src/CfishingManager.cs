@@ -271,7 +271,7 @@ public class CfishingManager : CguiPool
 
 	protected override void Term()
 	{
-		_fishingMgr = null;
+		if (_fishingMgr == this) _fishingMgr = null;
 		base.Term();
 		_canCount = null;
 		_kindCount = null;
