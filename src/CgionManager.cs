@@ -42,7 +42,7 @@ public class CgionManager : CguiPool
 
 	protected override void Term()
 	{
-		_gionMgr = null;
+		if(_gionMgr == this) _gionMgr = null;
 
 		base.Term();
 	}
