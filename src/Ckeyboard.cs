@@ -109,7 +109,7 @@ public class Ckeyboard : MonoBehaviour
 
     public void Term()
     {
-        _instance = null;
+        if(_instance == this) _instance = null;
     }
 
     public void Open(string initText = "", string placeholder = "", TouchScreenKeyboardType boardType = TouchScreenKeyboardType.Default, bool multLine = false, bool mask = false, bool alert = false)
