@@ -194,7 +194,7 @@ public class ClinkManager : CguiPool
     // 終了
     protected override void Term()
     {
-        _linkMgr = null;
+        if (_linkMgr == this) _linkMgr = null;
         _link = null;
 
         base.Term();
