@@ -298,7 +298,7 @@ public class ClockManager : CguiPool
     // 終了
     protected override void Term()
     {
-        _lockMgr = null;
+        if (_lockMgr == this) _lockMgr = null;
         _lock = null;
 
         base.Term();
