@@ -197,7 +197,7 @@ public class CmarkerManager : CguiPool
     // 終了
     protected override void Term()
     {
-        _markerMgr = null;
+        if (_markerMgr == this) _markerMgr = null;
         _gauge = null;
 
         base.Term();
