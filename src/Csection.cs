@@ -32,7 +32,7 @@ public class Csection : MonoBehaviour
     //=============================================================================
     void OnDestroy()
     {
-        _section = null;
+        if(_section == this) _section = null;
         _rectTmp = null;
         _rect = null;
         _point = null;
