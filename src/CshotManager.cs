@@ -144,7 +144,7 @@ public class CshotManager : CobjectPool {
 
 	protected override void Term()
 	{
-		_shotMgr = null;
+		if( _shotMgr == this ) _shotMgr = null;
 
 		_shot = null;
 
