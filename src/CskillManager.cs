@@ -382,7 +382,7 @@ public class CskillManager : CguiPool {
 
 	protected override void Term()
 	{
-		_skillMgr = null;
+		if( _skillMgr == this ) _skillMgr = null;
 
 		base.Term();
 	}
