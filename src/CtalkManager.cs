@@ -396,7 +396,7 @@ public class CtalkManager : CguiPool
 	protected override void Term()
 	{
 		// 参照クリア
-		_talkMgr = null;
+		if ( _talkMgr == this ) _talkMgr = null;
 
 		// 制御用クリア
 		_talk = null;
