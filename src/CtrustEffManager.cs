@@ -100,7 +100,7 @@ public class CtrustEffManager : CguiPool {
 	}
 
 	protected override void Term() {
-		_trustEffMgr = null;
+		if(_trustEffMgr == this) _trustEffMgr = null;
 		base.Term();
 	}
 	
