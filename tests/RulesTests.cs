@@ -447,6 +447,36 @@ public class RulesBattleValues : IDisposable
 		Assert.True(CabilityManager.IsInvalid(CabilityManager.eType.damage_throww, new[] { 1, 2 }));
 		Assert.False(CabilityManager.IsInvalid(CabilityManager.eType.damage_shot, new[] { 1, 2 }));
 	}
+
+	// A limited item set without icon resources (as CloadDeckIcon.cs:246 sets it) is used up on use, with no
+	// effect to show.
+	[Fact]
+	public void LimitedItemWithoutIconsIsUsedUp()
+	{
+		if (CbattleItemManager.Instance == null) new GameObject("battleItemMgr").AddComponent<CbattleItemManager>();
+		CbattleItemManager items = CbattleItemManager.Instance;
+		RulesGame.SetMaster("_itemDic", new ItemMasterData { id = 1, type = (int)CitemBox.eType.consume_shield, value1 = 500, value2 = 1 });
+		items.ClearUseItem();
+		items.SetUseItem(new long[] { 1 }, new[] { 1 });
+		Assert.Equal(0.5f, items.GetTypeUseMulti(CitemBox.eType.consume_shield), 5);
+		items.AdvanceItemCount(CitemBox.eType.consume_shield);
+		Assert.Equal(0f, items.GetTypeUseMulti(CitemBox.eType.consume_shield), 5);
+		items.ClearUseItem();
+	}
+
+	// A second battle manager is refused; destroying it leaves the first one as Instance.
+	[Fact]
+	public void DestroyedSecondManagerLeavesTheFirst()
+	{
+		if (CdebuffManager.Instance == null) new GameObject("debuffMgr").AddComponent<CdebuffManager>();
+		if (CbattleItemManager.Instance == null) new GameObject("battleItemMgr").AddComponent<CbattleItemManager>();
+		CdebuffManager debuff = CdebuffManager.Instance;
+		CbattleItemManager items = CbattleItemManager.Instance;
+		UnityEngine.Object.DestroyImmediate(new GameObject("debuffMgr2").AddComponent<CdebuffManager>().gameObject);
+		UnityEngine.Object.DestroyImmediate(new GameObject("battleItemMgr2").AddComponent<CbattleItemManager>().gameObject);
+		Assert.Same(debuff, CdebuffManager.Instance);
+		Assert.Same(items, CbattleItemManager.Instance);
+	}
 }
 
 // Records the objects a spawn creates (the spawned prefab's own script).
