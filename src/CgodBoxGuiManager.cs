@@ -386,6 +386,7 @@ public class CgodBoxGuiManager : MonoBehaviour
   public void UnloadFile()
   {
     CloadManager.Instance.Unload();
+    _initialize = false;
   }
 
   public void Term()
