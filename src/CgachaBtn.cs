@@ -113,7 +113,7 @@ public class CgachaBtn {
             _data.type = Cgacha.ePayType.non;
 
             // アイテム消費があるかを確認
-            for (int i = 0; i < gacha.gachaMasterData.itemId.Length; ++i) {
+            for (int i = 0; gacha.gachaMasterData.itemId != null && i < gacha.gachaMasterData.itemId.Length; ++i) {
                 // アイテム指定がない項目はスキップ
                 if (gacha.gachaMasterData.itemId[i] == 0) continue;
 
@@ -268,7 +268,7 @@ public class CgachaBtn {
 
             // アイテム支払いが可能かを調べる
             if(gacha.gachaMasterData.itemEnableFlag){
-            for (int i = 0; i < gacha.gachaMasterData.itemId.Length; ++i) {
+            for (int i = 0; gacha.gachaMasterData.itemId != null && i < gacha.gachaMasterData.itemId.Length; ++i) {
                 // アイテム指定がない項目はスキップ
                 if (gacha.gachaMasterData.itemId[i] == 0) continue;
 
@@ -466,7 +466,7 @@ public class CgachaBtn {
             int _teamNum = gacha.gachaMasterData.severalNum;
 
             // アイテム支払いが可能かを調べる
-            for (int i = 0; i < gacha.gachaMasterData.itemId.Length; ++i) {
+            for (int i = 0; gacha.gachaMasterData.itemId != null && i < gacha.gachaMasterData.itemId.Length; ++i) {
                 // アイテム指定がない項目はスキップ
                 if (gacha.gachaMasterData.itemId[i] == 0) continue;
 
