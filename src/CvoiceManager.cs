@@ -149,7 +149,7 @@ public class CvoiceManager : MonoBehaviour {
 
 	private void Awake() {
 		// A second instance returns before allocating, so it keeps null arrays and its Update
-		// would throw.
+		// does nothing.
 		if (_voiceMgr != null) {
 			Debug.LogWarning("CvoiceManagerは複数作成できません");
 			return;
@@ -169,7 +169,9 @@ public class CvoiceManager : MonoBehaviour {
 	}
 
 	private void OnDestroy() {
-		_voiceMgr = null;
+		if (_voiceMgr == this) {
+			_voiceMgr = null;
+		}
 		_voice = null;
 		_soundResource = null;
 	}
@@ -178,6 +180,9 @@ public class CvoiceManager : MonoBehaviour {
 	/// Clears finished lines so the same voice can play again later.
 	/// </summary>
 	private void Update () {
+		if (_voice == null) {
+			return;
+		}
 		for (int i = 0; i < _voice.Length; i++) {
 			if (_voice[i].playID != -1) {
 				if (CsoundManagerCri.Instance.IsPlay(_voice[i].playID) == false) {
