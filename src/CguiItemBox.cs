@@ -123,6 +123,7 @@ public class CguiItemBox : CguiScrollBase
         if (ret != -1)
         {
             ret += GetOfsBtnIdx(Offset);
+            if (ObjNum > 0) ret = ((ret % ObjNum) + ObjNum) % ObjNum;
         }
 
         return ret;
@@ -138,6 +139,7 @@ public class CguiItemBox : CguiScrollBase
         if (ret != -1)
         {
             ret += GetOfsBtnIdx(Offset);
+            if (ObjNum > 0) ret = ((ret % ObjNum) + ObjNum) % ObjNum;
         }
 
         return ret;
