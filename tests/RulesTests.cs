@@ -159,6 +159,22 @@ public class RulesSaveData : IDisposable
 		Assert.False(CsaveData.Load());
 		Assert.Equal(CsaveData.eError.broken, CsaveData.Error);
 	}
+
+	// CgameSaveData.Save keeps the live deck (CgameSaveData.cs:406); Resume in the same run gives it back whole.
+	[Fact]
+	public void BattleSaveResumedInTheSameRunKeepsTheDeck()
+	{
+		CgameSaveData.Load();
+		var cp = new CcharaParam();
+		var gp = new CgodParam();
+		CgameStatus.ClearDeck();
+		CgameStatus.SetDeck(0, cp, gp);
+		CgameSaveData.Save();
+		CgameSaveData.Resume();
+		Assert.Same(cp, CgameStatus.deck.units[0].cp);
+		Assert.Same(gp, CgameStatus.deck.units[0].gp);
+		CgameStatus.ClearDeck();
+	}
 }
 
 [Collection("Game statics")]
