@@ -76,6 +76,22 @@ public class ShopJobsTests
 		Assert.Equal(got.rewardData.godId, CgodBox.Instance.GetParam(added.id).godID);
 	}
 
+	// A draw without an item list (CgachaData.CreateGachaData allows it) is still judged and built when its showing is
+	// filtered: "can draw" with the gems of day 1.
+	[Fact]
+	public void GachaList_FilteredDrawWithoutItemListIsShownAndBuilt()
+	{
+		NewPlayerAtHome();
+		ReceiveAllPresents();
+		Cserver.RequestGachaList(false);
+		f.Ok("gacha list");
+		GachaRecieveData gem = Cserver.gachaResponse.data.First(x => x.gachaMasterData.boxRound == 0);
+		gem.gachaMasterData.dispType = (int)CgachaData.eDispType.notHide;
+		gem.gachaMasterData.itemId = null;
+		Assert.True(CgachaData.CheckView(gem));
+		new CgachaData().CreateGachaData(gem);
+	}
+
 	[Fact]
 	public void GachaList_DetailGivesRatesOfTheAppearTable()
 	{
