@@ -92,6 +92,32 @@ public class ShopJobsTests
 		new CgachaData().CreateGachaData(gem);
 	}
 
+	// The bulk button (at least two draws) is payable by items only when they cover two draws; one draw's worth goes on
+	// to the gems.
+	[Fact]
+	public void GachaList_ItemsForOneDrawDoNotPayTheBulkButton()
+	{
+		NewPlayerAtHome();
+		ReceiveAllPresents();
+		Cserver.RequestShopList();
+		f.Ok("shop list");
+		Cserver.ReceiveItemList();
+		f.Ok("item list");
+		Cserver.RequestShopBuy(Cserver.shopResponse.shopData[0].shopId, 1);
+		f.Ok("shop buy");
+		Cserver.RequestGachaList(false);
+		f.Ok("gacha list");
+		GachaMasterData m = Cserver.gachaResponse.data.First(x => x.gachaMasterData.boxRound == 0).gachaMasterData;
+		m.allowOnceFlag = true;
+		m.allowSeveralFlag = true;
+		m.severalXFlag = false;
+		m.severalNum = 10;
+		m.itemId = new long[] { 2 };
+		m.itemNum = new int[] { CitemBox.Instance.GetItemNum(2) };
+		CgachaBtn bulk = CgachaBtn.CreateGachaBtnData(Cserver.gachaResponse.data.First(x => x.gachaMasterData == m))[1];
+		Assert.Equal(Cgacha.ePayType.dia, bulk.type);
+	}
+
 	[Fact]
 	public void GachaList_DetailGivesRatesOfTheAppearTable()
 	{
