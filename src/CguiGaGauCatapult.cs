@@ -139,7 +139,7 @@ public class CguiGaGauCatapult : CguiAe
 			deg_ = Clerp.Lerp( pos.x, -cRectEx ) * -cRotate;
 		}
 
-		_ae.SetLayerRot( (int)eLayer.move, deg_ );
+		_ae.SetLayerRot( ConvLayerIdx( (int)eLayer.move ), deg_ );
 
 		if( pos.x >= 0.0f ){
 			// Up to ±180 degrees across ±cRectMax. For example, x = 111.5 gives 90 degrees.
@@ -188,7 +188,7 @@ public class CguiGaGauCatapult : CguiAe
 			_childInfo[(int)eChild.finger].gui.Close();
 			_childInfo[(int)eChild.max].gui.Close();
 			_childInfo[(int)eChild.sortie].gui.Open();
-			_ae.SetLayerRot( (int)eLayer.move, 0.0f );
+			_ae.SetLayerRot( ConvLayerIdx( (int)eLayer.move ), 0.0f );
 		}
 
 		_power 	= 0.0f;
@@ -203,7 +203,7 @@ public class CguiGaGauCatapult : CguiAe
 		_childInfo[(int)eChild.finger].gui.Close();
 		_childInfo[(int)eChild.max].gui.Close();
 		_childInfo[(int)eChild.gauge].gui.SetMasterColor( Color.clear );
-		_ae.SetLayerRot( (int)eLayer.move, 0.0f );
+		_ae.SetLayerRot( ConvLayerIdx( (int)eLayer.move ), 0.0f );
 		_power 	= 0.0f;
 		_deg 	= 0.0f;
 
@@ -312,7 +312,7 @@ public class CguiGaGauCatapult : CguiAe
 								deg = Clerp.Lerp( pos.x, -cRectEx ) * -cRotate;
 							}
 
-							_ae.SetLayerRot( (int)eLayer.move, deg );
+							_ae.SetLayerRot( ConvLayerIdx( (int)eLayer.move ), deg );
 
 							// 発射角度更新
 							if( pos.x >= 0.0f ){
