@@ -294,7 +294,7 @@ public class CguiEvsCharaMenu : CguiScrollBase
 			}
 
 			// A chapter with no resources set leaves its item unchanged.
-			if( idx < _sceList.Count && _resTable[idx] != null ) {
+			if( idx >= 0 && idx < _sceList.Count && _resTable[idx] != null ) {
 				CguiEvsTitle title = (CguiEvsTitle)_childInfo[(int)eChild.itemL + i].gui.GetChildInfo( (int)eChildChild.bigItem ).gui;
 				CguiEvsSceList sceList = (CguiEvsSceList)_childInfo[(int)eChild.itemL + i].gui.GetChildInfo( (int)eChildChild.smallItem ).gui;
 				title.SetBoardTex( _resTable[idx].sprite[(int)CscenarioRes.eSprite.scenarioTitleBoard] );
