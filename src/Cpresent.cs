@@ -1036,7 +1036,7 @@ public class Cpresent : CcoverBase
 					{
 						// Back on the Escape key is disabled during the tutorial until gacha1Step
 						// is done. It also requires dialog 3 to be closed.
-						if (_tutorialFlg == false || CuserStatus.GetUserData().tutorialFinishFlag[(int)CuserData.eFinishTutorial.gacha1Step] == true)
+						if (_tutorialFlg == false || (CuserStatus.GetUserData().tutorialFinishFlag != null && CuserStatus.GetUserData().tutorialFinishFlag.Length > 0 && CuserStatus.GetUserData().tutorialFinishFlag[(int)CuserData.eFinishTutorial.gacha1Step] == true))
 						{
 							if (Input.GetKeyDown(KeyCode.Escape) == true && IsEndDialog(3))
 							{
