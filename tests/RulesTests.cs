@@ -309,6 +309,25 @@ public class RulesStamina : IDisposable
 }
 
 [Collection("Game statics")]
+public class RulesRewards : IDisposable
+{
+	public void Dispose() { RulesGame.RestoreMasters(); }
+
+	// A reward naming a god, student or costume that the master data lacks shows no stars and no element icon.
+	[Fact]
+	public void RewardWithoutMasterRowHasNoStarsOrElement()
+	{
+		RulesGame.SetMaster<GodMasterData>("_godDic");
+		RulesGame.SetMaster<StudentMasterData>("_charaDic");
+		RulesGame.SetMaster<CostumeMasterData>("_costumeDic");
+		Assert.Equal(0, CmenuUtility.GetRewardDataStarNum(new RewardData { godId = 5 }));
+		Assert.Null(CmenuUtility.GetRewardDataElement(new RewardData { godId = 5 }));
+		Assert.Null(CmenuUtility.GetRewardDataElement(new RewardData { studentId = 5 }));
+		Assert.Null(CmenuUtility.GetRewardDataElement(new RewardData { costumeId = 5 }));
+	}
+}
+
+[Collection("Game statics")]
 public class RulesBackground : IDisposable
 {
 	readonly List<BgData> owned = CmenuStatus.bgData;
