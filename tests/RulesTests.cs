@@ -328,6 +328,34 @@ public class RulesRewards : IDisposable
 }
 
 [Collection("Game statics")]
+public class RulesMissions : IDisposable
+{
+	public void Dispose()
+	{
+		RulesGame.RestoreMasters();
+		CmissionManager.SetValue(eVariable.combo, 0);
+		CmissionManager.SetValue(eVariable.turn, 0);
+	}
+
+	// A compared mission (type 0) is reached only when each of its three conditions holds.
+	[Fact]
+	public void ComparedMissionNeedsEveryCondition()
+	{
+		CmissionManager.Initialize();
+		RulesGame.SetMaster("_missionDic", new MissionMasterData { id = 1, type = 0,
+			mission1Type = (int)eVariable.combo, mission1CompType = (int)eComp.gequal, mission1CompValue = 10,
+			mission2Type = (int)eVariable.turn, mission2CompType = (int)eComp.lequal, mission2CompValue = 5,
+			mission3Type = (int)eVariable.continuee, mission3CompType = (int)eComp.equal, mission3CompValue = 0 });
+		CmissionManager.SetValue(eVariable.combo, 12);
+		CmissionManager.SetValue(eVariable.turn, 5);
+		CmissionManager.SetValue(eVariable.continuee, 0);
+		Assert.True(CmissionManager.IsAchieve(1));
+		CmissionManager.SetValue(eVariable.turn, 6);
+		Assert.False(CmissionManager.IsAchieve(1));
+	}
+}
+
+[Collection("Game statics")]
 public class RulesBackground : IDisposable
 {
 	readonly List<BgData> owned = CmenuStatus.bgData;
