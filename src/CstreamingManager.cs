@@ -456,6 +456,7 @@ public class CstreamingManager : MonoBehaviour
 			{
 				soundlist = CdataTable.Instance.GetEventSoundList( id );
 			}
+			eState prevState = info.state;
 			Run( info, soundlist );
 			if( info.state == eState.success )
 			{
@@ -464,13 +465,11 @@ public class CstreamingManager : MonoBehaviour
 				_downloadedCount ++;
 				break;
 			}
-			if( info.state == eState.failure )
+			if( info.state == eState.failure && prevState != eState.failure )
 			{
-				//失敗なのでリストから消去
-				_streamingDic.Remove(id);
+				// A failure stays in the list, so IsError reports it, and is counted once.
 				_downloadedCount ++;
 				error = true;
-				break;
 			}
 			if( info.state == eState.download && info.assetBundle != null )
 			{
