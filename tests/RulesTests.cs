@@ -473,6 +473,14 @@ public class RulesGodLevel : IDisposable
 		Assert.Equal(0u, Cserver.GetGodExp(1, 3));
 		Assert.Equal(250u, Cserver.GetGodExp(3, 3));
 	}
+
+	// A student missing from the master data gives no parameter, also when costume and abilities are given.
+	[Fact]
+	public void UnknownStudentGivesNoParam()
+	{
+		RulesGame.SetMaster<StudentMasterData>("_charaDic");
+		Assert.Null(Cserver.CreateCharaParam(7, 1, 0u, 0, null, 0, 0));
+	}
 }
 
 [Collection("Game statics")]
