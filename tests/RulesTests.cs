@@ -1,6 +1,6 @@
 // Rules the user jobs rest on, each through the game's own code: shipped tables, save data, purchase limits,
-// time windows and quiet hours, stamina cost, backgrounds, request values, session cookie, god levels, the area
-// start (boss roll, network error), battle values and damage, Photon offline play.
+// time windows and quiet hours, stamina cost, backgrounds, home greetings, request values, session cookie, god
+// levels, the area start (boss roll, network error), battle values and damage, Photon offline play.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -391,6 +391,24 @@ public class RulesBackground : IDisposable
 		RulesGame.SetMaster("_bgDic", Bg(1, CflowManager.eBgType.room, 0, 7), Bg(2, CflowManager.eBgType.room, 5, 8));
 		Owned(1, 2);
 		Assert.Equal(2, CflowManager.Instance.GetDispBgMasterID((int)CflowManager.eBgType.room, 8));
+	}
+}
+
+[Collection("Game statics")]
+public class RulesHomeReaction : IDisposable
+{
+	public void Dispose() { RulesGame.RestoreMasters(); }
+
+	// Greetings without start dates share one period: after the first greeting only the second one is offered.
+	[Fact]
+	public void AfterFirstGreetingComesTheSecond()
+	{
+		var first = new ReactionMasterData { id = 1, type = (int)CreactionGet.eReactionType.greetFirst, studentId = 5, value2 = 100 };
+		var second = new ReactionMasterData { id = 2, type = (int)CreactionGet.eReactionType.greetSecond, studentId = 5, value2 = 100 };
+		RulesGame.SetMaster("_reactionDic", first, second);
+		var info = new CreactionInfo();
+		CreactionGet.GetReactionID(ref info, new List<ReactionMasterData> { first, second }, 5, 1, 50, 0, false, DateTime.Now, false, false, 0);
+		Assert.Equal(new List<int> { 2 }, info.reactionIDListArray[(int)Cmotion.eState.stop]);
 	}
 }
 
