@@ -134,8 +134,7 @@ public class CtrainingLimit : CflowBase
 			//	素材の所持数を取得.
 			//----------------------------------.
 			ItemMasterData	item1	= Cserver.GetMasterItem( gom.materialId1[0] );
-			// The count is read before the null check on item1.
-			int				count1	= CitemBox.Instance.GetItemNum( (int)item1.id );
+			int				count1	= item1 != null ? CitemBox.Instance.GetItemNum( (int)item1.id ) : 0;
 
 			if( item1 != null ) {
 				under.SetItemText( 0, item1.name, count1, gom.materialNum1[0] );
@@ -158,7 +157,7 @@ public class CtrainingLimit : CflowBase
 	
 			if( gom.materialId2 != null && gom.materialId2.Length > 0 ) {
 				ItemMasterData	item2	= Cserver.GetMasterItem( gom.materialId2[0] );
-				int				count2	= CitemBox.Instance.GetItemNum( (int)item2.id );
+				int				count2	= item2 != null ? CitemBox.Instance.GetItemNum( (int)item2.id ) : 0;
 
 				if( item2 != null ) {
 					under.SetItemText( 1, item2.name, count2, gom.materialNum2[0] );
