@@ -94,12 +94,12 @@ public class CtrainingVirtue : CflowBase {
 				gui1Mat.SetItemCount(MatNum);
 				for(int i = 0; i < virtueData.materialId.Length; i++) {
 					elrinex.entity.ItemMasterData itemData = Cserver.GetMasterItem(virtueData.materialId[i]);
-					int itemNum = CitemBox.Instance.GetItemNum((int)itemData.id);
+					int itemNum = itemData != null ? CitemBox.Instance.GetItemNum((int)itemData.id) : 0;
 					if(itemData != null) {
 						//名前と個数
 						gui1Mat.SetText(N, itemData.name, itemNum, virtueData.materialNum[i]);
 					}
-					if(itemData.iconFileId != 0) {
+					if(itemData != null && itemData.iconFileId != 0) {
 						gui1Mat.SetItem(N, CresourceManager.Instance.GetAsset((int)itemData.iconFileId) as Sprite, (int)itemData.id);
 						// Only materials with an icon go into the lists passed to the result
 						// animation; _useItem and _useNum stay index-paired.
@@ -253,7 +253,7 @@ public class CtrainingVirtue : CflowBase {
 			//素材の数だけループ
 			for(int i = 0; i < virtueData.materialId.Length; i++) {
 				elrinex.entity.ItemMasterData itemData = Cserver.GetMasterItem(virtueData.materialId[i]);
-				if(itemData.iconFileId != 0) {
+				if(itemData != null && itemData.iconFileId != 0) {
 					CresourceManager.Instance.Load((int)itemData.iconFileId, true, true, -1);
 					_fileID.Add((int)itemData.iconFileId);
 				}
