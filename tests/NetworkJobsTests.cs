@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Reflection;
 using Xunit;
 
 // User jobs through the game's own request code: Cserver → LorvariaWebManager → LorvariaWebRequest → GameServer.
@@ -121,5 +123,25 @@ public class NetworkJobsTests
 		Assert.False(Cserver.IsReqSuccess(Cserver.eRequestType.getPlayerInfo));
 		Assert.Equal("The session has ended. Please return to the title.", Cserver.ErrorMsg);
 		Assert.Equal("kept", CuserStatus.GetUserData().name);
+	}
+
+	// A server that takes the request and never answers: the timeout is reported once, as Timeout.
+	[Fact]
+	public void SilentServer_TimeoutIsReportedOnce()
+	{
+		var silent = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+		silent.Start();
+		FieldInfo done = typeof(LorvariaWebRequest).GetField("mOnDone", BindingFlags.NonPublic | BindingFlags.Static);
+		object kept = done.GetValue(null);
+		var got = new System.Collections.Concurrent.ConcurrentQueue<LorvariaWebResultCodeType>();
+		try {
+			var req = new LorvariaWebRequest { Timeout = 200, OnDone = r => got.Enqueue(r.mResultCode) };
+			Assert.True(req.Request("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/", "{}"));
+			System.Threading.Thread.Sleep(1500);
+		} finally {
+			done.SetValue(null, kept);
+			silent.Stop();
+		}
+		Assert.Equal(new[] { LorvariaWebResultCodeType.Timeout }, got.ToArray());
 	}
 }
