@@ -566,6 +566,21 @@ public class RulesBattleValues : IDisposable
 		Assert.Same(debuff, CdebuffManager.Instance);
 		Assert.Same(items, CbattleItemManager.Instance);
 	}
+
+	// A value set at once while a timed change runs (Cvalue holds HP, MP and counters) stays; the timed one stops.
+	[Fact]
+	public void InstantValueChangeStopsARunningOne()
+	{
+		var hp = new Cvalue();
+		hp.SetMax(100);
+		hp.SetNow(100);
+		hp.SetNext(50, 1.0f);
+		hp.Calc(0.1f);
+		hp.Add(-30);
+		hp.Calc(0.1f);
+		Assert.Equal(70, hp.GetNow());
+		Assert.False(hp.IsCount());
+	}
 }
 
 // Records the objects a spawn creates (the spawned prefab's own script).
