@@ -87,10 +87,10 @@ public partial class Cgame : CflowBase
         bool nextWindow = pause;
         // Flags 1 (boss round) and 2 (rare round) keep the fishing window paused until their intro
         // ends.
-        if ((_flg & 1) != 0 || _state == eState.boss) {
+        if ((_flg & (int)eFlg.boss) != 0 || _state == eState.boss) {
             nextWindow = true;
         }
-        if ((_flg & 2) != 0 || _state == eState.rare)
+        if ((_flg & (int)eFlg.rare) != 0 || _state == eState.rare)
         {
             nextWindow = true;
         }
@@ -201,12 +201,12 @@ public partial class Cgame : CflowBase
                      _pause = 1;
                     // Clearing bit 0x100 marks this as a normal menu pause rather than the
                     // continue pause.
-                    _flg &= ~0x0100;
+                    _flg &= ~(int)eFlg.continuee;
                 }
             }
             if (guiTop.GetMenuCtrl().GetPushBtn() == 0) {
                 _pause = 1;
-                _flg &= ~0x0100;
+                _flg &= ~(int)eFlg.continuee;
             }
         }
         CalcPause();
@@ -249,7 +249,7 @@ public partial class Cgame : CflowBase
             _state != eState.inputEnd &&
             _state != eState.failure &&
             _state != eState.end &&
-            ( _flg & 8 ) != 0
+            ( _flg & (int)eFlg.retire ) != 0
         ) {
             SetState(eState.failure);
             _flowMgr.StopBgm(0.5f);
@@ -381,7 +381,7 @@ public partial class Cgame : CflowBase
                     _stateMgr[0].SetDraw((int)eGui.warning, true , 3.0f, false); 
                     // Flag 1 marks a boss round. The setting step returns here with wait 1 to
                     // continue the intro.
-                    _flg |= 1;
+                    _flg |= (int)eFlg.boss;
 
 					CgameStatus.boss = true;
                     SetState(eState.setting);
@@ -633,7 +633,7 @@ public partial class Cgame : CflowBase
 
                         // The boss-round flag is cleared only after the intro, which also unpauses
                         // the fishing window.
-                        _flg &= ~0x0001;
+                        _flg &= ~(int)eFlg.boss;
                         _stateMgr[0].SetDraw((int)eGui.cutin, true);
                     }
                 } else if (_time > 0.5f) {
@@ -653,7 +653,7 @@ public partial class Cgame : CflowBase
                     CcameraManager.Instance.Shake(20.0f, 85.0f, 3.0f);
                     // The escape turn count is raised by one, because the first god turn takes one
                     // off before the player can act.
-                    _flg |= 2;
+                    _flg |= (int)eFlg.rare;
                     _escape.turn++;
                     SetState(eState.setting);
                 } else if (_wait == 1) {
@@ -661,7 +661,7 @@ public partial class Cgame : CflowBase
                         _wait = 2;
                         _time = 0.0f;
                         _flowMgr.RequestBgmIndex( 2 );
-                        _flg &= ~0x0002;
+                        _flg &= ~(int)eFlg.rare;
                     }
                 } else if (_time > 0.5f) {
                     SetState(eState.dive);
@@ -674,7 +674,7 @@ public partial class Cgame : CflowBase
                 //データ取得
                 CpartsData wave = _waveData.GetWave(_waveIndex, _waveNo);
                 //拘束具
-                bool isBinder = !(_flg & (1 | 2)).Equals( 0 );
+                bool isBinder = !(_flg & (int)(eFlg.boss | eFlg.rare)).Equals( 0 );
                 if (CgameStatus.resume && CgameSaveData.data.main.bgmNo != -1)
                 {
                     _flowMgr.RequestBgmIndex( CgameSaveData.data.main.bgmNo );
@@ -732,7 +732,7 @@ public partial class Cgame : CflowBase
                         // Part types 3 and 5 are bosses. Type 5 becomes a rare boss only in a rare
                         // round.
                         if (parts.enemyType == 3 || parts.enemyType == 5) { //ボス、レアボス
-                            bool rareBoss = ((_flg & 2) != 0 && parts.enemyType == 5);
+                            bool rareBoss = ((_flg & (int)eFlg.rare) != 0 && parts.enemyType == 5);
                             CgameSync.Instance.SpawnBoss(
                                 parts.enemyID,
                                 parts.level,
@@ -818,7 +818,7 @@ public partial class Cgame : CflowBase
                     }
                 }
                 //次ラウンドウィンドウフラグ
-                _flg |= 128;
+                _flg |= (int)eFlg.start;
 
                 // Resuming into a route choice restores its sub-step: 20 for a fixed choice, 10
                 // for sonar already used, otherwise 1 for a fresh prompt.
@@ -839,12 +839,12 @@ public partial class Cgame : CflowBase
                     }
                     CgameStatus.resume = false;
                 }
-                else if ((_flg & 1) != 0)//ボスラウンドならボス戦進出コメントへ
+                else if ((_flg & (int)eFlg.boss) != 0)//ボスラウンドならボス戦進出コメントへ
                 {
                     SetState(eState.boss);
                     _wait = 1;
                 }
-                else if ((_flg & 2) != 0)//レアラウンドならレア戦進出コメントへ
+                else if ((_flg & (int)eFlg.rare) != 0)//レアラウンドならレア戦進出コメントへ
                 {
                     SetState(eState.rare);
                     _wait = 1;
@@ -911,12 +911,12 @@ public partial class Cgame : CflowBase
                     // start sets flag 16 instead.
                     if (CgameStatus.resume)
                     {
-                        _flg |= 32;
+                        _flg |= (int)eFlg.skip;
                     }
                     else
                     {
-                        _flg |= 16;
-                        _flg &= ~0x0020;
+                        _flg |= (int)eFlg.first;
+                        _flg &= ~(int)eFlg.skip;
                     }
                     CgameStatus.resume = false;
                 }
@@ -980,7 +980,7 @@ public partial class Cgame : CflowBase
                         bool escape = false;
                         // Flag 32 marks a follow-up pass (after a resume, a skill or a clap move),
                         // so the turn order and escape countdown are not advanced twice.
-                        if ( (_flg & 32) == 0) {
+                        if ( (_flg & (int)eFlg.skip) == 0) {
                             int count = 0;
                             for ( i = 4; i < 68; i++) {
                                 Cenemy target = CobjectManager.Instance.GetObject(i) as Cenemy;
@@ -1007,9 +1007,9 @@ public partial class Cgame : CflowBase
                             {
                                 // Flag 16 is set on a fresh wave start or after a continue. It is
                                 // passed to UpdateOrder once and then cleared.
-                                bool binder = !((_flg & 16) == 0);
+                                bool binder = !((_flg & (int)eFlg.first) == 0);
                                 CobjectManager.Instance.UpdateOrder(binder);
-                                _flg &= ~0x0010;
+                                _flg &= ~(int)eFlg.first;
 
 
                                 //フォーカス
@@ -1125,7 +1125,7 @@ public partial class Cgame : CflowBase
 
                         // Items are spawned only on a fresh god turn, never on follow-up passes or
                         // enemy turns.
-                        if ((_flg & 32) == 0 && !_enemy.turn ) {
+                        if ((_flg & (int)eFlg.skip) == 0 && !_enemy.turn ) {
                             CgameSync.Instance.SpawnItem(_waveIndex, -1);
                         }
 
@@ -1147,7 +1147,7 @@ public partial class Cgame : CflowBase
                         _wait = 0; 
                         _time = 0.0f;
                     } else {
-                        if ((_flg & 32) == 0) {
+                        if ((_flg & (int)eFlg.skip) == 0) {
                             if (!_enemy.turn || _enemy.turnCount == 0) {
                                 _stateMgr[0].SetDraw((int)eGui.turn , true, 1.13f, false);
                                 if ( !_enemy.turn ) {
@@ -1156,7 +1156,7 @@ public partial class Cgame : CflowBase
                                 }
                             }
                         }
-                        _flg &= ~0x0020;
+                        _flg &= ~(int)eFlg.skip;
                         // No acting object means the enemy side acts. Attacks hold the turn longer
                         // (1.5 s) than a turn with no attack (0.5 s).
                         if ( godTop == null) {
@@ -1818,7 +1818,7 @@ public partial class Cgame : CflowBase
                         !CeffectManager.Instance.IsPlayLayer( 1 )
                     ) {
                         SetTutorialCommand(CtutorialCtrl.eCommand.skill_end, true, 0.0f);
-                        _flg |= 32;
+                        _flg |= (int)eFlg.skip;
                         _wait = 32;
                         _time = 0.0f;
                     }
@@ -2159,7 +2159,7 @@ public partial class Cgame : CflowBase
                 } else if (_wait == 74) {
                     if (_time > 1.0f ) {
                         SetTutorialCommand(CtutorialCtrl.eCommand.clap_move_end, true, 0.0f);
-                        _flg |= 32;
+                        _flg |= (int)eFlg.skip;
                         _wait = 0;
                         _time = 0.0f;
                     }
@@ -2170,7 +2170,7 @@ public partial class Cgame : CflowBase
                     bool rare = false;
                     // Flag 4 together with a rare entry for this wave means a rare wave follows,
                     // so the route choice is skipped.
-                    if ((_flg & 4) != 0 && _waveRefNo < _waves.Length && _waves[_waveRefNo].rare != -1) {
+                    if ((_flg & (int)eFlg.rareBorn) != 0 && _waveRefNo < _waves.Length && _waves[_waveRefNo].rare != -1) {
                         rare = true;
                     }
                     // A route choice is offered only after a normal wave that is not the
@@ -2749,7 +2749,7 @@ public partial class Cgame : CflowBase
                             // Entering a rare wave stores the current route entry in _waveRet. The
                             // wave count does not move, and the next wave is chosen from the
                             // stored entry when the rare wave ends.
-                            if ((_flg & 4) != 0 && _waves[_waveRefNo].rare != -1) {
+                            if ((_flg & (int)eFlg.rareBorn) != 0 && _waves[_waveRefNo].rare != -1) {
                                 //ウェーブ更新
                                 _waveRet = _waveRefNo;
                                 _waveIndex = _waveData.GetRareWaveIndex();
@@ -2873,12 +2873,12 @@ public partial class Cgame : CflowBase
                     _wait = 1;
                     _time = 0.0f;
                 } else if (_time > 3.5f) {
-                    if ((_flg & 8) == 0) {
+                    if ((_flg & (int)eFlg.retire) == 0) {
                         SetState(eState.continuee);
                     } else {
                         SetState(eState.end);
                         CgameStatus.success = false;
-                        CgameStatus.retire = !((_flg & 8) == 0);
+                        CgameStatus.retire = !((_flg & (int)eFlg.retire) == 0);
                     }
                 }
                 break;
@@ -2927,7 +2927,7 @@ public partial class Cgame : CflowBase
                 } else if (_wait == 2) {
                     if (_time > 0.25f) {
                         _pause = 1;
-                        _flg |= 0x0100;
+                        _flg |= (int)eFlg.continuee;
                         _wait = 3;
                         _time = 0.0f;
                     }
@@ -2945,7 +2945,7 @@ public partial class Cgame : CflowBase
                         if (_continueMax == 0 || _pushBtn == 1) {
                             SetState(eState.end);
                             CgameStatus.success = false;
-                            CgameStatus.retire = !((_flg & 8) == 0);
+                            CgameStatus.retire = !((_flg & (int)eFlg.retire) == 0);
                         } else {
                             _wait = 4;
                             _time = 0.0f;
@@ -3040,7 +3040,7 @@ public partial class Cgame : CflowBase
                     SetState(eState.check);
                     // The flag 16 turn reset is applied after a continue, like the start of a
                     // wave.
-                    _flg |= 16;
+                    _flg |= (int)eFlg.first;
                     if (_waveCount == _waveOrderMax - 1) {
                         _flowMgr.RequestBgmIndex(1);
                     } else if (_waveRet != -1) {

@@ -84,11 +84,11 @@ public partial class Cgame : CflowBase
 		// 106 or 107 from it.
 		if (CgameStatus.response.missRewardFlag)
 		{
-			this._flg |= 64;
+			this._flg |= (int)eFlg.reward;
 		}
 		else
 		{
-			this._flg &= -65;
+			this._flg &= ~(int)eFlg.reward;
 		}
 		this._waveData = new CwaveData();
 		this._waveData.Initialize((int)masterGate.waveGroupId);
@@ -716,7 +716,7 @@ public partial class Cgame : CflowBase
 		// Continue is allowed when _continueMax is -1 (no limit), or when it is above 0 and uses
 		// remain; 0 forbids it. Outside continue mode it is always allowed.
 		bool flag = true;
-		if ((this._flg & 256) != 0)
+		if ((this._flg & (int)eFlg.continuee) != 0)
 		{
 			if (this._continueMax == 0)
 			{
@@ -761,11 +761,11 @@ public partial class Cgame : CflowBase
 			}
 			cguiGapDlg.SetContinueAble(flag);
 			string text = null;
-			if ((this._flg & 256) == 0)
+			if ((this._flg & (int)eFlg.continuee) == 0)
 			{
 				CsoundManagerCri.Instance.Play(20, false, 0f, 8, 1, 5);
 				cguiGapDlg.SetTitle(CguiGapDlg.eTitle.pause);
-				if ((this._flg & 64) != 0)
+				if ((this._flg & (int)eFlg.reward) != 0)
 				{
 					text = Cserver.GetMasterTextText(106L);
 				}
@@ -780,7 +780,7 @@ public partial class Cgame : CflowBase
 				int allDia = CuserStatus.GetUserData().allDia;
 				if (this._continueMax == 0)
 				{
-					if ((this._flg & 64) != 0)
+					if ((this._flg & (int)eFlg.reward) != 0)
 					{
 						text = Cserver.GetMasterTextText(139L);
 						text += "\n\n";
@@ -795,7 +795,7 @@ public partial class Cgame : CflowBase
 				}
 				else if (this._continueMax == -1)
 				{
-					if ((this._flg & 64) != 0)
+					if ((this._flg & (int)eFlg.reward) != 0)
 					{
 						text = string.Format(Cserver.GetMasterTextText(49L), allDia, CuserStatus.GetUserData().continueGemCount);
 						text += "\n\n";
@@ -808,7 +808,7 @@ public partial class Cgame : CflowBase
 						text += Cserver.GetMasterTextText(107L);
 					}
 				}
-				else if ((this._flg & 64) != 0)
+				else if ((this._flg & (int)eFlg.reward) != 0)
 				{
 					text = string.Format(Cserver.GetMasterTextText(49L), allDia, CuserStatus.GetUserData().continueGemCount);
 					text += "\n";
@@ -846,27 +846,27 @@ public partial class Cgame : CflowBase
 			bool flag2 = false;
 			// In continue mode with continue not allowed, any button press is treated as retire
 			// and bit 8 is set.
-			if ((this._flg & 256) != 0 && this._pushBtn != -1 && !flag)
+			if ((this._flg & (int)eFlg.continuee) != 0 && this._pushBtn != -1 && !flag)
 			{
 				this._pushBtn = 1;
 				flag2 = true;
-				this._flg |= 8;
+				this._flg |= (int)eFlg.retire;
 			}
-			else if ((this._flg & 256) == 0 && Input.GetKeyDown(KeyCode.Escape))
+			else if ((this._flg & (int)eFlg.continuee) == 0 && Input.GetKeyDown(KeyCode.Escape))
 			{
 				this._pushBtn = 0;
 				flag2 = true;
 			}
-			else if ((this._flg & 256) != 0 && Input.GetKeyDown(KeyCode.Escape) && !flag)
+			else if ((this._flg & (int)eFlg.continuee) != 0 && Input.GetKeyDown(KeyCode.Escape) && !flag)
 			{
 				this._pushBtn = 1;
 				flag2 = true;
 			}
-			else if ((this._flg & 256) == 0 && this._pushBtn == 0)
+			else if ((this._flg & (int)eFlg.continuee) == 0 && this._pushBtn == 0)
 			{
 				flag2 = true;
 			}
-			else if ((this._flg & 256) != 0 && this._pushBtn == 0)
+			else if ((this._flg & (int)eFlg.continuee) != 0 && this._pushBtn == 0)
 			{
 				base.ClearDialogInfo();
 				CflowBase.sDlgConvBtnInfo[] dbtn = new CflowBase.sDlgConvBtnInfo[]
@@ -894,7 +894,7 @@ public partial class Cgame : CflowBase
 					new CflowBase.sDlgConvBtnInfo(1, CguiGaBtnDlg.eTexture.no, CguiGaBtnDlg.eTexture.pink, true)
 				};
 				string requestDialogText2;
-				if ((this._flg & 64) != 0)
+				if ((this._flg & (int)eFlg.reward) != 0)
 				{
 					requestDialogText2 = Cserver.GetMasterTextText(442L);
 				}
@@ -940,9 +940,9 @@ public partial class Cgame : CflowBase
 			{
 				// Bit 8 is set only outside continue mode here; in continue mode it was set
 				// earlier, when continue was not allowed.
-				if ((this._flg & 256) == 0)
+				if ((this._flg & (int)eFlg.continuee) == 0)
 				{
-					this._flg |= 8;
+					this._flg |= (int)eFlg.retire;
 				}
 				this._stateMgr[0].SetDraw(30, false, 0f, false);
 				base.CloseDialogFade();
