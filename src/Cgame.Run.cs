@@ -625,7 +625,7 @@ public partial class Cgame : CflowBase
                     if (_time > 3.0f) {
                         _wait = 7;
                         _time = 0.0f;
-                        _flowMgr.RequestBgmIndex( 1 );
+                        _flowMgr.RequestBgmIndex( (int)eBgm.boss );
 
                         //カメラ戻し
                         CcameraManager.Instance.ClearTarget( 0.5f );
@@ -660,7 +660,7 @@ public partial class Cgame : CflowBase
                     if (_time > 5.0f) {
                         _wait = 2;
                         _time = 0.0f;
-                        _flowMgr.RequestBgmIndex( 2 );
+                        _flowMgr.RequestBgmIndex( (int)eBgm.rare );
                         _flg &= ~(int)eFlg.rare;
                     }
                 } else if (_time > 0.5f) {
@@ -682,7 +682,7 @@ public partial class Cgame : CflowBase
                 else
                 {
                     if ( !isBinder) {
-                        _flowMgr.RequestBgmIndex( 0 );
+                        _flowMgr.RequestBgmIndex( (int)eBgm.battle );
                     }
                }
                 //ザコ検出
@@ -1376,7 +1376,7 @@ public partial class Cgame : CflowBase
                                     }
                                 }
                         }
-                        _flowMgr.RequestBgmIndex( 3 );
+                        _flowMgr.RequestBgmIndex( (int)eBgm.bun );
                         _wait = 21;
                         _time = 0.0f;
                         
@@ -1590,15 +1590,15 @@ public partial class Cgame : CflowBase
                         } else {
                             if (_waveCount == _waveOrderMax - 1)
                             {
-                                _flowMgr.RequestBgmIndex(1);
+                                _flowMgr.RequestBgmIndex((int)eBgm.boss);
                             }
                             else if (_waveRet != -1)
                             {
-                                _flowMgr.RequestBgmIndex(2);
+                                _flowMgr.RequestBgmIndex((int)eBgm.rare);
                             }
                             else
                             {
-                                _flowMgr.RequestBgmIndex(0);
+                                _flowMgr.RequestBgmIndex((int)eBgm.battle);
                             }
                             _rethrow = false;
                             _wait = 60;
@@ -1727,15 +1727,15 @@ public partial class Cgame : CflowBase
                             _stateMgr[0].SetDraw((int)eGui.cutinAll , false, 0.0f, false);
                             if (_waveCount == _waveOrderMax - 1)
                             {
-                                _flowMgr.RequestBgmIndex(1);
+                                _flowMgr.RequestBgmIndex((int)eBgm.boss);
                             }
                             else if (_waveRet != -1)
                             {
-                                _flowMgr.RequestBgmIndex(2);
+                                _flowMgr.RequestBgmIndex((int)eBgm.rare);
                             }
                             else
                             {
-                                _flowMgr.RequestBgmIndex(0);
+                                _flowMgr.RequestBgmIndex((int)eBgm.battle);
                             }
                             _rethrow = false;
                             //クラップ失敗
@@ -1769,15 +1769,15 @@ public partial class Cgame : CflowBase
                         }  else {
                             if (_waveCount == _waveOrderMax - 1)
                             {
-                                _flowMgr.RequestBgmIndex(1);
+                                _flowMgr.RequestBgmIndex((int)eBgm.boss);
                             }
                             else if (_waveRet != -1)
                             {
-                                _flowMgr.RequestBgmIndex(2);
+                                _flowMgr.RequestBgmIndex((int)eBgm.rare);
                             }
                             else
                             {
-                                _flowMgr.RequestBgmIndex(0);
+                                _flowMgr.RequestBgmIndex((int)eBgm.battle);
                             }
                             // Result 2 and result 1 spawn unconsumed items of kinds 2 and 0.
                             // Result 0 drops a can at every living enemy instead.
@@ -3042,11 +3042,11 @@ public partial class Cgame : CflowBase
                     // wave.
                     _flg |= (int)eFlg.first;
                     if (_waveCount == _waveOrderMax - 1) {
-                        _flowMgr.RequestBgmIndex(1);
+                        _flowMgr.RequestBgmIndex((int)eBgm.boss);
                     } else if (_waveRet != -1) {
-                        _flowMgr.RequestBgmIndex(2);
+                        _flowMgr.RequestBgmIndex((int)eBgm.rare);
                     } else {
-                        _flowMgr.RequestBgmIndex(0);
+                        _flowMgr.RequestBgmIndex((int)eBgm.battle);
                     }
                     guiUnder.StartAnim(true);
                     

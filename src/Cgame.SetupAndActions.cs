@@ -18,22 +18,22 @@ public partial class Cgame : CflowBase
 		GameObject assetCri = CresourceManager.Instance.GetAsset(_battleBgmID) as GameObject;
 		if (assetCri != null)
 		{
-			array[0] = assetCri.GetComponent<CsoundResourcesCri>();
+			array[(int)eBgm.battle] = assetCri.GetComponent<CsoundResourcesCri>();
 		}
 		assetCri = (CresourceManager.Instance.GetAsset(_bossBgmID) as GameObject);
 		if (assetCri != null)
 		{
-			array[1] = assetCri.GetComponent<CsoundResourcesCri>();
+			array[(int)eBgm.boss] = assetCri.GetComponent<CsoundResourcesCri>();
 		}
 		assetCri = (CresourceManager.Instance.GetAsset(_rareBgmID) as GameObject);
 		if (assetCri != null)
 		{
-			array[2] = assetCri.GetComponent<CsoundResourcesCri>();
+			array[(int)eBgm.rare] = assetCri.GetComponent<CsoundResourcesCri>();
 		}
 		assetCri = (CresourceManager.Instance.GetAsset(_bunBgmID) as GameObject);
 		if (assetCri != null)
 		{
-			array[3] = assetCri.GetComponent<CsoundResourcesCri>();
+			array[(int)eBgm.bun] = assetCri.GetComponent<CsoundResourcesCri>();
 		}
 		this._flowMgr.SetSoundResourceArray(array);
 		Csection.Instance.Initialize(11, 12);
