@@ -140,7 +140,7 @@ public partial class Cgame : CflowBase
         CcostManager.Instance.SetSpeed(_speed);
         CobjectStatus.Instance.SetSpeed(_speed);
         //背景アニメ
-        CguiBg guiBk = (_stateMgr[0].GetGui((int)eGui.bg)as CguiBg);
+        CguiBg guiBk = (_stateMgr[(int)eStateType.main].GetGui((int)eGui.bg)as CguiBg);
         guiBk.SetAnimSpeed(_speed);
 
         //ゲーム時間計算
@@ -151,7 +151,7 @@ public partial class Cgame : CflowBase
 
         //GUI
         //ボタン
-        CguiGaFrame_ guiFrame = (_stateMgr[0].GetGui((int)eGui.frame)as CguiGaFrame_);
+        CguiGaFrame_ guiFrame = (_stateMgr[(int)eStateType.main].GetGui((int)eGui.frame)as CguiGaFrame_);
         CguiGaFrameTop guiTop = guiFrame.GetFrameTop();
         CguiGaFrameUnder_ guiUnder = guiFrame.GetFrameUnder();
 
@@ -172,7 +172,7 @@ public partial class Cgame : CflowBase
         }
         guiUnder.SetTimeCancel(guiTimeCancel);
         //クリック防止
-        bool noaction = _stateMgr[0].IsDraw((int)eGui.menu);
+        bool noaction = _stateMgr[(int)eStateType.main].IsDraw((int)eGui.menu);
         // Input 0 (play) needs an input state with no menu open and no tutorial block. Input 1
         // also works during continue. Input 2 works only while the menu is open.
         _input[0].Enabled = (_state >= eState.inputBegin && _state < eState.inputEnd &&
@@ -182,9 +182,9 @@ public partial class Cgame : CflowBase
         _input[1].Enabled = ((_state >= eState.inputBegin && _state < eState.inputEnd) || _state == eState.continuee);
         _input[2].Enabled = (noaction);
         //ウェーブ名
-        var name = _stateMgr[0].GetGui((int)eGui.waveName) as CguiGaWave;
+        var name = _stateMgr[(int)eStateType.main].GetGui((int)eGui.waveName) as CguiGaWave;
         //クラップカウント
-        var info = _stateMgr[0].GetGui((int)eGui.clapCount) as CguiGaBunCount_;
+        var info = _stateMgr[(int)eStateType.main].GetGui((int)eGui.clapCount) as CguiGaBunCount_;
         //行動君
         Cobject godTop = CobjectManager.Instance.GetObject( CobjectManager.Instance.GetOrderObjectID());
 
@@ -359,7 +359,7 @@ public partial class Cgame : CflowBase
                 if (_wait == 0) {
                     if (_time > 1.0f) {
                         //START
-                        _stateMgr[0].SetDraw((int)eGui.startCt, true, 1.5f, false);
+                        _stateMgr[(int)eStateType.main].SetDraw((int)eGui.startCt, true, 1.5f, false);
                         CsoundManagerCri.Instance.Play( 23, false, 0.0f, 0, 1, 5);
                         _wait = 1;
                         _time = 0.0f;
@@ -376,9 +376,9 @@ public partial class Cgame : CflowBase
             case eState.boss://ボス
                 if (_wait == 0) {
                     //WARNING
-                    CguiGaWarning warning = (_stateMgr[0].GetGui((int)eGui.warning)as CguiGaWarning);
+                    CguiGaWarning warning = (_stateMgr[(int)eStateType.main].GetGui((int)eGui.warning)as CguiGaWarning);
                     warning.SetType(CguiGaWarning.eType.warning);
-                    _stateMgr[0].SetDraw((int)eGui.warning, true , 3.0f, false); 
+                    _stateMgr[(int)eStateType.main].SetDraw((int)eGui.warning, true , 3.0f, false); 
                     // Flag 1 marks a boss round. The setting step returns here with wait 1 to
                     // continue the intro.
                     _flg |= (int)eFlg.boss;
@@ -611,11 +611,11 @@ public partial class Cgame : CflowBase
                             parts != null
                         ) {
                             //ボス名(XL)
-                            var _guiName = (_stateMgr[0].GetGui((int)eGui.bossName)as CguiGaFishName);
+                            var _guiName = (_stateMgr[(int)eStateType.main].GetGui((int)eGui.bossName)as CguiGaFishName);
                             // Sprite index 2 holds the large boss name art.
                             _guiName.SetSprite(_enemyLoad[parts.enemyID].res.sprite[2]);
                         }
-                        _stateMgr[0].SetDraw((int)eGui.bossName, true, 2.0f, false); 
+                        _stateMgr[(int)eStateType.main].SetDraw((int)eGui.bossName, true, 2.0f, false); 
                        SetTutorialCommand( CtutorialCtrl.eCommand.boss_name_open , true, 0.0f);
 
                         _wait = 6;
@@ -634,7 +634,7 @@ public partial class Cgame : CflowBase
                         // The boss-round flag is cleared only after the intro, which also unpauses
                         // the fishing window.
                         _flg &= ~(int)eFlg.boss;
-                        _stateMgr[0].SetDraw((int)eGui.cutin, true);
+                        _stateMgr[(int)eStateType.main].SetDraw((int)eGui.cutin, true);
                     }
                 } else if (_time > 0.5f) {
                     SetState(eState.dive);
@@ -644,12 +644,12 @@ public partial class Cgame : CflowBase
             case eState.rare://レア登場
                 if (_wait == 0) {
                     _escape.turn = _waveData.GetEscapeTurn(_waveIndex);
-                    CguiGaWarning warning = (_stateMgr[0].GetGui((int)eGui.warning)as CguiGaWarning);
+                    CguiGaWarning warning = (_stateMgr[(int)eStateType.main].GetGui((int)eGui.warning)as CguiGaWarning);
                     warning.SetType(CguiGaWarning.eType.rare);
-                    _stateMgr[0].SetDraw((int)eGui.warning, true, 3.0f, false);
-                    var guiRareTurn = (_stateMgr[0].GetGui((int)eGui.rareTurn) as CguiGaRareTurn );
+                    _stateMgr[(int)eStateType.main].SetDraw((int)eGui.warning, true, 3.0f, false);
+                    var guiRareTurn = (_stateMgr[(int)eStateType.main].GetGui((int)eGui.rareTurn) as CguiGaRareTurn );
                     guiRareTurn.SetValue( _escape.turn );
-                    _stateMgr[0].SetDraw((int)eGui.rareTurn, true, 3.0f, false);
+                    _stateMgr[(int)eStateType.main].SetDraw((int)eGui.rareTurn, true, 3.0f, false);
                     CcameraManager.Instance.Shake(20.0f, 85.0f, 3.0f);
                     // The escape turn count is raised by one, because the first god turn takes one
                     // off before the player can act.
@@ -812,9 +812,9 @@ public partial class Cgame : CflowBase
                     //使用アイテム表示
                     if (_waveCount == 0 && _useItemIcon != null && _waveRet == -1)
                     {
-                        var guiPre = (_stateMgr[0].GetGui((int)eGui.preItem) as CguiGaPreItem);
+                        var guiPre = (_stateMgr[(int)eStateType.main].GetGui((int)eGui.preItem) as CguiGaPreItem);
                         guiPre.SetItem(_useItemIcon);
-                        _stateMgr[0].SetDraw((int)eGui.preItem, true, 1.5f, false);
+                        _stateMgr[(int)eStateType.main].SetDraw((int)eGui.preItem, true, 1.5f, false);
                     }
                 }
                 //次ラウンドウィンドウフラグ
@@ -867,14 +867,14 @@ public partial class Cgame : CflowBase
                         //ウェーブ表更新
                         name.SetNowValue( _waveCount + 1 );
                         name.SetMaxValue( _waveOrderMax );
-                        _stateMgr[0].SetDraw((int)eGui.waveName , true, 1.5f, false);
+                        _stateMgr[(int)eStateType.main].SetDraw((int)eGui.waveName , true, 1.5f, false);
                         
                         //行動予告設定
                         CexpectManager.Instance.SetType(
                             (CexpectManager.eType) _waves[_waveRefNo].expect
                         );
                     }
-                    _stateMgr[0].SetDraw((int)eGui.bunCountDouble, true, 0);
+                    _stateMgr[(int)eStateType.main].SetDraw((int)eGui.bunCountDouble, true, 0);
                     // The next-wave display is capped at the maximum so the final wave never shows
                     // past the total.
                     int waveNext = _waveCount + 1;
@@ -1092,7 +1092,7 @@ public partial class Cgame : CflowBase
                                 }
 
 
-                                CguiGaTurn_ guiTurn = (_stateMgr[0].GetGui((int)eGui.turn)as CguiGaTurn_);
+                                CguiGaTurn_ guiTurn = (_stateMgr[(int)eStateType.main].GetGui((int)eGui.turn)as CguiGaTurn_);
                                 guiTurn.SetType((_enemy.turn) ? CguiGaTurn_.eType.enemy : CguiGaTurn_.eType.player);
                                 for (i = 0; i < 4; i++) {
                                 Cgod god = CobjectManager.Instance.GetObject(i) as Cgod;
@@ -1149,7 +1149,7 @@ public partial class Cgame : CflowBase
                     } else {
                         if ((_flg & (int)eFlg.skip) == 0) {
                             if (!_enemy.turn || _enemy.turnCount == 0) {
-                                _stateMgr[0].SetDraw((int)eGui.turn , true, 1.13f, false);
+                                _stateMgr[(int)eStateType.main].SetDraw((int)eGui.turn , true, 1.13f, false);
                                 if ( !_enemy.turn ) {
                                     //ミッション演出
                                     AddMissionCount( eVariable.turn, 1);
@@ -1198,7 +1198,7 @@ public partial class Cgame : CflowBase
                         }
                     }
                 } else if (_wait == 10) {
-                    CguiGaCatapult guiCatapult = (_stateMgr[0].GetGui((int)eGui.catapult) as CguiGaCatapult);
+                    CguiGaCatapult guiCatapult = (_stateMgr[(int)eStateType.main].GetGui((int)eGui.catapult) as CguiGaCatapult);
                     _catapult.pow = guiCatapult.GetPower();
                     _catapult.degree = guiCatapult.GetDeg();
                     // degree is measured from straight up. Rotating the right vector by 90−degree
@@ -1336,13 +1336,13 @@ public partial class Cgame : CflowBase
                     {
                         CgameSync.Instance.ThrowEnd();
                     } else if ( CobjectManager.Instance.IsPendulum()) {
-                        _stateMgr[0].SetDraw((int)eGui.clapTap , false, 0.0f, false);
+                        _stateMgr[(int)eStateType.main].SetDraw((int)eGui.clapTap , false, 0.0f, false);
                         int limitStepNum = GetTutorialLimitStepNum();
                         if ( limitStepNum < 0 ) {
-                            _stateMgr[0].SetDraw((int)eGui.clapCount , true, 0.0f ,false);
+                            _stateMgr[(int)eStateType.main].SetDraw((int)eGui.clapCount , true, 0.0f ,false);
                             info.PlayCount(5);
                         }
-                        var guiTurn = (_stateMgr[0].GetGui((int)eGui.clapStep) as CguiGaClapStep );
+                        var guiTurn = (_stateMgr[(int)eStateType.main].GetGui((int)eGui.clapStep) as CguiGaClapStep );
                         guiTurn.SetStep(-1);
                         _pendulumStep = 0;
                         _pendulumEffectID[0] = -1;
@@ -1391,8 +1391,8 @@ public partial class Cgame : CflowBase
                     if (_pendulumStep < godTop.GetPendulumStep()) {
                         _pendulumStep = godTop.GetPendulumStep();
                         _time = 0.0f;
-                        _stateMgr[0].SetDraw((int)eGui.clapStep , true, 0.0f, false);
-                        var guiTurn = (_stateMgr[0].GetGui((int)eGui.clapStep) as CguiGaClapStep );
+                        _stateMgr[(int)eStateType.main].SetDraw((int)eGui.clapStep , true, 0.0f, false);
+                        var guiTurn = (_stateMgr[(int)eStateType.main].GetGui((int)eGui.clapStep) as CguiGaClapStep );
                         guiTurn.Open( 0.0f );
                         guiTurn.SetStep( _pendulumStep - 1 );
                         // Extra layered effects start at steps 1, 2 and 4. Each one starts only
@@ -1460,7 +1460,7 @@ public partial class Cgame : CflowBase
                         }
                     }
                     if ( drawclap) {
-                        _stateMgr[0].SetDraw((int)eGui.clapCount , true, 0.0f ,false);
+                        _stateMgr[(int)eStateType.main].SetDraw((int)eGui.clapCount , true, 0.0f ,false);
                         // The countdown shows whole seconds left: 5 s before the first pendulum
                         // step, then 3 s. Time is reset on every new step, so each step restarts
                         // the count.
@@ -1479,7 +1479,7 @@ public partial class Cgame : CflowBase
                                 drawTab = true;
                             }
                         }
-                        _stateMgr[0].SetDraw((int)eGui.clapTap , drawTab , 0.0f, false);
+                        _stateMgr[(int)eStateType.main].SetDraw((int)eGui.clapTap , drawTab , 0.0f, false);
                     }
                     // The pendulum ends when the god has no partners left or when the countdown
                     // expires. Grabbing is then disabled and every step effect is stopped.
@@ -1487,7 +1487,7 @@ public partial class Cgame : CflowBase
                         godTop.SetGrabEnable(false);
                         _wait = 22;
                         _time = 0.0f;
-                        _stateMgr[0].SetDraw((int)eGui.clapStep , false, 0.0f, false);
+                        _stateMgr[(int)eStateType.main].SetDraw((int)eGui.clapStep , false, 0.0f, false);
                         for (i = 0; i < _pendulumEffectID.Length; i++) {
                             if ( _pendulumEffectID[i] != -1) {
                                 CeffectManager.Instance.Stop( _pendulumEffectID[i] );
@@ -1502,7 +1502,7 @@ public partial class Cgame : CflowBase
                     }
                 } else if (_wait == 22) {
                     //カウンター消去
-                    _stateMgr[0].SetDraw((int)eGui.clapCount , (_time < 1.5f), 0.0f, false);
+                    _stateMgr[(int)eStateType.main].SetDraw((int)eGui.clapCount , (_time < 1.5f), 0.0f, false);
                     //移動中か検査
                     bool move = false;
                     for (i = 0; i < 4; i++) {
@@ -1555,14 +1555,14 @@ public partial class Cgame : CflowBase
                             }
                         }
                         if ( clap) {
-                            var guiCutin = (_stateMgr[0].GetGui((int)eGui.cutinAll) as CguiGaCutinAll );
+                            var guiCutin = (_stateMgr[(int)eStateType.main].GetGui((int)eGui.cutinAll) as CguiGaCutinAll );
                             Cgod godTop2 = godTop as Cgod;
                             CcutinManager.Instance.Talk(
                                 godTop2.GetDeckNo(),
                                 CcutinManager.eTalk.clap,
                                 guiCutin
                             );
-                            _stateMgr[0].SetDraw((int)eGui.cutinAll , true, 0.0f, false);
+                            _stateMgr[(int)eStateType.main].SetDraw((int)eGui.cutinAll , true, 0.0f, false);
                             // The cut-in is sped up so that its 2-second animation fits the clap
                             // window. For example, a 4 s limit gives a scale of 0.5.
                             guiCutin.SetTimeScale(2.0f / constant.clapTimeLimit);
@@ -1657,7 +1657,7 @@ public partial class Cgame : CflowBase
                         
                     }
 
-                    CguiGaCutinAll gui = (_stateMgr[0].GetGui((int)eGui.cutinAll) as CguiGaCutinAll );
+                    CguiGaCutinAll gui = (_stateMgr[(int)eStateType.main].GetGui((int)eGui.cutinAll) as CguiGaCutinAll );
                     if (gui.GetButtonCtrl().ChangeButtonState(eButtonState.fix)) {
                         Vector3 touch = CmainMenu.Instance.GetTouchPos();
                         //クラップアイコンがタップされた場合
@@ -1676,7 +1676,7 @@ public partial class Cgame : CflowBase
                     if (sign == 2) {
                         CeffectManager.Instance.Kill(_clapEffectID);
                         _clapEffectID = -1;
-                        _stateMgr[0].SetDraw((int)eGui.cutinAll , false, 0.0f, false);
+                        _stateMgr[(int)eStateType.main].SetDraw((int)eGui.cutinAll , false, 0.0f, false);
                         BattleConfigMasterData config = Cserver.GetMasterBattleConfig(1);
                         
                         // The roll is compared against running totals of the config rates for the
@@ -1701,8 +1701,8 @@ public partial class Cgame : CflowBase
                         else {
                             _clapResult = 0;
                         }
-                        _stateMgr[0].SetDraw((int)eGui.fortune , true);
-                        CguiGaFortune fortune = (_stateMgr[0].GetGui((int)eGui.fortune) as CguiGaFortune );
+                        _stateMgr[(int)eStateType.main].SetDraw((int)eGui.fortune , true);
+                        CguiGaFortune fortune = (_stateMgr[(int)eStateType.main].GetGui((int)eGui.fortune) as CguiGaFortune );
                         fortune.Open( 0.0f );
                         fortune.SetType(_clapResult);
                         int index = CeffectManager.Instance.Play(122, 0.0f,0, 1);
@@ -1724,7 +1724,7 @@ public partial class Cgame : CflowBase
                         ){
                             CeffectManager.Instance.Kill(_clapEffectID);
                             _clapEffectID = -1;
-                            _stateMgr[0].SetDraw((int)eGui.cutinAll , false, 0.0f, false);
+                            _stateMgr[(int)eStateType.main].SetDraw((int)eGui.cutinAll , false, 0.0f, false);
                             if (_waveCount == _waveOrderMax - 1)
                             {
                                 _flowMgr.RequestBgmIndex((int)eBgm.boss);
@@ -1745,7 +1745,7 @@ public partial class Cgame : CflowBase
                     }
                 } else if (_wait == 24) {
                     if (_time > 2.0f) {
-                        _stateMgr[0].SetDraw((int)eGui.fortune , false);
+                        _stateMgr[(int)eStateType.main].SetDraw((int)eGui.fortune , false);
                         // Result 3 has the acting god rethrow its previous partners and goes back
                         // to the pendulum phase (wait 20). Lower results award items or cans and
                         // end the turn.
@@ -1979,7 +1979,7 @@ public partial class Cgame : CflowBase
                     }
                 } else if (_wait == 52) {
                     if (_time > 1.5f) {
-                        _stateMgr[0].SetDraw((int)eGui.rareEscape , true, 1.5f, false);
+                        _stateMgr[(int)eStateType.main].SetDraw((int)eGui.rareEscape , true, 1.5f, false);
                         _wait = 53;
                         _time = 0.0f;
                     }
@@ -2192,7 +2192,7 @@ public partial class Cgame : CflowBase
                 }
                 break;
             case eState.sonarSelect:
-                CguiParent bg = (_stateMgr[2].GetGui(0) as CguiParent);
+                CguiParent bg = (_stateMgr[(int)eStateType.eventt].GetGui(0) as CguiParent);
                 var guiSonar = (bg.GetChild(0) as CguiGaSonar);
                 if (_wait == 0) {
                     if (_time > 2.0f) {
@@ -2223,7 +2223,7 @@ public partial class Cgame : CflowBase
                     }
                     if (talk)
                     {
-                        _stateMgr[2].SetDraw(0, true, 0.0f, false);
+                        _stateMgr[(int)eStateType.eventt].SetDraw(0, true, 0.0f, false);
                         guiSonar.GetMenuCtrl().SetBtnEnableAll(true);
                         guiSonar.SetSonarEff(0, 0);
                         _sonarItemConsume = 1;
@@ -2487,7 +2487,7 @@ public partial class Cgame : CflowBase
                                     }
                                 }
                             }
-                            CguiGaEffSonar guiSonarEff = (_stateMgr[2].GetGui(1) as CguiGaEffSonar);
+                            CguiGaEffSonar guiSonarEff = (_stateMgr[(int)eStateType.eventt].GetGui(1) as CguiGaEffSonar);
                             if (_sonarEffectLeft)
                             {
                                 guiSonarEff.SetEffNum(cnt, add2);
@@ -2496,7 +2496,7 @@ public partial class Cgame : CflowBase
                             {
                                 guiSonarEff.SetEffNum(add2, cnt);
                             }
-                            _stateMgr[2].SetDraw(1, true, 0.0f, false);
+                            _stateMgr[(int)eStateType.eventt].SetDraw(1, true, 0.0f, false);
                             _wait = 10;
                             _time = 0.0f;
                         }
@@ -2509,7 +2509,7 @@ public partial class Cgame : CflowBase
                 }
                 else if (_wait == 10)
                 {
-                    _stateMgr[2].SetDraw(0, true, 0.0f, false);
+                    _stateMgr[(int)eStateType.eventt].SetDraw(0, true, 0.0f, false);
                     guiSonar.GetMenuCtrl().SetBtnEnableAll(false);
                     guiSonar.SetSonarEff(0, 0);
                     _sonarItemConsume = 1;
@@ -2663,8 +2663,8 @@ public partial class Cgame : CflowBase
                                 }
                             }
                         }
-                        _stateMgr[2].SetDraw(0, false, 0.0f, false);
-                        _stateMgr[2].SetDraw(1, false, 0.0f, false);
+                        _stateMgr[(int)eStateType.eventt].SetDraw(0, false, 0.0f, false);
+                        _stateMgr[(int)eStateType.eventt].SetDraw(1, false, 0.0f, false);
                         _sonarSelect = false;
                         _sonarItemUsed = false;
                         SetState(eState.wait);
@@ -2768,7 +2768,7 @@ public partial class Cgame : CflowBase
                         _wait = 2;
                         _time = 0.0f;
             
-                        _stateMgr[0].SetDraw((int)eGui.bunCountDouble, false, 0.0f, false);
+                        _stateMgr[(int)eStateType.main].SetDraw((int)eGui.bunCountDouble, false, 0.0f, false);
                     } else {
                         SetState(eState.check);
                     }
@@ -2849,9 +2849,9 @@ public partial class Cgame : CflowBase
                 break;
             case eState.inputEnd://入力終了
                 if (_wait == 0) {
-                    var guiEnd = (_stateMgr[0].GetGui((int)eGui.result)as CguiGaWaveSuccess);
+                    var guiEnd = (_stateMgr[(int)eStateType.main].GetGui((int)eGui.result)as CguiGaWaveSuccess);
                     guiEnd.SetTexture(CguiGaWaveSuccess.eType.gyoryo);
-                    _stateMgr[0].SetDraw((int)eGui.result , true);
+                    _stateMgr[(int)eStateType.main].SetDraw((int)eGui.result , true);
                     CsoundManagerCri.Instance.Play( 154, false, 0.0f, 0, 1, 5);
                     _wait = 1;
                     _time = 0.0f;
@@ -2868,7 +2868,7 @@ public partial class Cgame : CflowBase
                 break;
             case eState.failure://ゲームオーバー終了
                 if (_wait == 0) {
-                    _stateMgr[0].SetDraw((int)eGui.defeat , true);
+                    _stateMgr[(int)eStateType.main].SetDraw((int)eGui.defeat , true);
                     CsoundManagerCri.Instance.Play( 155, false, 0.0f, 0, 1, 5);
                     _wait = 1;
                     _time = 0.0f;
@@ -2920,7 +2920,7 @@ public partial class Cgame : CflowBase
                 } else if (_wait == 1) {
                     if (IsEndServer()) {
                         //敗北演出お休み
-                        _stateMgr[0].SetDraw((int)eGui.defeat , false);
+                        _stateMgr[(int)eStateType.main].SetDraw((int)eGui.defeat , false);
                         _wait = 2;
                         _time = 0.0f;
                     }

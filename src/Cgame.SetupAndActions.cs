@@ -58,20 +58,20 @@ public partial class Cgame : CflowBase
 		// A state manager is instantiated only when its slot is empty and its resource ID is
 		// non-zero. Slot 0 is the game GUI, 1 multiplayer and 2 event; only slot 0 is used later
 		// without a null check.
-		if (this._stateMgr[0] == null && _stateLoad.gameResID != 0)
+		if (this._stateMgr[(int)eStateType.main] == null && _stateLoad.gameResID != 0)
 		{
 			GameObject gameObject = UnityEngine.Object.Instantiate(CresourceManager.Instance.GetAsset(_stateLoad.gameResID)) as GameObject;
-			this._stateMgr[0] = gameObject.GetComponent<CstateManager>();
+			this._stateMgr[(int)eStateType.main] = gameObject.GetComponent<CstateManager>();
 		}
-		if (this._stateMgr[1] == null && _stateLoad.multiResID != 0)
+		if (this._stateMgr[(int)eStateType.multi] == null && _stateLoad.multiResID != 0)
 		{
 			GameObject gameObject2 = UnityEngine.Object.Instantiate(CresourceManager.Instance.GetAsset(_stateLoad.multiResID)) as GameObject;
-			this._stateMgr[1] = gameObject2.GetComponent<CstateManager>();
+			this._stateMgr[(int)eStateType.multi] = gameObject2.GetComponent<CstateManager>();
 		}
-		if (this._stateMgr[2] == null && _stateLoad.eventResID != 0)
+		if (this._stateMgr[(int)eStateType.eventt] == null && _stateLoad.eventResID != 0)
 		{
 			GameObject gameObject3 = UnityEngine.Object.Instantiate(CresourceManager.Instance.GetAsset(_stateLoad.eventResID)) as GameObject;
-			this._stateMgr[2] = gameObject3.GetComponent<CstateManager>();
+			this._stateMgr[(int)eStateType.eventt] = gameObject3.GetComponent<CstateManager>();
 		}
 		GameObject assetCri3 = CresourceManager.Instance.GetAsset(_gateLoad.resID) as GameObject;
 		_gateLoad.res = assetCri3.GetComponent<CgameGateRes>();
@@ -173,7 +173,7 @@ public partial class Cgame : CflowBase
 		CwtsCtrl.InitCamera2D(2);
 		CwtsCtrl.SetCamera2D(0, this._camera[1]);
 		CwtsCtrl.SetCamera2D(1, this._camera[2]);
-		CstateManager stateManager = this._stateMgr[0];
+		CstateManager stateManager = this._stateMgr[(int)eStateType.main];
 		CguiGaFrame_ cguiGaFrame_ = stateManager.GetGui(11) as CguiGaFrame_;
 		CguiGaFrameUnder_ frameUnder = cguiGaFrame_.GetFrameUnder();
 		CguiGaFrameTop frameTop = cguiGaFrame_.GetFrameTop();
@@ -254,11 +254,11 @@ public partial class Cgame : CflowBase
 		this.SetMainMenuInput(this._input[1]);
 		this.SetScrollInput(this._input[2]);
 		// Chat and request resources exist only when the multiplayer state manager was loaded.
-		if (this._stateMgr[1] != null)
+		if (this._stateMgr[(int)eStateType.multi] != null)
 		{
-			this._stateMgr[1].SetState(0, false);
+			this._stateMgr[(int)eStateType.multi].SetState(0, false);
 			CguiParent cguiParent3 = null;
-			cguiParent3 = (this._stateMgr[1].GetGui(0) as CguiParent);
+			cguiParent3 = (this._stateMgr[(int)eStateType.multi].GetGui(0) as CguiParent);
 			CguiGaChatAll cguiGaChatAll = cguiParent3.GetChild(0) as CguiGaChatAll;
 			string[] chatContents = Cserver.GetMasterFixedChatContent(2).ToArray();
 			int[] chatPageNos = Cserver.GetMasterFixedChatPageNo(2).ToArray();
@@ -274,12 +274,12 @@ public partial class Cgame : CflowBase
 				Cserver.GetMasterTextText(188L)
 			};
 			CtalkManager.Instance.SetRequestResource(this._requestText);
-			this._stateMgr[1].SetGuiInput(0, this._input[1]);
-			this._stateMgr[1].SetGuiInput(1, this._input[1]);
+			this._stateMgr[(int)eStateType.multi].SetGuiInput(0, this._input[1]);
+			this._stateMgr[(int)eStateType.multi].SetGuiInput(1, this._input[1]);
 		}
-		if (this._stateMgr[2] != null)
+		if (this._stateMgr[(int)eStateType.eventt] != null)
 		{
-			this._stateMgr[2].SetState(0, false);
+			this._stateMgr[(int)eStateType.eventt].SetState(0, false);
 			// The sonar event is enabled only if the event master defines a sonar wave group. Held
 			// counts are read once here and are not refreshed by this method.
 			if (CgameStatus.response != null && CgameStatus.response.eventId != 0L)
@@ -297,7 +297,7 @@ public partial class Cgame : CflowBase
 						this._sonarItemID[k] = (int)masterEvent.sonarItemId[k];
 						this._sonarItemHaveCount[k] = CitemBox.Instance.GetItemNum(this._sonarItemID[k]);
 					}
-					this._stateMgr[2].SetGuiInput(0, this._input[1]);
+					this._stateMgr[(int)eStateType.eventt].SetGuiInput(0, this._input[1]);
 				}
 			}
 		}
@@ -548,13 +548,13 @@ public partial class Cgame : CflowBase
 	/// </summary>
 	private void SkillName()
 	{
-		this._stateMgr[0].SetDraw(20, true, 2f, false);
+		this._stateMgr[(int)eStateType.main].SetDraw(20, true, 2f, false);
 	}
 
 	private void SkillFade(float fadeTime)
 	{
 		this._skill.fadeTime = fadeTime;
-		CfadeCtrl cfadeCtrl = this._stateMgr[0].GetGui(26) as CfadeCtrl;
+		CfadeCtrl cfadeCtrl = this._stateMgr[(int)eStateType.main].GetGui(26) as CfadeCtrl;
 		// Fade-out time 0 ends the dialog fade at once so the skill presentation is not dimmed.
 		cfadeCtrl.SetOutTime(0f);
 	}
@@ -574,7 +574,7 @@ public partial class Cgame : CflowBase
 		CcameraManager.Instance.Shake(8f, 40f, 0.5f);
 		AddMissionCount(eVariable.clap, 1);
 		AddAchievementCount(CgameStatus.eAchievement.clap, 1, 0);
-		this._stateMgr[0].SetDraw(27, true, 1f, true);
+		this._stateMgr[(int)eStateType.main].SetDraw(27, true, 1f, true);
 		// _wait frames hold the flow before its next step; clap waits longest at 70.
 		this._wait = 70;
 		this._time = 0f;
@@ -634,7 +634,7 @@ public partial class Cgame : CflowBase
 			@object.SetGrabEnable(true);
 			@object.ClearPendulum();
 		}
-		this._stateMgr[0].SetDraw(18, true, 0f, false);
+		this._stateMgr[(int)eStateType.main].SetDraw(18, true, 0f, false);
 		this._clap.state = 0;
 		this._wait = 20;
 		this._time = 0f;
@@ -649,7 +649,7 @@ public partial class Cgame : CflowBase
 		{
 			@object.DisconnectPartner();
 		}
-		this._stateMgr[0].SetDraw(18, false, 0f, false);
+		this._stateMgr[(int)eStateType.main].SetDraw(18, false, 0f, false);
 		this._wait = 60;
 		this._time = 0f;
 	}
@@ -659,7 +659,7 @@ public partial class Cgame : CflowBase
 		Sprite sprite = CskillManager.Instance.Create(objectID);
 		if (sprite != null)
 		{
-			CguiGaSpName cguiGaSpName = this._stateMgr[0].GetGui(20) as CguiGaSpName;
+			CguiGaSpName cguiGaSpName = this._stateMgr[(int)eStateType.main].GetGui(20) as CguiGaSpName;
 			cguiGaSpName.SetSprite(sprite);
 		}
 		CvoiceManager.Instance.Play(deckNo, CvoiceManager.eVoice.cutinEnd, eSoundLayer.skillVoice);
@@ -691,15 +691,15 @@ public partial class Cgame : CflowBase
 	/// </summary>
 	protected void CloseWindow()
 	{
-		if (this._pause != 0 && this._stateMgr[0].IsDraw(30))
+		if (this._pause != 0 && this._stateMgr[(int)eStateType.main].IsDraw(30))
 		{
-			this._stateMgr[0].SetDraw(30, false, 0f, false);
+			this._stateMgr[(int)eStateType.main].SetDraw(30, false, 0f, false);
 			base.CloseDialogFade();
 			this._pause = 0;
 		}
-		if (this._status.state != 0 && this._stateMgr[0].IsDraw(31))
+		if (this._status.state != 0 && this._stateMgr[(int)eStateType.main].IsDraw(31))
 		{
-			this._stateMgr[0].SetDraw(31, false, 0f, false);
+			this._stateMgr[(int)eStateType.main].SetDraw(31, false, 0f, false);
 			this._status.state = 0;
 		}
 	}
@@ -710,7 +710,7 @@ public partial class Cgame : CflowBase
 	/// </summary>
 	protected void CalcPause()
 	{
-		CguiParent cguiParent = this._stateMgr[0].GetGui(30) as CguiParent;
+		CguiParent cguiParent = this._stateMgr[(int)eStateType.main].GetGui(30) as CguiParent;
 		CguiGapDlg cguiGapDlg = cguiParent.GetChild(0) as CguiGapDlg;
 		cguiGapDlg.SetTime(this._gameTime);
 		// Continue is allowed when _continueMax is -1 (no limit), or when it is above 0 and uses
@@ -837,7 +837,7 @@ public partial class Cgame : CflowBase
 					cguiGapDlg.SetMission(i, CmissionManager.GetMissionText((int)masterGate.missonId[i]), CgameStatus.gateMissionFlag[i]);
 				}
 			}
-			this._stateMgr[0].SetDraw(30, true, 0f, false);
+			this._stateMgr[(int)eStateType.main].SetDraw(30, true, 0f, false);
 			base.OpenDialogFade(cguiParent.GetPosition().z + 5f);
 		}
 		else if (this._pause == 2)
@@ -908,7 +908,7 @@ public partial class Cgame : CflowBase
 			}
 			if (flag2)
 			{
-				this._stateMgr[0].SetDraw(30, false, 0f, false);
+				this._stateMgr[(int)eStateType.main].SetDraw(30, false, 0f, false);
 				base.CloseDialogFade();
 				this._pause = 0;
 			}
@@ -921,7 +921,7 @@ public partial class Cgame : CflowBase
 				if (base.GetDlgPushBtn(0) == 0)
 				{
 					this._pause = 0;
-					this._stateMgr[0].SetDraw(30, false, 0f, false);
+					this._stateMgr[(int)eStateType.main].SetDraw(30, false, 0f, false);
 					base.CloseDialogFade();
 					this._pause = 0;
 				}
@@ -944,7 +944,7 @@ public partial class Cgame : CflowBase
 				{
 					this._flg |= (int)eFlg.retire;
 				}
-				this._stateMgr[0].SetDraw(30, false, 0f, false);
+				this._stateMgr[(int)eStateType.main].SetDraw(30, false, 0f, false);
 				base.CloseDialogFade();
 				this._pause = 0;
 			}
@@ -964,7 +964,7 @@ public partial class Cgame : CflowBase
 	/// </summary>
 	protected void CalcStatus()
 	{
-		CguiParent cguiParent = this._stateMgr[0].GetGui(31) as CguiParent;
+		CguiParent cguiParent = this._stateMgr[(int)eStateType.main].GetGui(31) as CguiParent;
 		CguiGasAll cguiGasAll = cguiParent.GetChild(0) as CguiGasAll;
 		if (this._status.state == 1)
 		{
@@ -1017,7 +1017,7 @@ public partial class Cgame : CflowBase
 					// A debuff ID with no loaded resource throws here.
 					cguiGasAll.SetSprite(i, _debuffLoad[debuffID].res.sprite[0]);
 				}
-				this._stateMgr[0].SetDraw(31, true, 0f, false);
+				this._stateMgr[(int)eStateType.main].SetDraw(31, true, 0f, false);
 				this._status.state = 2;
 			}
 			else
@@ -1035,7 +1035,7 @@ public partial class Cgame : CflowBase
 			}
 			if (pushBtn != -1 || this._pause != 0)
 			{
-				this._stateMgr[0].SetDraw(31, false, 0f, false);
+				this._stateMgr[(int)eStateType.main].SetDraw(31, false, 0f, false);
 				this._status.state = 0;
 				this._status.objectID = -1;
 			}

@@ -588,7 +588,7 @@ public partial class Cgame : CflowBase
 		else _waveIndex = _waveRefNo;
 		// The final-wave display turns on when the next wave is the last of the order. For
 		// example, with an order maximum of 5 it shows at a wave count of 4.
-		if (_waveCount + 1 == _waveOrderMax) _stateMgr[0].SetDraw((int)eGui.wave, true, 0f, false);
+		if (_waveCount + 1 == _waveOrderMax) _stateMgr[(int)eStateType.main].SetDraw((int)eGui.wave, true, 0f, false);
 
 		CgameStatus.boss = CgameSaveData.data.main.boss;
 		if ( CgameSaveData.data.main.itemUse != null ) CbattleItemManager.Instance.itemUse = CgameSaveData.data.main.itemUse;
@@ -687,7 +687,7 @@ public partial class Cgame : CflowBase
 		if ( CgameSaveData.data.main.debuff != null ) CdebuffManager.Instance.obj = CgameSaveData.data.main.debuff;
 		
 		//	ゲージ
-		CguiGaFrame_ commonGaFrame = _stateMgr[0].GetGui((int)eGui.frame) as CguiGaFrame_;
+		CguiGaFrame_ commonGaFrame = _stateMgr[(int)eStateType.main].GetGui((int)eGui.frame) as CguiGaFrame_;
 		// The gauge rate reads _commonHp, so it only shows the saved value once ResumeSetting has
 		// restored it.
 		CguiGaFrameUnder_ frame = commonGaFrame.GetFrameUnder();
