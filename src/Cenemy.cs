@@ -599,7 +599,7 @@ public class Cenemy : Cobject
 			SetRepel(true);
 		}
 
-		_flg |= 16384;
+		_flg |= (int)eCmnFlg.heavy;
 	}
 
 	protected override void UpdateBorn(float update)
@@ -633,9 +633,9 @@ public class Cenemy : Cobject
 			return;
 		}
 
-		// Call applies only when bit 32768 is set, while Revival applies only when it is clear, so
+		// Call applies only when the call flag is set, while Revival applies only when it is clear, so
 		// each enemy uses just one of the two return paths.
-		if((_flg & 32768) == 0)
+		if((_flg & (int)eCmnFlg.call) == 0)
 		{
 			return;
 		}
@@ -663,7 +663,7 @@ public class Cenemy : Cobject
 			return;
 		}
 
-		if((_flg & 32768) != 0)
+		if((_flg & (int)eCmnFlg.call) != 0)
 		{
 			return;
 		}
@@ -905,7 +905,7 @@ public class Cenemy : Cobject
 			{
 				// The revert and no-hit flags mark an enemy that will come back by call or
 				// revival.
-				if(((_flg & 32768) != 0) || (_moveTurn[1]-_revival.count) > 0)
+				if(((_flg & (int)eCmnFlg.call) != 0) || (_moveTurn[1]-_revival.count) > 0)
 				{
 					SetRevert(true);
 					SetNoHit(true);
@@ -1196,9 +1196,9 @@ public class Cenemy : Cobject
 
 		_attack.time += update;
 
-		// A new attack starts only when idle and bit 67108864 is set, and _attackNo is consumed so
+		// A new attack starts only when idle and the shot flag is set, and _attackNo is consumed so
 		// that each request starts once.
-		if(_attack.state == -1 && (_flg & 67108864) != 0)
+		if(_attack.state == -1 && (_flg & (int)eCmnFlg.shot) != 0)
 		{
 			SetShot(false,false);
 
@@ -1342,7 +1342,7 @@ public class Cenemy : Cobject
 			else
 			{
 				if(_moveType == eMoveType.random
-				&& ((_flg & 67108864) != 0))
+				&& ((_flg & (int)eCmnFlg.shot) != 0))
 				{
 					SetShot(false,false);
 
@@ -1354,7 +1354,7 @@ public class Cenemy : Cobject
 						Vector3 dir = rotate*Vector3.right;
 						float speed = UnityEngine.Random.Range(constant.enemyMoveSpeed[0],constant.enemyMoveSpeed[1]);
 
-						_flg &= ~16384;
+						_flg &= ~(int)eCmnFlg.heavy;
 
 						Move(dir,speed,constant.enemyMoveSub,constant.enemyMoveTime);
 					}
