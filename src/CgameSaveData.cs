@@ -280,19 +280,18 @@ public class CgameSaveData
 		CmenuStatus.SelectHelperNpc = _data.helper.npc;
 		// The saved units are read before the deck is cleared, since Save keeps the live deck
 		// itself; clearing drops stale units above the saved count.
-		List<Action> restore = new List<Action>();
-		for (int i = 0; i < _data.deck.units.Length; i++)
+		Cunit[] units = _data.deck.units;
+		CcharaParam[] cp = new CcharaParam[units.Length];
+		CgodParam[] gp = new CgodParam[units.Length];
+		for (int i = 0; i < units.Length; i++)
 		{
-			Cunit cunit = _data.deck.units[i];
-			int n = i;
-			var cp = cunit.cp;
-			var gp = cunit.gp;
-			restore.Add(() => CgameStatus.SetDeck(n, cp, gp));
+			cp[i] = units[i].cp;
+			gp[i] = units[i].gp;
 		}
 		CgameStatus.ClearDeck();
-		foreach (Action a in restore)
+		for (int i = 0; i < units.Length; i++)
 		{
-			a();
+			CgameStatus.SetDeck(i, cp[i], gp[i]);
 		}
 	}
 
