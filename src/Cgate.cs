@@ -192,10 +192,6 @@ public class Cgate : CflowBase
 			_hideSchedule = true;
 		}
 
-		// _hideSchedule is set only when just the first gate is open, so the schedule is hidden
-		// only then whenever SetState runs.
-		_hideSchedule = IsOnlyFirstGate();
-
 		_coverBase[(int)eCover.boss].transform.localPosition = new Vector3(0.0f, 0.0f, -100.0f);
 		FadeIn(0.25f);
 
