@@ -635,13 +635,12 @@ public class LorvariaWebManager : MonoBehaviour
 			}
 		}
 
+        // Cleared before the callback, so a master download that the callback starts keeps its own.
+        mIndexData = null;
+		mMasterUrl = string.Empty;
         if (mOnGetMasterDataDone != null) {
             mOnGetMasterDataDone(response, result.mResultCode);
         }
-        // Clearing these before the Success check lets the callback start another master download.
-        // That new request sets them again.
-        mIndexData = null;
-		mMasterUrl = string.Empty;
         if (result.mResultCode != LorvariaWebResultCodeType.Success) {
             Debug.Log( result.mMessage );
         }

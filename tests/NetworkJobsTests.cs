@@ -144,4 +144,22 @@ public class NetworkJobsTests
 		}
 		Assert.Equal(new[] { LorvariaWebResultCodeType.Timeout }, got.ToArray());
 	}
+
+	// A master download started from the previous download's callback (the next table) is answered to its own callback.
+	[Fact]
+	public void MasterData_NextTableStartedFromCallbackIsAnswered()
+	{
+		f.EnsureMaster();
+		var idx = (System.Collections.Generic.List<elrinex.entity.IndexData>)typeof(Cserver).GetField("_masterIdxList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		elrinex.response.MasterDataResponse second = null;
+		LorvariaWebManager.Instance.RequestGetMasterData((r, c) =>
+			LorvariaWebManager.Instance.RequestGetMasterData((r2, c2) => second = r2, idx[1]), idx[0]);
+		for (int i = 0; i < 500 && second == null; i++) {
+			UnityEngine.EngineLoop.Step();
+			System.Threading.Thread.Sleep(2);
+		}
+		ServerFixture.Recover();
+		Assert.NotNull(second);
+		Assert.NotEmpty((System.Collections.IList)second.GetType().GetField(idx[1].name).GetValue(second));
+	}
 }
