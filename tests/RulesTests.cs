@@ -1,6 +1,6 @@
 // Rules the user jobs rest on, each through the game's own code: shipped tables, save data, purchase limits,
 // time windows and quiet hours, stamina cost, backgrounds, home greetings, request values, session cookie, god
-// levels, the area start (boss roll, network error), battle values and damage, Photon offline play.
+// levels, the area start (boss roll, network error), battle values and damage, Photon offline play, AE animation and the gacha mesh.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -789,5 +789,19 @@ public class RulesBattleDamage
 		} finally {
 			RulesGame.Leave(photon);
 		}
+	}
+}
+
+[Collection("Game statics")]
+public class RulesAnimation
+{
+	const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+	// An AE controller that Awake could not set up yet (no animation data) draws nothing until Init is retried.
+	[Fact]
+	public void ControllerWithoutDataDrawsNothing()
+	{
+		var ae = new GameObject("ae").AddComponent<prironor.ae.CmtAEController>();
+		typeof(prironor.ae.CmtAEController).GetMethod("LateUpdate", Private).Invoke(ae, null);
 	}
 }

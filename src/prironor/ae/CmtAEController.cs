@@ -57,7 +57,7 @@ namespace prironor.ae
 		protected float				m_playbackStart;
 		
 		protected float				m_timeElapsed;
-		protected int				m_playNo;
+		protected int				m_playNo = -1;	//!< -1: nothing played yet, also before Init succeeds
 		
 		// 再生フラグ
 		protected bool				m_bReverse;
