@@ -73,10 +73,11 @@ public class CgachaMesh : MonoBehaviour
 			{
 				if( _shaderProperties != null )
 				{
-					// Unlike the texture methods there is no length or empty check here, so
-					// _shaderProperties needs an entry for every renderer.
-					_meshTable[lp].materials[lp2].SetTextureOffset( _shaderProperties[ lp ], offset );
-					_meshTable[lp].materials[lp2].SetTextureScale( _shaderProperties[ lp ] , tiling );
+					// As in SetTextureAll, a missing or empty property name for this renderer falls
+					// back to the material's main texture slot.
+					string prop = ( lp < _shaderProperties.Length && false == string.IsNullOrEmpty( _shaderProperties[ lp ] ) ) ? _shaderProperties[ lp ] : "_MainTex";
+					_meshTable[lp].materials[lp2].SetTextureOffset( prop, offset );
+					_meshTable[lp].materials[lp2].SetTextureScale( prop , tiling );
 				}
 			}
 		}

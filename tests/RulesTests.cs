@@ -797,6 +797,19 @@ public class RulesAnimation
 {
 	const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
 
+	// Renderers without a shader property name take the UV on their main texture, as they take the texture.
+	[Fact]
+	public void UvWithoutPropertyNameGoesToMainTexture()
+	{
+		var go = new GameObject("gachaMesh");
+		var mesh = go.AddComponent<CgachaMesh>();
+		var renderer = go.AddComponent<MeshRenderer>();
+		renderer.materials = new[] { new Material() };
+		typeof(CgachaMesh).GetField("_meshTable", Private).SetValue(mesh, new[] { renderer });
+		typeof(CgachaMesh).GetField("_shaderProperties", Private).SetValue(mesh, new string[0]);
+		mesh.SetUV(new Vector2(0.5f, 0f), Vector2.one);
+	}
+
 	// An AE controller that Awake could not set up yet (no animation data) draws nothing until Init is retried.
 	[Fact]
 	public void ControllerWithoutDataDrawsNothing()
