@@ -371,12 +371,9 @@ public partial class Cserver : MonoBehaviour {
 
 		//アビリティ処理
 		List<int> abiList = new List<int>();
-		// Both branches add the ability, so every master ability is included whatever the server
-		// flags say.
+		// Only the abilities that the server flags as unlocked are included.
 		for (i = 0; i < master.abilityId.Length; i++) {
 			if (i < data.abilityFlag.Length && data.abilityFlag[i] == true) {
-				abiList.Add((int)master.abilityId[i]);
-			} else {
 				abiList.Add((int)master.abilityId[i]);
 			}
 		}

@@ -499,6 +499,17 @@ public class RulesGodLevel : IDisposable
 		RulesGame.SetMaster<StudentMasterData>("_charaDic");
 		Assert.Null(Cserver.CreateCharaParam(7, 1, 0u, 0, null, 0, 0));
 	}
+
+	// Abilities that the server's flags leave locked are not given to the unit.
+	[Fact]
+	public void LockedAbilityIsNotGranted()
+	{
+		RulesGame.SetMaster("_godDic", new GodMasterData { id = 5, rarityId = 3, abilityId = new long[] { 11, 12 }, elementStrMin = new int[0], elementStrMax = new int[0] });
+		RulesGame.SetMaster("_rarityDic", new RarityMasterData { id = 3, starNum = 3 });
+		CgodParam gp = Cserver.CreateGodDummyParam(0, 1);
+		Cserver.UpdateGodParam(ref gp, new GodData { godId = 5, level = 1, abilityFlag = new[] { true, false }, elementStr = new int[0], slotId = new long[0] });
+		Assert.Equal(new[] { 11 }, gp.abilityID);
+	}
 }
 
 [Collection("Game statics")]
