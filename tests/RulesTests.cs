@@ -828,4 +828,19 @@ public class RulesAnimation
 		var ae = new GameObject("ae").AddComponent<prironor.ae.CmtAEController>();
 		typeof(prironor.ae.CmtAEController).GetMethod("LateUpdate", Private).Invoke(ae, null);
 	}
+
+	// In tween mode the controller hands the layer the same frame object each time; a new position still moves it.
+	[Fact]
+	public void ReusedFrameObjectStillMovesTheLayer()
+	{
+		var obj = new GameObject("layer");
+		var layer = new prironor.ae.CmtAELayer();
+		layer.Init(new GameObject("ae").AddComponent<prironor.ae.CmtAEController>(), obj);
+		var sprite = new prironor.ae.AESpriteDataSimple { parent = -1 };
+		var frame = new prironor.ae.AEFrameData { enabled = true, scale = Vector3.one, color = Color.white };
+		layer.UpdateSprite(ref sprite, ref frame);
+		frame.position = new Vector3(10, 20, 0);
+		layer.UpdateSprite(ref sprite, ref frame);
+		Assert.Equal(new Vector3(10, -20, 0), obj.transform.localPosition);
+	}
 }

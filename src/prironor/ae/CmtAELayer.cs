@@ -398,10 +398,17 @@ namespace prironor.ae {
 			}
 
 
-			// The reference is stored, not a copy. In tween mode the controller passes the same
-			// reused m_AEFrameDataTweened object each time, so the comparisons above see identical
-			// data and only the override flags trigger updates.
-			_frameDataPrev = frameData;
+			// A copy is kept, not the reference: in tween mode the controller passes the same
+			// reused m_AEFrameDataTweened object each time.
+			if (_frameDataPrev == null) {
+				_frameDataPrev = new AEFrameData();
+			}
+			_frameDataPrev.index = frameData.index;
+			_frameDataPrev.scale = frameData.scale;
+			_frameDataPrev.rotation = frameData.rotation;
+			_frameDataPrev.position = frameData.position;
+			_frameDataPrev.color = frameData.color;
+			_frameDataPrev.offset = frameData.offset;
 		}
     }
 }
