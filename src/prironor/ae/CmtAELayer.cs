@@ -61,8 +61,8 @@ namespace prironor.ae {
         
         /// <summary>
         /// Clearing the previous frame makes the next UpdateSprite treat every channel as changed
-        /// and rewrite the transform, colour and sprite. The controller calls this on Init and on
-        /// every Play.
+        /// and rewrite the transform, colour, sprite and texture offset. The controller calls this
+        /// on Init and on every Play.
         /// </summary>
         public void			InvalidateFrameData()
         {
@@ -365,14 +365,12 @@ namespace prironor.ae {
 
             // texoffs
 			isSetting = false;
-            // The override flag is tested before _frameDataPrev, and a zero offset on the first
-            // frame is skipped, so the material is left untouched until a non-zero value appears.
+            // The first frame after Init or Play always writes the offset, so a zero offset
+            // replaces one left on the material by the previous run.
             if ((_updateSprite & (int)eUpdateSprite.uvoffs) != 0) {
                 isSetting = true;
 			} else if (_frameDataPrev == null) {
-				if (frameData.offset.sqrMagnitude != 0.0f) {
-					isSetting = true;
-				}
+				isSetting = true;
 			} else if ((_frameDataPrev.offset - frameData.offset).sqrMagnitude != 0.0f) {
 				isSetting = true;
 			}
