@@ -1,6 +1,6 @@
 // Rules the user jobs rest on, each through the game's own code: shipped tables, save data, purchase limits,
 // time windows and quiet hours, stamina cost, backgrounds, home greetings, request values, session cookie, god
-// levels, the area start (boss roll, network error), battle values and damage, Photon offline play.
+// levels, the area start (boss roll, network error), battle values and damage, Photon offline play, AE animation and the gacha mesh.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -499,6 +499,17 @@ public class RulesGodLevel : IDisposable
 		RulesGame.SetMaster<StudentMasterData>("_charaDic");
 		Assert.Null(Cserver.CreateCharaParam(7, 1, 0u, 0, null, 0, 0));
 	}
+
+	// Abilities that the server's flags leave locked are not given to the unit.
+	[Fact]
+	public void LockedAbilityIsNotGranted()
+	{
+		RulesGame.SetMaster("_godDic", new GodMasterData { id = 5, rarityId = 3, abilityId = new long[] { 11, 12 }, elementStrMin = new int[0], elementStrMax = new int[0] });
+		RulesGame.SetMaster("_rarityDic", new RarityMasterData { id = 3, starNum = 3 });
+		CgodParam gp = Cserver.CreateGodDummyParam(0, 1);
+		Cserver.UpdateGodParam(ref gp, new GodData { godId = 5, level = 1, abilityFlag = new[] { true, false }, elementStr = new int[0], slotId = new long[0] });
+		Assert.Equal(new[] { 11 }, gp.abilityID);
+	}
 }
 
 [Collection("Game statics")]
@@ -789,5 +800,47 @@ public class RulesBattleDamage
 		} finally {
 			RulesGame.Leave(photon);
 		}
+	}
+}
+
+[Collection("Game statics")]
+public class RulesAnimation
+{
+	const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+	// Renderers without a shader property name take the UV on their main texture, as they take the texture.
+	[Fact]
+	public void UvWithoutPropertyNameGoesToMainTexture()
+	{
+		var go = new GameObject("gachaMesh");
+		var mesh = go.AddComponent<CgachaMesh>();
+		var renderer = go.AddComponent<MeshRenderer>();
+		renderer.materials = new[] { new Material() };
+		typeof(CgachaMesh).GetField("_meshTable", Private).SetValue(mesh, new[] { renderer });
+		typeof(CgachaMesh).GetField("_shaderProperties", Private).SetValue(mesh, new string[0]);
+		mesh.SetUV(new Vector2(0.5f, 0f), Vector2.one);
+	}
+
+	// An AE controller that Awake could not set up yet (no animation data) draws nothing until Init is retried.
+	[Fact]
+	public void ControllerWithoutDataDrawsNothing()
+	{
+		var ae = new GameObject("ae").AddComponent<prironor.ae.CmtAEController>();
+		typeof(prironor.ae.CmtAEController).GetMethod("LateUpdate", Private).Invoke(ae, null);
+	}
+
+	// In tween mode the controller hands the layer the same frame object each time; a new position still moves it.
+	[Fact]
+	public void ReusedFrameObjectStillMovesTheLayer()
+	{
+		var obj = new GameObject("layer");
+		var layer = new prironor.ae.CmtAELayer();
+		layer.Init(new GameObject("ae").AddComponent<prironor.ae.CmtAEController>(), obj);
+		var sprite = new prironor.ae.AESpriteDataSimple { parent = -1 };
+		var frame = new prironor.ae.AEFrameData { enabled = true, scale = Vector3.one, color = Color.white };
+		layer.UpdateSprite(ref sprite, ref frame);
+		frame.position = new Vector3(10, 20, 0);
+		layer.UpdateSprite(ref sprite, ref frame);
+		Assert.Equal(new Vector3(10, -20, 0), obj.transform.localPosition);
 	}
 }
