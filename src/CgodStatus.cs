@@ -732,10 +732,9 @@ public class CgodStatus : CcoverBase
 				}
 			}
 
-			// Board art uses slot 4 for rarities above three stars and slot 5 otherwise. The guard
-			// only checks for more than four entries, so slot 5 is read whenever a rarity is three
-			// stars or lower.
-			if( element.resourceId.Length > 4 ){
+			// Board art uses slot 4 for rarities above three stars and slot 5 otherwise, when the
+			// element has that slot.
+			if( element.resourceId.Length > ( rarity.starNum > 3 ? 4 : 5 ) ){
 				if( rarity.starNum > 3 ){
 					_loadId.board	= (int)element.resourceId[ 4 ];		
 				}else{
