@@ -810,24 +810,24 @@ public class CgodStatus : CcoverBase
 				
 				_loadId.ability	= new int[ cnt ];
 				_loadId.vaild	= new int[ 3 ];
+				cnt	= 0;
 				for( i=0; i<param.abilityID.Length; i++ ){
 					if( param.abilityID[ i ] != 0 ){
+						// Slots follow the non-zero ids in order.
+						int	slot	= cnt++;
 						AbilityMasterData	ability	= Cserver.GetMasterAbility( param.abilityID[ i ] );
 						if( ability == null || ability.resourceId == null ){
 							continue;
 						}
 
-						_guiAbi.SetAbiData( i, ability.name, ability.description );
+						_guiAbi.SetAbiData( slot, ability.name, ability.description );
 						
 						if( 0 < ability.resourceId.Length ){
-							// Indexed by the position in param.abilityID, while _loadId.ability
-							// was sized by the count of non-zero ids. This position and the array
-							// size line up only when the zero entries come after the used ones.
-							_loadId.ability[ i ]	= (int)ability.resourceId[ 0 ];
+							_loadId.ability[ slot ]	= (int)ability.resourceId[ 0 ];
 
-							if( !_loadFileList.Contains( _loadId.ability[ i ] ) ){
-								_loadFileList.Add( _loadId.ability[ i ] );
-								CresourceManager.Instance.Load( _loadId.ability[ i ], true );
+							if( !_loadFileList.Contains( _loadId.ability[ slot ] ) ){
+								_loadFileList.Add( _loadId.ability[ slot ] );
+								CresourceManager.Instance.Load( _loadId.ability[ slot ], true );
 							}
 							// Only abilities of type 0 add a "valid" kind icon, and at most three
 							// of them, to match the fixed size of _loadId.vaild.
