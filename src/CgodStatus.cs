@@ -480,8 +480,8 @@ public class CgodStatus : CcoverBase
 						break;
 					case CguiStgAll.eBtn.favo:
 						// _wait = 1 stops status input until the favourite request finishes. _favo
-						// and its icon are flipped only after the server reports success; on
-						// failure _wait stays at 1.
+						// and its icon are flipped only after the server reports success; a
+						// failure leaves them as they were.
 						_wait = 1;
 						Cserver.RequestGodFavorite(_uniqueId, !_favo);
 						break;
@@ -567,9 +567,11 @@ public class CgodStatus : CcoverBase
 					Close();
 				}
 			}else if( _wait == 1 ){
-				if( Cserver.IsEnd == true && Cserver.IsSuccess == true ){
-					_favo = !_favo;
-					_guiAll.SetFavoFlag( _favo );
+				if( IsEndServer() == true ){
+					if( Cserver.IsSuccess == true ){
+						_favo = !_favo;
+						_guiAll.SetFavoFlag( _favo );
+					}
 					_wait = 0;
 				}
 			}

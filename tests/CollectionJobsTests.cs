@@ -195,6 +195,28 @@ public class CollectionJobsTests
 		Assert.Equal(60, CuserStatus.GetUserData().currentAp);
 	}
 
+	// A favourite the server refuses (a god no longer held) gives the status card its input back once
+	// the flow has shown the error, and leaves the mark as it was (CgodStatus.Run, status state).
+	[Fact]
+	public void Collections_RefusedFavouriteGivesTheStatusCardItsInputBack()
+	{
+		Start();
+		CgodStatus card = new UnityEngine.GameObject("godStatus").AddComponent<CgodStatus>();
+		card.SetIsEndServer(() => Cserver.IsEnd);	// the flow with its error dialog closed
+		card.SetIsEndDlgFunc(i => false);
+		System.Func<string, System.Reflection.FieldInfo> field = n => typeof(CgodStatus).GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		field("_state").SetValue(card, System.Enum.Parse(field("_state").FieldType, "status"));
+		field("_elementEnd").SetValue(card, true);
+		field("_loadEnd").SetValue(card, true);
+		field("_wait").SetValue(card, (byte)1);	// as the favourite button leaves it
+		Cserver.RequestGodFavorite(-1, true);
+		f.Refused("favourite");
+		typeof(CgodStatus).GetMethod("Run", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(card, null);
+		Assert.Equal((byte)0, field("_wait").GetValue(card));
+		Assert.False((bool)field("_favo").GetValue(card));
+		UnityEngine.Object.Destroy(card.gameObject);
+	}
+
 	// Account A sets a transfer password; a fresh install (a new account registered on the device)
 	// then takes A over with A's public id and that password.
 	[Fact]
