@@ -182,16 +182,6 @@ public class ChelperSelect : CflowBase{
 			item.cp = Cserver.CreateCharaParam(Cserver.areaResponse.helpUserData[i].studentId, Cserver.areaResponse.helpUserData[i].studentLevel, 0u, Cserver.areaResponse.helpUserData[i].costumeId, Cserver.areaResponse.helpUserData[i].abilityId, Cserver.areaResponse.helpUserData[i].motivation, Cserver.areaResponse.helpUserData[i].trust);
 			item.gp = Cserver.CreateGodParam(Cserver.areaResponse.helpUserData[i].godId, Cserver.areaResponse.helpUserData[i].godLevel, Cserver.areaResponse.helpUserData[i].getOver, Cserver.areaResponse.helpUserData[i].abilityFlag, Cserver.areaResponse.helpUserData[i].slotId);
 			item.rui = item.gp.ruiList;
-			// Only the player helper at index 5 gets its first rui repeated into a three-slot
-			// array; every other helper keeps gp.ruiList as it is. This throws if that helper's
-			// ruiList is empty.
-			if (i == 5){
-				long num = item.rui[0];
-				item.rui = new long[3];
-				item.rui[0] = num;
-				item.rui[1] = num;
-				item.rui[2] = num;
-			}
 			this._helperList.Add(item);
 		}
 		this.SetViewList();
