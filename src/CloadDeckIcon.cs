@@ -484,7 +484,7 @@ public class CloadDeckIcon
 			
 			
 			all.SetDeckAttackInfo02( setDeckIdx, charaIdx, atk, atkCoop, hit01, hit02, skillName
-				, gp[charaIdx].throwSpeed, gp[charaIdx].virtue, gp[charaIdx].reflect );
+				, gp[charaIdx].godSpeed, gp[charaIdx].virtue, gp[charaIdx].reflect );
 			all.SetAtkMainIcon( setDeckIdx, charaIdx, spr01 );
 			all.SetAtkSubIcon( setDeckIdx, charaIdx, spr02 );
 			if ( isRuiFin ) {

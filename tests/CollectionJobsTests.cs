@@ -217,6 +217,28 @@ public class CollectionJobsTests
 		UnityEngine.Object.Destroy(card.gameObject);
 	}
 
+	// The ranking's deck panel shows a god's speed with what its abilities add, as the deck panel does
+	// (CloadDeckIcon.SettingRankingDeckInfo).
+	[Fact]
+	public void Collections_RankingDeckPanelShowsSpeedWithAbilities()
+	{
+		f.EnsureMaster();
+		RulesGame.SetMaster("_abilityDic", new AbilityMasterData { id = 1, type = (int)CabilityManager.eType.speed, value1 = 20 });
+		RulesGame.SetMaster("_attackDic", new AttackMasterData { id = 0, hitNum = 1 });
+		try {
+			CgodParam god = Cserver.CreateGodParam(1);
+			god.abilityID = new[] { 1 };
+			var panel = (CguiDspDeckAll)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(CguiDspDeckAll));
+			panel.InitSetObjectNum(1);
+			CloadDeckIcon.SettingRankingDeckInfo(panel, 0, new[] { god }, new[] { Cserver.CreateCharaParam(1) }, "deck");
+			object deck = ((System.Array)typeof(CguiDspDeckAll).GetField("_deckInfo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(panel)).GetValue(0);
+			object attack = ((System.Array)deck.GetType().GetField("attackInfo").GetValue(deck)).GetValue(0);
+			Assert.Equal(god.throwSpeed + 20, (float)attack.GetType().GetField("speed").GetValue(attack));
+		} finally {
+			RulesGame.RestoreMasters();
+		}
+	}
+
 	// Account A sets a transfer password; a fresh install (a new account registered on the device)
 	// then takes A over with A's public id and that password.
 	[Fact]
