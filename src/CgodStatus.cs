@@ -480,8 +480,8 @@ public class CgodStatus : CcoverBase
 						break;
 					case CguiStgAll.eBtn.favo:
 						// _wait = 1 stops status input until the favourite request finishes. _favo
-						// and its icon are flipped only after the server reports success; on
-						// failure _wait stays at 1.
+						// and its icon are flipped only after the server reports success; a
+						// failure leaves them as they were.
 						_wait = 1;
 						Cserver.RequestGodFavorite(_uniqueId, !_favo);
 						break;
@@ -567,9 +567,11 @@ public class CgodStatus : CcoverBase
 					Close();
 				}
 			}else if( _wait == 1 ){
-				if( Cserver.IsEnd == true && Cserver.IsSuccess == true ){
-					_favo = !_favo;
-					_guiAll.SetFavoFlag( _favo );
+				if( IsEndServer() == true ){
+					if( Cserver.IsSuccess == true ){
+						_favo = !_favo;
+						_guiAll.SetFavoFlag( _favo );
+					}
 					_wait = 0;
 				}
 			}
@@ -732,10 +734,9 @@ public class CgodStatus : CcoverBase
 				}
 			}
 
-			// Board art uses slot 4 for rarities above three stars and slot 5 otherwise. The guard
-			// only checks for more than four entries, so slot 5 is read whenever a rarity is three
-			// stars or lower.
-			if( element.resourceId.Length > 4 ){
+			// Board art uses slot 4 for rarities above three stars and slot 5 otherwise, when the
+			// element has that slot.
+			if( element.resourceId.Length > ( rarity.starNum > 3 ? 4 : 5 ) ){
 				if( rarity.starNum > 3 ){
 					_loadId.board	= (int)element.resourceId[ 4 ];		
 				}else{
@@ -811,24 +812,24 @@ public class CgodStatus : CcoverBase
 				
 				_loadId.ability	= new int[ cnt ];
 				_loadId.vaild	= new int[ 3 ];
+				cnt	= 0;
 				for( i=0; i<param.abilityID.Length; i++ ){
 					if( param.abilityID[ i ] != 0 ){
+						// Slots follow the non-zero ids in order.
+						int	slot	= cnt++;
 						AbilityMasterData	ability	= Cserver.GetMasterAbility( param.abilityID[ i ] );
 						if( ability == null || ability.resourceId == null ){
 							continue;
 						}
 
-						_guiAbi.SetAbiData( i, ability.name, ability.description );
+						_guiAbi.SetAbiData( slot, ability.name, ability.description );
 						
 						if( 0 < ability.resourceId.Length ){
-							// Indexed by the position in param.abilityID, while _loadId.ability
-							// was sized by the count of non-zero ids. This position and the array
-							// size line up only when the zero entries come after the used ones.
-							_loadId.ability[ i ]	= (int)ability.resourceId[ 0 ];
+							_loadId.ability[ slot ]	= (int)ability.resourceId[ 0 ];
 
-							if( !_loadFileList.Contains( _loadId.ability[ i ] ) ){
-								_loadFileList.Add( _loadId.ability[ i ] );
-								CresourceManager.Instance.Load( _loadId.ability[ i ], true );
+							if( !_loadFileList.Contains( _loadId.ability[ slot ] ) ){
+								_loadFileList.Add( _loadId.ability[ slot ] );
+								CresourceManager.Instance.Load( _loadId.ability[ slot ], true );
 							}
 							// Only abilities of type 0 add a "valid" kind icon, and at most three
 							// of them, to match the fixed size of _loadId.vaild.

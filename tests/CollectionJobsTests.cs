@@ -195,6 +195,50 @@ public class CollectionJobsTests
 		Assert.Equal(60, CuserStatus.GetUserData().currentAp);
 	}
 
+	// A favourite the server refuses (a god no longer held) gives the status card its input back once
+	// the flow has shown the error, and leaves the mark as it was (CgodStatus.Run, status state).
+	[Fact]
+	public void Collections_RefusedFavouriteGivesTheStatusCardItsInputBack()
+	{
+		Start();
+		CgodStatus card = new UnityEngine.GameObject("godStatus").AddComponent<CgodStatus>();
+		card.SetIsEndServer(() => Cserver.IsEnd);	// the flow with its error dialog closed
+		card.SetIsEndDlgFunc(i => false);
+		System.Func<string, System.Reflection.FieldInfo> field = n => typeof(CgodStatus).GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		field("_state").SetValue(card, System.Enum.Parse(field("_state").FieldType, "status"));
+		field("_elementEnd").SetValue(card, true);
+		field("_loadEnd").SetValue(card, true);
+		field("_wait").SetValue(card, (byte)1);	// as the favourite button leaves it
+		Cserver.RequestGodFavorite(-1, true);
+		f.Refused("favourite");
+		typeof(CgodStatus).GetMethod("Run", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(card, null);
+		Assert.Equal((byte)0, field("_wait").GetValue(card));
+		Assert.False((bool)field("_favo").GetValue(card));
+		UnityEngine.Object.Destroy(card.gameObject);
+	}
+
+	// The ranking's deck panel shows a god's speed with what its abilities add, as the deck panel does
+	// (CloadDeckIcon.SettingRankingDeckInfo).
+	[Fact]
+	public void Collections_RankingDeckPanelShowsSpeedWithAbilities()
+	{
+		f.EnsureMaster();
+		RulesGame.SetMaster("_abilityDic", new AbilityMasterData { id = 1, type = (int)CabilityManager.eType.speed, value1 = 20 });
+		RulesGame.SetMaster("_attackDic", new AttackMasterData { id = 0, hitNum = 1 });
+		try {
+			CgodParam god = Cserver.CreateGodParam(1);
+			god.abilityID = new[] { 1 };
+			var panel = (CguiDspDeckAll)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(CguiDspDeckAll));
+			panel.InitSetObjectNum(1);
+			CloadDeckIcon.SettingRankingDeckInfo(panel, 0, new[] { god }, new[] { Cserver.CreateCharaParam(1) }, "deck");
+			object deck = ((System.Array)typeof(CguiDspDeckAll).GetField("_deckInfo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(panel)).GetValue(0);
+			object attack = ((System.Array)deck.GetType().GetField("attackInfo").GetValue(deck)).GetValue(0);
+			Assert.Equal(god.throwSpeed + 20, (float)attack.GetType().GetField("speed").GetValue(attack));
+		} finally {
+			RulesGame.RestoreMasters();
+		}
+	}
+
 	// Account A sets a transfer password; a fresh install (a new account registered on the device)
 	// then takes A over with A's public id and that password.
 	[Fact]
