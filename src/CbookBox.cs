@@ -416,14 +416,13 @@ public class CbookBox : CflowBase
                 {
                     Csort sort = _coverBase[(int)eCoverBaseType.sort] as Csort;
                     SetState(eState.start);
-                    // When sort closes without a change, the pad and buttons stay disabled while
-                    // the state is back to start.
+                    // Only a changed order rebuilds the grid; the pad and buttons come back either way.
                     if (sort.IsChange())
                     {
 						SetBox();
-	                    _pad.SetBtnEnable(true);
-	                    gui.EnableBtn(true);
                     }
+                    _pad.SetBtnEnable(true);
+                    gui.EnableBtn(true);
                 }
                 break;
 
