@@ -166,7 +166,7 @@ public class CcodePublish : CflowBase
 				break;
 			//==========================================================================================
 			case eState.input:
-				// A cancelled keyboard leaves the password unchanged and stays in this state.
+				// A cancelled keyboard leaves the password unchanged.
 				if( Ckeyboard.Instance.IsEnd() && !Ckeyboard.Instance.IsCancel() )
 				{
 					string pass = Ckeyboard.Instance.InputText;
@@ -176,6 +176,10 @@ public class CcodePublish : CflowBase
 					guiSetCode.GetTfPub().SetPW( _pass );
 
 
+					SetState( eState.start );
+				}
+				else if( Ckeyboard.Instance.IsEnd() )
+				{
 					SetState( eState.start );
 				}
 				break;

@@ -221,6 +221,32 @@ public class CollectionJobsTests
 		Assert.Equal(idA, CuserStatus.GetUserData().userID);
 	}
 
+	// The transfer password's keyboard cancelled (CcodePublish input state, on an inactive object with no
+	// frames): the screen takes its buttons again and keeps the password.
+	[Fact]
+	public void MoveAccount_CancelledPasswordKeyboardGoesBackToTheButtons()
+	{
+		const System.Reflection.BindingFlags F = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+		void Set(object o, string name, object v) { var fi = o.GetType().GetField(name, F); fi.SetValue(o, v is string s && fi.FieldType.IsEnum ? System.Enum.Parse(fi.FieldType, s) : v); }
+		var obj = new UnityEngine.GameObject("codePublish");
+		obj.SetActive(false);
+		var screen = obj.AddComponent<CcodePublish>();
+		var keyboard = obj.AddComponent<Ckeyboard>();
+		var instance = typeof(Ckeyboard).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+		instance.SetValue(null, keyboard);
+		Set(keyboard, "_state", "end");
+		Set(keyboard, "_cancel", true);
+		Set(screen, "_stateMgr", new[] { obj.AddComponent<CstateManager>() });
+		Set(screen, "_pass", "pass1234");
+		Set(screen, "_state", "input");
+
+		typeof(CcodePublish).GetMethod("Run", F).Invoke(screen, null);
+		instance.SetValue(null, null);
+		UnityEngine.Object.DestroyImmediate(obj);
+		Assert.Equal("start", typeof(CcodePublish).GetField("_state", F).GetValue(screen).ToString());
+		Assert.Equal("pass1234", typeof(CcodePublish).GetField("_pass", F).GetValue(screen));
+	}
+
 	// The option screen's save with push info on (Coption saveWait): the device registers for push,
 	// its endpoint goes to the server, then the options, which come back from option info.
 	[Fact]
