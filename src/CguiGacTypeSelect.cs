@@ -139,21 +139,22 @@ public class CguiGacTypeSelect : CguiAe
 	*///============================================================
 	public void SetUpdate( bool main, bool cos, bool spe )
 	{
-		// idx never advances here, so every enabled type writes to the first button's child and
-		// the last one written wins.
+		// Walks the enabled types in the packing order of SetBtn, setting each button's update mark.
 		CguiGacTypeSelectBtn btnGui;
 		int idx = 0;
 		if( _main == true ){
 			btnGui = _childInfo[idx].gui.GetChildInfo( 0 ).gui as CguiGacTypeSelectBtn;
-			btnGui.SetTexture( CguiGacTypeSelectBtn.eTexture.main );
+			btnGui.SetUpdate( main );
+			++ idx;
 		}
 		if( _cos == true ){
 			btnGui = _childInfo[idx].gui.GetChildInfo( 0 ).gui as CguiGacTypeSelectBtn;
-			btnGui.SetTexture( CguiGacTypeSelectBtn.eTexture.cos );
+			btnGui.SetUpdate( cos );
+			++ idx;
 		}
 		if( _spe == true ){
 			btnGui = _childInfo[idx].gui.GetChildInfo( 0 ).gui as CguiGacTypeSelectBtn;
-			btnGui.SetTexture( CguiGacTypeSelectBtn.eTexture.spe );
+			btnGui.SetUpdate( spe );
 		}
 	}
 	//============================================================
