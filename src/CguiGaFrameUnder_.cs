@@ -302,9 +302,8 @@ public class CguiGaFrameUnder_ : CguiAe
 	/// <param name="index">0:リーダー、1-3:サブ、-1:ゲージ描画なし</param>
 	public void SetTurn( int index )
 	{
-		// Any index outside 0 to 3, -1 included, returns at once and leaves the current turn flags
-		// unchanged.
-		if( index < 0 || index >= (int)eChild.charaNum )
+		// -1 clears every turn flag; any other index outside 0 to 3 leaves them unchanged.
+		if( index < -1 || index >= (int)eChild.charaNum )
 			return;
 
 		for( int i=0;i<(int)eChild.charaNum;++i ){

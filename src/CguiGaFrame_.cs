@@ -172,8 +172,7 @@ public class CguiGaFrame_ : CguiAe
 	/// <param name="index">0:リーダー、1-3:サブ、-1:ゲージ描画なし</param>
 	public void SetTurn( int index )
 	{
-		// The under frame ignores out-of-range indexes, -1 included, so calling this with -1
-		// changes nothing.
+		// -1 clears the turn of every character.
 		_under.SetTurn( index );
 	}
 

@@ -41,4 +41,16 @@ public class GuiRules : IDisposable
 		Assert.False(marks[0].gameObject.activeInHierarchy);
 		Assert.True(marks[1].gameObject.activeInHierarchy);
 	}
+
+	// -1 (no turn, as Cgame passes when there is no order object) takes the turn from every character.
+	[Fact]
+	public void GaFrameUnder_TurnMinusOneClearsTheTurn()
+	{
+		CguiGaSubTurn_[] charas = { Gui<CguiGaSubTurn_>(), Gui<CguiGaSubTurn_>(), Gui<CguiGaSubTurn_>(), Gui<CguiGaSubTurn_>() };
+		CguiGaFrameUnder_ under = Gui<CguiGaFrameUnder_>(charas);
+
+		under.SetTurn(2);
+		under.SetTurn(-1);
+		Assert.All(charas, c => Assert.False((bool)typeof(CguiGaSubTurn_).GetField("mTurn", Private).GetValue(c)));
+	}
 }
