@@ -270,8 +270,8 @@ public class CguiMrSmallRoom : CguiAe
 			
 		//--家臣
 		CguiMrBtnPlayer player = _childInfo[index+(int)eChild.beginPlayer].gui as CguiMrBtnPlayer;
-		// The empty rule differs from the room screen: a sub entry or a level of 0 hides the card.
-		if(_playerInfo[index].sub || _playerInfo[index].charaLv==0)
+		// The empty rule differs from the room screen: a level of 0 hides the card.
+		if(_playerInfo[index].charaLv==0)
         {
 			player.Empty();
 		} else {
@@ -300,6 +300,8 @@ public class CguiMrSmallRoom : CguiAe
 			player.SetAttackInfo(_playerInfo[index].mainAtk,_playerInfo[index].hitNum,_playerInfo[index].subAtk,_playerInfo[index].subHitNum,_playerInfo[index].skillName,_playerInfo[index].skillTurn);
 			//--称号
 			player.SetTitleIcon(_playerInfo[index].titleName,_playerInfo[index].titleIcon,_playerInfo[index].titleFrame);
+			// Shows the card again after an Empty, as the room screen does.
+			player.UpdateDisp();
 		}
 	}
 
