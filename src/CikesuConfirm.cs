@@ -224,18 +224,19 @@ public class CikesuConfirm : CflowBase
             }
         }
 
-        // The helper id goes into exactly one of the two fields and the other is zeroed: an NPC
-        // helper is sent as the NPC id, a player helper as the player id.
+        // The helper id goes into exactly one of the two fields and the other is zeroed. An NPC
+        // helper is sent as the player id, and a player helper as the NPC id, as the branches
+        // below set them.
         long selectHelperNpc = CmenuStatus.SelectHelperId;
         long selectHelperPlayer = CmenuStatus.SelectHelperId;
 
         if (CmenuStatus.SelectHelperNpc)
         {
-            selectHelperPlayer = 0;
+            selectHelperNpc = 0;
         }
         else
         {
-            selectHelperNpc = 0;
+            selectHelperPlayer = 0;
         }
 
 
@@ -252,7 +253,7 @@ public class CikesuConfirm : CflowBase
         }
         else
         {
-            Cserver.SendAreaStart(CgameStatus.ikesuID, CgameStatus.gateID , CdeckStatus.GetDeck(CgameStatus.deckNo).uniqueID , selectHelperPlayer , selectHelperNpc , CgameStatus.itemID , CgameStatus.itemQuantity, bossLevel);
+            Cserver.SendAreaStart(CgameStatus.ikesuID, CgameStatus.gateID , CdeckStatus.GetDeck(CgameStatus.deckNo).uniqueID , selectHelperNpc , selectHelperPlayer , CgameStatus.itemID , CgameStatus.itemQuantity, bossLevel);
         }
         
     }

@@ -485,7 +485,7 @@ public class LorvariaHttp
         PATH_ROOM_CHANGE_STATE      = "/room/change_state";      //  ロビー部屋情報　スレーブ状態変更
         PATH_ROOM_JOIN              = "/room/join";              //  ロビー部屋情報　侵略参加要求
         PATH_ROOM_DECK              = "/room/get_deck";          //  ロビー部屋情報　パーティ情報変更要求
-        PATH_ROOM_TOP               = "/room/get_top";           //  ロビー部屋情報　インカムロビー情報取得
+        PATH_ROOM_TOP               = "/room/get_deck";          //  ロビー部屋情報　インカムロビー情報取得
 
         PATH_OPTION_INFO            = "/option/get";             //  オプション情報を取得する
         PATH_OPTION_SET             = "/option/set";             //  オプション情報を更新する
