@@ -224,9 +224,9 @@ public class CikesuConfirm : CflowBase
             }
         }
 
-        // The helper id goes into exactly one of the two fields and the other is zeroed. An NPC
-        // helper is sent as the player id, and a player helper as the NPC id, as the branches
-        // below set them.
+        // The helper id goes into exactly one of the two fields and the other is zeroed. Each
+        // variable is passed to the other kind's field below, so an NPC helper is sent as the NPC
+        // id and a player helper as the player id.
         long selectHelperNpc = CmenuStatus.SelectHelperId;
         long selectHelperPlayer = CmenuStatus.SelectHelperId;
 
