@@ -665,12 +665,13 @@ public class CgodStatusMini : CcoverBase
 				var len = param.abilityID.Length;
 				for (int i = 0; i < len; ++i)
 				{
-					// Only nonzero ability ids count toward the scroll size, though arrays keep
-					// every slot so index i matches param.abilityID.
+					// Only nonzero ability ids count toward the scroll size, and they fill its
+					// slots in order.
 					if (param.abilityID[i] != 0) num++;
 				}
 				_guiAbi.SetScrollNum(num);
-				_loadId.ability = new int[len];
+				_loadId.ability = new int[num];
+				num = 0;
 				// At most three type 0 abilities get a kind icon; couId fills these slots in
 				// order.
 				_loadId.vaild = new int[3];
@@ -679,21 +680,22 @@ public class CgodStatusMini : CcoverBase
 				{
 					if (param.abilityID[i] != 0)
 					{
+						int slot = num++;
 						elrinex.entity.AbilityMasterData masterData =  Cserver.GetMasterAbility( param.abilityID[i] );
 						if (masterData != null)
 						{
 							if (masterData.resourceId != null)
 							{
 								//resourceIdにアビリティのアイコンを格納しました。
-								_guiAbi.SetAbiData(i, masterData.name, masterData.description);
+								_guiAbi.SetAbiData(slot, masterData.name, masterData.description);
 
 								if (masterData.resourceId.Length > 0)
 								{
-									_loadId.ability[i] = (int)masterData.resourceId[0];
-									if (_loadFileList.Contains(_loadId.ability[i]) == false)
+									_loadId.ability[slot] = (int)masterData.resourceId[0];
+									if (_loadFileList.Contains(_loadId.ability[slot]) == false)
 									{
-										_loadFileList.Add(_loadId.ability[i]);
-										CresourceManager.Instance.Load(_loadId.ability[i], true, true);
+										_loadFileList.Add(_loadId.ability[slot]);
+										CresourceManager.Instance.Load(_loadId.ability[slot], true, true);
 									}
 
 									//特定のアビリティの時はそいつのIconを設定
