@@ -204,16 +204,15 @@ public class CollectionJobsTests
 		CgodStatus card = new UnityEngine.GameObject("godStatus").AddComponent<CgodStatus>();
 		card.SetIsEndServer(() => Cserver.IsEnd);	// the flow with its error dialog closed
 		card.SetIsEndDlgFunc(i => false);
-		System.Func<string, System.Reflection.FieldInfo> field = n => typeof(CgodStatus).GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-		field("_state").SetValue(card, System.Enum.Parse(field("_state").FieldType, "status"));
-		field("_elementEnd").SetValue(card, true);
-		field("_loadEnd").SetValue(card, true);
-		field("_wait").SetValue(card, (byte)1);	// as the favourite button leaves it
+		FlowRules.Set(card, "_state", "status");
+		FlowRules.Set(card, "_elementEnd", true);
+		FlowRules.Set(card, "_loadEnd", true);
+		FlowRules.Set(card, "_wait", (byte)1);	// as the favourite button leaves it
 		Cserver.RequestGodFavorite(-1, true);
 		f.Refused("favourite");
-		typeof(CgodStatus).GetMethod("Run", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(card, null);
-		Assert.Equal((byte)0, field("_wait").GetValue(card));
-		Assert.False((bool)field("_favo").GetValue(card));
+		FlowRules.Run(card);
+		Assert.Equal((byte)0, FlowRules.Get(card, "_wait"));
+		Assert.False((bool)FlowRules.Get(card, "_favo"));
 		UnityEngine.Object.Destroy(card.gameObject);
 	}
 
@@ -270,25 +269,23 @@ public class CollectionJobsTests
 	[Fact]
 	public void MoveAccount_CancelledPasswordKeyboardGoesBackToTheButtons()
 	{
-		const System.Reflection.BindingFlags F = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-		void Set(object o, string name, object v) { var fi = o.GetType().GetField(name, F); fi.SetValue(o, v is string s && fi.FieldType.IsEnum ? System.Enum.Parse(fi.FieldType, s) : v); }
 		var obj = new UnityEngine.GameObject("codePublish");
 		obj.SetActive(false);
 		var screen = obj.AddComponent<CcodePublish>();
 		var keyboard = obj.AddComponent<Ckeyboard>();
 		var instance = typeof(Ckeyboard).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
 		instance.SetValue(null, keyboard);
-		Set(keyboard, "_state", "end");
-		Set(keyboard, "_cancel", true);
-		Set(screen, "_stateMgr", new[] { obj.AddComponent<CstateManager>() });
-		Set(screen, "_pass", "pass1234");
-		Set(screen, "_state", "input");
+		FlowRules.Set(keyboard, "_state", "end");
+		FlowRules.Set(keyboard, "_cancel", true);
+		FlowRules.Set(screen, "_stateMgr", new[] { obj.AddComponent<CstateManager>() });
+		FlowRules.Set(screen, "_pass", "pass1234");
+		FlowRules.Set(screen, "_state", "input");
 
-		typeof(CcodePublish).GetMethod("Run", F).Invoke(screen, null);
+		FlowRules.Run(screen);
 		instance.SetValue(null, null);
 		UnityEngine.Object.DestroyImmediate(obj);
-		Assert.Equal("start", typeof(CcodePublish).GetField("_state", F).GetValue(screen).ToString());
-		Assert.Equal("pass1234", typeof(CcodePublish).GetField("_pass", F).GetValue(screen));
+		Assert.Equal("start", FlowRules.Get(screen, "_state").ToString());
+		Assert.Equal("pass1234", FlowRules.Get(screen, "_pass"));
 	}
 
 	// The option screen's save with push info on (Coption saveWait): the device registers for push,

@@ -10,15 +10,15 @@ public class FlowRules
 {
 	const BindingFlags F = BindingFlags.NonPublic | BindingFlags.Instance;
 
-	static object Get(object o, string name) { return o.GetType().GetField(name, F).GetValue(o); }
+	internal static object Get(object o, string name) { return o.GetType().GetField(name, F).GetValue(o); }
 
-	static void Set(object o, string name, object v)
+	internal static void Set(object o, string name, object v)
 	{
 		FieldInfo f = o.GetType().GetField(name, F);
 		f.SetValue(o, v is string s && f.FieldType.IsEnum ? Enum.Parse(f.FieldType, s) : v);
 	}
 
-	static void Run(object flow) { flow.GetType().GetMethod("Run", F).Invoke(flow, null); }
+	internal static void Run(object flow) { flow.GetType().GetMethod("Run", F).Invoke(flow, null); }
 
 	// The book's sort window closed with the order unchanged hands the pad and the grid back.
 	[Fact]
