@@ -205,9 +205,11 @@ public class CsortState {
         bool result = false;
         bool check = false;
         for (int i = 0; i < _abiList.Count; i++) {
+            if (flgTbl [i]) {
+                check = true;
+            }
             for (int j = 0; j < abiTbl.Length; j++) {
                 if (flgTbl [i]) {
-                    check = true;
                     if (_abiList [i].id == abiTbl [j]) {
                         result = true;
                         break;
@@ -218,8 +220,8 @@ public class CsortState {
                 break;
             }
         }
-        // With no ability flag set the filter passes everything; with an empty abiTbl the inner
-        // loop never runs, so it also passes.
+        // With no ability flag set the filter passes everything; a unit without abilities
+        // passes only then.
         if (!check) {
             result = true;
         }

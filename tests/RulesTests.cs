@@ -1,6 +1,6 @@
 // Rules the user jobs rest on, each through the game's own code: shipped tables, save data, purchase limits,
 // time windows and quiet hours, stamina cost, backgrounds, home greetings, request values, session cookie, god
-// levels, the area start (boss roll, network error), battle values and damage, Photon offline play, AE animation and the gacha mesh.
+// levels, the ability filter, the area start (boss roll, network error), battle values and damage, Photon offline play, AE animation and the gacha mesh.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -509,6 +509,26 @@ public class RulesGodLevel : IDisposable
 		CgodParam gp = Cserver.CreateGodDummyParam(0, 1);
 		Cserver.UpdateGodParam(ref gp, new GodData { godId = 5, level = 1, abilityFlag = new[] { true, false }, elementStr = new int[0], slotId = new long[0] });
 		Assert.Equal(new[] { 11 }, gp.abilityID);
+	}
+}
+
+// The box and helper lists' ability filter (CsortState.AbilityCheck) over the filter's abilities.
+[Collection("Game statics")]
+public class RulesSortFilter
+{
+	// With an ability chosen, a unit without abilities is filtered out; with none chosen, it stays.
+	[Fact]
+	public void UnitWithoutAbilitiesFailsAChosenAbility()
+	{
+		FieldInfo list = typeof(CsortState).GetField("_abiList", BindingFlags.NonPublic | BindingFlags.Static);
+		object old = list.GetValue(null);
+		list.SetValue(null, new List<AbilityMasterData> { new AbilityMasterData { id = 11 } });
+		try {
+			Assert.False(CsortState.AbilityCheck(new int[0], new[] { true }));
+			Assert.True(CsortState.AbilityCheck(new int[0], new[] { false }));
+		} finally {
+			list.SetValue(null, old);
+		}
 	}
 }
 
